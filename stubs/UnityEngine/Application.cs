@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine: the application, the device and the screen. Nothing is drawn and
+// there is no device: a screenshot or a movie is only logged, a URL is only recorded.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        /// <summary>The URLs the game asked to open, in order.</summary>
+        public static readonly List<string> openedUrls = new List<string>();
+
+        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH") ?? Path.Combine(Path.GetTempPath(), "game-persistent");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static void OpenURL(string url)
+        {
+            openedUrls.Add(url);
+            Debug.Log("OpenURL " + url);
+        }
+
+        public static void CaptureScreenshot(string filename)
+        {
+            Debug.Log("CaptureScreenshot " + filename + " (nothing is drawn)");
+        }
+
+        public static void Quit()
+        {
+            Player.Quit();
+        }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+    }
+
+    public static class SystemInfo
+    {
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+
+        public static string deviceUniqueIdentifier
+        {
+            get { return Environment.GetEnvironmentVariable("GAME_DEVICE_ID") ?? Environment.MachineName; }
+        }
+    }
+
+    public static class Screen
+    {
+        public static int sleepTimeout = SleepTimeout.SystemSetting;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class Handheld
+    {
+        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        {
+            Debug.Log("PlayFullScreenMovie " + path + " (nothing is drawn)");
+        }
+    }
+
+    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+}
