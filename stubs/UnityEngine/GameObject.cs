@@ -260,7 +260,9 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray())
                 child.gameObject.DestroyNow();
             foreach (Component c in components.ToArray())
-                c.DestroyNow();
+                if (!(c is Transform))
+                    c.DestroyNow();
+            transform.destroyed = true;
             if (transform.parent != null)
                 transform.parent.children.Remove(transform);
             roots.Remove(this);

@@ -22,6 +22,9 @@ namespace UnityEngine
             up.Clear();
         }
 
+        /// <summary>Where the pointer is; the host sets it before a mouse press.</summary>
+        public static Vector3 mousePosition { get; set; }
+
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The arena rewards.
+/// </summary>
+public class ArenaRewardRuleWindow : PopupWindow<ArenaRewardRuleWindow>
+{
+}

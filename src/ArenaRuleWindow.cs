@@ -1,0 +1,6 @@
+/// <summary>
+/// The arena rules.
+/// </summary>
+public class ArenaRuleWindow : PopupWindow<ArenaRuleWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Buying gold.
+/// </summary>
+public class BuyGoldWindow : PopupWindow<BuyGoldWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The team rules.
+/// </summary>
+public class CardTeamRuleWindow : PopupWindow<CardTeamRuleWindow>
+{
+}

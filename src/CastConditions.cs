@@ -1,0 +1,27 @@
+/// <summary>
+/// When a triggered (passive) skill fires; RefSkillInfo.CastConditions holds one of these.
+/// </summary>
+public enum CastConditions
+{
+    NONE,
+    // On being hit / on hitting.
+    DODGE_ATTACKER,
+    ATTACKER_DODGE,
+    CRITICAL_DEFENDER,
+    CRITICAL_ATTACKER,
+    PARRY_DEFENDER,
+    ATTACKER_PARRY,
+    ATTACKER_INVAILD_DODGE,
+    OBJ_HURT,
+    KILL_TARGET,
+    // A teammate / an enemy died.
+    TEAM_MATE_END,
+    ENEMY_MATE_END,
+    // Counted casts: every normal cast, every hurt.
+    COND_CAST_ALLNORMAL,
+    COND_CAST_ALLHURT,
+    // Team passives given by the leader or the guardian.
+    TeamPassive,
+    TeamPassiveEx,
+    GuardianTeamPassive,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The championship rewards.
+/// </summary>
+public class ChampionshipRewardWindow : PopupWindow<ChampionshipRewardWindow>
+{
+}

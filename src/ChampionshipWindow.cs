@@ -1,0 +1,6 @@
+/// <summary>
+/// The championship.
+/// </summary>
+public class ChampionshipWindow : PopupWindow<ChampionshipWindow>
+{
+}

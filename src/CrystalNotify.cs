@@ -1,0 +1,19 @@
+using ISdkAgent;
+
+/// <summary>
+/// The device's local reminders (energy full and the like), which the platform SDK schedules:
+/// begun when the game goes to the background and at entry, cleared when it comes back. The SDK
+/// stand-in only records the calls.
+/// </summary>
+public class CrystalNotify : PluginSingleton<CrystalNotify>
+{
+    public void BeginNotification()
+    {
+        SdkAgent.Track("notification begin");
+    }
+
+    public void ClearNotification()
+    {
+        SdkAgent.Track("notification clear");
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The guide's dialogue.
+/// </summary>
+public class DialogueGuideWindow : PopupWindow<DialogueGuideWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The guild dungeon.
+/// </summary>
+public class GuildDungeonWindow : PopupWindow<GuildDungeonWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The guild management.
+/// </summary>
+public class GuildManageWindow : PopupWindow<GuildManageWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The guild's hired cards.
+/// </summary>
+public class GuildMercenaryWindow : PopupWindow<GuildMercenaryWindow>
+{
+}

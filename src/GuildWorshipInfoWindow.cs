@@ -1,0 +1,6 @@
+/// <summary>
+/// The guild worship records.
+/// </summary>
+public class GuildWorshipInfoWindow : PopupWindow<GuildWorshipInfoWindow>
+{
+}

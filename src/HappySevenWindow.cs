@@ -1,0 +1,10 @@
+/// <summary>
+/// The lucky seven activity.
+/// </summary>
+public class HappySevenWindow : PopupWindow<HappySevenWindow>
+{
+    public void OpenWindow()
+    {
+        DoOpen();
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Gold earned while a friend hired the player's leader card: one row of the hire rewards.
+/// </summary>
+public class HireRewardInfo
+{
+    public long id;
+    public string friendName = string.Empty;
+    public int rewardNum;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The mail box.
+/// </summary>
+public class MailWindow : PopupWindow<MailWindow>
+{
+}

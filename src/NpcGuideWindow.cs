@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// An NPC's line (a language key, or a text already looked up).
+/// </summary>
+public class NpcGuideWindow : PopupWindow<NpcGuideWindow>
+{
+    UILabelEx content;
+
+    protected override void OnInitUIControlLogic()
+    {
+        base.OnInitUIControlLogic();
+        content = uiPrefab.GetChildControl<UILabelEx>("Lbl_Content");
+    }
+
+    public void OpenNpcGuide(string _key)
+    {
+        content.text = GameMessage.GetLang(_key);
+        DoOpen();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The fight's pause screen.
+/// </summary>
+public class PauseWindow : PopupWindow<PauseWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The portrait chooser of the profile.
+/// </summary>
+public class PlayerChangeHeadPicWindow : PopupWindow<PlayerChangeHeadPicWindow>
+{
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// An activity: its kind (an ActivityType value).
+/// </summary>
+public class RefActivity : RefData<RefActivity>
+{
+    public int Type;
+
+    public static RefActivity GetRef(int id)
+    {
+        return Find(id);
+    }
+}

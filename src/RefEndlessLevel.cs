@@ -1,0 +1,6 @@
+/// <summary>
+/// A floor of the endless tower (entered as a challenge).
+/// </summary>
+public class RefEndlessLevel : RefTowerFloor<RefEndlessLevel>
+{
+}

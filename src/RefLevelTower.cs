@@ -1,0 +1,6 @@
+/// <summary>
+/// A floor of the level tower (entered as a hard challenge).
+/// </summary>
+public class RefLevelTower : RefTowerFloor<RefLevelTower>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The game settings.
+/// </summary>
+public class SettingWindow : PopupWindow<SettingWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The sky arena rules.
+/// </summary>
+public class SkyArenaRuleWindow : PopupWindow<SkyArenaRuleWindow>
+{
+}

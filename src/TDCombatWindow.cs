@@ -1,0 +1,6 @@
+/// <summary>
+/// The tower defence fight screen.
+/// </summary>
+public class TDCombatWindow : PopupWindow<TDCombatWindow>
+{
+}

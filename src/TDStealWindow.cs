@@ -1,0 +1,6 @@
+/// <summary>
+/// The tower defence steal screen.
+/// </summary>
+public class TDStealWindow : PopupWindow<TDStealWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The ladder arena ranking.
+/// </summary>
+public class TeamArenaRankWindow : PopupWindow<TeamArenaRankWindow>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The ladder arena rewards.
+/// </summary>
+public class TeamArenaRewardRuleWindow : PopupWindow<TeamArenaRewardRuleWindow>
+{
+}

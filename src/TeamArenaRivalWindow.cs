@@ -1,0 +1,6 @@
+/// <summary>
+/// The ladder arena opponent found.
+/// </summary>
+public class TeamArenaRivalWindow : PopupWindow<TeamArenaRivalWindow>
+{
+}

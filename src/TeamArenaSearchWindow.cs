@@ -1,0 +1,6 @@
+/// <summary>
+/// Shown while the ladder arena looks for an opponent.
+/// </summary>
+public class TeamArenaSearchWindow : PopupWindow<TeamArenaSearchWindow>
+{
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// An effect shown on a window's object (a glow, a burst): its object placed under that object, named
+/// after the effect. Nothing is drawn; the effect holds its place, scale and life.
+/// </summary>
+public abstract class UIEffect : MonoBehaviour
+{
+    /// <summary>Places the effect under the object; with unique, the object's effects of that kind go first.</summary>
+    protected static T Begin<T>(string effectName, GameObject parent, bool unique) where T : UIEffect
+    {
+        if (unique)
+            Stop<T>(parent);
+        GameObject go = new GameObject(effectName);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Removes the effects of that kind on the object and below it.</summary>
+    protected static void Stop<T>(GameObject parent) where T : UIEffect
+    {
+        if (parent == null)
+            return;
+        foreach (T effect in parent.GetComponentsInChildren<T>(true))
+            Destroy(effect.gameObject);
+    }
+
+    public void ScaleEffect(float scale)
+    {
+        transform.localScale = transform.localScale * scale;
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>The game's UIInput.</summary>
+public class UIInputEx : UIInput
+{
+}

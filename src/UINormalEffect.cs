@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// An effect played once on an object: it starts after its delay, lasts its life time (0: until
+/// StopEffect), then runs OnFinished and goes.
+/// </summary>
+public class UINormalEffect : UIEffect
+{
+    public List<EventDelegate> OnFinished = new List<EventDelegate>();
+    float endTime = float.MaxValue;
+
+    /// <summary>The owner is the window showing it; with unique, the object's normal effects go first.</summary>
+    public static UINormalEffect BeginEffect(BaseWindow owner, string effectName, GameObject parent, float delay = 0f, float lifeTime = 0f, bool unique = false)
+    {
+        UINormalEffect effect = Begin<UINormalEffect>(effectName, parent, unique);
+        if (lifeTime > 0f)
+            effect.EndAfter(delay + lifeTime);
+        return effect;
+    }
+
+    public static void StopEffect(GameObject parent)
+    {
+        Stop<UINormalEffect>(parent);
+    }
+
+    protected void EndAfter(float seconds)
+    {
+        endTime = Time.time + seconds;
+    }
+
+    /// <summary>Draws the effect that many layers above the widgets around it: nothing is drawn here.</summary>
+    public void ForceBringToFront(int layers)
+    {
+    }
+
+    void Update()
+    {
+        if (Time.time < endTime)
+            return;
+        endTime = float.MaxValue;
+        EventDelegate.Execute(OnFinished);
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>The game's UIScrollView.</summary>
+public class UIScrollViewEx : UIScrollView
+{
+}

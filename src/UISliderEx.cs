@@ -1,0 +1,4 @@
+/// <summary>The game's UISlider.</summary>
+public class UISliderEx : UISlider
+{
+}

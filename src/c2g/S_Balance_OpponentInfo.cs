@@ -1,0 +1,12 @@
+namespace c2g
+{
+    /// <summary>
+    /// Reply 33/1: the balance arena's opponents.
+    /// </summary>
+    public class S_Balance_OpponentInfo
+    {
+        public class data
+        {
+        }
+    }
+}

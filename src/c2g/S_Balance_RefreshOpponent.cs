@@ -1,0 +1,15 @@
+using core.ProtoEnum;
+
+namespace c2g
+{
+    /// <summary>
+    /// Reply 33/10: the opponents were refreshed.
+    /// </summary>
+    public class S_Balance_RefreshOpponent
+    {
+        public class data
+        {
+            public GeneralErrorResult result;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace c2g
+{
+    /// <summary>
+    /// Reply 33/3: the balance arena team.
+    /// </summary>
+    public class S_Balance_TeamInfo
+    {
+        public class data
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace c2g
+{
+    /// <summary>
+    /// Reply 3/12: a card's level changed.
+    /// </summary>
+    public class S_CardLevelChange
+    {
+        public class data
+        {
+            public long sId;
+        }
+    }
+}

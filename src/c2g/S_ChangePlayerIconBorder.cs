@@ -1,0 +1,15 @@
+using core.ProtoEnum;
+
+namespace c2g
+{
+    /// <summary>
+    /// Reply 11/7: the portrait border changed.
+    /// </summary>
+    public class S_ChangePlayerIconBorder
+    {
+        public class data
+        {
+            public SettingResult ret;
+        }
+    }
+}

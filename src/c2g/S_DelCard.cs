@@ -1,0 +1,13 @@
+namespace c2g
+{
+    /// <summary>
+    /// Reply 3/3: cards were deleted.
+    /// </summary>
+    public class S_DelCard
+    {
+        public class data
+        {
+            public bool success;
+        }
+    }
+}

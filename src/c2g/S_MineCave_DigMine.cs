@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using core.ProtoEnum;
+
+namespace c2g
+{
+    /// <summary>
+    /// Reply 32/18: a mine slot was dug (the slot struct is left out: no caller names its type).
+    /// </summary>
+    public class S_MineCave_DigMine
+    {
+        public class data
+        {
+            public GeneralErrorResult result;
+            public List<core.FightPrize.data> prizes = new List<core.FightPrize.data>();
+            public int criticalNum;
+            public bool isOpenSecret;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using core.ProtoEnum;
+
+namespace c2g
+{
+    /// <summary>
+    /// Reply 32/26: a reward slot was opened (the slot struct is left out: no caller names its type).
+    /// </summary>
+    public class S_MineCave_OpenRewardSlot
+    {
+        public class data
+        {
+            public GeneralErrorResult result;
+            public List<core.FightPrize.data> prizes = new List<core.FightPrize.data>();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using core.ProtoEnum;
+
+namespace c2g
+{
+    /// <summary>
+    /// Reply 32/23: the secret cave in short.
+    /// </summary>
+    public class S_MineCave_QuerySecretCaveMiniInfo
+    {
+        public class data
+        {
+            public GeneralErrorResult result;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace c2g
+{
+    /// <summary>
+    /// Reply 16/22, the answer to make_C1016_ReuireRequestInfo (the request list is left out: no caller names its type).
+    /// </summary>
+    public class S_ReuireRequestInfo
+    {
+        public class data
+        {
+        }
+    }
+}

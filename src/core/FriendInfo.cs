@@ -1,0 +1,14 @@
+namespace core
+{
+    /// <summary>
+    /// A friend's state.
+    /// </summary>
+    public class FriendInfo
+    {
+        public class data
+        {
+            public bool recvEnable;
+            public bool sendEnable;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace core.ProtoEnum
+{
+    /// <summary>
+    /// A chat channel.
+    /// </summary>
+    public enum ChatType
+    {
+        Private = 2
+    }
+}
