@@ -102,7 +102,7 @@ public class ActivityCrystalDraw : ActivitySubWindow
 
 
 		//如果打开面板时检测到活动时间，就主动请求活动信息刷新
-		if (PluginSingleton<ActivityMgr>.Instance.CheckHasActivityTODO(eActivityType.ActivityCrystalDraw)) {
+		if (PluginSingleton<ActivityMgr>.Instance.CheckHasActivityTODO(eActivityType.ActivateDraw)) {
 			PluginSingleton<ActivityMgr>.Instance.Send_OpenActivityPanel((int)eCrystalDraw.FirstOpen);
 		}
 		//无论是否有活动，都刷新数据.（宝箱池60要求）

@@ -312,7 +312,7 @@ public class ActivityRechargeDraw : ActivitySubWindow
         S_SubmitRechargeLottery.data data = _msg.GetPacketData<S_SubmitRechargeLottery.data>();
         switch (data.ret)
         {
-            case ProtoEnum.GeneralErrorResult.GEC_SUCCESS:
+            case core.ProtoEnum.GeneralErrorResult.GEC_SUCCESS:
                 int[] tempGrids = new int[data.grids.Count];
                 for (int i = 0; i < data.grids.Count; i++)
                 {

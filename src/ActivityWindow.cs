@@ -878,7 +878,7 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         if (VersionMgr.Instance.enActNotice)
         {
             // The timer message is unregistered first so the notice is set up only once.
-            OnTimeMsg.UnregisterMsg(OnTimeMsgType.GV_S, ShowActNotice);
+            OnTimeMsg.UnregisterMsg(OnTimeMsgType.X10Second, ShowActNotice);
             BaseWindowWrapper<ActNoticeWindow>.instance.SetType();
         }
     }

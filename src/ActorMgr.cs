@@ -769,11 +769,11 @@ public class ActorMgr : Singleton<ActorMgr>
 
         switch ( attackType )
         {
-            case AttackType.Attack:
+            case AttackType.AT_NORMAL:
                 _actor.CurAttackName = "Attack_1";
                 _actor.PlayAnim(StateName.Attack);
                 break;
-            case AttackType.Special:
+            case AttackType.AT_ADDNORMAL:
                 _actor.CurAttackName = "Attack_2";
                 _actor.PlaySpecAtk();
                 break;
@@ -785,7 +785,7 @@ public class ActorMgr : Singleton<ActorMgr>
                 _actor.CurAttackName = "Critical_1";
                 _actor.PlayAnim(StateName.Critical);
                 break;
-            case AttackType.NormalSkill:
+            case AttackType.AT_ACTIVE:
                 _actor.CurAttackName = "Skill_1";
                 _actor.PlayAnim(StateName.Skill);
                 break;
@@ -817,8 +817,8 @@ public class ActorMgr : Singleton<ActorMgr>
 
         switch ( attackType )
         {
-            case AttackType.Attack:
-                if (result == AttackResult.Critical)
+            case AttackType.AT_NORMAL:
+                if (result == AttackResult.CRITICAL)
                 {
                     source.CurAttackName = "Critical_1";
                     source.PlayAnim(StateName.Critical);
@@ -829,11 +829,11 @@ public class ActorMgr : Singleton<ActorMgr>
                     source.PlayAnim(StateName.Attack);
                 }
                 break;
-            case AttackType.Special:
+            case AttackType.AT_ADDNORMAL:
                 source.CurAttackName = "Attack_2";
                 source.PlaySpecAtk();
                 break;
-            case AttackType.NormalSkill:
+            case AttackType.AT_ACTIVE:
                 source.CurAttackName = "Skill_1";
                 // Casting the same named skill again first forces the actor back to idle, so the
                 // animation starts over from the beginning.
@@ -1018,7 +1018,7 @@ public class ActorMgr : Singleton<ActorMgr>
 
         switch (_resultInfo.result)
         {
-            case AttackResult.Hit:
+            case AttackResult.HIT:
             case AttackResult.Backhit:
                 // The hit effect is placed at half the agent height and scaled by the agent radius
                 // over 0.5. Example: a radius of 0.5 gives a scale of 1.
@@ -1037,21 +1037,21 @@ public class ActorMgr : Singleton<ActorMgr>
                 }
                 
                 break;
-            case AttackResult.Critical:
+            case AttackResult.CRITICAL:
                 Singleton<GFXPlay>.Instance.Play(_actor.gameObject, "E_Critical_Damage_1", "", 2f, _actor.actorView.GetNavMeshAgent().height / 2f, _actor.actorView.GetNavMeshAgent().radius / 0.5f);
 
                 HeadUpBloodMgr.CritDamage(_resultInfo.resultValue, _actor);
                 break;
-            case AttackResult.Dodge:
+            case AttackResult.DODGE:
                 HeadUpBloodMgr.DodgeDamage(_actor);
                 break;
-            case AttackResult.Immune:
+            case AttackResult.DANGER:
                 HeadUpBloodMgr.ImmuneDamage(_actor);
                 break;
             case AttackResult.ImmuneBuff:
                 HeadUpBloodMgr.ImmuneBuff(_actor);
                 break;
-            case AttackResult.Parry:
+            case AttackResult.PARRY:
                 Singleton<GFXPlay>.Instance.Play(_actor.gameObject, "E_Damage_1", "", 2f, _actor.actorView.GetNavMeshAgent().height / 2f, _actor.actorView.GetNavMeshAgent().radius / 0.5f);
                 HeadUpBloodMgr.ParryDamage(_resultInfo.resultValue, _actor);
                 break;

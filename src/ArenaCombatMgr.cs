@@ -35,12 +35,12 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
     {
         set
         {
-            if (value == FightGroupType.ATTACKER)
+            if (value == FightGroupType.Attack)
             {
                 winnerCid = attackInfo.cid;
                 winnerServerId = attackInfo.serverId;
             }
-            else if (value == FightGroupType.DEFENDER)
+            else if (value == FightGroupType.Defend)
             {
                 winnerCid = defenderInfo.cid;
                 winnerServerId = defenderInfo.serverId;
@@ -937,7 +937,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         }
         else
         {
-            Winner = FightGroupType.DEFENDER;
+            Winner = FightGroupType.Defend;
             BaseWindowWrapper<ArenaResultWindow>.instance.OpenArenaResultWindow(0, 0, 0,0);
         }
     }
@@ -972,7 +972,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         {
             // Same local fallback as the normal arena: with no fight id the defender wins and the
             // rank is shown as unchanged, using beginFightRank for both the before and after rank.
-            Winner = FightGroupType.DEFENDER;
+            Winner = FightGroupType.Defend;
             BaseWindowWrapper<ArenaResultWindow>.instance.OpenHonorArena(0, Singleton<HonorArenaMgr>.Instance.beginFightRank, Singleton<HonorArenaMgr>.Instance.beginFightRank, 0, 0); 
         }
     }

@@ -456,11 +456,11 @@ public class ArenaCombatWindow : BaseWindowWrapper<ArenaCombatWindow>
         CardInfo card = (CardInfo)_objs[2];
         FightGroupType groupType = (FightGroupType)(int)_objs[3];
 
-        if (groupType == FightGroupType.Attacker)
+        if (groupType == FightGroupType.Attack)
         {
             teamList[sid] = attackView[index];
         }
-        else if (groupType == FightGroupType.Defender)
+        else if (groupType == FightGroupType.Defend)
         {
             teamList[sid] = defenseView[index];
         }

@@ -268,12 +268,12 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
         // Damage statistics come from each manager's record list for guild war and ladder finals,
         // and from a single record built from the combat managers for every other mode.
         var isReserver = DungeonMgr.Instance.IsInterServer();
-        var isRoundTwo = DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.SkyArena;
-        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.GuildWar)
+        var isRoundTwo = DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.MANUAL_ARENA;
+        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.GuildWarPvpDungeon)
         {
             ArenaDamageStatisticsWindow.instance.OpenResultInfoList(GuildWarMgr.Instance.damageRecordList, isReserver);
         }
-        else if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.LadderFinalArena)
+        else if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.LADDER_ARENA)
         {
             ArenaDamageStatisticsWindow.instance.OpenResultInfoList(LadderArenaMgr.Instance.damageRecordList, isReserver);
         }
@@ -292,43 +292,42 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
     {
         switch (DungeonMgr.Instance.CurDungeon.dungeonType)
         {
-            case DungeonType.SkyArena:
-                // Each mode returns to its own entry window. Guild war and honor arena send
-                // TryOpenCombat, and the other modes send FingerGuess_TryShow first.
-                Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+            case DungeonType.MANUAL_ARENA:
+                // Each mode returns to the city, then to its own entry window.
+                Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
                 break;
             case DungeonType.Arena:
-                Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+                Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
                 break;
             case DungeonType.Team:
-                Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
+                Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
                 break;
-			case DungeonType.LadderFinalArena:
-				Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+			case DungeonType.LADDER_ARENA:
+				Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;
             case DungeonType.BattleArena:
-                Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
             case DungeonType.TD:
-                Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
+                Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
                 break;
-            case DungeonType.GuildWar:
-                Send.SendMsg(SendType.TryOpenCombat, new Action(WindowManager.Instance.OpenRecordAndCloseAll<GuildPlunderPrepareWindow>));
+            case DungeonType.GuildWarPvpDungeon:
+                Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<GuildPlunderPrepareWindow>));
                 break;
-			case DungeonType.HonorArena:
-				Send.SendMsg(SendType.TryOpenCombat, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+			case DungeonType.HONOR_ARENA:
+				Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;
-            case DungeonType.PeakArena:
+            case DungeonType.Tournaments:
                 // The championship window opens once, through the resource bar's open callback,
                 // after the main window has opened.
-                Send.SendMsg(SendType.FingerGuess_TryShow, new Action(DefaultOpen.OpenMainWindow));
+                Send.SendMsg(SendType.Restrict, new Action(DefaultOpen.OpenMainWindow));
                 EventDelegate.Add(PlayerResourceBarWindow.instance.OnOpenCallBack, DefaultOpen.OpenChampionshipWindow, true);
                 break;
 			case DungeonType.Guild:
-				Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
+				Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
 				break;
 		    case DungeonType.BalanceArena:
-		        Send.SendMsg(SendType.FingerGuess_TryShow, new Action(WindowManager.Instance.OpenRecordAndCloseAll<BalanceArenaAttackWindow>));
+		        Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<BalanceArenaAttackWindow>));
 		        break;
 
         }
@@ -536,12 +535,12 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
         InitChestPoint();
         var tweener = uiPrefab.GetChildControl<TweenAlpha>("Container_OpenChest");
         EventDelegate.Add(tweener.onFinished, BeginSkyArenaAddGold, true);
-        if (SkyArenaMgr.Instance.result == ProtoEnum.TJArenaFightResult.tj_arena_pk_player_win)
+        if (SkyArenaMgr.Instance.result == core.ProtoEnum.TJArenaFightResult.tj_arena_pk_player_win)
         {
             UIWidgetEffect.BeginEffect(this, "UI_WinWindow", uiPrefab, true);
             SoundManager.instance.PlaySound("ui_fight_win");
         }
-        else if(SkyArenaMgr.Instance.result == ProtoEnum.TJArenaFightResult.tj_arena_pk_player_lose)
+        else if(SkyArenaMgr.Instance.result == core.ProtoEnum.TJArenaFightResult.tj_arena_pk_player_lose)
         {
             UIWidgetEffect.BeginEffect(this, "UI_FailWindow", uiPrefab, true);
             SoundManager.instance.PlaySound("ui_fight_lose");
@@ -1057,7 +1056,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		DoOpen();
 	}
 
-	public void OpenBalanceArena(ProtoEnum.FightResult _result, int _coin, int _score, BalanceOpponentType _type, int _curScore)
+	public void OpenBalanceArena(core.ProtoEnum.FightResult _result, int _coin, int _score, BalanceOpponentType _type, int _curScore)
     {
         for (int i = 0, imax = windowTweens.Length; i != imax; i++)
 		{
@@ -1090,7 +1089,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		}
 		
 
-	    var isSelfWin = ProtoEnum.FightResult.Win == _result;
+	    var isSelfWin = core.ProtoEnum.FightResult.Win == _result;
 		var tweeners = uiPrefab.GetChildControl<TweenAlpha>("BalanceArena");
 
 		EventDelegate.Add(tweeners.onFinished, BeginBalanceArenaAddReward, true);

@@ -243,7 +243,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
         honorDelaySendTime = 0;
         // This subscription is removed in OnClose, so the countdown only ticks while the window is
         // open.
-        OnTimeMsg.RegisterMsg(OnTimeMsgType.ActivityTime, RefreshTime);
+        OnTimeMsg.RegisterMsg(OnTimeMsgType.ONE_SECOND, RefreshTime);
     }
 
     protected override void OnPreClose()
@@ -255,7 +255,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
     protected override void OnClose()
     {
         base.OnClose();
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.ActivityTime, RefreshTime);
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.ONE_SECOND, RefreshTime);
     }
 
     public override void OnReturn()

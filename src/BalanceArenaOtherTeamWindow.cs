@@ -128,7 +128,7 @@ public class BalanceArenaOtherTeamWindow : BaseWindowWrapper<BalanceArenaOtherTe
             int grade = ArenaMgr.GetArenaGrade(data.ranking);
             rankGrade.text = ArenaMgr.ArenaGradeLabel[grade];
             // With no games played, 50 is shown instead of dividing by zero.
-            float winPre = (data.winTime + data.loseTime) == 0 ? 50 : (data.winTime / (data.winTime + data.loseTime)) * 100;
+            float winPre = (data.winTime + data.loseTime) == 0 ? 50 : data.winTime * 100 / (data.winTime + data.loseTime);
             lblWinPre.text = winPre + "%";
             // An empty server name falls back to a default label text.
             lblServer.text = Singleton<LoginMgr>.Instance.GetIdAndServerName(data.serverId).Equals(string.Empty) ? GameMessage.GetLang("balanceArenaDefaultServerName") : Singleton<LoginMgr>.Instance.GetIdAndServerName(data.serverId);

@@ -185,7 +185,7 @@ public class BaseDungeon {
 
 	protected IEnumerator DelayHandle(EventDelegate.Callback func, bool _win) {
 		yield return new WaitForSeconds(delayTime);
-		if (dungeonType == DungeonType.Main && _win) {
+		if (dungeonType == DungeonType.Normal && _win) {
 			WinMsg.SendMsg(WinMsgType.DungeonEndShow, Singleton<CombatMgr>.Instance.currentLevelID, func);
 		}
 		else {
@@ -210,15 +210,15 @@ public class BaseDungeon {
 		newCard.attack = (int)cardInfo.GetCardAtk(teamType);
 		newCard.defence = (int)cardInfo.GetCardDef(teamType);
 		newCard.maxHP = (int)cardInfo.GetCardHp(teamType);
-		newCard.critDmg = cardInfo.GetRuneAddition(BuffType.CRTDMG); 
+		newCard.critDmg = cardInfo.GetRuneAddition(BuffType.CritDamage); 
 		newCard.critLv = (int)cardInfo.GetCardCritLevel(teamType);
 		newCard.tenaLv = (int)cardInfo.GetCardTenacityLevel(teamType);
 		newCard.dodgeLv = (int)cardInfo.GetCardDodgeLevel(teamType);
 		newCard.hitLv = (int)cardInfo.GetCardHitLevel(teamType);
 		newCard.parryLv = (int)cardInfo.GetCardParryLevel(teamType);
 		newCard.peneLv = (int)cardInfo.GetCardPenetrateLevel(teamType);
-		newCard.finalDmg = cardInfo.GetEquipsAddition(BuffType.FINALDMG); 
-		newCard.finalDef = cardInfo.GetEquipsAddition(BuffType.FINALDEF);
+		newCard.finalDmg = cardInfo.GetEquipsAddition(BuffType.DamageBonus); 
+		newCard.finalDef = cardInfo.GetEquipsAddition(BuffType.DefenseBonus);
 		newCard.level = cardInfo.level;
 		newCard.refId = cardInfo.cardData.ID;
 		newCard.sId = cardInfo.sId;
@@ -316,7 +316,7 @@ public class BaseDungeon {
 		ActorProjectorMgr.HideAllGoldCoin();
 		ActorProjectorMgr.HideAllBlood();
 		ActorProjectorMgr.HideBossRing();
-		if (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType != DungeonType.Trial) {
+		if (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType != DungeonType.TrailDungeon) {
 			SoundManager.instance.StopMusic(true);
 		}
 

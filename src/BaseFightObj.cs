@@ -436,7 +436,7 @@ public class BaseFightObj
                 // This settle type lists extra skill ids in ExtraParameter, separated by ';'. Each
                 // id gets the same level as its parent skill. int.Parse throws on an empty or
                 // non-numeric entry.
-                if (refSkillInfo.SettleType == SettleType.SettleType_7)
+                if (refSkillInfo.SettleType == SettleType.ExtraSkillDamage)
                 {
                     string[] skills = refSkillInfo.ExtraParameter.Split(new char[] { ';' });
                     for (int j = 0; j < skills.Length; j++)
@@ -1039,7 +1039,7 @@ public class BaseFightObj
             Singleton<DungeonMgr>.Instance.CurDungeon.CheckDie(this);
         }
 
-        if (this.fightGroupType == FightGroupType.Mob
+        if (this.fightGroupType == FightGroupType.Defend
             && Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.Normal)
         {
             RefCard refCard = RefCard.GetCardData(cardId);
@@ -1193,7 +1193,7 @@ public class BaseFightObj
         {
             Send.SendMsg(SendType.ArenaSkillEffect, sid, PluginSingleton<GeneralDefine>.Instance.ArenaSkillCameraChange);
         }
-        else if (this.fightGroupType == FightGroupType.Player)
+        else if (this.fightGroupType == FightGroupType.Attack)
         {
             Send.SendMsg(SendType.ArenaSkillEffect, sid, PluginSingleton<GeneralDefine>.Instance.NormalSkillCameraChange);
         }

@@ -1006,7 +1006,7 @@ public partial class CardTeamWindow :BaseWindowWrapper<CardTeamWindow>
         }
         else
         {
-            if (gloryArenaType == GloryArenaType.Normal)
+            if (gloryArenaType == GloryArenaType.Honor)
             {
 
                 teamData.SaveTeamMembers(() =>
@@ -1014,7 +1014,7 @@ public partial class CardTeamWindow :BaseWindowWrapper<CardTeamWindow>
                     Singleton<HonorArenaMgr>.Instance.SendBeginGloryArenaFight(enemyInfo.serverId, enemyInfo.cid, enemyInfo.ranking);
                 }, false);
             }
-            else if (gloryArenaType == GloryArenaType.Lower)
+            else if (gloryArenaType == GloryArenaType.LowLevel)
             {
                 teamData.SaveTeamMembers(() =>
                 {

@@ -73,7 +73,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
     {
         if (toggleViewList[0].value)
         {
-            cardListView.ToggleCampType = CampType.All;
+            cardListView.ToggleCampType = CampType.Null;
         }
     }
 
@@ -81,7 +81,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
     {
         if (toggleViewList[1].value)
         {
-            cardListView.ToggleCampType = CampType.Camp1;
+            cardListView.ToggleCampType = CampType.GOD;
         }
     }
 
@@ -89,7 +89,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
     {
         if (toggleViewList[2].value)
         {
-            cardListView.ToggleCampType = CampType.Camp2;
+            cardListView.ToggleCampType = CampType.HUMAN;
         }
     }
 
@@ -97,7 +97,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
     {
         if (toggleViewList[3].value)
         {
-            cardListView.ToggleCampType = CampType.Camp3;
+            cardListView.ToggleCampType = CampType.VAMPIRE;
         }
     }
 
@@ -105,7 +105,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
     {
         if (toggleViewList[4].value)
         {
-            cardListView.ToggleCampType = CampType.Camp4;
+            cardListView.ToggleCampType = CampType.GRIFFIN;
         }
     }
 

@@ -514,7 +514,7 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
         // The format string takes the cleared level as its single argument.
         lblBestRecord.text = string.Format(GameMessage.GetLang("TheDreamLandLevel"), progressInfo.data.level);
         lblRank.text = progressInfo.data.rank.ToString();
-        activityTower.gameObject.SetActive(PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.Endless) != IconShowType.NotExist);
+        activityTower.gameObject.SetActive(PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.Endless) != IconShowType.eIST_No);
     }
     /// <summary>
     /// 刷新试练次数

@@ -159,7 +159,7 @@ public class ChatItem : UIGroup
     private void ClickInviteLabel()
     {
         // Invite links do nothing during a battle.
-        if (Singleton<StageMgr>.Instance.GameScene == GameStage.Battle)
+        if (Singleton<StageMgr>.Instance.GameScene == GameStage.Dungeon)
         {
             return;
         }

@@ -170,7 +170,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         {
             return;
         }
-        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.WorldBoss)
+        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_WORLD_BOSS)
         {
             return;
         }
@@ -524,14 +524,14 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
         switch (DungeonMgr.Instance.CurDungeon.dungeonType)
         {
-            case DungeonType.Tutorial:
+            case DungeonType.Normal:
                 lblTime.gameObject.SetActive(DungeonMgr.Instance.CurDungeon.battleType == BattleType.GuildBattle);
 
                 // 显示货币
                 containerGold.gameObject.SetActive(true);
                 btnChat.gameObject.SetActive(VersionMgr.Instance.openbattlechat);
                 break;
-            case DungeonType.TrialOfExp:
+            case DungeonType.TrailDungeon:
                 lblTime.gameObject.SetActive(true);
 
                 // 关于积分积累方式
@@ -539,7 +539,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 scoreGrowth.currentValue = 0;
                 scoreGrowth.targetValue = 0;
                 lblScore.text = "0";
-                if (DungeonMgr.Instance.CurDungeon.battleType == BattleType.TrialEnergy)
+                if (DungeonMgr.Instance.CurDungeon.battleType == BattleType.TrialGold)
                 {
                     // 显示货币
                     containerGold.gameObject.SetActive(true);
@@ -568,10 +568,10 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                         lblTime.gameObject.SetActive(false);
                         endlessHpProxy.Show(true);
                         break;
-                    case BattleType.Searching:
+                    case BattleType.SEARCH:
                         // In tower-entrance searching dungeons, the timer is hidden.
                         if (typeof (EndlessDungeon).IsAssignableFrom(DungeonMgr.Instance.CurDungeon.GetType())
-                            && ((EndlessDungeon) DungeonMgr.Instance.CurDungeon).entrance == TowerEntranceType.Tower)
+                            && ((EndlessDungeon) DungeonMgr.Instance.CurDungeon).entrance == TowerEntranceType.TE_HardChallenge)
                         {
                             lblTime.gameObject.SetActive(false);
                         }
@@ -584,7 +584,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 RefreshBossRank();
                 break;
 
-            case DungeonType.WorldBoss:
+            case DungeonType.DT_WORLD_BOSS:
                 damageRank.SetActive(true);
                 RefreshWorldBossRank();
                 btnOverFight.gameObject.SetActive(true);
@@ -595,13 +595,13 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 Singleton<WorldBossMgr>.Instance.Send_WorldBossDamageList();
                 break;
 
-            case DungeonType.TeachDungeon:
+            case DungeonType.Teach:
                 firstClick.gameObject.SetActive(true);
                 pauseButton.gameObject.SetActive(false);
                 tgeQuick.gameObject.SetActive(false);
                 break;
 
-            case DungeonType.ManualArena:
+            case DungeonType.MANUAL_ARENA:
                 manualArenaPorxy.Show(true);
                 pauseButton.gameObject.SetActive(false);
                 break;
@@ -611,7 +611,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 RefreshLimitTime(DungeonMgr.Instance.CurDungeon.limitTime);
                 break;
 
-            case DungeonType.GuildBattle:
+            case DungeonType.GuildDungeon:
                 pauseButton.gameObject.SetActive(false);
                 lblTime.gameObject.SetActive(true);
                 lblGuildDamage.text = "0";
@@ -621,7 +621,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 lblTime.gameObject.SetActive(true);
                 lblTime.text = string.Empty;
                 break;
-            case DungeonType.GuildPveDungeon:
+            case DungeonType.GuildWarPveDungeon:
                 pauseButton.gameObject.SetActive(false);
                 lblTime.gameObject.SetActive(true);
                 lblGuildWarTime.gameObject.SetActive(true);
@@ -647,7 +647,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 lblScore.text = "0";
                 lblScoreName.text = GameMessage.GetLang("TrailScore");
                 break;
-            case DungeonType.SearchDungeon:
+            case DungeonType.Search:
                 pgsSearchValue.gameObject.SetActive(true);
                 break;
         }
@@ -826,7 +826,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
         switch (DungeonMgr.Instance.CurDungeon.dungeonType)
         {
-            case DungeonType.Tutorial:
+            case DungeonType.Normal:
                 EventDelegate.Add(shade.onFinished, OpenFightWindow.Open, true);
                 EventDelegate.Add(OpenFightWindow.instance.OnCloseCallBack, CheckAutoStart, true);
                 break;
@@ -836,7 +836,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 autoCombat.gameObject.SetActive(false);
                 break;
 
-            case DungeonType.WorldBoss:
+            case DungeonType.DT_WORLD_BOSS:
                 Send.RegisterMsg(SendType.ShowBossDungeon, BossDungeonBegin);
                 autoCombat.gameObject.SetActive(false);
 
@@ -847,7 +847,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
                 break;
 
-            case DungeonType.TrialOfExp:
+            case DungeonType.TrailDungeon:
 
                 EventDelegate.Add(shade.onFinished, () =>
                 {
@@ -871,7 +871,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 }
                 break;
 
-            case DungeonType.TeachDungeon:
+            case DungeonType.Teach:
                 tgeQuick.gameObject.SetActive(false);
                 autoCombat.gameObject.SetActive(false);
                 EventDelegate.Add(shade.onFinished, () =>
@@ -880,7 +880,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 }, true);
                 break;
 
-            case DungeonType.ManualArena:
+            case DungeonType.MANUAL_ARENA:
                 EventDelegate.Add(OpenFightWindow.instance.OnCloseCallBack, () =>
                 {
                     Send.SendMsg(SendType.ManualArenaStartSearch);
@@ -896,11 +896,11 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 break;
 
             case DungeonType.GuardDungeon:
-            case DungeonType.SearchDungeon:
+            case DungeonType.Search:
                 EventDelegate.Add(shade.onFinished, OpenFightWindow.Open, true);
                 break;
 
-            case DungeonType.GuildBattle:    
+            case DungeonType.GuildDungeon:    
                 EventDelegate.Add(shade.onFinished, OpenFightWindow.Open, true);
                 // Guild battles always force auto battle and auto skill on once the opening window
                 // closes. ToggleAutoBattle is called only if auto battle is off, because it flips.
@@ -927,7 +927,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
                 }
                 break;
 
-            case DungeonType.GuildPveDungeon:
+            case DungeonType.GuildWarPveDungeon:
                 autoCombat.gameObject.SetActive(false);
                 foreach (GameObject go in attackReserveGoList)
                 {
@@ -1001,7 +1001,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         // In tutorials where auto battle has not been used, it flashes a guide ring on the auto
         // button after 2 seconds outside combat. This happens only when no guide is active and
         // reserve cards exist. Any other state resets the timer.
-        if (!inBattle && !isAutoBattle && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Tutorial && !GameGuideMgr.Instance.inGuideID && GameGuideMgr.Instance.ReserveCard.Count > 0)
+        if (!inBattle && !isAutoBattle && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && !GameGuideMgr.Instance.inGuideID && GameGuideMgr.Instance.ReserveCard.Count > 0)
         {
             waitTime += Time.deltaTime;
             if (waitTime >= 2 && !guideAutoBattle)
@@ -1032,7 +1032,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
     private void OnCreatPlayerView(object[] _objs)
     {
-        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.WorldBoss)
+        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_WORLD_BOSS)
         {
             return;
         }
@@ -1046,7 +1046,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         CardInfo card = (CardInfo)_objs[2];
 
         BaseFightObj obj = ObjectControlMgr.Instance.GetObject(sid);
-        if (obj.fightGroupType != FightGroupType.Player)
+        if (obj.fightGroupType != FightGroupType.Attack)
         {
             return;
         }
@@ -1201,8 +1201,8 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
     private void OnRefreshReserveView(object[] _objs)
     {
         if (DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.EndlessTower &&
-            DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.ManualArena &&
-            DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.GuildBattle &&
+            DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.MANUAL_ARENA &&
+            DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.GuildDungeon &&
             DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.ActivityBossDungeon &&
             DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.WorldCompetion &&
             DungeonMgr.Instance.CurDungeon.dungeonType != DungeonType.PartsCompetition)
@@ -1251,7 +1251,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
             // An integer division would give 0 or 1, so the cast to float is needed. With maxHp 0
             // this gives NaN or infinity.
             bossBlood.value = (float)curHP / maxHp;
-            if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.WorldBoss)
+            if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_WORLD_BOSS)
             {
                 // The World Boss shows a whole percentage with a floor of 1%, so a living boss
                 // never reads 0%. Example: 5 of 1000 HP gives 0.5, truncated to 0, shown as 1%.
@@ -1260,7 +1260,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
             else
             {
                 bossBloodValue.text = string.Format("{0}/{1}", curHP, maxHp);
-                if (typeof(EndlessDungeon).IsAssignableFrom(DungeonMgr.Instance.CurDungeon.GetType()) && ((EndlessDungeon)DungeonMgr.Instance.CurDungeon).entrance == TowerEntranceType.Tower)
+                if (typeof(EndlessDungeon).IsAssignableFrom(DungeonMgr.Instance.CurDungeon.GetType()) && ((EndlessDungeon)DungeonMgr.Instance.CurDungeon).entrance == TowerEntranceType.TE_HardChallenge)
                 {
                     // In tower-entrance endless dungeons, the boss HP is also written back to the
                     // dungeon on every change.
@@ -1343,7 +1343,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
             bossLevel.text = "Lv." + (CombatMgr.Instance.bossLevel == 0 ? data.CardLevel : CombatMgr.Instance.bossLevel);
             bossName.text = data.GetName();
             BaseFightObj obj = ObjectControlMgr.Instance.GetObject((int)_objs[0]);
-            if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.WorldBoss)
+            if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_WORLD_BOSS)
             {
                 bossBloodValue.text = (Mathf.Max(1, (int)((obj.CurHP / obj.MaxHP) * 100f))) + "%";
             }
@@ -1386,24 +1386,24 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
     {
         // TeachDungeon returns early, before the switch. Modes outside the listed cases, such as
         // Boss and WorldBoss, ignore the button.
-        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.TeachDungeon)
+        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Teach)
         {
             return;
         }
         switch (DungeonMgr.Instance.CurDungeon.dungeonType)
         {
-            case DungeonType.TeachDungeon:
+            case DungeonType.Teach:
                 return;
-            case DungeonType.ManualArena:
-            case DungeonType.TrialOfExp:
+            case DungeonType.MANUAL_ARENA:
+            case DungeonType.TrailDungeon:
             case DungeonType.EndlessTower:
             case DungeonType.GuardDungeon:
-            case DungeonType.GuildBattle:
+            case DungeonType.GuildDungeon:
             case DungeonType.ActivityBossDungeon:
             case DungeonType.WorldCompetion:
             case DungeonType.PartsCompetition:
-            case DungeonType.Tutorial:
-            case DungeonType.SearchDungeon:
+            case DungeonType.Normal:
+            case DungeonType.Search:
                 ToggleAutoBattle();
                 break;
         }
@@ -1415,7 +1415,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         {
             // Actors already casting an active skill keep their command queue. Only movement and
             // commands of other actors are reset when the mode switches.
-            if (obj.fightGroupType == FightGroupType.Player && obj.InAttack && obj.IsActiveSkill(obj.skillInfoMng.castSkillId))
+            if (obj.fightGroupType == FightGroupType.Attack && obj.InAttack && obj.IsActiveSkill(obj.skillInfoMng.castSkillId))
             {
                 UnityEngine.Debug.LogError("正在放大招 取消会出事哦");
             }
@@ -1462,8 +1462,8 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
             RefIcon.SetSprite(autoCombat, PluginSingleton<GeneralDefine>.Instance.AutoBattleOpenIcon);
         }
-        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Tutorial 
-            || DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.TrialOfExp)
+        if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal 
+            || DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.TrailDungeon)
         {
             ((NormalDungeon)DungeonMgr.Instance.CurDungeon).ShowArrow(!isAutoBattle && !((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.ai.inBattle);
         }
@@ -1498,22 +1498,22 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         }
         switch (DungeonMgr.Instance.CurDungeon.dungeonType)
         {
-            case DungeonType.Tutorial:
+            case DungeonType.Normal:
                 LevelProgressInfo lpInfo = LevelMgr.Instance.GetLevelProgress(CombatMgr.Instance.currentLevelID);
                 if (VersionMgr.Instance.vipopenautobattle)
                 {
                     return PlayerInforMgr.Instance.CheckConsumeVipLimit(GeneralDefine.Instance.VipOpenAutoBattleLevel, false) || (null != lpInfo);
                 }
                 return (null != lpInfo);
-            case DungeonType.ManualArena:
-            case DungeonType.TrialOfExp:
+            case DungeonType.MANUAL_ARENA:
+            case DungeonType.TrailDungeon:
             case DungeonType.EndlessTower:
             case DungeonType.GuardDungeon:
-            case DungeonType.GuildBattle:
+            case DungeonType.GuildDungeon:
             case DungeonType.ActivityBossDungeon:
             case DungeonType.WorldCompetion:
             case DungeonType.PartsCompetition:
-            case DungeonType.SearchDungeon:
+            case DungeonType.Search:
                 return true;
             default:
                 return false;
@@ -1785,7 +1785,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
         private void CastSkill()
         {
-            if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.WorldBoss ||
+            if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_WORLD_BOSS ||
                 !(DungeonMgr.Instance.CurDungeon.IsStart()))
             {
                 return;
@@ -1995,7 +1995,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         // Recording is hidden when it is turned off, unsupported or in teaching dungeons.
         // Otherwise exactly one of start and end shows.
         if (VersionMgr.Instance.GetCloseWeRec() || !VersionMgr.Instance.supportWeRec ||
-            DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.TeachDungeon)
+            DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Teach)
         {
             btnWeRecStart.gameObject.SetActive(false);
             btnWeRecEnd.gameObject.SetActive(false);
@@ -2244,10 +2244,10 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
     {
         switch (DungeonMgr.Instance.CurDungeon.dungeonType)
         {
-            case DungeonType.WorldBoss:
+            case DungeonType.DT_WORLD_BOSS:
                 (DungeonMgr.Instance.CurDungeon as WorldBossDungeon).OverFightHandle();
                 break;
-            case DungeonType.GuildPveDungeon:
+            case DungeonType.GuildWarPveDungeon:
                 (DungeonMgr.Instance.CurDungeon as GuildBattlePveDungeon).OverFightHandle();
                 break;
             default:

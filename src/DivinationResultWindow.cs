@@ -90,7 +90,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
     {
         base.OnPreOpen();
 
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.Draw_CardRsp, (int)DrawCardCmd.DRAW_CMD_DRAW_RANDOM_CARD_S, OnGetDrawCardResult);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)MessageCateory.Role, (int)DrawCardCmd.DRAW_CMD_DRAW_RANDOM_CARD_S, OnGetDrawCardResult);
 
         WinMsg.RegisterMsg(WinMsgType.ItemsChanged, OnUpdateItem);
         // Runs once on open so the cost label is right before any ItemsChanged message arrives.
@@ -105,7 +105,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.Draw_CardRsp, (int)DrawCardCmd.DRAW_CMD_DRAW_RANDOM_CARD_S, OnGetDrawCardResult);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)MessageCateory.Role, (int)DrawCardCmd.DRAW_CMD_DRAW_RANDOM_CARD_S, OnGetDrawCardResult);
         WinMsg.UnregisterMsg(WinMsgType.ItemsChanged, OnUpdateItem);
 
     }
@@ -157,7 +157,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
         int onceCost = Singleton<LotteryMgr>.Instance.once ? info.OneCost : info.TenCost;
         // Rebate discount is a percentage. Example: discount 80 on a cost of 300 gives 80 * 300 /
         // 100 = 240. Multiplying first keeps integer division from rounding to zero.
-        if (Singleton<LotteryMgr>.Instance.drawType == 1 && PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.DivinationRebate) != IconShowType.NotInTime)
+        if (Singleton<LotteryMgr>.Instance.drawType == 1 && PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.DivinationRebate) != IconShowType.eIST_No)
             onceCost = PluginSingleton<ActivityMgr>.Instance.divinationRebate.discount * onceCost / 100;
         // The magic rebate is applied only below 100, so a value of 100 or more leaves the full
         // cost.
@@ -352,7 +352,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
         }
         buttonAgain.gameObject.SetActive(_open);
         if (rebateTips != null)
-            rebateTips.SetActive(_open && Singleton<LotteryMgr>.Instance.drawType == 1 && PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.DivinationRebate) != IconShowType.NotInTime);
+            rebateTips.SetActive(_open && Singleton<LotteryMgr>.Instance.drawType == 1 && PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.DivinationRebate) != IconShowType.eIST_No);
         // The one-draw and ten-draw tips are exclusive, and both stay hidden while buttons are off
         // during the reveal.
         extraTipsOne.SetActive(_open && Singleton<LotteryMgr>.Instance.once);

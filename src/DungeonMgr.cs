@@ -123,7 +123,7 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 			}
 		}
 
-		if (fightGroupType == FightGroupType.ATTACKER) {
+		if (fightGroupType == FightGroupType.Attack) {
 			if (attackerDamageList.ContainsKey(sid)) {
 				// A repeated creation for the same sid is logged and skipped, so the first entry's
 				// totals stay in place.
@@ -173,7 +173,7 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 			// 加血不统计＝_＝
 			return;
 		}
-		if (obj.fightGroupType == FightGroupType.ATTACKER) {
+		if (obj.fightGroupType == FightGroupType.Attack) {
 			if (attackerDamageList.ContainsKey(_resultInfo.attackerSid))
 				attackerDamageList[_resultInfo.attackerSid].AddValue(_resultInfo.resultValue);
 		}
@@ -292,7 +292,7 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 			case DungeonType.DT_CONTEND_INSET:
 			case DungeonType.DT_CONTEND_REVENGE:
 			case DungeonType.DT_CONTEND_REVENGE_INSET:
-			case DungeonType.DT_PVP:
+			case DungeonType.Arena:
 			case DungeonType.DT_VIP_BFIGHT:
 			case DungeonType.DT_FRIEND:
 			case DungeonType.DT_IRONMAIDEN:

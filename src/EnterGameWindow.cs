@@ -166,7 +166,7 @@ public class EnterGameWindow : BaseWindowWrapper<EnterGameWindow>
             loading.SetActive(true);
             //游戏Tips刷新
             OnUpdateLoadingText();
-            OnTimeMsg.RegisterMsg(OnTimeMsgType.PerSecondsTimer, OnUpdateLoadingText);
+            OnTimeMsg.RegisterMsg(OnTimeMsgType.ONE_SECOND, OnUpdateLoadingText);
             UIWidgetEffect.BeginEffect(this, "UI_loading", thumb, true);
             loading.text = GameMessage.GetLang("LoadingRes");
         }
@@ -190,7 +190,7 @@ public class EnterGameWindow : BaseWindowWrapper<EnterGameWindow>
             loading.SetActive(true);
             //游戏Tips刷新
             OnUpdateLoadingText();
-            OnTimeMsg.RegisterMsg(OnTimeMsgType.PerSecondsTimer, OnUpdateLoadingText);
+            OnTimeMsg.RegisterMsg(OnTimeMsgType.ONE_SECOND, OnUpdateLoadingText);
             UIWidgetEffect.BeginEffect(this, "UI_loading", thumb, true);
             loading.text = GameMessage.GetLang("FirstLoadingRes");
         }
@@ -442,7 +442,7 @@ public class EnterGameWindow : BaseWindowWrapper<EnterGameWindow>
         tips.SetActive(false);
         checking.SetActive(false);
         loading.SetActive(false);
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.PerSecondsTimer, OnUpdateLoadingText);
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.ONE_SECOND, OnUpdateLoadingText);
         processGroup.SetActive(false);
         UIWidgetEffect.StopEffect(thumb);
         DoOpen();

@@ -267,7 +267,7 @@ public class Game : Singleton<Game>
             PluginSingleton<HallowMgr>.Instance.Send_C2001_HallowProgressList();
 
             // Tower info is requested only when the activity icon is not set to hidden.
-            if (PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.mofa) != IconShowType.ShowFalse)
+            if (PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.mofa) != IconShowType.eIST_No)
             {
                 Singleton<ActivityTowerMgr>.Instance.Send_QueryTowerInfo();              //魔法塔信息
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using CrystalNetClient;
 
 //游戏登录界面
 public class GameLoginWindow : BaseWindowWrapper<GameLoginWindow>

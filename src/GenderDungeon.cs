@@ -173,7 +173,7 @@ public class GenderDungeon : EndlessDungeon
 
         // FromActivityTower reads EndlessLevelMgr, and every other entrance reads
         // ActivityTowerMgr. Each buff is added at level 1.
-        if (entrance == TowerEntranceType.FromActivityTower)
+        if (entrance == TowerEntranceType.ACTIVITY)
         {
             foreach (var item in PluginSingleton<EndlessLevelMgr>.Instance.progressInfo.buffIds)
             {

@@ -174,11 +174,6 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
         GameSettings.Apply(this, "GeneralDefine");
     }
 
-    public static GeneralDefine instance
-    {
-        get { return Instance; }
-    }
-
     /// <summary>
     /// A rank as shown in ranking lists: the number, or the "no rank" text for 0 and less.
     /// </summary>

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using core;
 using UnityEngine;
+using core.ProtoEnum;
 
 /// <summary>
 /// 公会战PVE副本

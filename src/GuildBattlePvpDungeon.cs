@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using core;
 using UnityEngine;
+using core.ProtoEnum;
 
 /// <summary>
 /// 公会战PVP副本
@@ -202,7 +203,7 @@ public class GuildBattlePvpDungeon : ArenaDungeon
     protected override void BattleCreatHandle(PlayerFightObj fightObj)
     {
         TDMineInfo.tdCardInfo info = null;
-        if (fightObj.fightGroupType == FightGroupType.TEAM1)
+        if (fightObj.fightGroupType == FightGroupType.Attack)
         {
             PluginSingleton<GuildWarMgr>.Instance.teamHpList.TryGetValue(fightObj.cardInfo.sId, out info);
         }
@@ -231,7 +232,7 @@ public class GuildBattlePvpDungeon : ArenaDungeon
 
     protected override void VictoryHandle()
     {
-        Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.TEAM1;
+        Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.Attack;
         DelSummon();
 
         // portal is null when isEndlessBoss skipped CreatPortal.

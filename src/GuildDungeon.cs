@@ -209,7 +209,7 @@ public class GuildDungeon : NormalDungeon
         // the boss counts.
         if (attackFightObj == null || defenceFightObj == null)
             return;
-        if (attackFightObj.fightGroupType != FightGroupType.TEAM1)
+        if (attackFightObj.fightGroupType != FightGroupType.Attack)
             return;
         if (defenceFightObj.roleType != RoleType.Mob)
             return;
@@ -291,7 +291,7 @@ public class GuildDungeon : NormalDungeon
         // If this player is the one removed from the guild, the main window opens next.
         if (data.cid == info.id)
         {
-            Send.SendMsg(SendType.WindowNextOpenWindow, new System.Action(DefaultOpen.OpenMainWindow));
+            Send.SendMsg(SendType.Restrict, new System.Action(DefaultOpen.OpenMainWindow));
         }
     }
     public override void Process()

@@ -50,7 +50,7 @@ public class GuildFinalPvpDungeon : ArenaDungeon
         GuildBattlefield tfGuild = BaseWindowWrapper<GuildWarFinalWindow>.instance.battlefieldInfo;
         // Attackers get the local guild's bonuses, and defenders get the other guild's, chosen by
         // the inverted comparison below.
-        if (fightObj.fightGroupType == FightGroupType.ATTACK) {
+        if (fightObj.fightGroupType == FightGroupType.Attack) {
             GuildBattleInfo my_info = (tfGuild.attackGuild.guildId == GuildMgr.Instance.longGuildId ? tfGuild.attackGuild : tfGuild.defendGuild);
             int post_x_percent = my_info.GetMultiCountLevel();
             if (post_x_percent > 0) {
@@ -84,7 +84,7 @@ public class GuildFinalPvpDungeon : ArenaDungeon
     {
         base.CheckDie(dieObj);
         //敌人阵亡
-        if (dieObj.fightGroupType == FightGroupType.DEFEND && dieObj.roleType == RoleType.CHARACTER)
+        if (dieObj.fightGroupType == FightGroupType.Defend && dieObj.roleType == RoleType.Player)
         {
             killNum++;
         }

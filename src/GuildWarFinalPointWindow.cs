@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using CrystalNetClient;
 
 /// <summary>
 /// 获取积分界面

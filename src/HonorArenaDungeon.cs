@@ -23,12 +23,12 @@ public class HonorArenaDungeon : ArenaDungeon
         Send.UnregisterMsg(SendType.BEGIN_FIGHT, OnBeginFight);
         if (ArenaCombatMgr.Instance.winnerCid == PlayerInforMgr.Instance.playerInfo.id && ArenaCombatMgr.Instance.winnerServerId == LoginMgr.Instance.selectServer)
         {
-            ArenaCombatMgr.Instance.Winner = FightGroupType.ATTACK;
+            ArenaCombatMgr.Instance.Winner = FightGroupType.Attack;
             ArenaCombatMgr.Instance.SendHonorArenaResult(0, checks);
         }
         else
         {
-            ArenaCombatMgr.Instance.Winner = FightGroupType.DEFEND;
+            ArenaCombatMgr.Instance.Winner = FightGroupType.Defend;
 
             // A time-out is reported as a draw (2) only in the final stage; otherwise it counts as
             // a loss (1).

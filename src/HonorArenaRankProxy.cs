@@ -58,8 +58,8 @@ public class HonorArenaRankProxy : UIGroup
 
         // Marks the row of the contestant this player has backed, matched on both server id and
         // cid.
-        playerGroup.signSelf.gameObject.SetActive(_info.serverId == HonorArenaMgr.instance.investPlayerInfo.serverId
-            && _info.cid == HonorArenaMgr.instance.investPlayerInfo.cid);
+        playerGroup.signSelf.gameObject.SetActive(_info.serverId == HonorArenaMgr.Instance.investPlayerInfo.serverId
+            && _info.cid == HonorArenaMgr.Instance.investPlayerInfo.cid);
 
         lblBattleScore.text = RefLanguage.GetLang("$Win_TeamInfo_Power") + info.fightPower.ToString();
         isCur = _isCur;
@@ -94,12 +94,12 @@ public class HonorArenaRankProxy : UIGroup
     /// </summary>
     void ClickHandle()
     {
-        if (HonorArenaMgr.instance.arenaInfo == null)
+        if (HonorArenaMgr.Instance.arenaInfo == null)
         {
             return;
         }
 
-        if (HonorArenaMgr.instance.arenaInfo.status == GloryArenaStatus.FinalStat)
+        if (HonorArenaMgr.Instance.arenaInfo.status == GloryArenaStatus.FinalStat)
         {
             return;
         }
@@ -113,13 +113,13 @@ public class HonorArenaRankProxy : UIGroup
 
     public void RefreshButtonState()
     {
-        int restSeconds = (int)HonorArenaMgr.instance.investTime.Subtract(VersionMgr.instance.serverNow).TotalSeconds;
+        int restSeconds = (int)HonorArenaMgr.Instance.investTime.Subtract(VersionMgr.Instance.serverNow).TotalSeconds;
         // Voting needs the current season tab, no contestant backed yet, and time left before
         // voting closes.
-        btnVote.isEnabled = isCur && HonorArenaMgr.instance.investPlayerInfo.cid == 0 && restSeconds > 0;
+        btnVote.isEnabled = isCur && HonorArenaMgr.Instance.investPlayerInfo.cid == 0 && restSeconds > 0;
 
         // Liking needs the current season tab and at least one like left today.
-        btnPraise.isEnabled = isCur && HonorArenaMgr.instance.todayPariseTime > 0;
+        btnPraise.isEnabled = isCur && HonorArenaMgr.Instance.todayPariseTime > 0;
 
         // The masks grey out whichever button is disabled.
         sptVoteMask.gameObject.SetActive(!btnVote.isEnabled);
@@ -128,7 +128,7 @@ public class HonorArenaRankProxy : UIGroup
 
     void OnPraiseClick()
     {
-        HonorArenaMgr.instance.SendGloryArenaLike(info.serverId, info.cid);
+        HonorArenaMgr.Instance.SendGloryArenaLike(info.serverId, info.cid);
     }
 
     void OnVoteClick()

@@ -62,22 +62,22 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
         base.OnPreOpen();
         // Handlers are registered on pre-open and removed on pre-close in matching pairs, so
         // replies reaching a closed window are not handled.
-        ProtolHandler.instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.GetGloryArenaRankList, GetGloryArenaRankList, false);
-        ProtolHandler.instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaLike, GloryArenaLike, false);
-        ProtolHandler.instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaInvest, GloryArenaInvest, false);
-        ProtolHandler.instance.RegisterHandler((int)EGameType_Level_Low.Activity, (int)EActivityMsg_Level_Low.GloryArenaRankList, S1920_LowGloryArena_GloryArenaRankList, false);
+        ProtolHandler.Instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.GetGloryArenaRankList, GetGloryArenaRankList, false);
+        ProtolHandler.Instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaLike, GloryArenaLike, false);
+        ProtolHandler.Instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaInvest, GloryArenaInvest, false);
+        ProtolHandler.Instance.RegisterHandler((int)EGameType_Level_Low.Activity, (int)EActivityMsg_Level_Low.GloryArenaRankList, S1920_LowGloryArena_GloryArenaRankList, false);
         // Ticks every second to count down the remaining voting time in the tip label.
-        OnTimeMsg.RegisterMsg(OnTimeMsgType.OneSecond, RefreshRestTime);
+        OnTimeMsg.RegisterMsg(OnTimeMsgType.ONE_SECOND, RefreshRestTime);
     }
 
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        ProtolHandler.instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.GetGloryArenaRankList, GetGloryArenaRankList);
-        ProtolHandler.instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaLike, GloryArenaLike);
-        ProtolHandler.instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaInvest, GloryArenaInvest);
-        ProtolHandler.instance.UnregisterHandler((int)EGameType_Level_Low.Activity, (int)EActivityMsg_Level_Low.GloryArenaRankList, S1920_LowGloryArena_GloryArenaRankList);
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.OneSecond, RefreshRestTime);
+        ProtolHandler.Instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.GetGloryArenaRankList, GetGloryArenaRankList);
+        ProtolHandler.Instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaLike, GloryArenaLike);
+        ProtolHandler.Instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.GloryArenaInvest, GloryArenaInvest);
+        ProtolHandler.Instance.UnregisterHandler((int)EGameType_Level_Low.Activity, (int)EActivityMsg_Level_Low.GloryArenaRankList, S1920_LowGloryArena_GloryArenaRankList);
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.ONE_SECOND, RefreshRestTime);
     }
 
     protected override void OnOpen()
@@ -98,11 +98,11 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
     {
         if (gloryArenaType == (int)GloryArenaType.Honor)
         {
-            HonorArenaMgr.instance.SendGetGloryArenaRankList();
+            HonorArenaMgr.Instance.SendGetGloryArenaRankList();
         }
         else if (gloryArenaType == (int)GloryArenaType.LowLevel)
         {
-            HonorArenaMgr.instance.Send_C1920_LowGloryArena_GetRankList();
+            HonorArenaMgr.Instance.Send_C1920_LowGloryArena_GetRankList();
         }
 
         DoOpen();
@@ -112,30 +112,30 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
     {
         // The tip and the backed player panel take turns: a cid of 0 means no contestant has been
         // backed yet.
-        lblPariseTip.gameObject.SetActive(HonorArenaMgr.instance.investPlayerInfo.cid == 0);
-        widgetInvestPlayer.gameObject.SetActive(!(HonorArenaMgr.instance.investPlayerInfo.cid == 0));
+        lblPariseTip.gameObject.SetActive(HonorArenaMgr.Instance.investPlayerInfo.cid == 0);
+        widgetInvestPlayer.gameObject.SetActive(!(HonorArenaMgr.Instance.investPlayerInfo.cid == 0));
 
         RefreshPraiseTime();
         RefreshRestTime();
 
         // With nothing backed, the player group and its labels are left as they were, hidden.
-        if (HonorArenaMgr.instance.investPlayerInfo.cid == 0)
+        if (HonorArenaMgr.Instance.investPlayerInfo.cid == 0)
         {
             return;
         }
 
-        playerGroup.SetGroupValue(HonorArenaMgr.instance.investPlayerInfo);
+        playerGroup.SetGroupValue(HonorArenaMgr.Instance.investPlayerInfo);
         // Clears the click handler so tapping the backed player's portrait does nothing here.
         playerGroup.groupButton.onClick.Clear();
 
-        lblRank.text = RefLanguage.GetLang("$Win_Activity_FristLevel_Rank2") + HonorArenaMgr.instance.investPlayerInfo.ranking;
-        lblBattleScore.text =RefLanguage.GetLang("$Win_CardTips_Power") + HonorArenaMgr.instance.investPlayerInfo.fightPower.ToString();
-        lblReward.text = RefLanguage.GetLang("HonorAreanRankReward") + HonorArenaMgr.instance.investReward;
+        lblRank.text = RefLanguage.GetLang("$Win_Activity_FristLevel_Rank2") + HonorArenaMgr.Instance.investPlayerInfo.ranking;
+        lblBattleScore.text =RefLanguage.GetLang("$Win_CardTips_Power") + HonorArenaMgr.Instance.investPlayerInfo.fightPower.ToString();
+        lblReward.text = RefLanguage.GetLang("HonorAreanRankReward") + HonorArenaMgr.Instance.investReward;
     }
 
     void RefreshPraiseTime()
     {
-        if (!HonorArenaMgr.instance.NowBegin())
+        if (!HonorArenaMgr.Instance.NowBegin())
         {
             lblTodayPariseTime.text = string.Empty;
             return;
@@ -144,8 +144,8 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
         // When no likes are left today, the count is prefixed with the red colour tag.
         lblTodayPariseTime.text
             = string.Format(RefLanguage.GetLang("HonorArenaTodayPariseTime"),
-            (HonorArenaMgr.instance.todayPariseTime == 0 ? GeneralDefine.instance.RedColor : string.Empty)
-            + HonorArenaMgr.instance.todayPariseTime);
+            (HonorArenaMgr.Instance.todayPariseTime == 0 ? GeneralDefine.Instance.RedColor : string.Empty)
+            + HonorArenaMgr.Instance.todayPariseTime);
     }
 
     void RefreshRestTime(params object[] _objs)
@@ -157,7 +157,7 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
             return;
         }
 
-        if (!HonorArenaMgr.instance.NowBegin())
+        if (!HonorArenaMgr.Instance.NowBegin())
         {
             lblPariseTip.text = RefLanguage.GetLang("HonorVoteWait");
             return;
@@ -165,7 +165,7 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
 
         // Whole seconds left until voting closes, measured on server time; zero or less means
         // voting has ended.
-        int restSeconds = (int)HonorArenaMgr.instance.investTime.Subtract(VersionMgr.instance.serverNow).TotalSeconds;
+        int restSeconds = (int)HonorArenaMgr.Instance.investTime.Subtract(VersionMgr.Instance.serverNow).TotalSeconds;
 
         if (restSeconds <= 0)
         {
@@ -181,8 +181,8 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
     /// <summary>
     /// Defaults to the honour lists; the low-level reply handler swaps them for the lower lists.
     /// </summary>
-    List<ArenaOpponentInfo> curList = HonorArenaMgr.instance.curRankList;
-    List<ArenaOpponentInfo> lastList = HonorArenaMgr.instance.lastRankList;
+    List<ArenaOpponentInfo> curList = HonorArenaMgr.Instance.curRankList;
+    List<ArenaOpponentInfo> lastList = HonorArenaMgr.Instance.lastRankList;
     /// <summary>
     /// Static so that row proxies can read which tab is showing without holding a reference to the
     /// window.
@@ -193,15 +193,15 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
         // The static flag keeps the tab choice, but the list view's flag is also cleared when the
         // season has not begun, which disables the buttons.
         isCurInfo = isCur;
-        isCur = isCur && HonorArenaMgr.instance.NowBegin();
+        isCur = isCur && HonorArenaMgr.Instance.NowBegin();
         rankListView.RefreshListView(list, isCur);
     }
 
     void GetGloryArenaRankList(NetworkPacket _msg)
     {
         // Fetched again on each reply, in case the manager has replaced the list instances.
-        curList = HonorArenaMgr.instance.curRankList;
-        lastList = HonorArenaMgr.instance.lastRankList;
+        curList = HonorArenaMgr.Instance.curRankList;
+        lastList = HonorArenaMgr.Instance.lastRankList;
 
         // The list for whichever tab is selected is rebuilt.
         if (tgeLast.value != false)
@@ -248,8 +248,8 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
     {
         // Low-level arena replies point both tabs at the lower lists; later honour replies point
         // them back.
-        curList = HonorArenaMgr.instance.curLowerRankList;
-        lastList = HonorArenaMgr.instance.lastLowerRankList;
+        curList = HonorArenaMgr.Instance.curLowerRankList;
+        lastList = HonorArenaMgr.Instance.lastLowerRankList;
 
         if (tgeLast.value != false)
         {

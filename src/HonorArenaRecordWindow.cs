@@ -32,13 +32,13 @@ public class HonorArenaRecordWindow : BaseWindowWrapper<HonorArenaRecordWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        ProtolHandler.instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.ReadGloryArenaFightReview, ReadGloryArenaFightReview, false);
+        ProtolHandler.Instance.RegisterHandler((int)EGameType.Activity, (int)EActivityMsg.ReadGloryArenaFightReview, ReadGloryArenaFightReview, false);
     }
 
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        ProtolHandler.instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.ReadGloryArenaFightReview, ReadGloryArenaFightReview);
+        ProtolHandler.Instance.UnregisterHandler((int)EGameType.Activity, (int)EActivityMsg.ReadGloryArenaFightReview, ReadGloryArenaFightReview);
     }
 
     protected override void OnOpen()
@@ -50,7 +50,7 @@ public class HonorArenaRecordWindow : BaseWindowWrapper<HonorArenaRecordWindow>
     void RefreshRecordList()
     {
         // The list is capped at ten rows whatever the manager holds.
-        int recordCount = Mathf.Min(10, HonorArenaMgr.instance.recordList.Count);
+        int recordCount = Mathf.Min(10, HonorArenaMgr.Instance.recordList.Count);
         // Adds rows only; rows made earlier are kept and reused.
         for (int dataIndex = recordList.Count; dataIndex < recordCount; ++dataIndex)
         {
@@ -59,12 +59,12 @@ public class HonorArenaRecordWindow : BaseWindowWrapper<HonorArenaRecordWindow>
 
         for (int groupIndex = 0; groupIndex != recordCount; ++groupIndex)
         {
-            recordList[groupIndex].SetGroupValue(HonorArenaMgr.instance.recordList[groupIndex]);
+            recordList[groupIndex].SetGroupValue(HonorArenaMgr.Instance.recordList[groupIndex]);
         }
 
         // Rows beyond the data are hidden. This starts at the full data count and not at the cap,
         // so with more than ten records nothing needs hiding.
-        for (int groupIndex = HonorArenaMgr.instance.recordList.Count; groupIndex < recordList.Count; ++groupIndex)
+        for (int groupIndex = HonorArenaMgr.Instance.recordList.Count; groupIndex < recordList.Count; ++groupIndex)
         {
             recordList[groupIndex].SetGroupValue(null);
         }

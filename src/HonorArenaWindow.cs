@@ -118,7 +118,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
         // triggers the same full refresh.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(25, 33, GetGloryArenaPlayerInfo);
         // Called once per second to tick the cooldown and fight recovery labels.
-        OnTimeMsg.RegisterMsg(OnTimeMsgType.Second, RefreshRestTime);
+        OnTimeMsg.RegisterMsg(OnTimeMsgType.ONE_SECOND, RefreshRestTime);
     }
     //一连串的取消注册
     protected override void OnPreClose()
@@ -131,7 +131,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(23, 14, ResetGloryArenaFightCD);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 8, OnGetCardTeam);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(25, 33, GetGloryArenaPlayerInfo);
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, RefreshRestTime);
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.ONE_SECOND, RefreshRestTime);
     }
 
     protected override void OnOpen()

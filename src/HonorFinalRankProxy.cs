@@ -65,7 +65,7 @@ public class HonorFinalRankProxy : UIGroup
         lblLoseNum.text = _info.loseTime.ToString();
         lblDrawNum.text = _info.drawTime.ToString();
         //结算界面获得的积分
-        lblScore.text = string.Format(RefLanguage.GetLang("HonorArenaScore"), _info.winTime * GeneralDefine.instance.GloryArena_FinalWinScore + _info.drawTime * GeneralDefine.instance.GloryArena_FinalDrawScore + _info.loseTime * GeneralDefine.instance.GloryArena_FinalLoseScore);
+        lblScore.text = string.Format(RefLanguage.GetLang("HonorArenaScore"), _info.winTime * GeneralDefine.Instance.GloryArena_FinalWinScore + _info.drawTime * GeneralDefine.Instance.GloryArena_FinalDrawScore + _info.loseTime * GeneralDefine.Instance.GloryArena_FinalLoseScore);
         // All result backgrounds are reset first, because the row may have shown another entry
         // before.
         winBgGo.SetActive(false);
@@ -100,17 +100,17 @@ public class HonorFinalRankProxy : UIGroup
     {
         // Shows the tips from cached data when it is there; otherwise queries and retries once the
         // reply comes in.
-        CardTeamData cardTeamData = OtherPlayerMgr.instance.GetCardTeamData(info.serverId, info.cid, TeamType.Defense_Arena, true);
-        ArenaInfo arenaInfo = OtherPlayerMgr.instance.GetArenaInfo(info.serverId, info.cid);
+        CardTeamData cardTeamData = OtherPlayerMgr.Instance.GetCardTeamData(info.serverId, info.cid, TeamType.Defense_Arena, true);
+        ArenaInfo arenaInfo = OtherPlayerMgr.Instance.GetArenaInfo(info.serverId, info.cid);
         if (cardTeamData != null && arenaInfo != null)
         {
             TeamToolTips.instance.ShowTeamTips(playerGroup.parent, UIWidget.Pivot.Top, cardTeamData, arenaInfo, false);
         }
         else
         {
-            OtherPlayerMgr.instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Defense_Arena);
+            OtherPlayerMgr.Instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Defense_Arena);
             // The one-shot callback re-enters this method once the info arrives.
-            EventDelegate.Add(OtherPlayerMgr.instance.GetPlayerInfoCall, ViewOpponentTeam, true);
+            EventDelegate.Add(OtherPlayerMgr.Instance.GetPlayerInfoCall, ViewOpponentTeam, true);
         }
     }
 
@@ -118,7 +118,7 @@ public class HonorFinalRankProxy : UIGroup
     {
         TeamToolTips.instance.HideToolTips();
         // Removes the pending retry so a release before the reply does not pop the tips up later.
-        EventDelegate.Remove(OtherPlayerMgr.instance.GetPlayerInfoCall, ViewOpponentTeam);
+        EventDelegate.Remove(OtherPlayerMgr.Instance.GetPlayerInfoCall, ViewOpponentTeam);
     }
 
     /// <summary>
@@ -139,16 +139,16 @@ public class HonorFinalRankProxy : UIGroup
     {
         // The same fetch-then-retry pattern as ViewOpponentTeam; the team window needs the
         // opponent's defence team.
-        var opponentInfo = OtherPlayerMgr.instance.GetCardTeamData(info.serverId, info.cid, TeamType.Defense_Arena, true);
+        var opponentInfo = OtherPlayerMgr.Instance.GetCardTeamData(info.serverId, info.cid, TeamType.Defense_Arena, true);
         if (opponentInfo != null)
         {
-            CardTeamWindow.instance.gloryArenaType = (GloryArenaType)HonorArenaMgr.instance.arenaInfo.arenaType;
+            CardTeamWindow.instance.gloryArenaType = (GloryArenaType)HonorArenaMgr.Instance.arenaInfo.arenaType;
             CardTeamWindow.instance.OpenTeamWindow(TeamType.Arena, opponentInfo, info);
         }
         else
         {
-            OtherPlayerMgr.instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Defense_Arena);
-            EventDelegate.Add(OtherPlayerMgr.instance.GetPlayerInfoCall, TryOpenTeamWindow, true);
+            OtherPlayerMgr.Instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Defense_Arena);
+            EventDelegate.Add(OtherPlayerMgr.Instance.GetPlayerInfoCall, TryOpenTeamWindow, true);
         }
     }
 }

@@ -42,11 +42,11 @@ public class HonourRecordProxy : UIGroup
 
         parent.SetActive(true);
 
-        recordTime.text = TimeUtil.TimeStampToMaxDesc((int)_record.saveTime, VersionMgr.instance.serverNow);
+        recordTime.text = TimeUtil.TimeStampToMaxDesc((int)_record.saveTime, VersionMgr.Instance.serverNow);
 
         // In the final stage the gain is fixed per result, and only for attacks (fightType 0);
         // defences show +0.
-        if (HonorArenaMgr.instance.isFinalState)
+        if (HonorArenaMgr.Instance.isFinalState)
         {
             int delta = 0;
             if (_record.fightType == 0)
@@ -54,13 +54,13 @@ public class HonourRecordProxy : UIGroup
                 switch (_record.result)
                 {
                     case 0:
-                        delta = GeneralDefine.instance.GloryArena_FinalWinScore;
+                        delta = GeneralDefine.Instance.GloryArena_FinalWinScore;
                         break;
                     case 1:
-                        delta = GeneralDefine.instance.GloryArena_FinalLoseScore;
+                        delta = GeneralDefine.Instance.GloryArena_FinalLoseScore;
                         break;
                     case 2:
-                        delta = GeneralDefine.instance.GloryArena_FinalDrawScore;
+                        delta = GeneralDefine.Instance.GloryArena_FinalDrawScore;
                         break;
                 }
             }
@@ -91,6 +91,6 @@ public class HonourRecordProxy : UIGroup
 
     void OnReviewClick()
     {
-        HonorArenaMgr.instance.SendReadGloryArenaFightReview(record.sideInfo.serverId, record.sideInfo.cid, fightId);
+        HonorArenaMgr.Instance.SendReadGloryArenaFightReview(record.sideInfo.serverId, record.sideInfo.cid, fightId);
     }
 }

@@ -27,12 +27,12 @@ public class LadderArenaDungeon : ArenaDungeon
         // Player id and server must both match the recorded winner for a win.
         if (ArenaCombatMgr.Instance.winnerCid == PlayerInforMgr.Instance.playerInfo.id && ArenaCombatMgr.Instance.winnerServerId == LoginMgr.Instance.selectServer)
         {
-            ArenaCombatMgr.Instance.Winner = FightGroupType.ATTACK;
+            ArenaCombatMgr.Instance.Winner = FightGroupType.Attack;
             ArenaCombatMgr.Instance.SendLadderArenaResult(FightResult.WIN, checks);
         }
         else
         {
-            ArenaCombatMgr.Instance.Winner = FightGroupType.DEFEND;
+            ArenaCombatMgr.Instance.Winner = FightGroupType.Defend;
             ArenaCombatMgr.Instance.SendLadderArenaResult(FightResult.LOSE, checks);
         }
     }

@@ -10,7 +10,7 @@ public class Launch : UnityEngine.MonoBehaviour
 	public bool unitTest = false;
 
     public static Launch inst = null;
-	public GameStage firstStage = GameStage.SL_Login;
+	public GameStage firstStage = GameStage.LoginScreen;
 	
 	public static List<EventDelegate> OnClickReturn = new List<EventDelegate>();
 	private bool isKrGuildWarQueueSend = false;

@@ -154,7 +154,7 @@ public class LevelUpWindow : BaseWindowWrapper<LevelUpWindow>
 		// Dropping close callbacks first keeps them from running when leaving through an unlocked
 		// feature.
 		OnCloseCallBack.Clear();
-		if (Singleton<StageMgr>.Instance.GameScene == GameStage.Battle)
+		if (Singleton<StageMgr>.Instance.GameScene == GameStage.Dungeon)
 		{
 			Send.SendMsg(SendType.QuitPlayVideo, new Action(DefaultOpen.OpenMainWindow));
 		}

@@ -238,8 +238,8 @@ public class LoginMgr : Singleton<LoginMgr>
             Launch.session.Send(make_C0153_DebugLogin.Make(DebugNet.Force_UserName, DebugNet.Force_Pid, DebugNet.Force_LoginPsw, string.Empty));
         }, true);
         Launch.session.domainName = Force_ServerIP;
-        Launch.session.port = Force_ServerPort;
-        Launch.session.Connect(Force_ServerIP, Force_ServerPort);
+        Launch.session.port = int.Parse(Force_ServerPort);
+        Launch.session.Connect(Force_ServerIP, int.Parse(Force_ServerPort));
 
         // 完成消息
         selectServer = _id;
@@ -602,7 +602,7 @@ public class LoginMgr : Singleton<LoginMgr>
             last.AddRange(serverIdList);
         }
 
-        if (StageMgr.Instance.GameScene == GameStage.LOGIN && last.Count >= 1)
+        if (StageMgr.Instance.GameScene == GameStage.LoginScreen && last.Count >= 1)
         {
             // This only runs on the login stage, where the login window instance is expected to be
             // open.
@@ -725,7 +725,7 @@ public class LoginMgr : Singleton<LoginMgr>
         Send_RequireEnterGame(userName, userId, sessionCode,
             PluginSingleton<ThirdPlatformMgr>.Instance.loginedDeviceID,
             SystemInfo.operatingSystem, PluginSingleton<ThirdPlatformMgr>.Instance.GetCurThirdPlatformType().ToString(),
-            Config.GetConfig("Config").version, PluginSingleton<ThirdPlatformMgr>.Instance.GetDeviceName());
+            PluginSingleton<VersionMgr>.Instance.version, PluginSingleton<ThirdPlatformMgr>.Instance.GetDeviceName());
     }
 
     /// <summary>

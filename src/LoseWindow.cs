@@ -210,13 +210,13 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow>
         // retry, and unknown types only log.
         switch (Singleton<CombatMgr>.Instance.dungeonType)
         {
-            case DungeonType.exp:
+            case DungeonType.TrailDungeon:
                 Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
             case DungeonType.cardDungeon:
                 Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
-            case DungeonType.climbTower:
+            case DungeonType.EndlessTower:
                 if (Singleton<CombatMgr>.Instance.isEndless)
                 {
                     Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>));

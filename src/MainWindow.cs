@@ -917,9 +917,9 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     void OnUpdateHappySeven(object[] _objs)
     {
         IconShowType icon = PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.HappySeven);
-        btnHappySeven.gameObject.SetActive(icon != IconShowType.IconShowTypeNone);
+        btnHappySeven.gameObject.SetActive(icon != IconShowType.eIST_No);
         SetTag(TagType.HappySeven, icon == IconShowType.IconShowTypeHasReward ? 1 : 0);
-        if (icon != IconShowType.IconShowTypeNone)
+        if (icon != IconShowType.eIST_No)
             UIWidgetEffect.BeginEffect(this, "UI_HappyServen", btnHappySeven.gameObject, true);
         else
             UIWidgetEffect.StopEffect(btnHappySeven.gameObject);
@@ -1201,7 +1201,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         btnViewReward.gameObject.SetActive(showViewRewardButton);
 
         bool showDreamGift = !showViewRewardButton &&
-            PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.CumulativeRecharge) != IconShowType.IconShowTypeNone &&
+            PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.CumulativeRecharge) != IconShowType.eIST_No &&
             PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.MainCity_SonyActAccRecharge, false);
         btnDreamGift.gameObject.SetActive(showDreamGift);
 
@@ -1216,7 +1216,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     private void RefreshVersionUpdateReward()
     {
         btnVURwdViewReward.gameObject.SetActive(
-            PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.VersionUpdate) != IconShowType.IconShowTypeNone);
+            PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.VersionUpdate) != IconShowType.eIST_No);
     }
 
     /// <summary>
@@ -1440,7 +1440,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
             return;
 
         if (PluginSingleton<VersionMgr>.Instance.firstBuyTips &&
-            Singleton<StageMgr>.Instance.GameScene == GameStage.CityMain &&
+            Singleton<StageMgr>.Instance.GameScene == GameStage.City &&
             FirstBuyWindow.isTipsFirstBuyToday() == false &&
             BaseWindowWrapper<MainWindow>.instance.firstBtnType == FirstBtnInfo.firstBuyType)
         {

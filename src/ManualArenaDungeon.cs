@@ -64,7 +64,7 @@ public class ManualArenaDungeon : BaseArenaDungeon
         // New attackers take on the dead unit's manual control settings and chosen target, so
         // control stays the same across replacements.
         base.CreatLineup(dieObj);
-        if (dieObj.fightGroupType == FightGroupType.ATTACK)
+        if (dieObj.fightGroupType == FightGroupType.Attack)
         {
             foreach (BaseFightObj obj in ObjectControlMgr.Instance.attackObjList.Values)
             {
@@ -82,9 +82,9 @@ public class ManualArenaDungeon : BaseArenaDungeon
     public override void CheckDie(BaseFightObj dieObj)
     {
         base.CheckDie(dieObj);
-        if (dieObj.roleType != RoleType.CHARACTER)
+        if (dieObj.roleType != RoleType.Player)
             return;
-        if (dieObj.fightGroupType == FightGroupType.DEFEND)
+        if (dieObj.fightGroupType == FightGroupType.Defend)
         {
             // Victory is checked first, but a replacement defender is still created afterwards.
             defendNumber--;
@@ -94,7 +94,7 @@ public class ManualArenaDungeon : BaseArenaDungeon
             }
             CreatLineup(dieObj);
         }
-        else if (dieObj.fightGroupType == FightGroupType.ATTACK)
+        else if (dieObj.fightGroupType == FightGroupType.Attack)
         {
             attackNumber--;
             if (attackNumber <= 0 && !ended)
@@ -116,7 +116,7 @@ public class ManualArenaDungeon : BaseArenaDungeon
     //胜利处理
     protected override void VictoryHandle()
     {
-        ArenaCombatMgr.Instance.Winner = FightGroupType.ATTACK;
+        ArenaCombatMgr.Instance.Winner = FightGroupType.Attack;
 
         DelSummon();
         

@@ -272,41 +272,41 @@ public class MineSelectWindow : BaseWindowWrapper<MineSelectWindow>
 
 	private void RefreshSecretMine()
 	{
-		MineSlotState mineState = MineSlotState.Lock;
+		MineSlotState mineState = MineSlotState.NULL;
 		if (PluginSingleton<AdventureMineMgr>.Instance.secretMineIsOpen)
 		{
 			// Reaching the maximum dig count closes the secret cave. Below the maximum it stays
 			// open and shows progress.
 			if (secretNum == PluginSingleton<AdventureMineMgr>.Instance.secretMineMaxNum)
-				mineState = MineSlotState.Unlock;
+				mineState = MineSlotState.Mined;
 			else
-				mineState = MineSlotState.Open;
+				mineState = MineSlotState.Normal;
 		}
 		else
-			mineState = MineSlotState.Lock;
+			mineState = MineSlotState.NULL;
 
-		// The lock is shown and the progress hidden by default, and only the Open state reverses
+		// The lock is shown and the progress hidden by default, and only the Normal state reverses
 		// this.
 		texLock.SetActive(true);
 		mysProgress.gameObject.SetActive(false);
 
 		switch (mineState)
 		{
-			case MineSlotState.Lock:
+			case MineSlotState.NULL:
 				mysDesc.text = GameMessage.GetLang("SecretMineTip");
 				mysStateLbl.text = GameMessage.GetLang("SecretMineLock");
 				break;
-			case MineSlotState.Open:
+			case MineSlotState.Normal:
 				mysDesc.text = GameMessage.GetLang("SecretMineRewardTip", PluginSingleton<AdventureMineMgr>.Instance.canExploreTimes);
 				mysStateLbl.text = GameMessage.GetLang("SecretMineOpen");
 				mysProgressLbl.text = secretNum + "/" + PluginSingleton<AdventureMineMgr>.Instance.secretMineMaxNum;
 				// For example 3 digs out of a maximum of 9 gives 0.33. A maximum of zero only
-				// arises in the Unlock branch, so this division is not reached then.
+				// arises in the Mined branch, so this division is not reached then.
 				mysProgress.value = (float)secretNum / (float)PluginSingleton<AdventureMineMgr>.Instance.secretMineMaxNum;
 				mysProgress.gameObject.SetActive(true);
 				texLock.SetActive(false);
 				break;
-			case MineSlotState.Unlock:
+			case MineSlotState.Mined:
 				mysDesc.text = GameMessage.GetLang("SecretMineCloseTip");
 				mysStateLbl.text = GameMessage.GetLang("SecretMineClose");
 				break;

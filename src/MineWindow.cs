@@ -5,6 +5,7 @@ using c2g;
 using core;
 using GameExtends;
 using System;
+using core.ProtoEnum;
 
 /// <summary>
 /// 迷雾矿脉
@@ -289,7 +290,7 @@ public class MineWindow : BaseWindowWrapper<MineWindow>
         PluginSingleton<AdventureMineMgr>.Instance.C2011_MineCave_QueryCaveInfo(playerCid, (int)caveType);
         PluginSingleton<AdventureMineMgr>.Instance.C2017_MineCave_QuerySecretCaveMiniInfo(playerCid);
         PluginSingleton<AdventureMineMgr>.Instance.C201e_MineCave_FriendList();
-        WinMsg.RegisterMsg(WinMsgType.ChangeSecretOpenState, OnChangeSecretSlot);
+        WinMsg.RegisterMsg(WinMsgType.OnModifySecretMineNum, OnChangeSecretSlot);
         WinMsg.RegisterMsg(WinMsgType.UpdateItem, OnUpdateItem);
         // RefreshTime runs every frame through the window manager while the window is open.
         EventDelegate.Add(WindowManager.Instance.onUpdate, RefreshTime);
@@ -306,7 +307,7 @@ public class MineWindow : BaseWindowWrapper<MineWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(32, 21, S2015_MineCave_ResetNumUpdate);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(32, 22, S2016_MineCave_DigNumUpdate);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(32, 23, S2017_MineCave_QuerySecretCaveMiniInfo);
-        WinMsg.UnregisterMsg(WinMsgType.ChangeSecretOpenState, OnChangeSecretSlot);
+        WinMsg.UnregisterMsg(WinMsgType.OnModifySecretMineNum, OnChangeSecretSlot);
         WinMsg.UnregisterMsg(WinMsgType.UpdateItem, OnUpdateItem);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, RefreshTime);
     }

@@ -32,7 +32,7 @@ public class PlayerAnimFSM : ActorAnimFSM
         // Victory is entered only from idle; the transition must exist before AddStateInfo reads
         // its trigger.
         toVictory = idle.to(victory, ANIM_CHANGE_DURATION);
-        AddStateInfo(victoryName, StateName.ani_victory, victory, () => toVictory.trigger);
+        AddStateInfo(victoryName, StateName.Victory, victory, () => toVictory.trigger);
         base.InitTransiTion();
     }
     /// <summary>

@@ -455,7 +455,7 @@ public class PlayerDetialWindow : BaseWindowWrapper<PlayerDetialWindow>
 		PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id = 0;
 		Singleton<WorldBossMgr>.Instance.InspiringTime = 0;
 		Singleton<LoginMgr>.Instance.ClearLoginCache();
-		Singleton<StageMgr>.Instance.LoadStage(GameStage.Login);
+		Singleton<StageMgr>.Instance.LoadStage(GameStage.LoginScreen);
 	}
 
     void OnAccountMoveOut(CrystalNetClient.NetworkPacket _msg)

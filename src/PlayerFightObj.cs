@@ -153,20 +153,20 @@ public class PlayerFightObj : BaseFightObj
         {
             switch (DungeonMgr.Instance.CurDungeon.dungeonType)
             {
-                case DungeonType.Exp:
+                case DungeonType.EndlessTower:
                     teamType = TeamType.EndlessTeam;
                     break;
                 case DungeonType.Arena:
                 case DungeonType.MeleeArena:
                 case DungeonType.CompetitionArena:
-                case DungeonType.LadderArena:
-                case DungeonType.PeakArena:
+                case DungeonType.LADDER_ARENA:
+                case DungeonType.Tournaments:
                     teamType = TeamType.Arena;
                     break;
-                case DungeonType.ChouseBarrier:
+                case DungeonType.RiskArena:
                     teamType = TeamType.ChouseBarrier;
                     break;
-                case DungeonType.Honor:
+                case DungeonType.HONOR_ARENA:
                     if (fightGroupType == FightGroupType.Attack)
                         teamType = TeamType.HonorAttackTeam;
                     else
@@ -288,7 +288,7 @@ public class PlayerFightObj : BaseFightObj
                     _curArenaTeamPower = Singleton<ArenaCombatMgr>.Instance.attackTeam.GetTeamPower();
                     _cmpTeamPower = Singleton<ArenaCombatMgr>.Instance.defenderTeam.GetTeamPower();
                 }
-                else if (fightGroupType == FightGroupType.Defense)
+                else if (fightGroupType == FightGroupType.Defend)
                 {
                     _skillIds = Singleton<ArenaCombatMgr>.Instance.DefenderPassiveSkillList();
                     _curArenaTeamPower = Singleton<ArenaCombatMgr>.Instance.defenderTeam.GetTeamPower();

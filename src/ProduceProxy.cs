@@ -57,7 +57,7 @@ public class ProduceProxy
         ChangeBg(refProduce.BgIcon);
         switch (refProduce.DungeonType)
         {
-            case DungeonType.DT_MainLevel:
+            case DungeonType.Normal:
                 // EventDelegate.Set replaces any earlier handler, so a reused row never fires the
                 // previous source's action as well.
                 EventDelegate.Set(btnClick.onClick, () =>
@@ -73,31 +73,31 @@ public class ProduceProxy
                         lblState.enabled = true;
                 }
                 break;
-            case DungeonType.DT_PVP:
+            case DungeonType.Arena:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenPvpWindow);
                 break;
-            case DungeonType.DT_RichRisk:
+            case DungeonType.RiskArena:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenRichRiskWindow);
                 break;
             case DungeonType.DT_ArenaCenter:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenArenaSelectWindow);
                 break;
-            case DungeonType.DT_Ladder:
+            case DungeonType.LADDER_ARENA:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenLadderArenaWindow);
                 break;
-            case DungeonType.DT_BossLevel:
+            case DungeonType.Boss:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenBossLevelWindow);
                 break;
-            case DungeonType.DT_TrialTower:
+            case DungeonType.TrailDungeon:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenTrialWindow);
                 break;
-            case DungeonType.DT_ClimbTower:
+            case DungeonType.EndlessTower:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenClimbTowerWindow);
                 break;
             case DungeonType.DT_ElementLevel:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenElementLevel);
                 break;
-            case DungeonType.DT_WorldBoss:
+            case DungeonType.DT_WORLD_BOSS:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenWorldBossWindow);
                 break;
             case DungeonType.DT_Divination:
@@ -165,7 +165,7 @@ public class ProduceProxy
             case DungeonType.DT_Resource:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenMineSelectWindow);
                 break;
-            case DungeonType.DT_ArenaBalance:
+            case DungeonType.BalanceArena:
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenBalanceArena);
                 break;
             default:
@@ -185,36 +185,36 @@ public class ProduceProxy
         bool isOpen = false;
         switch (refProduce.DungeonType)
         {
-            case DungeonType.DT_MainLevel:
+            case DungeonType.Normal:
                 RefLevel levelData = RefLevel.GetRefLevel(refProduce.ID);
                 if (levelData != null)
                     isOpen = PluginSingleton<LevelMgr>.Instance.IsOpenLevel(levelData);
                 break;
-            case DungeonType.DT_PVP:
+            case DungeonType.Arena:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_PvP);
                 break;
-            case DungeonType.DT_RichRisk:
+            case DungeonType.RiskArena:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_RichRisk);
                 break;
             case DungeonType.DT_ArenaCenter:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_ArenaCenter);
                 break;
-            case DungeonType.DT_Ladder:
+            case DungeonType.LADDER_ARENA:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_Ladder);
                 break;
-            case DungeonType.DT_BossLevel:
+            case DungeonType.Boss:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_BossChallenge);
                 break;
-            case DungeonType.DT_TrialTower:
+            case DungeonType.TrailDungeon:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Trial);
                 break;
-            case DungeonType.DT_ClimbTower:
+            case DungeonType.EndlessTower:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_Climbing);
                 break;
             case DungeonType.DT_ElementLevel:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ElementClient);
                 break;
-            case DungeonType.DT_WorldBoss:
+            case DungeonType.DT_WORLD_BOSS:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_WorldBoss);
                 break;
             case DungeonType.DT_Divination:
@@ -248,7 +248,7 @@ public class ProduceProxy
             case DungeonType.DT_FirestBuy:
                 isOpen = true;
                 break;
-            case DungeonType.DT_ArenaBalance:
+            case DungeonType.BalanceArena:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_BalanceArena);
                 break;
             case DungeonType.DT_Maze:

@@ -9,11 +9,6 @@ public class ProtolHandler : PluginSingleton<ProtolHandler>
 {
     public delegate void NetMessageHandler(NetworkPacket _msg);
 
-    public static ProtolHandler instance
-    {
-        get { return Instance; }
-    }
-
     private readonly Dictionary<int, List<NetMessageHandler>> handlers = new Dictionary<int, List<NetMessageHandler>>();
 
     /// <summary>

@@ -101,7 +101,7 @@ public class ResultRoleProxy
             lblLvUp.enabled = false;
             expBar.value = oldProgressPer;
         }
-        else if (totalExp == 0 && Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.exp)
+        else if (totalExp == 0 && Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.TrailDungeon)
         {
             lblLvUp.text = "EXP MAX";
             lblExp.enabled = false;
@@ -114,7 +114,7 @@ public class ResultRoleProxy
             lblLvUp.enabled = false;
             expBar.value = oldProgressPer;
 
-            if (totalExp == 0 && Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.cardDungeon || Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.climbTower)
+            if (totalExp == 0 && Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.cardDungeon || Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.EndlessTower)
             {
                 lblExp.enabled = true;
             }

@@ -4,6 +4,7 @@ using c2g;
 using logic;
 using CrystalNetClient;
 using core;
+using core.ProtoEnum;
 
 /// <summary>
 /// Shows the reward for a card share or level-up share and claims it once the social share is

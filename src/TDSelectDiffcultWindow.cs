@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// Lists the mines of one resource type at normal or elite difficulty, shows the occupation count
 /// against the VIP limit, and lets each mine be swept or fought.

@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// Entry screen where the player picks a mine resource type and a normal or elite difficulty.
 /// </summary>

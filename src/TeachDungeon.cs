@@ -223,7 +223,7 @@ public class TeachDungeon : NormalDungeon
             case (int)ClickInstance.One:
                 fightObjOne.commandMng.Clear();
                 RefSkillInfo skillInfo = RefSkillInfo.GetRefSkillInfo(fightObjOne.activeSkillId);
-                BaseFightObj obj = SkillUtility.GetNearestObj(fightObjOne, Singleton<ObjectControlMgr>.Instance.GetEnemyList(FightGroupType.PlayerGroup), PluginSingleton<GeneralDefine>.Instance.MaxRange);
+                BaseFightObj obj = SkillUtility.GetNearestObj(fightObjOne, Singleton<ObjectControlMgr>.Instance.GetEnemyList(FightGroupType.Attack), PluginSingleton<GeneralDefine>.Instance.MaxRange);
                 // Cast distance is stored in hundredths; for example 300 becomes 3 times
                 // FixCastDisFactor.
                 float realDistance = Singleton<ObjectControlMgr>.Instance.GetRealCastDistance(obj, skillInfo.CastDistance / 100f * PluginSingleton<GeneralDefine>.Instance.FixCastDisFactor);
@@ -310,12 +310,12 @@ public class TeachDungeon : NormalDungeon
         Vector3 leaderPos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(dungeonId, birthPos);
         CardInfo cardInfo = selectCard;
         PlayerFightObj actor = new PlayerFightObj();
-        actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.PlayerGroup, cardInfo, 0, true, 3);
+        actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, cardInfo, 0, true, 3);
         Vector3 birthEular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         actor.ai.helpAttackTarget = false;
-        Singleton<ObjectControlMgr>.Instance.AddObj(actor, FightGroupType.PlayerGroup);
-        Send.SendMsg(SendType.CreatViewObject, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.PlayerGroup });
-        Send.SendMsg(SendType.CreatViewActor, new object[] { actor.sid, actor.cardId, actor.teamIndex, leaderPos, FightGroupType.PlayerGroup, birthEular });
+        Singleton<ObjectControlMgr>.Instance.AddObj(actor, FightGroupType.Attack);
+        Send.SendMsg(SendType.CreatViewObject, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.Attack });
+        Send.SendMsg(SendType.CreatViewActor, new object[] { actor.sid, actor.cardId, actor.teamIndex, leaderPos, FightGroupType.Attack, birthEular });
 
     }
 
@@ -334,11 +334,11 @@ public class TeachDungeon : NormalDungeon
             }
             int standIndex = i - 1;
             PlayerFightObj actor = new PlayerFightObj();
-            actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.PlayerGroup, cardInfo, i, i == 0, standIndex);
+            actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, cardInfo, i, i == 0, standIndex);
             Vector3 birthEular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, otherBirthPos);
             Quaternion quaternion = Quaternion.Euler(birthEular);
             Vector3 pos = Singleton<ObjectControlMgr>.Instance.GetStandPos(birthPos, quaternion, standIndex, PluginSingleton<GeneralDefine>.Instance.StandRadius);
-            Singleton<ObjectControlMgr>.Instance.AddObj(actor, FightGroupType.PlayerGroup);
+            Singleton<ObjectControlMgr>.Instance.AddObj(actor, FightGroupType.Attack);
             if (i == 1)
             {
                 fightObjOne = actor;
@@ -351,8 +351,8 @@ public class TeachDungeon : NormalDungeon
             {
                 fightObjThree = actor;
             }
-            Send.SendMsg(SendType.CreatViewObject, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.PlayerGroup });
-            Send.SendMsg(SendType.CreatViewActor, new object[] { actor.sid, actor.cardId, actor.teamIndex, pos, FightGroupType.PlayerGroup, birthEular });
+            Send.SendMsg(SendType.CreatViewObject, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.Attack });
+            Send.SendMsg(SendType.CreatViewActor, new object[] { actor.sid, actor.cardId, actor.teamIndex, pos, FightGroupType.Attack, birthEular });
         }
     }
 

@@ -24,12 +24,12 @@ public class TournamentDungeon : ArenaDungeon
         // different servers.
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id && Singleton<ArenaCombatMgr>.Instance.winnerServerId == Singleton<LoginMgr>.Instance.selectServer)
         {
-            Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.PlayerGroup;
+            Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.Attack;
             Singleton<ArenaCombatMgr>.Instance.Send_C1508_JinBiaoSaiCommitFight(FightResult.Left, checks);
         }
         else
         {
-            Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.MobGroup;
+            Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.Defend;
             Singleton<ArenaCombatMgr>.Instance.Send_C1508_JinBiaoSaiCommitFight(FightResult.Right, checks);
         }
     }

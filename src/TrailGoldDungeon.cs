@@ -30,7 +30,7 @@ public class TrailGoldDungeon : TrailExpDungeon
         obj.RefreshId = temp.ID;
         Vector3 birthPos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(temp.DungeonID, point);
         Vector3 birthEular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(temp.DungeonID, point);
-        Singleton<ObjectControlMgr>.Instance.AddObj(obj, FightGroupType.MobGroup);
+        Singleton<ObjectControlMgr>.Instance.AddObj(obj, FightGroupType.Defend);
         Send.SendMsg(SendType.CreatViewMob, new object[] { obj.sid, obj.cardId, birthPos, bossId == obj.cardId, birthEular });
         ((MobAI)obj.ai).SetBirthPos(birthPos);
     }

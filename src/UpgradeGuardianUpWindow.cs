@@ -76,12 +76,12 @@ public class UpgradeGuardianUpWindow : BaseWindowWrapper<UpgradeGuardianUpWindow
 
         preGrade.text = preInfo.guardianLevel.GetName();
         nowGrade.text = nowInfo.guardianLevel.GetName();
-        preHp.text = preInfo.GetFixedValue(BuffType.HP).ToString();
-        nowHp.text = nowInfo.GetFixedValue(BuffType.HP).ToString();
-        preAtk.text = preInfo.GetFixedValue(BuffType.INC_ATTACK).ToString();
-        nowAtk.text = nowInfo.GetFixedValue(BuffType.INC_ATTACK).ToString();
-        preDefence.text = preInfo.GetFixedValue(BuffType.INC_DEFENCE).ToString();
-        nowDefence.text = nowInfo.GetFixedValue(BuffType.INC_DEFENCE).ToString();
+        preHp.text = preInfo.GetFixedValue(BuffType.Life).ToString();
+        nowHp.text = nowInfo.GetFixedValue(BuffType.Life).ToString();
+        preAtk.text = preInfo.GetFixedValue(BuffType.PhysicalAttack).ToString();
+        nowAtk.text = nowInfo.GetFixedValue(BuffType.PhysicalAttack).ToString();
+        preDefence.text = preInfo.GetFixedValue(BuffType.PhysicalDefense).ToString();
+        nowDefence.text = nowInfo.GetFixedValue(BuffType.PhysicalDefense).ToString();
         // The ratio is stored in ten-thousandths, so 1500 becomes 0.15 and formats as "15.00 %"
         // under "P2".
         preDamage.text = (preInfo.GetRatioValue(BuffType.INC_TOWER_ATTCK) / 10000f).ToString("P2") ;

@@ -127,11 +127,6 @@ public class VersionMgr : PluginSingleton<VersionMgr>
         localCloseEffect = LocalSave.GetBool(closeEffectKey);
     }
 
-    public static VersionMgr instance
-    {
-        get { return Instance; }
-    }
-
     /// <summary>
     /// The lowest card quality whose draw shows the rare effect; the qualities above it show the
     /// legend effect.

@@ -67,7 +67,7 @@ public class WorldBossDungeon : BossDungeon {
 
 		Vector3 bornPos = MobRefreshMgr.Instance.GetPosByID(dungeonId, (int)_refBoss.BossBirthPos);
 		Vector3 bornEular = MobRefreshMgr.Instance.GetEularByID(dungeonId, (int)_refBoss.BossBirthPos);
-		Singleton<ObjectControlMgr>.Instance.AddObj(boss, FightGroupType.DEFENDER);
+		Singleton<ObjectControlMgr>.Instance.AddObj(boss, FightGroupType.Defend);
 
 		Send.SendMsg(SendType.FIGHT_CREAT_PLAYER, boss.sid, boss.cardId, bornPos, true, bornEular);
 

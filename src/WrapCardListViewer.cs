@@ -155,11 +155,11 @@ public class WrapCardListViewer<T> where T : UIBaseCardGroup, new()
 		foreach (CardInfo _card in _sourceData)
 		{
 			// None or Null on a filter means that filter accepts every card.
-			if (RefCard.GetAttachType(_card.cardData.ElementID) == toggleElementType || toggleElementType == ElementType.None)
+			if (RefCard.GetAttachType(_card.cardData.ElementID) == toggleElementType || toggleElementType == ElementType.ET_NONE)
 			{
 				if (_card.cardData.CampType == toggleCampType || toggleCampType == CampType.Null)
 				{
-					if (_card.cardData.CombatTypeID == toggleCombatType || toggleCombatType == CombatType.Null)
+					if (_card.cardData.CombatTypeID == toggleCombatType || toggleCombatType == CombatType.NONE)
 					{
 						wrapData.Add(_card);
 					}

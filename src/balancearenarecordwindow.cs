@@ -124,8 +124,8 @@ public class BalanceArenaRecordWindow : BaseWindowWrapper<BalanceArenaRecordWind
 		base.OnPreOpen();
 		// Handlers are registered before the list request is sent, so the reply cannot arrive with
 		// no listener; they are removed again in OnPreClose.
-		PluginSingleton<ProtolHandler>.Instance.RegisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_GetFightReviewList_Num, OnGetRecordList );
-		PluginSingleton<ProtolHandler>.Instance.RegisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_ReadFightReview_Num, OnReadArenaFightReview);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_GetFightReviewList_Num, OnGetRecordList );
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_ReadFightReview_Num, OnReadArenaFightReview);
 		PluginSingleton<BalanceArenaMgr>.Instance.OnC2109_Balance_FightReviews();
 	}
 
@@ -137,8 +137,8 @@ public class BalanceArenaRecordWindow : BaseWindowWrapper<BalanceArenaRecordWind
 	protected override void OnPreClose()
 	{
 		base.OnPreClose();
-		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_GetFightReviewList_Num, OnGetRecordList );
-		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_ReadFightReview_Num, OnReadArenaFightReview);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_GetFightReviewList_Num, OnGetRecordList );
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler( (int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_ReadFightReview_Num, OnReadArenaFightReview);
 	}
 
 	/// <summary>

@@ -193,15 +193,15 @@ public class BalanceArenaRevengeWindow : BaseWindowWrapper<BalanceArenaRevengeWi
 	protected override void OnPreOpen()
 	{
 		base.OnPreOpen();
-		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_BuyRevengeTimes_Num, S2111_Balance_BuyRevengeTimes);
-		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_UpdateRevenge_Num, S2113_Balance_UpdateRevenge);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_BuyRevengeTimes_Num, S2111_Balance_BuyRevengeTimes);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_UpdateRevenge_Num, S2113_Balance_UpdateRevenge);
 	}
 
 	protected override void OnPreClose()
 	{
 		base.OnPreClose();
-		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_BuyRevengeTimes_Num, S2111_Balance_BuyRevengeTimes);
-		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)eSC_Balance_UpdateRevenge_Num, S2113_Balance_UpdateRevenge);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_BuyRevengeTimes_Num, S2111_Balance_BuyRevengeTimes);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PACKAGE_ID.MSG_ID_BALANCE, (int)BalanceSubCmd.eSC_Balance_UpdateRevenge_Num, S2113_Balance_UpdateRevenge);
 	}
 
 	protected override void OnOpen()

@@ -44,10 +44,10 @@ namespace Command {
 			if (!SkillUtility.WithinTheRange(actor.position, target.position, distance))
 				return;
 			// In adventure mode, the leader's target gets an outline and lock marker.
-			if (actor.fightGroupType == FightGroupType.ATTACKER && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_ADVENTURE && ((PlayerFightObj)actor).IsLeader) {
+			if (actor.fightGroupType == FightGroupType.Attack && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((PlayerFightObj)actor).IsLeader) {
 				BaseFightObj monsterObj = Singleton<ObjectControlMgr>.Instance.GetObject(target.sid);
 				BaseObject obj = Singleton<ObjectViewMgr>.Instance.GetObject(target.sid);
-				if (obj != null && monsterObj != null && target.fightGroupType == FightGroupType.DEFENDER) {
+				if (obj != null && monsterObj != null && target.fightGroupType == FightGroupType.Defend) {
 					ActorProjectorMgr.SetTargetOutLine(obj);
 					ActorProjectorMgr.SetTargetLock(obj);
 				}
@@ -316,7 +316,7 @@ namespace Command {
 			base.Start();
 			// This casts to NormalDungeon, so adventure dungeons are assumed to be NormalDungeon.
 			// The camera flag marks the player's own unit in auto battle.
-			if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_ADVENTURE && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
+			if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
 				OrbitFollowCameraCtrl.inst.isInAutoBattle = true;
 			}
 			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, speedUpRate);
@@ -324,7 +324,7 @@ namespace Command {
 
 		public override void End() {
 			base.End();
-			if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_ADVENTURE && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
+			if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
 				OrbitFollowCameraCtrl.inst.isInAutoBattle = false;
 			}
 			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1.0f);
@@ -334,7 +334,7 @@ namespace Command {
 			base.Cancel();
 			if (actor == null)
 				return;
-			if (DungeonMgr.Instance.CurDungeon != null && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_ADVENTURE && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
+			if (DungeonMgr.Instance.CurDungeon != null && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
 				OrbitFollowCameraCtrl.inst.isInAutoBattle = false;
 			}
 			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1.0f);
@@ -403,17 +403,17 @@ namespace Command {
 			// death check are skipped.
 			if (!actor.skillInfoMng.CheckSelfDeadTrigger()) {
 				foreach (BaseFightObj tempObj in Singleton<ObjectControlMgr>.Instance.allObjList.Values) {
-					tempObj.skillInfoMng.CheckChanceTrigger(actor.sid, CastConditions.TEAM_MEMBER_DEAD);
+					tempObj.skillInfoMng.CheckChanceTrigger(actor.sid, CastConditions.TEAM_MATE_END);
 				}
 				Dictionary<int, BaseFightObj> enemyList = Singleton<ObjectControlMgr>.Instance.GetEnemyList(actor.fightGroupType);
 				foreach (BaseFightObj tempObj in enemyList.Values) {
-					tempObj.skillInfoMng.CheckChanceTrigger(actor.sid, CastConditions.ENEMY_DEAD);
+					tempObj.skillInfoMng.CheckChanceTrigger(actor.sid, CastConditions.ENEMY_MATE_END);
 				}
 				DungeonMgr.Instance.CurDungeon.CheckDie(actor);
 			}
 
 			// 单机刷钱
-			if (actor.fightGroupType == FightGroupType.DEFENDER && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.DT_ADVENTURE) {
+			if (actor.fightGroupType == FightGroupType.Defend && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal) {
 				RefCard refCard = RefCard.GetCardData(actor.cardId);
 				if (refCard == null) {
 					return;

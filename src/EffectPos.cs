@@ -1,0 +1,9 @@
+/// <summary>
+/// Where on an actor a buff's effect plays.
+/// </summary>
+public enum EffectPos
+{
+    Head,
+    Chest,
+    Foot,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where the first-buy window was opened from.
+/// </summary>
+public enum EnterPoint
+{
+    Main,
+}

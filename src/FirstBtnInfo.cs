@@ -1,0 +1,8 @@
+/// <summary>
+/// What the main city's first-buy button offers: the first purchase, or its reward once bought.
+/// </summary>
+public enum FirstBtnInfo
+{
+    firstBuyType,
+    fstBuyFinishType,
+}
