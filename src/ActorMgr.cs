@@ -1624,7 +1624,7 @@ public class ActorMgr : Singleton<ActorMgr>
 
         if (com != null)
         {
-            com.timeScaleBehaviour.ChangeSpeed(speed);
+            com.timeScaleBehaviour.ChangeSpeed(speed, false);
         }
     }
 

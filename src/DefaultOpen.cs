@@ -17,7 +17,7 @@ public static class DefaultOpen
     static EventDelegate.Callback OnOpenActivitiesCallBack;
     public static void OpenRiskLevelWindow()
     {
-        OpenRiskLevelWindow(AdventureType.Common);
+        OpenRiskLevelWindow(AdventureType.Ordinary);
     }
     //打开指定章节
     public static void OpenRiskLevelWindow(AdventureType _type)
@@ -106,7 +106,7 @@ public static class DefaultOpen
     {
         if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Upgrade))
             return;
-        BaseWindowWrapper<UpgradeWindow>.instance.OpenWindow();
+        BaseWindowWrapper<UpgradeWindow>.instance.OpenWindow(UpgradeType.type_card, 0);
     }
     public static void OpenUpgradeWindow(UpgradeType _type, long _sid = 0)
     {
@@ -121,7 +121,7 @@ public static class DefaultOpen
         if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Hero))
             return;
 
-        BaseWindowWrapper<MainWindow>.instance.OpenHeroWindowEvent();
+        BaseWindowWrapper<MainWindow>.instance.OpenHeroWindowEvent(CardDetailType.Hero);
     }
     public static void OpenHeroWindow(CardDetailType _type)
     {
@@ -254,7 +254,7 @@ public static class DefaultOpen
                 UnityEngineExtends.DoNothing,
                 () =>
                 {
-                    OpenRiskLevelWindow(AdventureType.Common);
+                    OpenRiskLevelWindow(AdventureType.Ordinary);
                 }, false);
             return;
         }

@@ -1101,7 +1101,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     {
         // A null progress means the level has no record yet, so the guide circle stays on the
         // level button.
-        LevelProgress _porgress = PluginSingleton<LevelMgr>.Instance.GetLevelProgress(10153);
+        LevelProgressInfo _porgress = PluginSingleton<LevelMgr>.Instance.GetLevelProgress(10153);
 
         //引导完成后才显示
         if (!Singleton<GameGuideMgr>.Instance.AlreadyGuide((int)GroupGuide.GEttingSunTowel))
@@ -1277,7 +1277,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
     private void OnTeamLevelChange(CrystalNetClient.NetworkPacket _msg)
     {
-        BaseWindowWrapper<LevelUpWindow>.instance.OpenLevelChangeWindow();
+        BaseWindowWrapper<LevelUpWindow>.instance.OpenLevelChangeWindow(UnityEngineExtends.DoNothing);
     }
 
     private void OnQueryCommissionInfo(CrystalNetClient.NetworkPacket _msg)

@@ -127,7 +127,7 @@ public class ManualArenaDungeon : BaseArenaDungeon
         {
             Debug.LogError("胜利方全部阵亡");
             base.VictoryHandle();
-            Launch.Coroutine(DelayHandle(EndDungeon));
+            Launch.Coroutine(DelayHandle(EndDungeon, true));
             return;
         }
 
@@ -153,7 +153,7 @@ public class ManualArenaDungeon : BaseArenaDungeon
 
         // Set before the delayed send, so the result waits ShowResultWindowTime.
         delayTime = GeneralDefine.Instance.ShowResultWindowTime;
-        Launch.Coroutine(DelayHandle(SendWinMsg));
+        Launch.Coroutine(DelayHandle(SendWinMsg, true));
     }
     
     //失败处理

@@ -1,5 +1,11 @@
 using UnityEngine;
 
-public class ManualArenaPorxy : UIGroup
+/// <summary>
+/// The "VS" mark of the sky (manual) arena's fight screen.
+/// </summary>
+public class ManualArenaPorxy : UIProxy
 {
+    public ManualArenaPorxy(GameObject _go) : base(_go)
+    {
+    }
 }

@@ -310,7 +310,7 @@ public class TeachDungeon : NormalDungeon
         Vector3 leaderPos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(dungeonId, birthPos);
         CardInfo cardInfo = selectCard;
         PlayerFightObj actor = new PlayerFightObj();
-        actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, cardInfo, 0, true, 3);
+        actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, cardInfo, 0, true, 3, 0, 0);
         Vector3 birthEular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         actor.ai.helpAttackTarget = false;
         Singleton<ObjectControlMgr>.Instance.AddObj(actor, FightGroupType.Attack);
@@ -334,7 +334,7 @@ public class TeachDungeon : NormalDungeon
             }
             int standIndex = i - 1;
             PlayerFightObj actor = new PlayerFightObj();
-            actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, cardInfo, i, i == 0, standIndex);
+            actor.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, cardInfo, i, i == 0, standIndex, 0, 0);
             Vector3 birthEular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, otherBirthPos);
             Quaternion quaternion = Quaternion.Euler(birthEular);
             Vector3 pos = Singleton<ObjectControlMgr>.Instance.GetStandPos(birthPos, quaternion, standIndex, PluginSingleton<GeneralDefine>.Instance.StandRadius);

@@ -60,7 +60,7 @@ public class UpgradeGuardianUpWindow : BaseWindowWrapper<UpgradeGuardianUpWindow
         // columns differ in level alone.
         GuardianInfo preInfo = new GuardianInfo();
         GuardianInfo nowInfo = new GuardianInfo();
-        GuardianInfo.data preData = new GuardianInfo.data();
+        GuardianInfo.Data preData = new GuardianInfo.Data();
 
         preData.guardianId = PluginSingleton<GuardianMgr>.Instance.curGuardianInfo.guardian.ID;
         preData.level = _preLevel;

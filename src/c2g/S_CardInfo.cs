@@ -1,12 +1,13 @@
 namespace c2g
 {
     /// <summary>
-    /// Reply 3/2: a card changed (its card struct is left out: no caller names the type).
+    /// Reply 3/2: a card changed.
     /// </summary>
     public class S_CardInfo
     {
         public class data
         {
+            public core.Card.data card;
         }
     }
 }

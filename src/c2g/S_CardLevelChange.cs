@@ -8,6 +8,8 @@ namespace c2g
         public class data
         {
             public long sId;
+            public int level;
+            public int exp;
         }
     }
 }

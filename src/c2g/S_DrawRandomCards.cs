@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using core.ProtoEnum;
 
 namespace c2g
@@ -10,6 +11,8 @@ namespace c2g
         public class data
         {
             public GeneralErrorResult res;
+            public List<core.DrawCardItem.data> items = new List<core.DrawCardItem.data>();
+            public bool lucky;
         }
     }
 }

@@ -4,7 +4,7 @@ using core.ProtoEnum;
 namespace c2g
 {
     /// <summary>
-    /// Reply 32/18: a mine slot was dug (the slot struct is left out: no caller names its type).
+    /// Reply 32/18: a mine slot was dug.
     /// </summary>
     public class S_MineCave_DigMine
     {
@@ -14,6 +14,7 @@ namespace c2g
             public List<core.FightPrize.data> prizes = new List<core.FightPrize.data>();
             public int criticalNum;
             public bool isOpenSecret;
+            public core.MineSlotInfo.data slot;
         }
     }
 }

@@ -4,7 +4,7 @@ using core.ProtoEnum;
 namespace c2g
 {
     /// <summary>
-    /// Reply 32/26: a reward slot was opened (the slot struct is left out: no caller names its type).
+    /// Reply 32/26: a reward slot was opened.
     /// </summary>
     public class S_MineCave_OpenRewardSlot
     {
@@ -12,6 +12,7 @@ namespace c2g
         {
             public GeneralErrorResult result;
             public List<core.FightPrize.data> prizes = new List<core.FightPrize.data>();
+            public core.SecretSlotInfo.data slot;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using core.ProtoEnum;
 
 namespace c2g
@@ -10,6 +11,10 @@ namespace c2g
         public class data
         {
             public GeneralErrorResult result;
+            public List<core.SecretSlotInfo.data> slots = new List<core.SecretSlotInfo.data>();
+            public List<core.TreasureBoxInfo.data> boxes = new List<core.TreasureBoxInfo.data>();
+            public int price;
+            public int canExploreTimes;
         }
     }
 }

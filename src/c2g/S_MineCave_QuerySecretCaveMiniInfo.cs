@@ -10,6 +10,10 @@ namespace c2g
         public class data
         {
             public GeneralErrorResult result;
+            public bool isOpen;
+            public int digNum;
+            public int maxNum;
+            public int canExploreTimes;
         }
     }
 }

@@ -8,6 +8,8 @@ namespace c2g
         public class data
         {
             public int surplusTime;
+            public core.GuildBrief.data guild;
+            public core.GuildMember.data self;
         }
     }
 }

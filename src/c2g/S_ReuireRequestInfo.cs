@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace c2g
 {
     /// <summary>
@@ -7,6 +9,7 @@ namespace c2g
     {
         public class data
         {
+            public List<core.PlayerRankInfo.data> requests = new List<core.PlayerRankInfo.data>();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using core.ProtoEnum;
 
 namespace c2g
@@ -10,6 +11,8 @@ namespace c2g
         public class data
         {
             public RichRiskResult rslt;
+            public int curNodeId;
+            public List<int> boxStates = new List<int>();
         }
     }
 }

@@ -8,6 +8,7 @@ namespace c2g
         public class data
         {
             public int activity;
+            public int iconShowType;
         }
     }
 }

@@ -1,7 +1,10 @@
+using System.Collections.Generic;
+
 namespace core
 {
     /// <summary>
-    /// The balance arena's reward card (item) and hot card statistics (rank).
+    /// The balance arena's reward card (item), hot card statistics (rank) and a player as its
+    /// opponent, ranking and revenge lists show him (player).
     /// </summary>
     public class Balance
     {
@@ -12,6 +15,27 @@ namespace core
             public int uniformId;
             public int count;
             public int times;
+        }
+
+        public class player
+        {
+            public long cid;
+            public int serverId;
+            public string name;
+            public int icon;
+            public int borderId;
+            public int fightPower;
+            public int teamLevel;
+            public int vipLevel;
+            public string guildName;
+            public long score;
+            public int rank;
+            public int winTimes;
+            public int loseTimes;
+            public int canGetCoin;
+            public int canGetScore;
+            public int todayGetCoin;
+            public List<int> cardIds = new List<int>();
         }
 
         public class rank

@@ -9,6 +9,7 @@ namespace core
         {
             public bool recvEnable;
             public bool sendEnable;
+            public long cid;
         }
     }
 }

@@ -38,7 +38,19 @@ namespace UnityEngine
         {
             Player.Quit();
         }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Raised for each message Debug logs.</summary>
+        public static event LogCallback logMessageReceived;
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+        }
     }
+
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
     public enum RuntimePlatform
     {

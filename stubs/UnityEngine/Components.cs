@@ -6,6 +6,13 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
+
+        /// <summary>The renderer's materials: the one it has.</summary>
+        public Material[] materials
+        {
+            get { return new[] { material }; }
+            set { material = value.Length > 0 ? value[0] : null; }
+        }
     }
 
     public class LineRenderer : Renderer
@@ -58,12 +65,19 @@ namespace UnityEngine
         internal readonly System.Collections.Generic.List<AnimationState> states = new System.Collections.Generic.List<AnimationState>();
 
         public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
+
+        /// <summary>The state of the clip of that name; null when the model has no such clip (a blank one has none).</summary>
+        public AnimationState this[string name]
+        {
+            get { return states.Find(s => s.name == name); }
+        }
     }
 
     public class AnimationState
     {
         public string name;
         public float speed = 1f;
+        public WrapMode wrapMode;
     }
 
     public class Animator : Behaviour
@@ -79,6 +93,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute;
+        public float pitch = 1f;
     }
 
     public struct Bounds

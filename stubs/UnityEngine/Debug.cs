@@ -5,12 +5,22 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message) { Console.Error.WriteLine(message); }
+        public static void Log(object message) { Write("", message, LogType.Log); }
 
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
+        public static void LogWarning(object message) { Write("Warning: ", message, LogType.Warning); }
 
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        public static void LogError(object message) { Write("Error: ", message, LogType.Error); }
 
-        public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
+        public static void LogException(Exception exception)
+        {
+            Console.Error.WriteLine("Exception: " + exception);
+            Application.RaiseLog(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
+        }
+
+        static void Write(string prefix, object message, LogType type)
+        {
+            Console.Error.WriteLine(prefix + message);
+            Application.RaiseLog(message == null ? "Null" : message.ToString(), "", type);
+        }
     }
 }

@@ -20,6 +20,14 @@ namespace UnityEngine
 
     public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
 
+    /// <summary>An agent that walks the navigation mesh: its speed, and the size it takes up.</summary>
+    public sealed class NavMeshAgent : Behaviour
+    {
+        public float speed;
+        public float radius = 0.5f;
+        public float height = 2f;
+    }
+
     public sealed class NavMeshObstacle : Behaviour
     {
         public bool carving;

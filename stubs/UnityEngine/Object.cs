@@ -17,6 +17,12 @@ namespace UnityEngine
 
         internal bool IsAlive { get { return !destroyed; } }
 
+        static int lastInstanceID;
+        readonly int instanceID = System.Threading.Interlocked.Increment(ref lastInstanceID);
+
+        /// <summary>A number that tells this object apart from every other while the program runs.</summary>
+        public int GetInstanceID() { return instanceID; }
+
         public static implicit operator bool(Object obj)
         {
             return !ReferenceEquals(obj, null) && !obj.destroyed;

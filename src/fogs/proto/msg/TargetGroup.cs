@@ -1,10 +1,10 @@
 namespace fogs.proto.msg
 {
     /// <summary>
-    /// Which side a fighter belongs to, as the fight protocol names it.
+    /// Which side a fighter belongs to, as the fight protocol numbers it (BaseFightObj.group).
     /// </summary>
-    public enum TargetGroup
+    public static class TargetGroup
     {
-        TargetGroup_Enemy = 1
+        public const int TargetGroup_Enemy = 1;
     }
 }

@@ -1,0 +1,20 @@
+namespace core
+{
+    /// <summary>
+    /// A guild as its home page shows it: sid, name, icon, description, rank, donations and level
+    /// (RefGuildLevel id).
+    /// </summary>
+    public class GuildBrief
+    {
+        public class data
+        {
+            public long sid;
+            public string name = string.Empty;
+            public int icon;
+            public string desc = string.Empty;
+            public int rank;
+            public int historyDonate;
+            public int level;
+        }
+    }
+}
