@@ -197,14 +197,14 @@ public class ActivityCrystalDraw : ActivitySubWindow
 		// Free draws are used before currency, and currency is checked only when none remain.
 		if(PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.freeDrawNum>0) {
 			PluginSingleton<ActivityMgr>.Instance.Send_C0cab_CrystalDraw(false);
-		}else if(PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PrizeCrystal, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.onceCrystalConsume, true)) {
+		}else if(PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.onceCrystalConsume, true)) {
 			PluginSingleton<ActivityMgr>.Instance.Send_C0cab_CrystalDraw(false);
 		}
 	}
 
 	private void DrawTenTimes()
 	{
-		if(PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PrizeCrystal, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.tenCrystalConsume, true)) {
+		if(PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.tenCrystalConsume, true)) {
 			PluginSingleton<ActivityMgr>.Instance.Send_C0cab_CrystalDraw (true);
 		}
 	}

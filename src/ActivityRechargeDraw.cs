@@ -443,11 +443,11 @@ public class DrawItemGroup : ItemGroup
     {
         // Cards and chips count as rare when the card's second star-level entry is 7; chips are
         // resolved to their card first. Other items count as rare at quality 5.
-        if (itemData.ItemType == PrizeType.ePrizeType_Card ||
+        if (itemData.ItemType == PrizeType.Card ||
             itemData.ItemType == PrizeType.ePrizeType_Chip)
         {
             RefCard card = null;
-            if (itemData.ItemType == PrizeType.ePrizeType_Card)
+            if (itemData.ItemType == PrizeType.Card)
             {
                 card = RefCard.GetCardData(itemData.ItemID);
             }

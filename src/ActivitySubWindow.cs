@@ -6,8 +6,10 @@ using UnityEngine;
 /// </summary>
 public abstract class ActivitySubWindow : BaseWindow
 {
-    /// <summary>The page's scrolling list panel, set by the page that has one.</summary>
+    /// <summary>The page's scrolling list: its panel, table and scroll view, set by the page that has one.</summary>
     protected UIPanel rewardPanel;
+    protected UITable rewardTable;
+    protected UIScrollView rewardScroll;
 
     protected override void OnOpen()
     {

@@ -20,8 +20,8 @@ public class ActorMgr : Singleton<ActorMgr>
 
     private void InitMsg()
     {
-        Send.RegisterMsg(SendType.OnCreatPlayer, OnCreatPlayer);
-        Send.RegisterMsg(SendType.OnCreatMob, OnCreatMob);
+        Send.RegisterMsg(SendType.CreatModel, OnCreatPlayer);
+        Send.RegisterMsg(SendType.CreatViewMob, OnCreatMob);
         Send.RegisterMsg(SendType.OnCreatGate, OnCreatGate);
         Send.RegisterMsg(SendType.OnCreatGuardian, OnCreatGuardian);
         Send.RegisterMsg(SendType.OnDisAppear, OnDisAppear);
@@ -29,7 +29,7 @@ public class ActorMgr : Singleton<ActorMgr>
         Send.RegisterMsg(SendType.OnMoveTo, OnMoveTo);
         Send.RegisterMsg(SendType.OnStopMove, OnStopMove);
 
-        Send.RegisterMsg(SendType.OnInjury, OnInjury);
+        Send.RegisterMsg(SendType.OtherHurt, OnInjury);
         Send.RegisterMsg(SendType.OnHeal, OnHeal);
         Send.RegisterMsg(SendType.OnShowEnergyEffect, OnShowEnergyEffect);
         Send.RegisterMsg(SendType.OnCastSkill, OnCastSkill);
@@ -47,18 +47,18 @@ public class ActorMgr : Singleton<ActorMgr>
 
         Send.RegisterMsg(SendType.OnPreSkill, OnPreSkill);
         Send.RegisterMsg(SendType.OnShowWinTeam, OnShowWinTeam);
-        Send.RegisterMsg(SendType.OnBeControlled, OnBeControlled);
+        Send.RegisterMsg(SendType.ChangeBeControlled, OnBeControlled);
         
-        Send.RegisterMsg(SendType.OnEndFight, OnEndFight);
+        Send.RegisterMsg(SendType.ShowFightEnd, OnEndFight);
 
-		Send.RegisterMsg (SendType.OnChangeToLeader, OnChangeToLeader);
-		Send.RegisterMsg (SendType.OnCancelLeader, OnCancelLeader);
+		Send.RegisterMsg (SendType.ChangeToLeader, OnChangeToLeader);
+		Send.RegisterMsg (SendType.CancelLeader, OnCancelLeader);
 
         Send.RegisterMsg(SendType.OnAnimSpeedChange, OnAnimSpeedChange);
         Send.RegisterMsg(SendType.OnSpeedChange, OnSpeedChange);
         Send.RegisterMsg(SendType.OnAtkSpeedChange, OnAtkSpeedChange);
         Send.RegisterMsg(SendType.OnScaleChange, OnScaleChange);
-        Send.RegisterMsg(SendType.OnHpChange, OnHpChange);
+        Send.RegisterMsg(SendType.ChangeCurHpValue, OnHpChange);
         Send.RegisterMsg(SendType.OnSpeedUp, OnSpeedUp);
         Send.RegisterMsg(SendType.OnSpeedAddUp, OnSpeedAddUp);
 
@@ -79,22 +79,22 @@ public class ActorMgr : Singleton<ActorMgr>
         Send.RegisterMsg(SendType.OnDrawSkillRange, OnDrawSkillRange);
         Send.RegisterMsg(SendType.OnShowTeamSkillDesc, OnShowTeamSkillDesc);
 
-        WinMsg.RegisterMsg(WinMsgType.BeginCombat, OnBeginCombat);
+        WinMsg.RegisterMsg(WinMsgType.COMBAT_BEGIN, OnBeginCombat);
 
         Send.RegisterMsg(SendType.OnPlayGuardianSkill, OnPlayGuardianSkill);
 	}
 
     private void DestoryMsg()
     {
-        Send.UnregisterMsg(SendType.OnCreatPlayer, OnCreatPlayer);
-        Send.UnregisterMsg(SendType.OnCreatMob, OnCreatMob);
+        Send.UnregisterMsg(SendType.CreatModel, OnCreatPlayer);
+        Send.UnregisterMsg(SendType.CreatViewMob, OnCreatMob);
         Send.UnregisterMsg(SendType.OnCreatGate, OnCreatGate);
         Send.UnregisterMsg(SendType.OnCreatGuardian, OnCreatGuardian);
         Send.UnregisterMsg(SendType.OnDisAppear, OnDisAppear);
 
         Send.UnregisterMsg(SendType.OnMoveTo, OnMoveTo);
         Send.UnregisterMsg(SendType.OnStopMove, OnStopMove);
-        Send.UnregisterMsg(SendType.OnInjury, OnInjury);
+        Send.UnregisterMsg(SendType.OtherHurt, OnInjury);
         Send.UnregisterMsg(SendType.OnHeal, OnHeal);
         Send.UnregisterMsg(SendType.OnShowEnergyEffect, OnShowEnergyEffect);
         Send.UnregisterMsg(SendType.OnCastSkill, OnCastSkill);
@@ -112,18 +112,18 @@ public class ActorMgr : Singleton<ActorMgr>
 
         Send.UnregisterMsg(SendType.OnPreSkill, OnPreSkill);
         Send.UnregisterMsg(SendType.OnShowWinTeam, OnShowWinTeam);
-        Send.UnregisterMsg(SendType.OnBeControlled, OnBeControlled);
+        Send.UnregisterMsg(SendType.ChangeBeControlled, OnBeControlled);
         
-		Send.UnregisterMsg(SendType.OnEndFight, OnEndFight);
+		Send.UnregisterMsg(SendType.ShowFightEnd, OnEndFight);
 
-        Send.UnregisterMsg(SendType.OnChangeToLeader, OnChangeToLeader);
-        Send.UnregisterMsg(SendType.OnCancelLeader, OnCancelLeader);
+        Send.UnregisterMsg(SendType.ChangeToLeader, OnChangeToLeader);
+        Send.UnregisterMsg(SendType.CancelLeader, OnCancelLeader);
 
         Send.UnregisterMsg(SendType.OnAnimSpeedChange, OnAnimSpeedChange);
         Send.UnregisterMsg(SendType.OnSpeedChange, OnSpeedChange);
         Send.UnregisterMsg(SendType.OnAtkSpeedChange, OnAtkSpeedChange);
         Send.UnregisterMsg(SendType.OnScaleChange, OnScaleChange);
-        Send.UnregisterMsg(SendType.OnHpChange, OnHpChange);
+        Send.UnregisterMsg(SendType.ChangeCurHpValue, OnHpChange);
         Send.UnregisterMsg(SendType.OnSpeedUp, OnSpeedUp);
         Send.UnregisterMsg(SendType.OnSpeedAddUp, OnSpeedAddUp);
 
@@ -144,7 +144,7 @@ public class ActorMgr : Singleton<ActorMgr>
         Send.UnregisterMsg(SendType.OnDrawSkillRange, OnDrawSkillRange);
         Send.UnregisterMsg(SendType.OnShowTeamSkillDesc, OnShowTeamSkillDesc);
 
-        WinMsg.UnregisterMsg(WinMsgType.BeginCombat, OnBeginCombat);
+        WinMsg.UnregisterMsg(WinMsgType.COMBAT_BEGIN, OnBeginCombat);
 
         Send.UnregisterMsg(SendType.OnPlayGuardianSkill, OnPlayGuardianSkill);
     }

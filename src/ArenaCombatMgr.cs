@@ -156,7 +156,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
     {
         // The guardian counts only when the attacker's team level is at least the configured
         // unlock level.
-        return attackInfo.teamLevel >= RefUnlockFunction.GetUnlockData(UnlockType.UNLOCK_GUARDIAN).UnlockLevel;
+        return attackInfo.teamLevel >= RefUnlockFunction.GetUnlockData(UnlockType.Guardian).UnlockLevel;
     }
     public Dictionary<int, bool> AttackerPassiveSkillList()
     {
@@ -172,7 +172,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
     }
     public bool DefenderUnlockGuardian()
     {
-        return defenderInfo.teamLevel >= RefUnlockFunction.GetUnlockData(UnlockType.UNLOCK_GUARDIAN).UnlockLevel;
+        return defenderInfo.teamLevel >= RefUnlockFunction.GetUnlockData(UnlockType.Guardian).UnlockLevel;
     }
     public Dictionary<int, bool> DefenderPassiveSkillList()
     {
@@ -329,7 +329,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         switch (data.res)
         {
             case core.ProtoEnum.GeneralErrorResult.SUCCESS:
-                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid, TeamType.COMMON_TEAM);
+                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid, TeamType.Normal);
                 if (team != null)
                 {
                     ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid);
@@ -340,7 +340,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
                 }
                 else
                 {
-                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid, TeamType.COMMON_TEAM);
+                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid, TeamType.Normal);
                     // Opponent data is not cached yet. The request goes out and this handler runs
                     // again with the same packet once GetPlayerInfoCall fires. The second pass
                     // finds the team and starts the fight, so no fight state is recorded on this
@@ -424,7 +424,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
                 if (groupInfo == null) return;
 
                 PlayerID defender = groupInfo.GetDefender();
-                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(defender.serverId, defender.cid, TeamType.COMMON_TEAM);
+                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(defender.serverId, defender.cid, TeamType.Normal);
                 if (team != null)
                 {
                     ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(defender.serverId, defender.cid);
@@ -447,7 +447,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
                 }
                 else
                 {
-                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(defender.serverId, defender.cid, TeamType.COMMON_TEAM);
+                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(defender.serverId, defender.cid, TeamType.Normal);
                     EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, () => { S1507_JinBiaoSaiBeginFight(_msg); }, true);
                 }
                 break;
@@ -477,7 +477,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         if (data.ret == core.ProtoEnum.GeneralErrorResult.SUCCESS)
         {
 			long cid = data.defenderCid;
-            CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(PluginSingleton<PlayerInforMgr>.Instance.selectServer, cid, TeamType.COMMON_TEAM);
+            CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(PluginSingleton<PlayerInforMgr>.Instance.selectServer, cid, TeamType.Normal);
             if (team != null)
             {
                 ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(PluginSingleton<PlayerInforMgr>.Instance.selectServer, cid);
@@ -488,7 +488,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
             }
             else
             {
-                Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid, TeamType.COMMON_TEAM);
+                Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(PluginSingleton<PlayerInforMgr>.Instance.selectServer, data.defenderCid, TeamType.Normal);
                 EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, ()=>{ OnBeginSkyArenaFight(_msg); }, true);
             }
         }
@@ -523,12 +523,12 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
 
             // The point type, a static of the prepare window, decides whether this is a PvP
             // plunder or a PvE empty-point fight.
-            if (GuildPlunderPrepareWindow.type == GuildPlunderPrepareWindow.PointType.PlunderFight)
+            if (GuildPlunderPrepareWindow.type == GuildPlunderPrepareWindow.PointType.Plunder)
             {
                 // Counted when the fight starts, and compared against GuildWarMaxFightRound once
                 // the commit reply arrives.
                 PluginSingleton<GuildWarMgr>.Instance.fightCount++;
-                OtherPlayerTeamData otherPlayerTeamData = new OtherPlayerTeamData(TeamType.GUILD_WAR);
+                OtherPlayerTeamData otherPlayerTeamData = new OtherPlayerTeamData(TeamType.GuildWar);
                 otherPlayerTeamData.SetData(data.teamInfo);
                 RecordArenaOpponent(data.fightId, Singleton<ArenaMgr>.Instance.playerArenaInfo, PluginSingleton<CardTeamMgr>.Instance.normalTeam, PluginSingleton<GuildDonateMgr>.Instance.GetPVPAdditionSkillID(), PluginSingleton<GuardianMgr>.Instance.battleGuardianInfo,
                     otherPlayerTeamData.fightInfo, otherPlayerTeamData.teamData, otherPlayerTeamData.fightInfo.pvpBuilding, otherPlayerTeamData.fightInfo.guardianInfo);
@@ -555,7 +555,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         c2g.S_GuildWar_CommitFightRecord.data data = _msg.GetPacketData<c2g.S_GuildWar_CommitFightRecord.data>();
         if (data.ret == core.ProtoEnum.GeneralErrorResult.SUCCESS)
         {
-            if (GuildPlunderPrepareWindow.type == GuildPlunderPrepareWindow.PointType.PlunderFight)
+            if (GuildPlunderPrepareWindow.type == GuildPlunderPrepareWindow.PointType.Plunder)
             {
                 // Prize and activity are added to running totals rather than replaced, so the
                 // summary window shows the sum over all chained fights.
@@ -766,7 +766,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         c2g.S_GuildFinals_BeginPVPFight.data data = _msg.GetPacketData<c2g.S_GuildFinals_BeginPVPFight.data>();
         if (data.res == core.ProtoEnum.GeneralErrorResult.SUCCESS)
         {
-            CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(data.serverId, data.playerId, TeamType.COMMON_TEAM);
+            CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(data.serverId, data.playerId, TeamType.Normal);
             if (team != null)
             {
                 ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(data.serverId, data.playerId);
@@ -777,7 +777,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
             }
             else
             {
-                Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.serverId, data.playerId, TeamType.COMMON_TEAM);
+                Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.serverId, data.playerId, TeamType.Normal);
                 EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, () => { S0a55_BeginGuildFinalFight(_msg); }, true);
             }
         }
@@ -807,7 +807,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         {
             // The team is looked up on LoginMgr's selected server, while the other handlers use
             // PlayerInforMgr's.
-            CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(Singleton<LoginMgr>.Instance.selectServer, PluginSingleton<RichRiskMgr>.Instance.currentNode.avatar.cid, TeamType.COMMON_TEAM);
+            CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(Singleton<LoginMgr>.Instance.selectServer, PluginSingleton<RichRiskMgr>.Instance.currentNode.avatar.cid, TeamType.Normal);
             if (team != null)
             {
                 ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(Singleton<LoginMgr>.Instance.selectServer, PluginSingleton<RichRiskMgr>.Instance.currentNode.avatar.cid);
@@ -819,7 +819,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
             }
             else
             {
-                Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(Singleton<LoginMgr>.Instance.selectServer, PluginSingleton<RichRiskMgr>.Instance.currentNode.avatar.cid, TeamType.COMMON_TEAM);
+                Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(Singleton<LoginMgr>.Instance.selectServer, PluginSingleton<RichRiskMgr>.Instance.currentNode.avatar.cid, TeamType.Normal);
                 EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, () => { S1744_BeginBarrierArenaFight(_msg); }, true);
             }
         }
@@ -859,7 +859,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         }
         else
         {
-            GameMessage.ShowSystemNotice(data.result.ToString(), MessageWindowType.ERROR_POPUP);
+            GameMessage.ShowSystemNotice(data.result.ToString(), MessageWindowType.WARNING_POPUP);
         }
     }
 
@@ -1140,7 +1140,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         {
             case core.ProtoEnum.WorldServerResult.SUCCESS:
                 // The extra true argument is passed only for the glory arena team lookups.
-                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(data.defenderSid, data.defenderCid, TeamType.GLORY_ARENA,true);
+                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(data.defenderSid, data.defenderCid, TeamType.HONOR_DEFENSE,true);
                 if (team != null)
                 {
                     ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(data.defenderSid, data.defenderCid);
@@ -1152,7 +1152,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
                 }
                 else
                 {
-                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.defenderSid, data.defenderCid, TeamType.GLORY_ARENA);
+                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.defenderSid, data.defenderCid, TeamType.HONOR_DEFENSE);
                     EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, ()=>{ OnBeginGloryArenaFight(_msg); }, true);
                 }
 
@@ -1183,7 +1183,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         switch (data.result)
         {
             case core.ProtoEnum.WorldServerResult.SUCCESS:
-                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(data.defenderSid, data.defenderCid, TeamType.GLORY_ARENA, true);
+                CardTeamData team = Singleton<OtherPlayerMgr>.Instance.GetCardTeamData(data.defenderSid, data.defenderCid, TeamType.HONOR_DEFENSE, true);
                 if (team != null)
                 {
                     ArenaFightInfo otherPlayerInfo = Singleton<OtherPlayerMgr>.Instance.GetArenaInfo(data.defenderSid, data.defenderCid);
@@ -1198,7 +1198,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
                 }
                 else
                 {
-                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.defenderSid, data.defenderCid, TeamType.GLORY_ARENA);
+                    Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.defenderSid, data.defenderCid, TeamType.HONOR_DEFENSE);
                     EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, () => { OnBeginGloryArenaFight(_msg); }, true);
                 }
 

@@ -308,7 +308,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
             case DungeonType.BattleArena:
                 Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
-            case DungeonType.TD:
+            case DungeonType.ActivityBossDungeon:
                 Send.SendMsg(SendType.Restrict, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
                 break;
             case DungeonType.GuildWarPvpDungeon:

@@ -207,7 +207,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.ArenaSelectWindow);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.ArenaSelect);
         // The return hook is added before open and removed in OnPreClose, which keeps the
         // subscriptions paired.
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
@@ -590,7 +590,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
     {
         if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.GloryArena, true))
             return;
-        BaseWindowWrapper<ShopStaticWindow>.instance.OpenWindow(StoreType.TEAMARENA);
+        BaseWindowWrapper<ShopStaticWindow>.instance.OpenWindow(StoreType.Store_Honor);
     }
 
     private void OnHonorHelpClick()

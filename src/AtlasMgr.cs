@@ -8,7 +8,7 @@ public class AtlasMgr : PluginSingleton<AtlasMgr>
     /// <summary>
     /// The atlas an icon (RefIcon id _iconId) is drawn from.
     /// </summary>
-    public UIAtlas GetAtlas(string _atlasName, int _iconId)
+    public UIAtlas GetAtlas(string _atlasName, string _iconId)
     {
         return Resources.Load<UIAtlas>("Atlas/" + _atlasName);
     }

@@ -104,7 +104,7 @@ public class BalanceArenaAttackWindow : BaseWindowWrapper<BalanceArenaAttackWind
 			bool flag = this.teamData.ISFullTeam();
 			if (flag)
 			{
-				GameMessage.ShowSystemNotice(GameMessage.GetLang("BalanceArenaTeamNotFull"), MessageWindowType.Hint);
+				GameMessage.ShowSystemNotice(GameMessage.GetLang("BalanceArenaTeamNotFull"), MessageWindowType.Text);
 			}
 			else
 			{
@@ -447,7 +447,7 @@ public class BalanceArenaAttackWindow : BaseWindowWrapper<BalanceArenaAttackWind
 		PluginSingleton<BalanceArenaMgr>.Instance.myInfo.attackTeam = new BalanceTeamData();
 		this.teamData = PluginSingleton<BalanceArenaMgr>.Instance.myInfo.attackTeam;
 		this.cid = _cid;
-		this.cardListView.viewCardType = OwnCardType.BalanceArena;
+		this.cardListView.viewCardType = OwnCardType.BalanceArenaAtkMAP;
 		this.type = _type;
 		BalanceArenaInfo info = null;
 		if (_type == BalanceOpponentType.Owen)

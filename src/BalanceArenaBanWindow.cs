@@ -558,7 +558,7 @@ public class BalanceArenaBanWindow : BaseWindowWrapper<BalanceArenaBanWindow>
     {
         // This overload limits the card list to balance arena cards and draws the ban slot after
         // the window has been opened.
-        cardListView.viewCardType = OwnCardType.BalanceArena;
+        cardListView.viewCardType = OwnCardType.BalanceArenaDefMAP;
         OpenTeamWindow(_teamData,_isFirst);
         SetForbidView(_teamData.forbidCard);
     }

@@ -63,7 +63,7 @@ public class BalanceArenaOtherTeamWindow : BaseWindowWrapper<BalanceArenaOtherTe
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.MyBalanceTeam);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.BalanceOtherTeam);
         // The team info handler is registered only while the window is open and removed again in
         // OnPreClose, so replies never reach a closed window.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)E2C_ArenaS2c.MsgId, (ushort)E2C_ArenaS2c.SubId.QueryArenaTeamInfo, OnGetOtherPlayerInfo);

@@ -186,7 +186,7 @@ public class BalanceArenaRewardWindow : BaseWindowWrapper<BalanceArenaRewardWind
             // has been flipped.
             if (BaseWindowWrapper<BalanceArenaRewardWindow>.instance.togIsCheck.value || BaseWindowWrapper<BalanceArenaRewardWindow>.instance.turnCount == 0)
             {
-                if (ItemMgr.CheckItemCount((PrizeType)((uint)ItemType.ItemType_Crystal), price, 0, true))
+                if (ItemMgr.CheckItemCount((PrizeType)((uint)PrizeType.Crystal), price, 0, true))
                 {
                     OnSendChoose();
                 }
@@ -196,7 +196,7 @@ public class BalanceArenaRewardWindow : BaseWindowWrapper<BalanceArenaRewardWind
                 string str = GameMessage.GetLang("$balanceArenaRewardCost", price);
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(str, () =>
                 {
-                    if (ItemMgr.CheckItemCount((PrizeType)((uint)ItemType.ItemType_Crystal), price, 0, true))
+                    if (ItemMgr.CheckItemCount((PrizeType)((uint)PrizeType.Crystal), price, 0, true))
                     {
                         OnSendChoose();
                     }
@@ -583,7 +583,7 @@ public class BalanceArenaRewardWindow : BaseWindowWrapper<BalanceArenaRewardWind
         }
         if (togIsCheck.value)
         {
-            if (ItemMgr.CheckItemCount((PrizeType)((uint)ItemType.ItemType_Crystal), price, 0, true))
+            if (ItemMgr.CheckItemCount((PrizeType)((uint)PrizeType.Crystal), price, 0, true))
             {
                 List<int> choose = new List<int>();
                 // Every card's tween is disabled, but only cards not yet turned are requested.
@@ -603,7 +603,7 @@ public class BalanceArenaRewardWindow : BaseWindowWrapper<BalanceArenaRewardWind
             string str = GameMessage.GetLang("$balanceArenaRewardGetAll",price);
             BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(str, () =>
                 {
-                    if (ItemMgr.CheckItemCount((PrizeType)((uint)ItemType.ItemType_Crystal), price, 0, true))
+                    if (ItemMgr.CheckItemCount((PrizeType)((uint)PrizeType.Crystal), price, 0, true))
                     {
                         List<int> choose = new List<int>();
                         for (int i = 0; i < rewardGroupList.Count; i++)

@@ -221,12 +221,12 @@ public class BaseArenaDungeon : BaseDungeon {
 		Send.SendMsg(SendType.CreatObj, fightObj.sid, fightObj.teamIndex, cardInfo, dieObj.fightGroupType);
 		Send.SendMsg(SendType.CreatModel, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, dieObj.fightGroupType, euler);
 		if (fightObj.fightGroupType == FightGroupType.Attack) {
-			Send.SendMsg(SendType.ShowTeamSkill, fightObj.sid, fightObj.TeamSkillDesc());
+			Send.SendMsg(SendType.OnShowTeamSkillDesc, fightObj.sid, fightObj.TeamSkillDesc());
 		}
 		fightObj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
 		//额外处理
 		PlayerCreatHandle(fightObj);
-		Send.SendMsg(SendType.OnChangeHp, fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP);
+		Send.SendMsg(SendType.ChangeCurHpValue, fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP);
 	}
 
 	protected override void EndDungeon() {

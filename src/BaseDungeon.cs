@@ -121,7 +121,7 @@ public class BaseDungeon {
 		//发战斗时间给表现
 		if (limitTime > 0 && lastTime != currentTime) {
 			int restTime = limitTime - currentTime;
-			Send.SendMsg(SendType.ShowBattleTime, restTime);
+			Send.SendMsg(SendType.OnChangeBattleTime, restTime);
 			if (restTime <= 0) {
 				LimitTimeEndHandle();
 			}
@@ -166,7 +166,7 @@ public class BaseDungeon {
 	}
 
 	public virtual void CheckDie(BaseFightObj obj) {
-		Send.SendMsg(SendType.ObjDie, obj.sid, obj.RefreshId);
+		Send.SendMsg(SendType.DieRefresh, obj.sid, obj.RefreshId);
 		Singleton<ObjectControlMgr>.Instance.RemoveObject(obj.sid);
 		var friendList = Singleton<ObjectControlMgr>.Instance.GetFriendList(obj.fightGroupType);
 		foreach(var fo in friendList.Values) {

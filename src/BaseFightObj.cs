@@ -496,7 +496,7 @@ public class BaseFightObj
             this.skillInfoMng.AddOneSkill(refSkill.AssociatedSkillId, skillLv);
             this.activeLinkSkillId[refSkill.AssociatedSkillId] = true;
         }
-        Send.SendMsg(SendType.AddExtraActiveSkill, sid);
+        Send.SendMsg(SendType.ChangeActiveSkill, sid);
     }
 
     /// <summary>
@@ -526,7 +526,7 @@ public class BaseFightObj
         }
         this.extraActiveSkillId = 0;
         this.extraLinkSid = 0;
-        Send.SendMsg(SendType.RemoveExtraActiveSkill, sid);
+        Send.SendMsg(SendType.ChangeActiveSkill, sid);
     }
 
     void DelExtraActiveSkill(int removeId)
@@ -706,7 +706,7 @@ public class BaseFightObj
             if (curEnergy != newvalue)
             {
                 curEnergy = newvalue;
-                Send.SendMsg(SendType.ChangeCurNegValue, sid, (float)curEnergy, (float)maxEnergy);
+                Send.SendMsg(SendType.EnergyChange, sid, (float)curEnergy, (float)maxEnergy);
             }
         }
     }
@@ -731,7 +731,7 @@ public class BaseFightObj
         if (curEnergy != newvalue)
         {
             curEnergy = newvalue;
-            Send.SendMsg(SendType.ChangeCurNegValue, sid, (float)curEnergy, (float)maxEnergy);
+            Send.SendMsg(SendType.EnergyChange, sid, (float)curEnergy, (float)maxEnergy);
         }
     }
 
@@ -1027,7 +1027,7 @@ public class BaseFightObj
     {
         commandMng.Clear();
         this.buffMgr.ClearAllBuff();
-        Send.SendMsg(SendType.ClickedDead, sid);
+        Send.SendMsg(SendType.OnDie, sid);
         if (!this.skillInfoMng.CheckSelfDeadTrigger())
         {
             foreach (var obj in Singleton<ObjectControlMgr>.Instance.allObjList.Values)
@@ -1051,8 +1051,8 @@ public class BaseFightObj
             // drops gives 33 each, or 99 in all.
             int onceTimes = UnityEngine.Random.Range(PluginSingleton<GeneralDefine>.Instance.DropGoldRandomMin,PluginSingleton<GeneralDefine>.Instance.DropGoldRandomMax);
             int onceGold = ((NormalDungeon)Singleton<DungeonMgr>.Instance.CurDungeon).OneFactorGold / onceTimes;
-            Action act = () => { Send.SendMsg(SendType.ChangeGold, onceGold); };
-            Send.SendMsg(SendType.AddFlyText, sid, onceTimes, position, act);
+            Action act = () => { Send.SendMsg(SendType.OnBattleGetGold, onceGold); };
+            Send.SendMsg(SendType.OnShowGoldCoin, sid, onceTimes, position, act);
         }
     }
     //处理即将死亡 和外部效果消失
@@ -1113,7 +1113,7 @@ public class BaseFightObj
         }
 
         CurHP += healValue;
-        Send.SendMsg(SendType.Heal, sid, healValue, isPlayEffect);
+        Send.SendMsg(SendType.OnHeal, sid, healValue, isPlayEffect);
     }
 
     /// <summary>
@@ -1230,7 +1230,7 @@ public class BaseFightObj
         set
         {
             maxEnergy = value;
-            Send.SendMsg(SendType.ChangeCurNegValue, sid, (float)curEnergy, (float)maxEnergy);
+            Send.SendMsg(SendType.EnergyChange, sid, (float)curEnergy, (float)maxEnergy);
         }
     }
 
@@ -1244,7 +1244,7 @@ public class BaseFightObj
         {
             atkSpeed = value;
             skillInfoMng.RefreshBaseSkillCd();
-            Send.SendMsg(SendType.ChangeCurAtkSpeed, sid, 1.0f / this.CurAtkSpeed - 1);
+            Send.SendMsg(SendType.OnAtkSpeedChange, sid, 1.0f / this.CurAtkSpeed - 1);
         }
     }
 
@@ -1258,7 +1258,7 @@ public class BaseFightObj
         {
             this.atkSpeedDown = value;
             skillInfoMng.RefreshBaseSkillCd();
-            Send.SendMsg(SendType.ChangeCurAtkSpeed, sid, 1.0f / this.CurAtkSpeed - 1);
+            Send.SendMsg(SendType.OnAtkSpeedChange, sid, 1.0f / this.CurAtkSpeed - 1);
         }
     }
 
@@ -1287,7 +1287,7 @@ public class BaseFightObj
         set
         {
             speed = value;
-            Send.SendMsg(SendType.ChangeCurSpeed, sid, CurSpeed);
+            Send.SendMsg(SendType.OnSpeedChange, sid, CurSpeed);
         }
     }
 
@@ -1300,7 +1300,7 @@ public class BaseFightObj
         set
         {
             this.speedPer = value;
-            Send.SendMsg(SendType.ChangeCurSpeed, sid, CurSpeed);
+            Send.SendMsg(SendType.OnSpeedChange, sid, CurSpeed);
         }
     }
 
@@ -1372,7 +1372,7 @@ public class BaseFightObj
         {
             inKnockDown = value;
             InBeControlled = value;
-            Send.SendMsg(SendType.ShowKnockFlyText, sid, value);
+            Send.SendMsg(SendType.OnKnockDown, sid, value);
         }
     }
 

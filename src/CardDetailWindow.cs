@@ -1580,7 +1580,7 @@ public class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 
 	protected void GotoUpgrade()
 	{
-		DefaultOpen.OpenUpgradeWindow(UpgradeType.Card, this.currentCard.sId);
+		DefaultOpen.OpenUpgradeWindow(UpgradeType.type_card, this.currentCard.sId);
 	}
 
 	/// <summary>
@@ -2004,7 +2004,7 @@ public class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 			{
 				NextRuneItemGroup nextRuneItemGroup2 = this.nextRuneList[k];
 				int num2 = this.currentCard.cardData.GetNeedRuneId(this.currentCard.quality + 1, k);
-				nextRuneItemGroup2.SetData(new RewardStruct(PrizeType.Runes, (long)num2, 1), this.currentCard);
+				nextRuneItemGroup2.SetData(new RewardStruct(PrizeType.PRIZE_RUNE, (long)num2, 1), this.currentCard);
 			}
 		}
 	}

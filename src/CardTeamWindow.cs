@@ -1000,7 +1000,7 @@ public partial class CardTeamWindow :BaseWindowWrapper<CardTeamWindow>
     {
         // Team_Ten starts its fight without first saving the team; the glory arena types save and
         // then start the fight in the save callback.
-        if (curTeamType == TeamType.Team_Ten)
+        if (curTeamType == TeamType.ChouseBarrier)
         {
             Singleton<ArenaCombatMgr>.Instance.Send_RichRiskBeginFight();
         }

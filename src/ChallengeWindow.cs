@@ -289,7 +289,7 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
         }
 
         int cost = PluginSingleton<GeneralDefine>.Instance.AutoFightWorldBossCost;
-        if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.DIAMOND, cost, true))
+        if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, cost, true))
         {
             return;
         }
@@ -318,7 +318,7 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
         }
         // One unlock is animated per pass; UnlockEffectEnd calls UnlockView again, so several
         // pending unlocks play one after another until PullReadyUnlock returns None.
-        if (currentUnlock != UnlockType.None)
+        if (currentUnlock != UnlockType.Null)
         {
             // The unlock is marked finished before the animation starts, so closing the window
             // mid-effect does not replay it on the next open.

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using core.protocol;
 using System.Collections.Generic;
-using CoConstDefine;
 using core;
 
 /// <summary>

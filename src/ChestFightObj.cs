@@ -31,9 +31,9 @@ public class ChestFightObj : MobFightObj
             int goldNum = curDamage / oneGoldNeedHp;
             System.Action action = () =>
             {
-                Send.SendMsg(SendType.SpawnGold, new object[] { (int)oneGoldValue});
+                Send.SendMsg(SendType.OnBattleGetGold, new object[] { (int)oneGoldValue});
             };
-            Send.SendMsg(SendType.PlayGoldEffect, new object[] { sid, goldNum, this.position, action });
+            Send.SendMsg(SendType.OnShowGoldCoin, new object[] { sid, goldNum, this.position, action });
             curDamage -= goldNum * oneGoldNeedHp;
         }
     }

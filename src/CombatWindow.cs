@@ -206,7 +206,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
     public void InitCombatWindow()
     {
         Singleton<WorldBossMgr>.Instance.OnGetWorldBossDamageList += RefreshWorldBossRank;
-        Send.RegisterMsg(SendType.CreatPlayer, OnCreatPlayerView);
+        Send.RegisterMsg(SendType.CreatObj, OnCreatPlayerView);
         Send.RegisterMsg(SendType.ChangeActiveSkill, OnChangeActiveSkill);
         Send.RegisterMsg(SendType.ChangeToLeader, OnChangeToLeader);
         Send.RegisterMsg(SendType.CancelLeader, OnCancelLeader);
@@ -214,20 +214,20 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         Send.RegisterMsg(SendType.AutoBattle, OnAutoBattle);
         Send.RegisterMsg(SendType.BattleStateChange, OnBattleStateChange);
         Send.RegisterMsg(SendType.ShowAutoBattle, OnShowAutoBattle);
-        Send.RegisterMsg(SendType.CreateMob, OnCreatMobView);
-        Send.RegisterMsg(SendType.HPChested, OnHPChangeView);
+        Send.RegisterMsg(SendType.CreatViewMob, OnCreatMobView);
+        Send.RegisterMsg(SendType.ChangeCurHpValue, OnHPChangeView);
         Send.RegisterMsg(SendType.EnergyChange, OnEnergyChangeView);
         Req.RegisterMsg(ReqType.CastSkill, OnCastSkillView);
         Send.RegisterMsg(SendType.DieRefresh, OnDieRefresh);
 
         Send.RegisterMsg(SendType.Cncounter_BossBattle, OnCncounterBoss);
-        Send.RegisterMsg(SendType.EndFight, OnEndFight);
+        Send.RegisterMsg(SendType.ShowFightEnd, OnEndFight);
         Send.RegisterMsg(SendType.CancelSkilView, OnCancelSkilView);
         Send.RegisterMsg(SendType.OnBattleGetGold, OnBattleGetGold);
         Send.RegisterMsg(SendType.OnBattleScoreChange, OnBattleScoreChange);
 
-        Send.RegisterMsg(SendType.ActorControlled, OnActorControlled);
-        Send.RegisterMsg(SendType.ActorSlience, OnActorSlience);
+        Send.RegisterMsg(SendType.ChangeBeControlled, OnActorControlled);
+        Send.RegisterMsg(SendType.BeSilence, OnActorSlience);
 
         Send.RegisterMsg(SendType.OnChangeBattleTime, OnChangeBattleTime);
         Send.RegisterMsg(SendType.OnChangeGuildWarTime, OnChangeGuildWarTime);
@@ -384,7 +384,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         if (VersionMgr.Instance.openChangeLeader)
         {
             selectLeaderTween = uiPrefab.GetChildControl<TweenPosition>("Container_Select/Select");
-            selectLeadertoggle = uiPrefab.GetChildControl<UIToggle>(selectLeaderProxy.GetGo(), "Btn_Tab");
+            selectLeadertoggle = selectLeaderProxy.GetGo().GetChildControl<UIToggle>("Btn_Tab");
             sptBg = uiPrefab.GetChildControl<UISprite>("Container_Select/Select/Spt_Bg");
             //默认打开主角信息
             selectLeadertoggle.value = true;
@@ -672,7 +672,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         // 自动释放绝招
         EventDelegate.Remove(WindowManager.Instance.onUpdate, UpdateAutoSkill);
 
-        Send.UnregisterMsg(SendType.CreatPlayer, OnCreatPlayerView);
+        Send.UnregisterMsg(SendType.CreatObj, OnCreatPlayerView);
         Send.UnregisterMsg(SendType.ChangeActiveSkill, OnChangeActiveSkill);
         Send.UnregisterMsg(SendType.ChangeToLeader, OnChangeToLeader);
         Send.UnregisterMsg(SendType.CancelLeader, OnCancelLeader);
@@ -681,21 +681,21 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
         Send.UnregisterMsg(SendType.ShowAutoBattle, OnShowAutoBattle);
 
         Send.UnregisterMsg(SendType.RefreshReserveView, OnRefreshReserveView);
-        Send.UnregisterMsg(SendType.CreateMob, OnCreatMobView);
-        Send.UnregisterMsg(SendType.HPChested, OnHPChangeView);
+        Send.UnregisterMsg(SendType.CreatViewMob, OnCreatMobView);
+        Send.UnregisterMsg(SendType.ChangeCurHpValue, OnHPChangeView);
         Send.UnregisterMsg(SendType.EnergyChange, OnEnergyChangeView);
 
         Req.UnregisterMsg(ReqType.CastSkill, OnCastSkillView);
         Send.UnregisterMsg(SendType.DieRefresh, OnDieRefresh);
         Send.UnregisterMsg(SendType.Cncounter_BossBattle, OnCncounterBoss);
-        Send.UnregisterMsg(SendType.EndFight, OnEndFight);
+        Send.UnregisterMsg(SendType.ShowFightEnd, OnEndFight);
         Send.UnregisterMsg(SendType.CancelSkilView, OnCancelSkilView);
 
         Send.UnregisterMsg(SendType.OnBattleGetGold, OnBattleGetGold);
         Send.UnregisterMsg(SendType.OnBattleScoreChange, OnBattleScoreChange);
 
-        Send.UnregisterMsg(SendType.ActorControlled, OnActorControlled);
-        Send.UnregisterMsg(SendType.ActorSlience, OnActorSlience);
+        Send.UnregisterMsg(SendType.ChangeBeControlled, OnActorControlled);
+        Send.UnregisterMsg(SendType.BeSilence, OnActorSlience);
 
         Send.UnregisterMsg(SendType.OnChangeBattleTime, OnChangeBattleTime);
         Send.UnregisterMsg(SendType.OnChangeGuildWarTime, OnChangeGuildWarTime);
@@ -820,7 +820,7 @@ public class CombatWindow : BaseWindowWrapper<CombatWindow>
 
         EventDelegate.Add(shade.onFinished, () =>
         {
-            WinMsg.SendMsg(WinMsgType.BattleStart, CombatMgr.Instance.currentLevelID);
+            WinMsg.SendMsg(WinMsgType.COMBAT_BEGIN, CombatMgr.Instance.currentLevelID);
 
         }, true);
 

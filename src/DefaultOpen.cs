@@ -5,7 +5,6 @@ using config;
 using core;
 using ISdkAgent;
 using ISdkAgent.iOS_SDK;
-using Pb;
 
 /// <summary>
 /// Static entry points that each open one feature's screen. Nearly every method first asks
@@ -29,7 +28,7 @@ public static class DefaultOpen
     //打开挑战主界面
     public static void OpenChallengeWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Campaign))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Challenge))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<ChallengeWindow>(BaseWindowWrapper<ChallengeWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -37,7 +36,7 @@ public static class DefaultOpen
     //定时竞技场
     public static void OpenArenaSelectWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ArenaSelect))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.PVP))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaSelectWindow>(BaseWindowWrapper<ArenaSelectWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -45,7 +44,7 @@ public static class DefaultOpen
     //pvp
     public static void OpenPvpWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.SinglePvpByZhuZhan))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ArenaPVP))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaPrepareWindow>(BaseWindowWrapper<ArenaPrepareWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -89,7 +88,7 @@ public static class DefaultOpen
     //战备
     public static void OpenEquipWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Equipment))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Equip))
             return;
         //判断有没有没有没穿够的卡 CardEquipLvLimit
         if (!PluginSingleton<CardListMgr>.Instance.CheckHasCardCanWearEquip())
@@ -133,7 +132,7 @@ public static class DefaultOpen
     //任务界面
     public static void OpenTaskWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Quest))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Task))
             return;
 
         BaseWindowWrapper<MissionAndAchieveWindow>.instance.DefaultOpen();
@@ -220,7 +219,7 @@ public static class DefaultOpen
     }
     public static void OpenMarketShopWindow(MarketTab _type)
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Tentacle))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_MarketShop))
             return;
 
         BaseWindowWrapper<ShopMarketWindow>.instance.OpenShopMarket(_type);
@@ -283,7 +282,7 @@ public static class DefaultOpen
     //英雄试炼
     public static void OpenTrialWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.HeroTrial))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.TrialTask))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<TrialSelectWindow>(BaseWindowWrapper<TrialSelectWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -292,7 +291,7 @@ public static class DefaultOpen
     //塔防
     public static void OpenTDWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.TDMine))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.TD))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<TDInfoWindow>(BaseWindowWrapper<TDInfoWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -328,7 +327,7 @@ public static class DefaultOpen
     //矿场
     public static void OpenMineSelectWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.MineSelect))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Mine))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<MineSelectWindow>(BaseWindowWrapper<MineSelectWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -336,7 +335,7 @@ public static class DefaultOpen
     // LevelType.ClimbTower  主城打开爬塔
     public static void OpenClimbTowerWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.EndlessBattle))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.DreamLand))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<ClimbTowerInforWindow>(BaseWindowWrapper<ClimbTowerInforWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -424,7 +423,7 @@ public static class DefaultOpen
 
     public static void OpenNormalTeamWindow()
     {
-        BaseWindowWrapper<CardTeamWindow>.instance.OpenTeamWindow(TeamType.Common);
+        BaseWindowWrapper<CardTeamWindow>.instance.OpenTeamWindow(TeamType.Normal);
     }
 
     public static void OpenArenaTeamWindow()
@@ -463,12 +462,12 @@ public static class DefaultOpen
 
     public static void OpenRecyleWindow()
     {
-        OpenRecyleWindow(Recyle_Type.Recyle);
+        OpenRecyleWindow(Recyle_Type.None);
     }
 
     public static void OpenRecyleWindow(Recyle_Type _type)
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Recyle))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Recycle))
             return;
         BaseWindowWrapper<RecyleWindow>.instance.DefaultOpen(_type);
     }
@@ -483,7 +482,7 @@ public static class DefaultOpen
 
     public static void OpenSkyArenaWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.SkyArena))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ArenaSky))
             return;
         WindowManager.Instance.OpenAndRecordAllOpen<SkyArenaWindow>(BaseWindowWrapper<SkyArenaWindow>.instance,
             BaseWindowWrapper<PlayerResourceBarWindow>.instance);
@@ -491,7 +490,7 @@ public static class DefaultOpen
 
     public static void OpenHonorArenaWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.HonorArena))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.GloryArena))
             return;
         // Open events are initialised before the window opens, so they are in place by the time it
         // shows.
@@ -502,7 +501,7 @@ public static class DefaultOpen
 
     public static void OpenHonorArenaFinalWindow() // 东海争霸赛
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.HonorArena))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.GloryArena))
             return;
         BaseWindowWrapper<HonorArenaFinalWindow>.instance.InitOpenEvent();
         WindowManager.Instance.OpenAndRecordAllOpen<HonorArenaFinalWindow>(
@@ -512,7 +511,7 @@ public static class DefaultOpen
 
     public static void OpenHonorArenaSelectWindow()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.HonorArena))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.GloryArena))
             return;
         BaseWindowWrapper<HonorArenaFinalWindow>.instance.InitOpenEvent();
         WindowManager.Instance.OpenAndRecordAllOpen<HonorArenaSelectWindow>(
@@ -991,7 +990,7 @@ public static class DefaultOpen
 
     public static void OpenBalanceArena()
     {
-        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.BalanceArena))
+        if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.BalancedArena))
             return;
         // The balance arena needs both the unlock and the open status reported by its manager.
         if (PluginSingleton<BalanceArenaMgr>.Instance.statue.functionStatus != BalanceStatus.BalanceOpen) {

@@ -166,7 +166,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
         int itemId = info.CostItemID;
         int spend = onceCost;
         RefUniformItem item = RefUniformItem.GetRef(itemId);
-        RefIcon.SetSprite(costIcon, item.ItemType == PrizeType.PrizeTypeCoin ? "Crystal" : "CommonSummonSpell2");
+        RefIcon.SetSprite(costIcon, item.ItemType == PrizeType.Crystal ? "Crystal" : "CommonSummonSpell2");
         againSpend.text = spend.ToString();
         // Yellow when the player holds enough of the cost item for the next draw, red when not.
         againSpend.color = ItemMgr.CheckItemCount(item.ItemType, spend, item.ItemID, false) ? Color.yellow : Color.red;

@@ -31,8 +31,8 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 		// with no stale entries.
 		attackerDamageList.Clear();
 		defenderDamageList.Clear();
-		Send.RegisterMsg(SendType.FIGHT_CREAT_PLAYER_END, new BroadcastCallBack(OnCreatPlayer));
-		Send.RegisterMsg(SendType.FIGHT_INJURY, new BroadcastCallBack(OnInjury));
+		Send.RegisterMsg(SendType.CreatModel, new BroadcastCallBack(OnCreatPlayer));
+		Send.RegisterMsg(SendType.OtherHurt, new BroadcastCallBack(OnInjury));
 		// nextDungeon must be set before Init. It becomes current and is cleared so it is not
 		// started twice.
 		curDungeon = nextDungeon;
@@ -52,8 +52,8 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 	public void Clear() {
 		// The handlers are unregistered even when there is no current dungeon, so Clear can be
 		// called more than once.
-		Send.UnregisterMsg(SendType.FIGHT_CREAT_PLAYER_END, new BroadcastCallBack(OnCreatPlayer));
-		Send.UnregisterMsg(SendType.FIGHT_INJURY, new BroadcastCallBack(OnInjury));
+		Send.UnregisterMsg(SendType.CreatModel, new BroadcastCallBack(OnCreatPlayer));
+		Send.UnregisterMsg(SendType.OtherHurt, new BroadcastCallBack(OnInjury));
 		if (curDungeon == null)
 			return;
 		curDungeon.OnEnd();

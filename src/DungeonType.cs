@@ -32,7 +32,7 @@ public enum DungeonType
     BalanceArena,
     DT_FRIEND,
     // Guild tower defence: attacking a mine, defending one.
-    TD,
+    ActivityBossDungeon,
     DT_TOWER_DEFENSE,
 
     // Kinds tested by the rules and windows that no dungeon here sets.
@@ -55,7 +55,6 @@ public enum DungeonType
     GuardDungeon,
     PartsCompetition,
     WorldCompetion,
-    ActivityBossDungeon,
     Team,
     BattleArena,
     Guild,

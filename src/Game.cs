@@ -2,9 +2,7 @@ using System;
 using core;
 using core.ProtoEnum;
 using c2g;
-using Crystal;
 using UnityEngine;
-using com.nucleus.iid;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -399,7 +397,7 @@ public class Game : Singleton<Game>
         PluginSingleton<FriendMercenaryMgr>.Instance.SendQueryCommissionInfo();        //查询雇佣信息
         PluginSingleton<CardManualMgr>.Instance.Send_LoadManualData();    //请求图鉴数据
         Singleton<ServerConstMgr>.Instance.Send_QueryDBConst();           //请求DBConst
-        PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.defance);//请求卡组数据
+        PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.Normal);//请求卡组数据
 
 
         Singleton<WorldBossMgr>.Instance.Send_QueryWorldBossInfo();     //请求世界nBoss信息

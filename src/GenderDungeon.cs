@@ -162,9 +162,9 @@ public class GenderDungeon : EndlessDungeon
         Singleton<ObjectControlMgr>.Instance.AddObj(obj, dieObj.fightGroupType);
 
         Send.SendMsg(SendType.CombatAttackBattleLineup, attackLineup);
-        Send.SendMsg(SendType.CombatUpdatePerson, obj.sid, obj.teamIndex, info, dieObj.fightGroupType);
-        Send.SendMsg(SendType.CombatCreatPerson, obj.sid, obj.cardId, obj.teamIndex, tempPos, dieObj.fightGroupType, tempEular);
-        Send.SendMsg(SendType.CombatSyncHp, obj.sid, (int)obj.CurHP, (int)obj.MaxHP);
+        Send.SendMsg(SendType.CreatObj, obj.sid, obj.teamIndex, info, dieObj.fightGroupType);
+        Send.SendMsg(SendType.CreatModel, obj.sid, obj.cardId, obj.teamIndex, tempPos, dieObj.fightGroupType, tempEular);
+        Send.SendMsg(SendType.ChangeCurHpValue, obj.sid, (int)obj.CurHP, (int)obj.MaxHP);
 
         obj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
 

@@ -70,8 +70,8 @@ public class GuildBattlePveDungeon : NormalDungeon
             int totalTime = totalWarTimeLimit - curTime;
 
 
-            Send.SendMsg(SendType.CombatRefreshTime, remainTime);
-            Send.SendMsg(SendType.WorldBossUpdateFightTime,totalTime);
+            Send.SendMsg(SendType.OnChangeBattleTime, remainTime);
+            Send.SendMsg(SendType.OnChangeGuildWarTime,totalTime);
 
             if (remainTime <= 0)
             {
@@ -83,7 +83,7 @@ public class GuildBattlePveDungeon : NormalDungeon
         // frame.
         if ((int)battleTime <= PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit)
         {
-            Send.SendMsg(SendType.TrailBossOverLimitTime, PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit - (int)battleTime);
+            Send.SendMsg(SendType.OnChangeWorldBossOverLimit, PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit - (int)battleTime);
         }
     }
 

@@ -226,7 +226,7 @@ public class GuildBattlePvpDungeon : ArenaDungeon
         {
             fightObj.CurHP = info.curHp;
             fightObj.CurEnergy = info.curEnergy;
-            Send.SendMsg(SendType.CombatSyncEnergy, fightObj.sid, fightObj.CurEnergy, fightObj.MaxEnergy);
+            Send.SendMsg(SendType.EnergyChange, fightObj.sid, fightObj.CurEnergy, fightObj.MaxEnergy);
         }
     }
 

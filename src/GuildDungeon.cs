@@ -65,13 +65,13 @@ public class GuildDungeon : NormalDungeon
 
     protected override void InitBattleTeam()
     {
-        battleTeam = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.dungeon_guild).recordBattle);
+        battleTeam = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.GuildTeam).recordBattle);
         battleTeam.RemoveAll(Predicate);
     }
 
     protected override void InitLineUp()
     {
-        attackLineup = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.dungeon_guild).recordReserve);
+        attackLineup = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.GuildTeam).recordReserve);
         attackLineup.RemoveAll(Predicate);
     }
 
@@ -191,10 +191,10 @@ public class GuildDungeon : NormalDungeon
         Singleton<ObjectControlMgr>.Instance.AddObj(obj, dieObj.fightGroupType);
 
         Send.SendMsg(SendType.CombatAttackBattleLineup, attackLineup);
-        Send.SendMsg(SendType.CombatUpdatePerson, obj.sid, obj.teamIndex, info, dieObj.fightGroupType);
-        Send.SendMsg(SendType.CombatCreatPerson, obj.sid, obj.cardId, obj.teamIndex, tempPos, dieObj.fightGroupType, tempEular);
-        Send.SendMsg(SendType.CombatCreateClientPerson, obj.sid, obj.TeamSkillDesc());
-        Send.SendMsg(SendType.CombatSyncHp, obj.sid, (int)obj.CurHP, (int)obj.MaxHP);
+        Send.SendMsg(SendType.CreatObj, obj.sid, obj.teamIndex, info, dieObj.fightGroupType);
+        Send.SendMsg(SendType.CreatModel, obj.sid, obj.cardId, obj.teamIndex, tempPos, dieObj.fightGroupType, tempEular);
+        Send.SendMsg(SendType.OnShowTeamSkillDesc, obj.sid, obj.TeamSkillDesc());
+        Send.SendMsg(SendType.ChangeCurHpValue, obj.sid, (int)obj.CurHP, (int)obj.MaxHP);
 
         obj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
     }
@@ -226,7 +226,7 @@ public class GuildDungeon : NormalDungeon
             curDamage += info.resultValue;
         }
 
-        Send.SendMsg(SendType.GuildBattleRefresh, (int)curDamage);
+        Send.SendMsg(SendType.OnChangeDamage, (int)curDamage);
     }
 
     protected override void VictoryHandle()
@@ -285,7 +285,7 @@ public class GuildDungeon : NormalDungeon
     /// </summary>
     private void OnDelMember(NetworkPacket _msg)
     {
-        PlayerInfor info = PluginSingleton<PlayerInforMgr>.Instance.playerInfo;
+        PlayerInfo info = PluginSingleton<PlayerInforMgr>.Instance.playerInfo;
         S_DelMember.data data = _msg.GetPacketData<S_DelMember.data>();
 
         // If this player is the one removed from the guild, the main window opens next.

@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using core;
 using DataConfig;
-using YouYou;
-using YouYouProto;
 
 /// <summary>
 /// Guild war monster fight: one attempt scores card experience per kill and reports kills and score
@@ -89,8 +87,8 @@ public class GuildFinalPveOne : NormalDungeon
         {
             int entitle_time = limitTime - now;
             int guildowar_time = totalWarTimeLimit - now;
-            Send.SendMsg(SendType.RESIDUAL_TIME, new object[] {entitle_time});//刷新UI时间
-            Send.SendMsg(SendType.GUILD_WAR_RESIDUAL_TIME, new object[]{guildowar_time});
+            Send.SendMsg(SendType.OnChangeBattleTime, new object[] {entitle_time});//刷新UI时间
+            Send.SendMsg(SendType.OnChangeGuildWarTime, new object[]{guildowar_time});
             if (entitle_time <= 0)
             {
                 LimitTimeEndHandle();
@@ -98,10 +96,10 @@ public class GuildFinalPveOne : NormalDungeon
         }
 
         // Counts down only while battleTime is within WorldBossOverLimit; after that no
-        // OVER_LIMIT_TIME message is sent.
+        // OnChangeWorldBossOverLimit message is sent.
         if ((int)battleTime <= GeneralDefine.Instance.WorldBossOverLimit)
         {
-            Send.SendMsg(SendType.OVER_LIMIT_TIME, new object[] { GeneralDefine.Instance.WorldBossOverLimit - (int)battleTime });
+            Send.SendMsg(SendType.OnChangeWorldBossOverLimit, new object[] { GeneralDefine.Instance.WorldBossOverLimit - (int)battleTime });
         }
     }
     

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using YouYou;
 using core;
 using DataConfig;
-using YouYouProto;
 using FightResult = core.ProtoEnum.FightResult;
 
 /// <summary>

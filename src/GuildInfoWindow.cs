@@ -148,7 +148,7 @@ public class GuildInfoWindow : BaseWindowWrapper<GuildInfoWindow>
         WinMsg.RegisterMsg(WinMsgType.RefreshGuildCount, RefreshGuildCount);
 
         // 头部.
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.GUILD);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.GuildInfo);
 
         // 请求列表
         PluginSingleton<GuildMgr>.Instance.Send_ReuireRequestInfo();

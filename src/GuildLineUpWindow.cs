@@ -198,7 +198,7 @@ public class GuildLineUpWindow : BaseWindowWrapper<GuildLineUpWindow>
 	private void OnChatNotify(NetworkPacket _msg)
 	{
 		// chatButtonRedLabel exists only when the guild-war chat flag was set during init.
-		if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ChatWindow, false))
+		if (!PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Chat, false))
 		{
 			chatButtonRedLabel.gameObject.SetActive(false);
 		}

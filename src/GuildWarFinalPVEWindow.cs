@@ -229,6 +229,6 @@ public class GuildWarFinalPVEWindow : BaseWindowWrapper<GuildWarFinalPVEWindow>
     {
         type = _type;
 
-        WindowManager.Instance.OpenAndRecordAllOpen(this);
+        WindowManager.Instance.OpenAndRecordAllOpen<GuildWarFinalPVEWindow>(this);
     }
 }

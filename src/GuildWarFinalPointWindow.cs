@@ -159,7 +159,7 @@ public class GuildWarFinalPointWindow : BaseWindowWrapper<GuildWarFinalPointWind
     {
         this.guildBattleInfo = _battleInfo;
 
-        WindowManager.Instance.OpenAndRecordAllOpen(this);
+        WindowManager.Instance.OpenAndRecordAllOpen<GuildWarFinalPointWindow>(this);
     }
 }
 
@@ -182,6 +182,6 @@ public class GuildFinalPlayerGroup : PlayerRankGroup
 
     public void OnPlayerClick()
     {
-        CheckOtherTeamWindow.instance.OpenAssignTeam((ArenaOpponentInfo)playerGroup.playerInfo, TeamType.GuildFinal);
+        CheckOtherTeamWindow.instance.OpenAssignTeam((ArenaOpponentInfo)playerGroup.playerInfo, TeamType.Arena);
     }
 }

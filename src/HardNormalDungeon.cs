@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using YouYou;
 using System.Linq;
 using core;
 using DataConfig;
-using YouYouProto;
 using System;
 
 //困难关卡

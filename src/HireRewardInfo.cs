@@ -3,7 +3,7 @@
 /// </summary>
 public class HireRewardInfo
 {
-    public long id;
+    public int id;
     public string friendName = string.Empty;
     public int rewardNum;
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using core;
 using DataConfig;
-using YouYouProto;
 
 //荣耀竞技场关卡
 public class HonorArenaDungeon : ArenaDungeon

@@ -130,7 +130,7 @@ public class HonorArenaFinalWindow : BaseWindowWrapper<HonorArenaFinalWindow>
     protected override void OnOpen()
     {
         base.OnOpen();
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.RankingWindow);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.HonorArenaInvest);
 
         // Final and low arenas use different player-info requests. Both replies go to handlers
         // that refresh the same views.
@@ -149,10 +149,10 @@ public class HonorArenaFinalWindow : BaseWindowWrapper<HonorArenaFinalWindow>
         // A team is requested only when its first battle slot is empty. A null first slot is taken
         // to mean the team has not been loaded.
         if (PluginSingleton<CardTeamMgr>.Instance.honorAttackTeam.recordBattle[0] == null)
-            PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.HonarArenaAttackTeam);
+            PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.HonorAttackTeam);
 
         if (PluginSingleton<CardTeamMgr>.Instance.honorDefenseTeam.recordBattle[0] == null)
-            PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.HonorArenaDefenseTeam);
+            PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.HONOR_DEFENSE);
 
         // The views are drawn right away from cached data. The network replies registered above
         // redraw them when they arrive.
@@ -214,7 +214,7 @@ public class HonorArenaFinalWindow : BaseWindowWrapper<HonorArenaFinalWindow>
     }
     private void OnChangeTeamClick()
     {
-        BaseWindowWrapper<CardTeamWindow>.instance.OpenTeamWindow(TeamType.HonorArenaDefenseTeam);
+        BaseWindowWrapper<CardTeamWindow>.instance.OpenTeamWindow(TeamType.HONOR_DEFENSE);
     }
 
     private void RefreshTeam()
@@ -224,7 +224,7 @@ public class HonorArenaFinalWindow : BaseWindowWrapper<HonorArenaFinalWindow>
         {
             return;
         }
-        CardTeamData data = PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.HonorArenaDefenseTeam);
+        CardTeamData data = PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.HONOR_DEFENSE);
         lblBattlePower.text = data.GetTeamPower().ToString();
 
         int nowBattle = PluginSingleton<PlayerInforMgr>.Instance.GetTotalBattleNumber();
@@ -251,7 +251,7 @@ public class HonorArenaFinalWindow : BaseWindowWrapper<HonorArenaFinalWindow>
                 battleListView[i].InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePosition[i].gameObject));
             }
             battleListView[i].SetCardGroupValue(cardInfo);
-            battleListView[i].SetTeamType(TeamType.HonorArenaDefenseTeam);
+            battleListView[i].SetTeamType(TeamType.HONOR_DEFENSE);
         }
         for (int i = 0; i < data.recordReserve.Count; i++)
         {
@@ -262,7 +262,7 @@ public class HonorArenaFinalWindow : BaseWindowWrapper<HonorArenaFinalWindow>
                 reserveListView[i].InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(reservePosition[i].gameObject));
             }
             reserveListView[i].SetCardGroupValue(cardInfo);
-            reserveListView[i].SetTeamType(TeamType.HonorArenaDefenseTeam);
+            reserveListView[i].SetTeamType(TeamType.HONOR_DEFENSE);
         }
     }
 

@@ -195,7 +195,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
 		}
 		else
 		{
-			GameMessage.ShowSystemNoticeEx(data.result.ToString (), MessageWindowType.MW_SYSTEM_TIPS);
+			GameMessage.ShowSystemNoticeEx(data.result.ToString (), MessageWindowType.Text);
 		}
 	}
 		
@@ -209,7 +209,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
 	{
 		S_GloryArenaInvest.data data = _msg.GetPacketData<S_GloryArenaInvest.data> ();
 		if (data.result != core.ProtoEnum.WorldServerResult._WSR_SUCCESS)
-			GameMessage.ShowSystemNoticeEx (data.result.ToString (), MessageWindowType.MW_SYSTEM_TIPS);
+			GameMessage.ShowSystemNoticeEx (data.result.ToString (), MessageWindowType.Text);
 		else
 		{
 			// The vote target is only committed after the server confirms, taken from
@@ -281,7 +281,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
 		}
 		else
 		{
-			GameMessage.ShowSystemNoticeEx(data.result.ToString (), MessageWindowType.MW_SYSTEM_TIPS);
+			GameMessage.ShowSystemNoticeEx(data.result.ToString (), MessageWindowType.Text);
 		}
 	}
 	//8
@@ -351,7 +351,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
 		}
 		else
 		{
-			GameMessage.ShowSystemNoticeEx(data.result.ToString(), MessageWindowType.MW_SYSTEM_TIPS);
+			GameMessage.ShowSystemNoticeEx(data.result.ToString(), MessageWindowType.Text);
 		}
 	}
 	//11
@@ -402,7 +402,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
 		}
 		else
 		{
-			GameMessage.ShowSystemNoticeEx(data.result.ToString(), MessageWindowType.MW_SYSTEM_TIPS);
+			GameMessage.ShowSystemNoticeEx(data.result.ToString(), MessageWindowType.Text);
 		}
 	}
 

@@ -108,7 +108,7 @@ public class HonorArenaRankProxy : UIGroup
         {
             return;
         }
-        CheckOtherTeamWindow.instance.OpenAssignTeam(info, TeamType.Defense_Glory);
+        CheckOtherTeamWindow.instance.OpenAssignTeam(info, TeamType.HONOR_DEFENSE);
     }
 
     public void RefreshButtonState()

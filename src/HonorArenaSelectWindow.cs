@@ -111,7 +111,7 @@ public class HonorArenaSelectWindow : BaseWindowWrapper<HonorArenaSelectWindow>
     {
         base.OnPreOpen();
         // Switches the shared resource bar to its arena layout before the window shows.
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Arena);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.HonorArenaSelect);
     }
     protected override void OnPreClose()
     {
@@ -282,8 +282,8 @@ public class HonorArenaSelectWindow : BaseWindowWrapper<HonorArenaSelectWindow>
             case core.ProtoEnum.GloryArenaStatus.Unlock:
                 // The unlock text is filled with the level required by the Honor_Glory unlock
                 // entry.
-                seniorHonorInfo.text = GameMessage.GetLang("$WillOpenTip", RefUnlockFunction.GetUnlockData(UnlockType.Honor_Glory).UnlockLevel);
-                lowerHonorInfo.text = GameMessage.GetLang("$WillOpenTip", RefUnlockFunction.GetUnlockData(UnlockType.Honor_Glory).UnlockLevel);
+                seniorHonorInfo.text = GameMessage.GetLang("$WillOpenTip", RefUnlockFunction.GetUnlockData(UnlockType.GloryArena).UnlockLevel);
+                lowerHonorInfo.text = GameMessage.GetLang("$WillOpenTip", RefUnlockFunction.GetUnlockData(UnlockType.GloryArena).UnlockLevel);
                 break;
             case core.ProtoEnum.GloryArenaStatus.RankLimitOpen:
                 // The rank-limit text is formatted with the configured GloryArena_ArenaRankLimit.

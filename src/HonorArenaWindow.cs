@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using AssemblyCSharp;
-using Crystal;
-using Talnozo;
 
 /// <summary>
 /// Main arena screen: player rank and rewards, fight count or cooldown, and the reusable list of
@@ -105,7 +103,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Top);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.HonorArena);
         // Handlers are added on open and removed in OnPreClose with identical arguments, so
         // replies only update this window while it is open.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(23, 6, GetGloryArenaPlayerInfo);
@@ -146,7 +144,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
         }
         if ((PluginSingleton<CardTeamMgr>.Instance.honorAttackTeam.recordBattle[0] == null))
         {
-            PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.HONOR_ATTACK);
+            PluginSingleton<CardTeamMgr>.Instance.Send_GetCardTeam(TeamType.HonorAttackTeam);
         }
         //根据竞技场类型请求数据, 高端是0， 低端是1
         if (Singleton<HonorArenaMgr>.Instance.arenaInfo.arenaType == 0)
@@ -259,7 +257,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
 
     private void OnShopClick()
     {
-        BaseWindowWrapper<ShopStaticWindow>.instance.OpenWindow(StoreType.StoreType_GloryArena);
+        BaseWindowWrapper<ShopStaticWindow>.instance.OpenWindow(StoreType.Store_Honor);
     }
 
     private void OnRankClick()
@@ -269,7 +267,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
 
     private void OnRuleClick()
     {
-        BaseWindowWrapper<RuleWindow>.instance.OpenWindow(RuleType.HonourArenart);
+        BaseWindowWrapper<RuleWindow>.instance.OpenWindow(RuleType.HonorArena);
     }
 
     private void OnResetClick()
@@ -282,7 +280,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
         {
             // The reset request is sent only if the player holds enough crystal for the price
             // shown.
-            if (ItemMgr.CheckItemCount(PrizeType.CRYSTAL, price))
+            if (ItemMgr.CheckItemCount(PrizeType.Crystal, price))
             {
                 Singleton<HonorArenaMgr>.Instance.SendResetGloryArenaFightCD();
             }

@@ -100,7 +100,7 @@ public class HonorFinalRankProxy : UIGroup
     {
         // Shows the tips from cached data when it is there; otherwise queries and retries once the
         // reply comes in.
-        CardTeamData cardTeamData = OtherPlayerMgr.Instance.GetCardTeamData(info.serverId, info.cid, TeamType.Defense_Arena, true);
+        CardTeamData cardTeamData = OtherPlayerMgr.Instance.GetCardTeamData(info.serverId, info.cid, TeamType.Arena, true);
         ArenaInfo arenaInfo = OtherPlayerMgr.Instance.GetArenaInfo(info.serverId, info.cid);
         if (cardTeamData != null && arenaInfo != null)
         {
@@ -108,7 +108,7 @@ public class HonorFinalRankProxy : UIGroup
         }
         else
         {
-            OtherPlayerMgr.Instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Defense_Arena);
+            OtherPlayerMgr.Instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Arena);
             // The one-shot callback re-enters this method once the info arrives.
             EventDelegate.Add(OtherPlayerMgr.Instance.GetPlayerInfoCall, ViewOpponentTeam, true);
         }
@@ -139,7 +139,7 @@ public class HonorFinalRankProxy : UIGroup
     {
         // The same fetch-then-retry pattern as ViewOpponentTeam; the team window needs the
         // opponent's defence team.
-        var opponentInfo = OtherPlayerMgr.Instance.GetCardTeamData(info.serverId, info.cid, TeamType.Defense_Arena, true);
+        var opponentInfo = OtherPlayerMgr.Instance.GetCardTeamData(info.serverId, info.cid, TeamType.Arena, true);
         if (opponentInfo != null)
         {
             CardTeamWindow.instance.gloryArenaType = (GloryArenaType)HonorArenaMgr.Instance.arenaInfo.arenaType;
@@ -147,7 +147,7 @@ public class HonorFinalRankProxy : UIGroup
         }
         else
         {
-            OtherPlayerMgr.Instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Defense_Arena);
+            OtherPlayerMgr.Instance.Send_QueryOtherPlayerInfo(info.serverId, info.cid, TeamType.Arena);
             EventDelegate.Add(OtherPlayerMgr.Instance.GetPlayerInfoCall, TryOpenTeamWindow, true);
         }
     }

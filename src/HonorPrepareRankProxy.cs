@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using AssemblyCSharp;
-using Talnozo;
 
 /// <summary>
 /// One opponent row in the arena list: rank badge, battle power and a challenge or team edit
@@ -131,7 +130,7 @@ public class HonorPrepareRankProxy : UIGroup
             int price = RefCrystalPrice.GetRefCrystalPrice(curTimes).BuyGloryArenaFight;
             Session.ShowTooltip1(string.Format(RefLanguage.GetLang("HonorFightTimeBuyTip"), price, PluginSingleton<GeneralDefine>.Instance.GloryArena_BuyFightTimes), delegate ()
             {
-                if (ItemMgr.CheckItemCount(PrizeType.CRYSTAL, price))
+                if (ItemMgr.CheckItemCount(PrizeType.Crystal, price))
                 {
                     Singleton<HonorArenaMgr>.Instance.SendBuyGloryArenaFightTimes();
 
@@ -148,7 +147,7 @@ public class HonorPrepareRankProxy : UIGroup
         if (data != null)
         {
             BaseWindowWrapper<CardTeamWindow>.instance.gloryArenaType = (GloryArenaType)Singleton<HonorArenaMgr>.Instance.arenaInfo.arenaType;
-            BaseWindowWrapper<CardTeamWindow>.instance.OpenTeamWindow(TeamType.HONOR_ATTACK, data, info);
+            BaseWindowWrapper<CardTeamWindow>.instance.OpenTeamWindow(TeamType.HonorAttackTeam, data, info);
         }
         else
         {

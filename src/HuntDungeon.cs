@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using core;
 using DataConfig;
-using YouYouProto;
 
 /// <summary>
 /// Timed hunt: stars depend on the seconds left when the check runs, with at most one mob at a

@@ -186,7 +186,7 @@ public class InheritSelectHeroWindow : BaseWindowWrapper<InheritSelectHeroWindow
                 if (!string.IsNullOrEmpty(exitTeamName))
                 {
                     // A card in a team cannot be picked; the notice shows the team name.
-                    GameMessage.ShowSystemNotice(exitTeamName, MessageWindowType.LightTip);
+                    GameMessage.ShowSystemNotice(exitTeamName, MessageWindowType.Text);
                     return;
                 }
                 break;

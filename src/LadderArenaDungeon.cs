@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using core;
 using DataConfig;
-using YouYouProto;
 using FightResult = core.ProtoEnum.FightResult;
 
 //天梯竞技场关卡

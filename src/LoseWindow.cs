@@ -211,29 +211,29 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow>
         switch (Singleton<CombatMgr>.Instance.dungeonType)
         {
             case DungeonType.TrailDungeon:
-                Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
             case DungeonType.cardDungeon:
-                Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
             case DungeonType.EndlessTower:
                 if (Singleton<CombatMgr>.Instance.isEndless)
                 {
-                    Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>));
+                    Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>));
                 }
                 else
                 {
-                    Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow>));
+                    Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow>));
                 }
                 break;
             case DungeonType.dailyTask:
-                Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
             case DungeonType.tdLineup:
-                Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>));
+                Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>));
                 break;
             case DungeonType.tdShrineGoddess:
-                Send.SendMsg(SendType.canDoEvent, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDStealWindow>));
+                Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDStealWindow>));
                 break;
             case DungeonType.tdCompetition:
                 break;

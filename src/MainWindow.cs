@@ -411,7 +411,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         Launch.TimerInSecond += UpdateInSecond;
         ActivityMgr.onVUActivityIconEvent += OnVUActivityIconEvent;
 
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.MainCity);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Main);
 
         OnSetFirstBuyBtnShow(PluginSingleton<VersionMgr>.Instance.oenFirstBuy);
         OnSetFirstBuyBtnInfo(!Singleton<ShopBuyCrystalMgr>.Instance.isFirstBuyCrystal);
@@ -838,7 +838,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     void RefreshCultivateTag()
     {
         int cnt = 0;
-        if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.HallowCamp, false))
+        if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.unlockHallows, false))
         {
             if (PluginSingleton<HallowMgr>.Instance.IsCampHallowCanUpgrade())
                 ++cnt;
@@ -1353,7 +1353,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
     public void ReturnCityMainWindow()
     {
-        Send.SendMsg(SendType.MainWindowShowLevelChange, new System.Action(DefaultOpen.OpenMainWindow));
+        Send.SendMsg(SendType.Restrict, new System.Action(DefaultOpen.OpenMainWindow));
     }
 
     /// <summary>

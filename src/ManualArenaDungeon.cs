@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using core;
 using DataConfig;
-using YouYouProto;
 using TJArenaFightResult = core.ProtoEnum.TJArenaFightResult;
 
 //特殊副本――大乱斗（真-斗神塔）

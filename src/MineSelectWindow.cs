@@ -152,7 +152,7 @@ public class MineSelectWindow : BaseWindowWrapper<MineSelectWindow>
 	protected override void OnPreOpen()
 	{
 		base.OnPreOpen();
-		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.MINEDIGGERMINESELECT);
+		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.MineSelectWindow);
 
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(32, 16, S2010_MineCave_QueryCaveList, false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(32, 23, S2017_MineCave_QuerySecretCaveMiniInfo, false);
@@ -179,7 +179,7 @@ public class MineSelectWindow : BaseWindowWrapper<MineSelectWindow>
 		// OnPreOpen redraws it again.
 		RefreshWnd();
 		RefreshWindowTopItems();
-		PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(UnlockType.Unlock_MineSelect);
+		PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(UnlockType.Mine);
 		WinMsg.SendMsg(WinMsgType.OnUnlockHintCheck, UnlockType.Unlock_MineCaveSlot.ToString());
 	}
 

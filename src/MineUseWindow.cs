@@ -148,7 +148,7 @@ public class MineUseWindow : BaseWindowWrapper<MineUseWindow>
         else
         {
             //没有的话，跳转商店
-            DefaultOpen.OpenMarketShopWindow(MarketTab.normalShop);
+            DefaultOpen.OpenMarketShopWindow(MarketTab.Prop);
         }
        
 
@@ -294,7 +294,7 @@ public class MineUseWindow : BaseWindowWrapper<MineUseWindow>
             || refItem.ItemUseType == RefDefine.ItemUseType.HeartGiftBox
             )
         {
-            BaseWindowWrapper<OpenChestsWindow>.instance.GetChests(data.prizeList);
+            BaseWindowWrapper<OpenChestsWindow>.instance.GetChests(data.prizeList, UnityEngineExtends.DoNothing);
         }
         else
         {

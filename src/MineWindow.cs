@@ -3,7 +3,6 @@ using UnityEngine;
 using CrystalNetClient;
 using c2g;
 using core;
-using GameExtends;
 using System;
 using core.ProtoEnum;
 

@@ -120,7 +120,7 @@ public class MobFightObj : BaseFightObj
                 {
                     Req.SendMsg(ReqType.AddCardLife, new object[] { _blood.BloodHealNum });
                 };
-                Send.SendMsg(SendType.EatPotion, new object[] { sid, _blood.BloodNum, this.position, action });
+                Send.SendMsg(SendType.OnShowBlood, new object[] { sid, _blood.BloodNum, this.position, action });
                 dropBloodList.Remove(_blood);
             }
         }
@@ -135,7 +135,7 @@ public class MobFightObj : BaseFightObj
                 {
                     Req.SendMsg(ReqType.AddCardEnergy, new object[] { _energy.EnergyRecoveryNum });
                 };
-                Send.SendMsg(SendType.EatPotionMore, new object[] { sid, _energy.EnergyNum, this.position, action });
+                Send.SendMsg(SendType.OnShowEnergy, new object[] { sid, _energy.EnergyNum, this.position, action });
                 dropEnergyList.Remove(_energy);
             }
         }

@@ -220,7 +220,7 @@ public class OpenChestsWindow : BaseWindowWrapper<OpenChestsWindow>
         type = _type;
         // Passes the single or ten-draw cost to CheckCurrency, whose result decides the draw-again
         // button.
-        useTreasureAgain = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.DIAMOND, cost, false);
+        useTreasureAgain = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, cost, false);
 
         GetChests(_prizeList, _closeCall);
     }

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// On an effect: the particle systems, animations and animators it plays, so its speed can be set
-/// at once (TimeScaleBehaviour) without searching its children.
+/// An effect's parts that play at a speed: its particle systems, animations and animators (set
+/// on the effect's prefab; a placeholder has none).
 /// </summary>
 public class ParticleSystemList : MonoBehaviour
 {

@@ -651,13 +651,13 @@ public class PlayerFightObj : BaseFightObj
     public void SetLeader()
     {
         isLeader = true;
-        Send.SendMsg(SendType.CardBroken, new object[] { this.sid, this.cardId }); //单位等级变更
+        Send.SendMsg(SendType.ChangeToLeader, new object[] { this.sid, this.cardId });
     }
 
     public void CancelLeader()
     {
         isLeader = false;
-        Send.SendMsg(SendType.CardUnBroken, new object[] { this.sid, this.cardId });
+        Send.SendMsg(SendType.CancelLeader, new object[] { this.sid, this.cardId });
     }
 
     public long GetCardSid()
@@ -711,7 +711,7 @@ public class PlayerFightObj : BaseFightObj
             case TeamType.HonorAttackTeam:
                 return PluginSingleton<CardTeamMgr>.Instance.honorAttackTeam;
 
-            case TeamType.HonorDefenseTeam:
+            case TeamType.HONOR_DEFENSE:
                 return PluginSingleton<CardTeamMgr>.Instance.honorDefenseTeam;
             case TeamType.GuildTDTeam1:
                 return PluginSingleton<GuildTDMgr>.Instance.teamDatas_Temp[0];

@@ -112,7 +112,7 @@ public class ProduceProxy
             case DungeonType.DT_WorldShop:
                 EventDelegate.Set(btnClick.onClick, () =>
                 {
-                    if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_ArenaCenter) == false)
+                    if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.PVP) == false)
                     {
                         GameMessage.ShowMessage("CannotEnterWorldShop");
                         return;
@@ -148,7 +148,7 @@ public class ProduceProxy
             case DungeonType.DT_MazeShop:
                 EventDelegate.Set(btnClick.onClick, () =>
                 {
-                    if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Level_Maze) == false)
+                    if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Maze) == false)
                     {
                         GameMessage.ShowMessage("CannotEnterMaze");
                         return;
@@ -191,34 +191,34 @@ public class ProduceProxy
                     isOpen = PluginSingleton<LevelMgr>.Instance.IsOpenLevel(levelData);
                 break;
             case DungeonType.Arena:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_PvP);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ArenaPVP);
                 break;
             case DungeonType.RiskArena:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_RichRisk);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.RichRisk);
                 break;
             case DungeonType.DT_ArenaCenter:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_ArenaCenter);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.PVP);
                 break;
             case DungeonType.LADDER_ARENA:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_Ladder);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.LadderArena);
                 break;
             case DungeonType.Boss:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_BossChallenge);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.BossLevel);
                 break;
             case DungeonType.TrailDungeon:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Trial);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.TrialTask);
                 break;
             case DungeonType.EndlessTower:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_Climbing);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.DreamLand);
                 break;
             case DungeonType.DT_ElementLevel:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ElementClient);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ElementLevel);
                 break;
             case DungeonType.DT_WORLD_BOSS:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_WorldBoss);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.WorldBoss);
                 break;
             case DungeonType.DT_Divination:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_Divination);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Gacha);
                 break;
             case DungeonType.DT_MarketShop:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_MarketShop);
@@ -229,7 +229,7 @@ public class ProduceProxy
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.MoneyTower);
                 break;
             case DungeonType.DT_GuildShop:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_GuildBase);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Guild);
                 // A guild shop also needs a guild: a guild sid of 0 counts as having none and
                 // forces the locked hint.
                 isOpen &= !PluginSingleton<GuildMgr>.Instance.guildInfo.sid.Equals(0L);
@@ -249,13 +249,13 @@ public class ProduceProxy
                 isOpen = true;
                 break;
             case DungeonType.BalanceArena:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.UT_BalanceArena);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.BalancedArena);
                 break;
             case DungeonType.DT_Maze:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Level_Maze);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Maze);
                 break;
             case DungeonType.DT_MazeShop:
-                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Level_Maze);
+                isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Maze);
                 break;
             case DungeonType.DT_ActMaze:
                 isOpen = PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Level_Act20002);

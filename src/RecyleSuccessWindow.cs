@@ -251,11 +251,11 @@ public class RecyleSuccessWindow : BaseWindowWrapper<RecyleSuccessWindow>
         }
         if (_resultData.itemInfo.evolveStoneCount > 0)
         {
-            rsList.Add(new RewardStruct(PrizeType.PRIZE_ITEM, 100L, _resultData.itemInfo.evolveStoneCount));
+            rsList.Add(new RewardStruct(PrizeType.Item, 100L, _resultData.itemInfo.evolveStoneCount));
         }
         if (_resultData.itemInfo.refBroadBeanCount > 0)
         {
-            rsList.Add(new RewardStruct(PrizeType.PRIZE_ITEM, 91L, _resultData.itemInfo.refBroadBeanCount));
+            rsList.Add(new RewardStruct(PrizeType.Item, 91L, _resultData.itemInfo.refBroadBeanCount));
         }
         if (_resultData.itemInfo.guardianRope > 0) {
             rsList.Add(new RewardStruct(PrizeType.PRIZE_LEGACY_ROPE, 0, _resultData.itemInfo.guardianRope));
@@ -272,7 +272,7 @@ public class RecyleSuccessWindow : BaseWindowWrapper<RecyleSuccessWindow>
         {
             int itemId = _resultData.itemInfo.itemIdList[k];
             int count = _resultData.itemInfo.itemCountList[k];
-            rsList.Add(new RewardStruct(PrizeType.PRIZE_ITEM, itemId, count));
+            rsList.Add(new RewardStruct(PrizeType.Item, itemId, count));
         }
         for (int k = 0; k < _resultData.itemInfo.uniformItemIdList.Count; ++k)
         {
@@ -328,7 +328,7 @@ public class RecyleSuccessWindow : BaseWindowWrapper<RecyleSuccessWindow>
             }
             else
             {
-                rsList.Add(new RewardStruct(PrizeType.PRIZE_MONEY, _res.failedchip, _res.chipnum));
+                rsList.Add(new RewardStruct(PrizeType.Gold, _res.failedchip, _res.chipnum));
             }
         }
         Open();

@@ -3,7 +3,7 @@
 /// </summary>
 public class RefActivity : RefData<RefActivity>
 {
-    public int Type;
+    public ActivityType Type;
 
     public static RefActivity GetRef(int id)
     {

@@ -1,14 +1,15 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A monster spawn of a dungeon: one of MobID at one of the named points Pos, on side Group.
+/// A monster spawn of a dungeon: one of MobID at one of the named points Pos, in wave Group
+/// (the fighter's group number; waves come in ascending order).
 /// </summary>
 public class RefRefreshMob : RefData<RefRefreshMob>
 {
     public int DungeonID;
     public List<int> MobID = new List<int>();
     public List<string> Pos = new List<string>();
-    public FightGroupType Group;
+    public int Group;
 
     /// <summary>
     /// The spawns of a dungeon, in table order.

@@ -1,31 +1,31 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A feature that opens at a team level: the feature (an UnlockType value), the level, its icon
-/// and name, and whether the level-up screen announces it.
+/// A feature that opens at a team level: the feature, the level, its icon and name, and whether
+/// the level-up screen announces it.
 /// </summary>
-public class RefUnlockFunction : RefTable<int, RefUnlockFunction>
+public class RefUnlockFunction : RefTable<UnlockType, RefUnlockFunction>
 {
-    public int UnlockType;
+    public UnlockType UnlockType;
     public int UnlockLevel;
     public string UnlockIcon;
     public string UnlockName;
     public bool NeedFunction;
 
-    protected override int RowKey
+    protected override UnlockType RowKey
     {
         get { return UnlockType; }
     }
 
     /// <summary>
-    /// The features by UnlockType value.
+    /// The features by UnlockType.
     /// </summary>
-    public static Dictionary<int, RefUnlockFunction> unlockFunction
+    public static Dictionary<UnlockType, RefUnlockFunction> unlockFunction
     {
         get { return Table; }
     }
 
-    public static RefUnlockFunction GetUnlockData(int unlockType)
+    public static RefUnlockFunction GetUnlockData(UnlockType unlockType)
     {
         return Find(unlockType);
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using c2a;
 using CrystalNetClient;
-using logic;
 using core;
 
 /// <summary>

@@ -31,7 +31,7 @@ public class SearchDungeon : NormalDungeon
     public override IEnumerator Start()
     {
         yield return CoDelegator.Coroutine(base.Start());
-        Send.SendMsg(SendType.InitSearchScore, new object[] { curRemainHp, totalHp });
+        Send.SendMsg(SendType.OnChangeRemainHp, new object[] { curRemainHp, totalHp });
     }
 
 
@@ -55,7 +55,7 @@ public class SearchDungeon : NormalDungeon
 
     protected override void InitBattleTeam()
     {
-        battleTeam = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.Battle).recordBattle);
+        battleTeam = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.Normal).recordBattle);
         battleTeam.RemoveAll(Predicate);
     }
 
@@ -103,7 +103,7 @@ public class SearchDungeon : NormalDungeon
     private void OnHpChange(object[] _objs)
     {
         curRemainHp = GetRemainHp();
-        Send.SendMsg(SendType.InitSearchScore, new object[] { curRemainHp, totalHp });
+        Send.SendMsg(SendType.OnChangeRemainHp, new object[] { curRemainHp, totalHp });
     }
 
 

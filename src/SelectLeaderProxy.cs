@@ -3,13 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// The leader pick of a fight screen: the heroes (fighter ids) who can become leader, a slot each,
-/// beside the current leader.
+/// the current leader not among them.
 /// </summary>
 public class SelectLeaderProxy : UIProxy
 {
     const int SlotCount = 3;
     readonly GameObject[] slots = new GameObject[SlotCount];
-    int curLeader;
 
     public SelectLeaderProxy(GameObject _go) : base(_go)
     {
@@ -21,7 +20,6 @@ public class SelectLeaderProxy : UIProxy
 
     public void SetData(int _curLeader, List<int> _showIds)
     {
-        curLeader = _curLeader;
         for (int i = 0; i < SlotCount; i++)
         {
             slots[i].SetActive(i < _showIds.Count);

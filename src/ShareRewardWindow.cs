@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using c2g;
-using logic;
 using CrystalNetClient;
 using core;
 using core.ProtoEnum;

@@ -243,7 +243,7 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
             switch (this.refMine.Type)
             {
                 case MineType.MAGIC_STONE:              //魔法石
-                    RefIcon.SetSprite(this.sptType , RefUniformItem.GetItemIconID(PrizeType.MAGIC_STONE, 100));
+                    RefIcon.SetSprite(this.sptType , RefUniformItem.GetItemIconID(PrizeType.Item, 100));
                     _key = "Stone";
                     break;
                 case MineType.MAGIC_POWDER:             //魔粉
@@ -251,7 +251,7 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
                     _key = "Dust";
                     break;
                 case MineType.GOLD:                     //金矿
-                    RefIcon.SetSprite(this.sptType, RefUniformItem.GetItemIconID(PrizeType.GOLD, 0));
+                    RefIcon.SetSprite(this.sptType, RefUniformItem.GetItemIconID(PrizeType.Gold, 0));
                     _key = "Gold";
                     break;
             }
@@ -324,7 +324,7 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
             int cost = PluginSingleton<GuildTDMgr>.Instance.CalculateSearchCostPrice();
             // The gold check uses the same cost the slot shows; its third argument is passed as
             // true.
-            if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.GOLD, cost, true))
+            if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, cost, true))
             {
                 return false;
             }

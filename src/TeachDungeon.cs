@@ -314,8 +314,8 @@ public class TeachDungeon : NormalDungeon
         Vector3 birthEular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         actor.ai.helpAttackTarget = false;
         Singleton<ObjectControlMgr>.Instance.AddObj(actor, FightGroupType.Attack);
-        Send.SendMsg(SendType.CreatViewObject, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.Attack });
-        Send.SendMsg(SendType.CreatViewActor, new object[] { actor.sid, actor.cardId, actor.teamIndex, leaderPos, FightGroupType.Attack, birthEular });
+        Send.SendMsg(SendType.CreatObj, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.Attack });
+        Send.SendMsg(SendType.CreatModel, new object[] { actor.sid, actor.cardId, actor.teamIndex, leaderPos, FightGroupType.Attack, birthEular });
 
     }
 
@@ -351,8 +351,8 @@ public class TeachDungeon : NormalDungeon
             {
                 fightObjThree = actor;
             }
-            Send.SendMsg(SendType.CreatViewObject, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.Attack });
-            Send.SendMsg(SendType.CreatViewActor, new object[] { actor.sid, actor.cardId, actor.teamIndex, pos, FightGroupType.Attack, birthEular });
+            Send.SendMsg(SendType.CreatObj, new object[] { actor.sid, actor.teamIndex, cardInfo, FightGroupType.Attack });
+            Send.SendMsg(SendType.CreatModel, new object[] { actor.sid, actor.cardId, actor.teamIndex, pos, FightGroupType.Attack, birthEular });
         }
     }
 

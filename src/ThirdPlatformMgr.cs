@@ -149,9 +149,12 @@ public class ThirdPlatformMgr : PluginSingleton<ThirdPlatformMgr>
         SdkAgent.Track(_message);
     }
 
-    public void LoginInfoStatistics(int _status)
+    /// <summary>
+    /// A login reply's status for the analytics, with the caller's tag when it gives one.
+    /// </summary>
+    public void LoginInfoStatistics(int _status, string _tag = "")
     {
-        SdkAgent.Track("login status " + _status);
+        SdkAgent.Track(_tag + "login status " + _status);
     }
 
     /// <summary>

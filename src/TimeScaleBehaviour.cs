@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataMsg;
-using td;
 
 //action会被播时间的Scale影响，而特效和声音不会，此类用于调节特效 声音 位移速度
 public class TimeScaleBehaviour : MonoBehaviour

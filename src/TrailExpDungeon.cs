@@ -114,11 +114,11 @@ public class TrailExpDungeon : NormalDungeon
             score = value;
             if (battleType == BattleType.TrialExp)
             {
-                Send.SendMsg(SendType.BattleExpScoreChange, new object[] { (int)score });
+                Send.SendMsg(SendType.OnBattleScoreChange, new object[] { (int)score });
             }
             else
             {
-                Send.SendMsg(SendType.BattleExpScoreChange, new object[] { (int)score });
+                Send.SendMsg(SendType.OnBattleScoreChange, new object[] { (int)score });
             }
         }
     }

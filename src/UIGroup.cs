@@ -29,6 +29,12 @@ public class UIGroup
         sid = 0;
     }
 
+    /// <summary>Stops the effect playing on the group's object.</summary>
+    public virtual void StopEffect()
+    {
+        UIWidgetEffect.StopEffect(parent);
+    }
+
     /// <summary>The callback becomes what a click on the group does (once only, with oneShot).</summary>
     public void SetOnClickCall(EventDelegate.Callback callback, bool oneShot = false)
     {

@@ -24,7 +24,7 @@ public class UnlockFunctionMgr : PluginSingleton<UnlockFunctionMgr>
         {
             if (row.UnlockLevel <= _teamLevel)
             {
-                unlocked.Add((UnlockType)row.UnlockType);
+                unlocked.Add(row.UnlockType);
             }
         }
     }
@@ -37,7 +37,7 @@ public class UnlockFunctionMgr : PluginSingleton<UnlockFunctionMgr>
         levelUpUnlock.Clear();
         foreach (RefUnlockFunction row in RefUnlockFunction.unlockFunction.Values)
         {
-            UnlockType type = (UnlockType)row.UnlockType;
+            UnlockType type = row.UnlockType;
             if (row.UnlockLevel > _oldLevel && row.UnlockLevel <= _newLevel && !unlocked.Contains(type) && !ready.Contains(type))
             {
                 ready.Add(type);
@@ -51,7 +51,7 @@ public class UnlockFunctionMgr : PluginSingleton<UnlockFunctionMgr>
     /// </summary>
     public bool CheckUnlock(UnlockType _type)
     {
-        return unlocked.Contains(_type) || RefUnlockFunction.GetUnlockData((int)_type) == null;
+        return unlocked.Contains(_type) || RefUnlockFunction.GetUnlockData(_type) == null;
     }
 
     public bool IsReadyUnlock(UnlockType _type)
@@ -70,7 +70,7 @@ public class UnlockFunctionMgr : PluginSingleton<UnlockFunctionMgr>
         }
         if (_showTip)
         {
-            GameMessage.ShowMessage("UnlockLevelTip", RefUnlockFunction.GetUnlockData((int)_type).UnlockLevel);
+            GameMessage.ShowMessage("UnlockLevelTip", RefUnlockFunction.GetUnlockData(_type).UnlockLevel);
         }
         return false;
     }

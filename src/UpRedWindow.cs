@@ -167,7 +167,7 @@ public class UpRedWindow : BaseWindowWrapper<UpRedWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        PlayerResourceBarWindow.instance.SwitchWindow(ToggleWindow.RedUp);
+        PlayerResourceBarWindow.instance.SwitchWindow(ToggleWindow.GodTowerWindow);
 
         // Handlers are registered on pre-open and removed on pre-close, so replies arriving while
         // the window is shut are not delivered here.
@@ -464,13 +464,13 @@ public class UpRedWindow : BaseWindowWrapper<UpRedWindow>
             itemList[i].itemNumber.fontSize = (rewards[i].count > 99999) ? 32 : 40;
             switch (rewards[i].ItemType)
             {
-                case PrizeType.PRIZE_MONEY:
+                case PrizeType.Gold:
                     int myMoney = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.money;
                     // Red marks a shortfall; white means the player holds at least the required
                     // amount.
                     itemList[i].itemNumber.color = myMoney >= rewards[i].count ? Color.white : Color.red;
                     break;
-                case PrizeType.PRIZE_ITEM:
+                case PrizeType.Item:
 
                     int myItem = PluginSingleton<ItemMgr>.Instance.GetItemCount(rewards[i].ItemID);
                     itemList[i].itemNumber.color = myItem >= rewards[i].count ? Color.white : Color.red;
@@ -481,7 +481,7 @@ public class UpRedWindow : BaseWindowWrapper<UpRedWindow>
                     EventDelegate.Set(itemList[i].groupButton.onPress, () => { OnShowItemTips(index); });
                     EventDelegate.Set(itemList[i].groupButton.onRelease, () => { OnCloseItemTips(index); });
                     break;
-                case PrizeType.PRIZE_CARD:
+                case PrizeType.Card:
                     List<CardInfo> listcard = PluginSingleton<CardListMgr>.Instance.GetRefIDList(rewards[i].ItemID);
                     // The card being upgraded cannot be spent on itself, and cards matching
                     // PredicateCard are excluded before counting.

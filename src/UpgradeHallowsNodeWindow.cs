@@ -218,8 +218,8 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
 
         // The faction must already be set by OpenWidnow before the window opens, because it is
         // broadcast here.
-        WinMsg.SendMsg(WinMsgType.SET_HALLOW_WINDOW_CAMP, camp);
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Hallow);
+        WinMsg.SendMsg(WinMsgType.OPEN_HALLOWNODE_WINDOW, (int)camp);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.UpgradeHallowsNode);
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
         WinMsg.RegisterMsg(WinMsgType.HALLOW_NODE_SELECT, OnHallowNodeSelect);
         WinMsg.RegisterMsg(WinMsgType.ITEM_UPDATE, OnUpdateItem);
@@ -247,7 +247,7 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
         nodeList = PluginSingleton<HallowMgr>.Instance.GetHallowNodes(camp);
         RefreshWindowTopItems();
         RefreshWindow();
-        WinMsg.SendMsg(WinMsgType.PLAYER_CLICK_UNLOCK_BUTTON, UnlockType.HallowUpgrade.ToString());
+        WinMsg.SendMsg(WinMsgType.PLAYER_CLICK_UNLOCK_BUTTON, UnlockType.unlockHallows.ToString());
     }
 
     protected override void OnPreClose()
@@ -581,7 +581,7 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
             RewardStruct item = _itemList[i];
             // Only one currency line is shown. If several currency rewards exist, the last one
             // processed wins the gold slot.
-            if(item.ItemType == PrizeType.CURRENCY)
+            if(item.ItemType == PrizeType.Gold)
             {
                 hasCurrency = true;
                 goldGroup.SetSpendGroupValue(item.ItemType, item.ItemID,

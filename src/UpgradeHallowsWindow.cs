@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;using System.Reflection;
 using UnityEngine;
-using AppDto;
 
 public class UpgradeHallowsWindow : BaseWindowWrapper<UpgradeHallowsWindow>
 {

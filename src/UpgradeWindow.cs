@@ -159,7 +159,7 @@ public class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        PlayerResourceBarWindow.instance.SwitchWindow(ToggleWindow.LeaderResourceBar);
+        PlayerResourceBarWindow.instance.SwitchWindow(ToggleWindow.Backup);
         // Registered here and removed in OnPreClose, so the return handler is added once per
         // opening.
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);

@@ -72,7 +72,7 @@ public class VipPrivilegeGift : BaseWindowWrapper<VipPrivilegeGift>
                 RewardStruct current = enumerator.Current;
                 // Gold uses the single currency slot; with several gold entries only the last
                 // count is shown.
-                if(current.ItemType == PrizeType.gold)
+                if(current.ItemType == PrizeType.Gold)
                 {
                     NGUITools.SetActive(this.goldGO, true);
                     this.goldNumLabel.text = string.Empty + current.count;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Logic;
 
 /// <summary>
 /// 世界Boss副本
@@ -69,7 +68,7 @@ public class WorldBossDungeon : BossDungeon {
 		Vector3 bornEular = MobRefreshMgr.Instance.GetEularByID(dungeonId, (int)_refBoss.BossBirthPos);
 		Singleton<ObjectControlMgr>.Instance.AddObj(boss, FightGroupType.Defend);
 
-		Send.SendMsg(SendType.FIGHT_CREAT_PLAYER, boss.sid, boss.cardId, bornPos, true, bornEular);
+		Send.SendMsg(SendType.CreatViewMob, boss.sid, boss.cardId, bornPos, true, bornEular);
 
 		// A boss at zero or less HP is raised to 1, so it spawns alive even when the passed-in HP
 		// is already used up.
@@ -178,7 +177,7 @@ public class WorldBossDungeon : BossDungeon {
 		// The remaining-time notice is sent on every tick until the over limit. For example, a
 		// limit of 60 at battleTime 45.7 announces 15.
 		if ((int)battleTime <= GeneralDefine.Instance.WorldBossOverLimit) {
-			Send.SendMsg(SendType.CLT_WORLD_ANOUNCE_LEFT_TIME, GeneralDefine.Instance.WorldBossOverLimit - (int)battleTime);
+			Send.SendMsg(SendType.OnChangeWorldBossOverLimit, GeneralDefine.Instance.WorldBossOverLimit - (int)battleTime);
 		}
 		// Once total time is reached the boss AI switches to the final command list, loaded in the
 		// constructor as list 1000.
@@ -213,7 +212,7 @@ public class WorldBossDungeon : BossDungeon {
 				}
 			}
 
-			Send.SendMsg(SendType.FIGHT_INJURY, tempObj.sid, result, false);
+			Send.SendMsg(SendType.OtherHurt, tempObj.sid, result, false);
 			tempObj.CurHP = 0;
 		}
 	}

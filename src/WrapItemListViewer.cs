@@ -33,7 +33,7 @@ public class WrapItemListViewer
 		wrapGrid.updateItem = this.UpdateScrollView;
 		// Init installs the default sort, so callers who want no sorting must clear Sort after
 		// Init.
-		Sort = this.SortItem;
+		Sort = SortItem;
 	}
 	/// <summary> 刷新列表数据 加载界面时应该调用 </summary>
     public void RefreshListView(List<RewardStruct> _itemData)

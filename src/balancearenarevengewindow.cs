@@ -141,7 +141,7 @@ public class BalanceArenaRevengeWindow : BaseWindowWrapper<BalanceArenaRevengeWi
 						{
 							// Only sends the buy request when the player can pay the price; that
 							// payment check is made again when OK is pressed.
-							if (ItemMgr.CheckItemCount(PrizeType.PrizeType_Payment, price, 0, true, 0))
+							if (ItemMgr.CheckItemCount(PrizeType.Crystal, price, 0, true, 0))
 								PluginSingleton<BalanceArenaMgr>.Instance.OnC2111_Balance_BuyRevengeTimes(1);
 						});
 					return;
@@ -284,7 +284,7 @@ public class BalanceArenaRevengeWindow : BaseWindowWrapper<BalanceArenaRevengeWi
 			BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(tooltip, 
 				()=>
 				{
-					if (ItemMgr.CheckItemCount(PrizeType.PrizeType_Payment, price, 0, true, 0))
+					if (ItemMgr.CheckItemCount(PrizeType.Crystal, price, 0, true, 0))
 						PluginSingleton<BalanceArenaMgr>.Instance.OnC2111_Balance_BuyRevengeTimes(1);
 				}, UnityEngineExtends.DoNothing
 				);

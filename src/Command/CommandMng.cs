@@ -56,7 +56,7 @@ namespace Command {
 			// Rotation is skipped when the positions are equal, because LookRotation of a zero
 			// vector is undefined.
 			if (target.position != actor.position)
-				Send.SendMsg(SendType.FIGHT_FOR_ROTATION, actor.sid, Quaternion.LookRotation(target.position.SetY(0) - actor.position.SetY(0)));
+				Send.SendMsg(SendType.OnSetRotation, actor.sid, Quaternion.LookRotation(target.position.SetY(0) - actor.position.SetY(0)));
 			actor.DoAttack(target, skillId);
 			actor.attackCount++;
 		}
@@ -109,7 +109,7 @@ namespace Command {
 			actor.InAttack = true;
 			actor.ai.AddCount();
 			if (castPos != actor.position)
-				Send.SendMsg(SendType.FIGHT_FOR_ROTATION, actor.sid, Quaternion.LookRotation(castPos.SetY(0) - actor.position.SetY(0)));
+				Send.SendMsg(SendType.OnSetRotation, actor.sid, Quaternion.LookRotation(castPos.SetY(0) - actor.position.SetY(0)));
 			actor.skillInfoMng.CastSkillInPos(castPos, skillId, attackType);
 		}
 		public override bool Tick() {
@@ -156,7 +156,7 @@ namespace Command {
 
 		public override void Start() {
 			if (prePos != actor.position)
-				Send.SendMsg(SendType.FIGHT_FOR_ROTATION, actor.sid, Quaternion.LookRotation(prePos.SetY(0) - actor.position.SetY(0)));
+				Send.SendMsg(SendType.OnSetRotation, actor.sid, Quaternion.LookRotation(prePos.SetY(0) - actor.position.SetY(0)));
 			// Short attacks use the DUANXING state. Every other type uses the YUANXING state.
 			StateName attackState = preAttackType == AttackType.DUANXING ? StateName.DUANXING_ATTACK : StateName.YUANXING_ATTACK;
 			Send.SendMsg(SendType.FIGHT_PREATTACK_MARK,
@@ -211,7 +211,7 @@ namespace Command {
 				return;
 			actor.ai.moveToTargetSid = trackSid;
 			actor.InMove = true;
-			Send.SendMsg(SendType.FIGHT_CMD_MOVE, actor.sid, dest, stopDis, trackSid, changePositionByStandId);
+			Send.SendMsg(SendType.OnMoveTo, actor.sid, dest, stopDis, trackSid, changePositionByStandId);
 		}
 		public override bool Tick() {
 			if (actor.InBeControlled)
@@ -235,7 +235,7 @@ namespace Command {
 			// With needDoCancel false, a cancel leaves the move running.
 			if (actor != null && actor.InMove && needDoCancel) {
 				actor.InMove = false;
-				Send.SendMsg(SendType.FIGHT_FOR_CANCEL_MOVE, actor.sid);
+				Send.SendMsg(SendType.OnStopMove, actor.sid);
 			}
 		}
 	}
@@ -257,13 +257,13 @@ namespace Command {
 			speedUpRate = curDis / totalDistance;
 			speedUpRate = Mathf.Min(speedUpRate, GeneralDefine.Instance.AdjustTeamMaxSpeedUp);
 			speedUpRate = Mathf.Max(speedUpRate, 1);
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, speedUpRate);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, speedUpRate);
 		}
 
 		public override void End() {
 			base.End();
 			// End and Cancel both reset the speed to 1 so a boost never outlives the command.
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1f);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, 1f);
 		}
 
 		public override void Cancel() {
@@ -271,7 +271,7 @@ namespace Command {
 			if (actor == null)
 				return;
 
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1f);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, 1f);
 		}
 	}
 
@@ -285,20 +285,20 @@ namespace Command {
 
 		public override void Start() {
 			base.Start();
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, speedUpRate);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, speedUpRate);
 			actor.inDoubleClickMove = true;
 		}
 
 		public override void End() {
 			base.End();
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1.0f);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, 1.0f);
 			actor.inDoubleClickMove = false;
 		}
 
 		public override void Cancel() {
 			base.Cancel();
 			// This reads actor.sid before the null check below, so it needs an actor.
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1.0f);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, 1.0f);
 			if (actor != null)
 				actor.inDoubleClickMove = false;
 		}
@@ -319,7 +319,7 @@ namespace Command {
 			if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
 				OrbitFollowCameraCtrl.inst.isInAutoBattle = true;
 			}
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, speedUpRate);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, speedUpRate);
 		}
 
 		public override void End() {
@@ -327,7 +327,7 @@ namespace Command {
 			if (DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
 				OrbitFollowCameraCtrl.inst.isInAutoBattle = false;
 			}
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1.0f);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, 1.0f);
 		}
 
 		public override void Cancel() {
@@ -337,7 +337,7 @@ namespace Command {
 			if (DungeonMgr.Instance.CurDungeon != null && DungeonMgr.Instance.CurDungeon.dungeonType == DungeonType.Normal && ((NormalDungeon)DungeonMgr.Instance.CurDungeon).playerFightObj.sid == actor.sid) {
 				OrbitFollowCameraCtrl.inst.isInAutoBattle = false;
 			}
-			Send.SendMsg(SendType.FIGHT_SPEED_UP_MOVE, actor.sid, 1.0f);
+			Send.SendMsg(SendType.OnSpeedUp, actor.sid, 1.0f);
 		}
 	}
 
@@ -386,8 +386,8 @@ namespace Command {
 		}
 
 		public override void Start() {
-			Send.SendMsg(SendType.FIGHT_FOR_ROTATION, actor.sid, rotation);
-			Send.SendMsg(SendType.FIGHT_FOR_VICTORY, actor.sid);
+			Send.SendMsg(SendType.OnSetRotation, actor.sid, rotation);
+			Send.SendMsg(SendType.OnVictory, actor.sid);
 		}
 	}
 
@@ -398,7 +398,7 @@ namespace Command {
 		public override void Start() {
 			// 死亡清理buff，避免出现特殊情况下的死buff
 			actor.buffMgr.ClearAllBuff();
-			Send.SendMsg(SendType.FIGHT_FOR_CANCEL_MOVE, actor.sid);
+			Send.SendMsg(SendType.OnStopMove, actor.sid);
 			// If a self-death trigger fires, the ally and enemy death triggers and the dungeon's
 			// death check are skipped.
 			if (!actor.skillInfoMng.CheckSelfDeadTrigger()) {
@@ -426,10 +426,10 @@ namespace Command {
 				int onceGold = ((NormalDungeon)DungeonMgr.Instance.CurDungeon).OneFactorGold / sum;
 
 				Action lastAction = () => {
-					Send.SendMsg(SendType.CLT_ADD_DROP_GOLD, onceGold);
+					Send.SendMsg(SendType.OnBattleGetGold, onceGold);
 				};
 
-				Send.SendMsg(SendType.CLT_DROP_GOLD, actor.sid, sum, actor.position, lastAction);
+				Send.SendMsg(SendType.OnShowGoldCoin, actor.sid, sum, actor.position, lastAction);
 			}
 		}
 	}

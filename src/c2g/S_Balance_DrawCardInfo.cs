@@ -17,7 +17,7 @@ namespace c2g
             public int index;
             public int sequence;
             public int times;
-            public int type;
+            public PrizeType type;
             public int id;
             public int count;
         }

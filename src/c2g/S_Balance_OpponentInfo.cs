@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace c2g
 {
     /// <summary>
@@ -7,6 +9,7 @@ namespace c2g
     {
         public class data
         {
+            public List<core.Balance.player> opponents = new List<core.Balance.player>();
         }
     }
 }

@@ -7,6 +7,7 @@ namespace c2g
     {
         public class data
         {
+            public core.Balance.player info;
         }
     }
 }

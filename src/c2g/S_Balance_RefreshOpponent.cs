@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using core.ProtoEnum;
 
 namespace c2g
@@ -10,6 +11,7 @@ namespace c2g
         public class data
         {
             public GeneralErrorResult result;
+            public List<core.Balance.player> opponents = new List<core.Balance.player>();
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace c2g
 {
     /// <summary>
@@ -7,6 +9,8 @@ namespace c2g
     {
         public class data
         {
+            public long cid;
+            public List<int> cardIds = new List<int>();
         }
     }
 }

@@ -10,6 +10,8 @@ namespace c2g
         public class data
         {
             public SettingResult ret;
+            public int iconId;
+            public int borderId;
         }
     }
 }

@@ -10,6 +10,8 @@ namespace c2g
         public class data
         {
             public GeneralErrorResult res;
+            public core.GuildBattle.data attackGuild;
+            public core.GuildBattle.data defendGuild;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using core.ProtoEnum;
 
 namespace c2g
@@ -10,6 +11,10 @@ namespace c2g
         public class data
         {
             public GeneralErrorResult res;
+            public int state;
+            public int remainTime;
+            public List<core.GuildWarRank.data> guilds = new List<core.GuildWarRank.data>();
+            public List<core.GuildFinalMatch.data> matches = new List<core.GuildFinalMatch.data>();
         }
     }
 }

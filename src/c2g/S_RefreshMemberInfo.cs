@@ -1,7 +1,7 @@
 namespace c2g
 {
     /// <summary>
-    /// Reply 16/21: a guild member changed (the member struct is left out: no caller names the type).
+    /// Reply 16/21: a guild member changed.
     /// </summary>
     public class S_RefreshMemberInfo
     {

@@ -1,7 +1,7 @@
 namespace c2g
 {
     /// <summary>
-    /// Reply 16/19, the answer to make_C1013_RequireGuildInfo (the guild and own-member structs are left out: no caller names their types).
+    /// Reply 16/19, the answer to make_C1013_RequireGuildInfo.
     /// </summary>
     public class S_RequireGuildInfo
     {

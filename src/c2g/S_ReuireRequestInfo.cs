@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace c2g
 {
     /// <summary>
-    /// Reply 16/22, the answer to make_C1016_ReuireRequestInfo (the request list is left out: no caller names its type).
+    /// Reply 16/22, the answer to make_C1016_ReuireRequestInfo.
     /// </summary>
     public class S_ReuireRequestInfo
     {

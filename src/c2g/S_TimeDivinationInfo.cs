@@ -3,7 +3,8 @@ using System.Collections.Generic;
 namespace c2g
 {
     /// <summary>
-    /// Reply 12/26: the time-limited draw: the activity, the player's score, the seconds to the next free draw and the rank rewards.
+    /// Reply 12/26: the time-limited draw: the activity, the player's score, the seconds to the
+    /// next free draw and the rank rewards.
     /// </summary>
     public class S_TimeDivinationInfo
     {

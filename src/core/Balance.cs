@@ -17,21 +17,8 @@ namespace core
             public int times;
         }
 
-        public class player
+        public class player : PlayerRankInfo.data
         {
-            public long cid;
-            public int serverId;
-            public string name;
-            public int icon;
-            public int borderId;
-            public int fightPower;
-            public int teamLevel;
-            public int vipLevel;
-            public string guildName;
-            public long score;
-            public int rank;
-            public int winTimes;
-            public int loseTimes;
             public int canGetCoin;
             public int canGetScore;
             public int todayGetCoin;

@@ -5,18 +5,8 @@ namespace core
     /// </summary>
     public class LadderPlayer
     {
-        public class data
+        public class data : PlayerRankInfo.data
         {
-            public long cid;
-            public int serverId;
-            public string name = string.Empty;
-            public int icon;
-            public int borderId;
-            public int fightPower;
-            public int teamLevel;
-            public int vipLevel;
-            public string guildName = string.Empty;
-            public long score;
             public int grade;
         }
     }

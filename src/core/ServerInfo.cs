@@ -12,6 +12,9 @@ namespace core
             public string ip;
             public int port;
             public ServerStatus status;
+            public int load;
+            // Seconds until the server opens; 0 when it is open.
+            public int openTime;
         }
     }
 }

@@ -1,0 +1,12 @@
+namespace core
+{
+    /// <summary>
+    /// A guild dungeon in the dungeon list (16/64).
+    /// </summary>
+    public class GuildDungeonInfo
+    {
+        public class data
+        {
+        }
+    }
+}
