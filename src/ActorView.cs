@@ -1,35 +1,76 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// How a fighter's view looks and moves: its size, its animation state, its speed and where it
-/// walks to. A placeholder view has no model, so it has a default size and reaches its destination
-/// at once.
+/// How a fighter's view looks and moves: its size and walking speed (its NavMeshAgent), its
+/// animation state, where it walks to, its life bar, its side ring, run dust and the buff marks
+/// over its head. A placeholder view has no model, so it has the agent's default size and reaches
+/// its destination at once.
 /// </summary>
 public class ActorView
 {
-    private const float DefaultRadius = 0.5f;
-    private const float DefaultHeight = 2f;
-
     protected GameObject gameObject;
     protected BaseObject owner;
+    private readonly NavMeshAgent agent;
+    // The keys of the buff effects shown over the head.
+    private readonly List<string> headBuffs = new List<string>();
     public StateName state = StateName.Idle;
     public int speed;
     public float speedUp = 1f;
+    public LifeBar lifeBar = new LifeBar();
+    public GameObject groupRing;
+    public GameObject runDust;
 
     public ActorView(GameObject _gameObject, BaseObject _owner)
     {
         gameObject = _gameObject;
         owner = _owner;
+        agent = gameObject.AddComponent<NavMeshAgent>();
     }
 
     public float GetRadius()
     {
-        return DefaultRadius * owner.scaleValue;
+        return agent.radius * owner.scaleValue;
     }
 
     public float GetHeight()
     {
-        return DefaultHeight * owner.scaleValue;
+        return agent.height * owner.scaleValue;
+    }
+
+    public NavMeshAgent GetNavMeshAgent()
+    {
+        return agent;
+    }
+
+    public Animation GetAnimation()
+    {
+        return owner.Model.GetComponent<Animation>();
+    }
+
+    public void HideLifeBar()
+    {
+        lifeBar.ShowLifeBar(false);
+    }
+
+    public void RefreshLifeBar(int curHp, int hp)
+    {
+        lifeBar.value = hp > 0 ? (float)curHp / hp : 0f;
+    }
+
+    public void AddBuff(string key)
+    {
+        headBuffs.Add(key);
+    }
+
+    public void RemoveBuff(string key)
+    {
+        headBuffs.Remove(key);
+    }
+
+    public void HideAllHeadBuff()
+    {
+        headBuffs.Clear();
     }
 
     public bool GetIsInIdle()
@@ -42,9 +83,13 @@ public class ActorView
         return state == StateName.Wound;
     }
 
+    /// <summary>
+    /// The walking speed in hundredths of a unit a second (650: 6.5).
+    /// </summary>
     public void SetSpeed(int _speed)
     {
         speed = _speed;
+        agent.speed = _speed / 100f;
     }
 
     public void SetSpeedUp(float rate)

@@ -45,28 +45,28 @@ public class BalanceArenaAttackWindow : BaseWindowWrapper<BalanceArenaAttackWind
 		{
 			if (this.toggleViewList[0].value)
 			{
-				this.cardListView.ToggleCombatType = CombatType.Normal;
+				this.cardListView.ToggleCombatType = CombatType.NONE;
 			}
 		});
 		EventDelegate.Add(this.toggleViewList[1].onChange, delegate()
 		{
 			if (this.toggleViewList[1].value)
 			{
-				this.cardListView.ToggleCombatType = CombatType.Arean;
+				this.cardListView.ToggleCombatType = CombatType.PhyAttack;
 			}
 		});
 		EventDelegate.Add(this.toggleViewList[2].onChange, delegate()
 		{
 			if (this.toggleViewList[2].value)
 			{
-				this.cardListView.ToggleCombatType = CombatType.Guild;
+				this.cardListView.ToggleCombatType = CombatType.MagAttack;
 			}
 		});
 		EventDelegate.Add(this.toggleViewList[3].onChange, delegate()
 		{
 			if (this.toggleViewList[3].value)
 			{
-				this.cardListView.ToggleCombatType = CombatType.Champions;
+				this.cardListView.ToggleCombatType = CombatType.Assist;
 			}
 		});
 		EventDelegate.Set(this.BtnFight.onClick, delegate()

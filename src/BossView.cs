@@ -15,4 +15,20 @@ public class BossView : ActorView
     {
         loopEffect = true;
     }
+
+    /// <summary>
+    /// The wind-up of a skill: the animation, and its warning effect (ballEffect, tagged keyWord) at
+    /// height on the boss, or left at initPos when it marks the target's place. The warning stays
+    /// until its effect is stopped.
+    /// </summary>
+    public void PlayPreAnim(StateName name, string keyWord, string ballEffect, AlertEffectPos pos, float height, Vector3 initPos)
+    {
+        state = name;
+        GameObject effect = Singleton<GFXPlay>.Instance.Play(gameObject, ballEffect, keyWord, -1f, height, owner.scaleValue);
+        if (pos == AlertEffectPos.Target)
+        {
+            effect.transform.parent = null;
+            effect.transform.position = initPos;
+        }
+    }
 }

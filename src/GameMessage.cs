@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The texts the game shows, read from the language table (RefLanguage): GetLang fills a text's
 /// {0} {1} … with its arguments, GetDesc writes a count with its unit, ShowMessage shows a text as
-/// a passing tip. A key with no row shows as the key; each such key is logged once a session
-/// (between Init and Clear).
+/// a passing tip, ShowSystemNotice as a tip, a popup or the guide NPC's line. A key with no row
+/// shows as the key; each such key is logged once a session (between Init and Clear).
 /// </summary>
 public class GameMessage : PluginSingleton<GameMessage>
 {
@@ -40,7 +40,36 @@ public class GameMessage : PluginSingleton<GameMessage>
     /// </summary>
     public static void ShowMessage(string key, params object[] args)
     {
-        BaseWindowWrapper<CenterTipsWindow>.instance.AddFadeTips(Color.white, GetLang(key, args));
+        ShowSystemNotice(GetLang(key, args));
+    }
+
+    /// <summary>
+    /// Shows a text as a system notice: a popup to confirm (WARNING_POPUP), the guide NPC saying
+    /// it (NPC_Guide), or else a tip that fades (Text; Smeag, the line across the top, shows the
+    /// same way here).
+    /// </summary>
+    public static void ShowSystemNotice(string text, MessageWindowType type = MessageWindowType.Text)
+    {
+        switch (type)
+        {
+            case MessageWindowType.WARNING_POPUP:
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(text);
+                break;
+            case MessageWindowType.NPC_Guide:
+                BaseWindowWrapper<NpcGuideWindow>.instance.OpenNpcGuide(text);
+                break;
+            default:
+                BaseWindowWrapper<CenterTipsWindow>.instance.AddFadeTips(Color.white, text);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Shows the text of key as a system notice (a reply's result code passes its name as the key).
+    /// </summary>
+    public static void ShowSystemNoticeEx(string key, MessageWindowType type = MessageWindowType.Text)
+    {
+        ShowSystemNotice(GetLang(key), type);
     }
 
     /// <summary>

@@ -190,6 +190,15 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
         return GameMessage.GetLang("Quality_" + quality);
     }
 
+    /// <summary>
+    /// Whether a kind of thing is a currency (gold, crystal, energy, skill points): counted on the
+    /// player, not held as items in the bag.
+    /// </summary>
+    public bool IsCurrency(PrizeType type)
+    {
+        return type == PrizeType.Gold || type == PrizeType.Crystal || type == PrizeType.ACTION || type == PrizeType.SkillPoint;
+    }
+
     public string GetQualityColorString(int quality)
     {
         return qualityColors[Mathf.Clamp(quality, 0, qualityColors.Count - 1)];

@@ -1,5 +1,6 @@
-using UnityEngine;
-
-public class GuildWarTeamTips : UIGroup
+/// <summary>
+/// The tip of the team defending a guild war stronghold.
+/// </summary>
+public class GuildWarTeamTips : TeamTips<GuildWarTeamTips>
 {
 }

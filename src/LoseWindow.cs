@@ -73,7 +73,7 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow>
         BaseWindowWrapper<MainWindow>.instance.ReturnCityMainWindow();
         EventDelegate.Add(BaseWindowWrapper<PlayerResourceBarWindow>.instance.OnOpenCallBack, () =>
         {
-            BaseWindowWrapper<MainWindow>.instance.OpenHeroWindowEvent(CardDetailType.UpgradeStar);
+            BaseWindowWrapper<MainWindow>.instance.OpenHeroWindowEvent(CardDetailType.Hero);
         }, true);
     }
 
@@ -82,7 +82,7 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow>
         BaseWindowWrapper<MainWindow>.instance.ReturnCityMainWindow();
         EventDelegate.Add(BaseWindowWrapper<PlayerResourceBarWindow>.instance.OnOpenCallBack, () =>
         {
-            BaseWindowWrapper<MainWindow>.instance.OpenHeroWindowEvent(CardDetailType.UpgradeQuality);
+            BaseWindowWrapper<MainWindow>.instance.OpenHeroWindowEvent(CardDetailType.Hero);
         }, true);
     }
 

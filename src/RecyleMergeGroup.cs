@@ -1,5 +1,9 @@
-using UnityEngine;
-
-public class RecyleMergeGroup : UIGroup
+/// <summary>
+/// The merge tab of the recycle window.
+/// </summary>
+public class RecyleMergeGroup : RecyleListGroup
 {
+    public RecyleMergeGroup() : base(Recyle_Type.Merge, Recyle_ViewType.Rune)
+    {
+    }
 }

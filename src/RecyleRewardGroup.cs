@@ -1,5 +1,6 @@
-using UnityEngine;
-
-public class RecyleRewardGroup : UIGroup
+/// <summary>
+/// A thing a recycling gave, in the success window: the bag's item cell.
+/// </summary>
+public class RecyleRewardGroup : BagItemGroup
 {
 }

@@ -26,8 +26,7 @@ public class RefCard : RefData<RefCard>
     public CampType CampType;
     public GenderType GenderType;
     public CombatType CombatTypeID;
-    // A MonsterType value.
-    public int MonsterType;
+    public MonsterType MonsterType;
 
     public int CardLevel;
     public int CardExp;

@@ -1,5 +1,6 @@
-using UnityEngine;
-
-public class RewardItemGroup : UIGroup
+/// <summary>
+/// A reward of a reward table: the bag's item cell.
+/// </summary>
+public class RewardItemGroup : BagItemGroup
 {
 }

@@ -1,5 +1,10 @@
-using UnityEngine;
-
-public class TeamToolTips : UIGroup
+/// <summary>
+/// The tip of an arena opponent's team.
+/// </summary>
+public class TeamToolTips : TeamTips<TeamToolTips>
 {
+    public static TeamToolTips instance
+    {
+        get { return Instance; }
+    }
 }

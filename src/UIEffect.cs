@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public abstract class UIEffect : MonoBehaviour
 {
+    /// <summary>Run when the effect ends by itself (a normal effect at the end of its life).</summary>
+    public List<EventDelegate> OnFinished = new List<EventDelegate>();
+
     /// <summary>Places the effect under the object; with unique, the object's effects of that kind go first.</summary>
     protected static T Begin<T>(string effectName, GameObject parent, bool unique) where T : UIEffect
     {
@@ -23,6 +27,11 @@ public abstract class UIEffect : MonoBehaviour
             return;
         foreach (T effect in parent.GetComponentsInChildren<T>(true))
             Destroy(effect.gameObject);
+    }
+
+    /// <summary>Draws the effect that many layers above the widgets around it: nothing is drawn here.</summary>
+    public void ForceBringToFront(int layers)
+    {
     }
 
     public void ScaleEffect(float scale)

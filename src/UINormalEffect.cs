@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class UINormalEffect : UIEffect
 {
-    public List<EventDelegate> OnFinished = new List<EventDelegate>();
     float endTime = float.MaxValue;
 
     /// <summary>The owner is the window showing it; with unique, the object's normal effects go first.</summary>
@@ -24,14 +22,15 @@ public class UINormalEffect : UIEffect
         Stop<UINormalEffect>(parent);
     }
 
+    /// <summary>Removes this effect.</summary>
+    public void StopEffect()
+    {
+        Destroy(gameObject);
+    }
+
     protected void EndAfter(float seconds)
     {
         endTime = Time.time + seconds;
-    }
-
-    /// <summary>Draws the effect that many layers above the widgets around it: nothing is drawn here.</summary>
-    public void ForceBringToFront(int layers)
-    {
     }
 
     void Update()

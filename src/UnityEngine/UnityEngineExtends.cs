@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// The game's helpers on Unity and NGUI objects: finding a window's controls by path, destroying,
-    /// and playing or resetting the tweens an object holds.
+    /// playing or resetting the tweens an object holds, and colouring a text.
     /// </summary>
     public static class UnityEngineExtends
     {
@@ -65,6 +65,13 @@ namespace UnityEngine
         public static void SetSprite(this UISprite sprite, string spriteName)
         {
             sprite.spriteName = spriteName;
+        }
+
+        /// <summary>The text in an NGUI colour: the colour tag ("[rrggbb]", 8 characters) before it and
+        /// "[-]" after it.</summary>
+        public static string FormatColorString(this string text, string color)
+        {
+            return color + text + "[-]";
         }
 
         /// <summary>Plays the object's tweens (and its children's) forward or back.</summary>

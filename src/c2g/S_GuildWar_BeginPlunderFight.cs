@@ -4,7 +4,7 @@ using core.ProtoEnum;
 namespace c2g
 {
     /// <summary>
-    /// Reply 10/50, the answer to make_C0a32_GuildWar_BeginPlunderFight (the defender team is left out: no caller names its type).
+    /// Reply 10/50, the answer to make_C0a32_GuildWar_BeginPlunderFight.
     /// </summary>
     public class S_GuildWar_BeginPlunderFight
     {
@@ -14,6 +14,7 @@ namespace c2g
             public long fightId;
             public int id;
             public List<core.TDMineInfo.tdCardInfo> cardHpList = new List<core.TDMineInfo.tdCardInfo>();
+            public core.OtherPlayerTeam.data teamInfo;
         }
     }
 }

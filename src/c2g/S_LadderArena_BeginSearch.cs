@@ -3,7 +3,7 @@ using core.ProtoEnum;
 namespace c2g
 {
     /// <summary>
-    /// Reply 11/181, the answer to make_C0bb5_LadderArena_BeginSearch (the opponent and its teams are left out: no caller names their types).
+    /// Reply 11/181, the answer to make_C0bb5_LadderArena_BeginSearch.
     /// </summary>
     public class S_LadderArena_BeginSearch
     {
@@ -11,6 +11,8 @@ namespace c2g
         {
             public GeneralErrorResult ret;
             public long fightID;
+            public core.LadderPlayer.data opponentInfo;
+            public core.LadderFightInfo.data fightInfo;
         }
     }
 }

@@ -1,8 +1,8 @@
 namespace core
 {
     /// <summary>
-    /// A guild as its home page shows it: sid, name, icon, description, rank, donations and level
-    /// (RefGuildLevel id).
+    /// A guild as its home page and the guild ranking show it: sid, name, icon, description, rank,
+    /// donations, level (RefGuildLevel id) and member count.
     /// </summary>
     public class GuildBrief
     {
@@ -15,6 +15,7 @@ namespace core
             public int rank;
             public int historyDonate;
             public int level;
+            public int memberCount;
         }
     }
 }

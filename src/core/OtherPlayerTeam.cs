@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace core
 {
     /// <summary>
-    /// Another player's team as a query shows it (its cards and guardian are left out: no caller names their types).
+    /// Another player's team as a query shows it.
     /// </summary>
     public class OtherPlayerTeam
     {
@@ -23,6 +23,8 @@ namespace core
             public int pvpBuildingId;
             public List<int> hallowSkillIds = new List<int>();
             public List<int> hallowSkillLevels = new List<int>();
+            public List<Card.data> cards = new List<Card.data>();
+            public GuardianInfo.Data guardian;
         }
     }
 }

@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The PvE fight's shared state (the level, its boss, the HUD toggles, gold and damage) and its
+/// start and commit requests. The game's protocol has no PvE begin or commit message, so a level
+/// starts on the client (the dungeon bus message 9, as DungeonMgr.StartDungeon sends it) and a
+/// commit keeps its result here for the result windows.
+/// </summary>
+public class CombatMgr : Singleton<CombatMgr>
+{
+    public int currentLevelID;
+    public DungeonType dungeonType;
+    public int curGold;
+    public int curTrailDamage;
+    public bool lastAutoBattle;
+    public bool lastAutoSkill;
+
+    // The boss of the fight: its card, level (0: the card's own) and the tower's boss level.
+    public int bossRefID;
+    public int bossLevel;
+    public int towerBossLevel;
+    public bool isEndless;
+    public bool isEndlessBoss;
+    public bool isEndLessSingular;
+    public List<core.BossLevelDamageInfo.data> bossDamage = new List<core.BossLevelDamageInfo.data>();
+
+    // The last committed result: whether it was won, and its score.
+    public bool lastWin;
+    public int lastScore;
+
+    public void Init()
+    {
+        Clear();
+        WinMsg.RegisterMsg(WinMsgType.DungeonEndShow, OnDungeonEndShow);
+    }
+
+    public void Clear()
+    {
+        currentLevelID = 0;
+        curGold = 0;
+        curTrailDamage = 0;
+        bossRefID = 0;
+        bossLevel = 0;
+        towerBossLevel = 0;
+        isEndless = false;
+        isEndlessBoss = false;
+        isEndLessSingular = false;
+        bossDamage.Clear();
+    }
+
+    /// <summary>
+    /// Starts the level's fight with the saved team.
+    /// </summary>
+    public void Send_Fight(int levelId, bool useTeam)
+    {
+        currentLevelID = levelId;
+        Singleton<DungeonMgr>.Instance.StartDungeon(levelId);
+    }
+
+    /// <summary>
+    /// Starts a guild-final PvE fight: 1 is the many-fighter fight (bus 27), 2 the single (bus 26),
+    /// on the guild final's configured level.
+    /// </summary>
+    public void Send_BeginGuildFinalFight(int type)
+    {
+        int levelId = type == 1 ? PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiLevelID : PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleLevelID;
+        currentLevelID = levelId;
+        Send.SendMsg(type == 1 ? (SendType)27 : (SendType)26, levelId);
+    }
+
+    /// <summary>
+    /// A level's result: won with its stars, or lost.
+    /// </summary>
+    public void Send_CommitFight(bool win, int star, List<core.FightCheck.data> checks)
+    {
+        Commit(win, star);
+    }
+
+    public void Send_CommitTrialFight(int battleTime, int score, List<core.FightCheck.data> checks)
+    {
+        Commit(true, score);
+    }
+
+    public void Send_SearchFight(int result, float damage, List<BaseFightObj> mobList, List<core.FightCheck.data> checks)
+    {
+        Commit(result == 0, (int)damage);
+    }
+
+    public void Send_CommitGuildDungeonFight(List<BaseFightObj> mobList, List<core.FightCheck.data> checks)
+    {
+        Commit(mobList == null || mobList.TrueForAll(mob => mob.IsDeath()), 0);
+    }
+
+    public void Send_CommitGuildFinalFight(int killCount, int score)
+    {
+        Commit(killCount > 0, score);
+    }
+
+    /// <summary>
+    /// Records the result and shows it: a loss opens LoseWindow over the fight; a win goes back to
+    /// the city (the game has no victory screen).
+    /// </summary>
+    private void Commit(bool win, int score)
+    {
+        lastWin = win;
+        lastScore = score;
+        Debug.Log("Fight committed: level " + currentLevelID + (win ? " won" : " lost") + ", score " + score);
+        if (win)
+        {
+            Send.SendMsg(SendType.Restrict);
+        }
+        else
+        {
+            BaseWindowWrapper<LoseWindow>.instance.OpenLoseWindow();
+        }
+    }
+
+    /// <summary>
+    /// A story level won (BaseDungeon.DelayHandle): the levels have no end-of-level scene, so the
+    /// fight goes straight on to its end (_objs: level id, then the end to run).
+    /// </summary>
+    private void OnDungeonEndShow(object[] _objs)
+    {
+        ((EventDelegate.Callback)_objs[1])();
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The card's star-up result.
+/// </summary>
+public class StarUpSuccessWindow : PopupWindow<StarUpSuccessWindow>
+{
+    public void CardStarUpSuccess(CardInfo _card)
+    {
+        DoOpen();
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The ladder arena screen, opened beside the resource bar.
+/// </summary>
+public class TeamArenaWindow : ScreenWindow<TeamArenaWindow>
+{
+    public TeamArenaWindow() : base(ToggleWindow.LadderArena)
+    {
+    }
+}
