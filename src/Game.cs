@@ -357,7 +357,7 @@ public class Game : Singleton<Game>
         // The sign-in window opens instead of the main window only if three things hold: the
         // player has not signed in today, is not inside a guide group, and has the sign-in feature
         // ready or unlocked.
-        if (!PluginSingleton<ActivityMgr>.Instance.signedToday && !Singleton<GameGuideMgr>.Instance.inGuideGroup && PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.mwqd, false))
+        if (!PluginSingleton<ActivityMgr>.Instance.signedToday && !Singleton<GameGuideMgr>.Instance.inGuideGroup && PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.ActiveButton, false))
         {
             DefaultOpen.OpenSigninWindow();
         }

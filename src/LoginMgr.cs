@@ -13,7 +13,7 @@ public class LoginMgr : Singleton<LoginMgr>
 
     public const int PAGE_COUNT = 10;
 
-    public LoginStyle loginStyle;
+    public LoginStyle loginStyle = LoginStyle.CheckLogin;
 
     public long userId = 0;
 
@@ -90,7 +90,7 @@ public class LoginMgr : Singleton<LoginMgr>
 
 	public void Clear()
     {
-        WinMsg.RegisterMsg(WinMsgType.GetSeverListFromThirdPlatForm, new BroadcastCallBack(OnGetSeverListFromThirdPlatForm));
+        WinMsg.UnregisterMsg(WinMsgType.GetSeverListFromThirdPlatForm, new BroadcastCallBack(OnGetSeverListFromThirdPlatForm));
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(1, 81, OnKickout);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 0, EnterGameResult);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(241, 0, OnGetSeverListResult);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceBarWindow>
+public partial class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceBarWindow>
 {
     Dictionary<ToggleWindow, List<GameObject>> viewGroupList = new Dictionary<ToggleWindow, List<GameObject>>();
 

@@ -15,7 +15,6 @@ public enum UnlockType
     /// <summary>
     /// The daily sign-in popup at entry.
     /// </summary>
-    mwqd = 5,
     /// <summary>
     /// The activities button (activity window, sign-in).
     /// </summary>

@@ -48,5 +48,5 @@ public static class RealTime
 {
     public static float time { get { return Time.realtimeSinceStartup; } }
 
-    public static float deltaTime { get { return Player.timeStep; } }
+    public static float deltaTime { get { return PlayerLoop.timeStep; } }
 }

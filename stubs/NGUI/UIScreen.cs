@@ -9,7 +9,8 @@ public static class UIScreen
     static readonly Regex markup = new Regex(@"\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bisuc]|/?sub|/?sup|url=[^\]]*|/url)\]");
 
     /// <summary>`path: text` for each enabled label with visible text and `path [button]` for each
-    /// object with an enabled UIButton, UIEventListener, UIEventTrigger or UIToggle, in hierarchy order.</summary>
+    /// object with an enabled UIButton, UIEventListener, UIEventTrigger or UIToggle, and `path [input]`
+    /// for each enabled UIInput, in hierarchy order.</summary>
     public static IEnumerable<string> Describe()
     {
         foreach (KeyValuePair<string, GameObject> entry in Objects())
@@ -24,6 +25,9 @@ public static class UIScreen
             }
             if (Clickable(go))
                 yield return entry.Key + " [button]";
+            UIInput input = NGUITools.Existing<UIInput>(go);
+            if (input != null && input.enabled)
+                yield return entry.Key + " [input]";
         }
     }
 

@@ -36,7 +36,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            Player.Quit();
+            PlayerLoop.Quit();
         }
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);

@@ -66,7 +66,7 @@ namespace UnityEngine
         {
             if (!obj)
                 return;
-            Player.ScheduleDestroy(obj, Time.time + t);
+            PlayerLoop.ScheduleDestroy(obj, Time.time + t);
         }
 
         public static void DestroyImmediate(Object obj)

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public static class Player
+    public static class PlayerLoop
     {
         class InvokeEntry
         {
@@ -225,7 +225,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Ends the objects not kept with DontDestroyOnLoad at the end of this frame.</summary>
         public static void LoadScene(string sceneName)
         {
-            Player.LoadScene(sceneName);
+            PlayerLoop.LoadScene(sceneName);
         }
 
         internal static void Loaded(string sceneName)
