@@ -1,7 +1,7 @@
 // The start: does the Unity player's part and no more. It makes the scene's game object with
 // Launch, steps the engine's frames in real time, and between frames reads typed lines:
 //   click PATH | type PATH TEXT | key escape | show | wait SECONDS | quit
-// `show` prints the open windows' visible labels and buttons by path.
+// `show` prints the open windows' visible labels, buttons and inputs by path, then an empty line.
 using System;
 using System.Threading;
 using UnityEngine;
@@ -41,6 +41,7 @@ public static class Program
                 case "show":
                     foreach (string entry in UIScreen.Describe())
                         Console.WriteLine(entry);
+                    Console.WriteLine();
                     break;
                 case "wait":
                     if (words.Length == 2 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))

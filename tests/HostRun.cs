@@ -1,16 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using LitJson;
 
 /// <summary>
 /// The program as a player starts it: the host in a process of its own, its data folder's settings
-/// pointing the center server at the test's server stand-in, fed the typed lines. Returns what the
-/// host printed.
+/// pointing the center server at the test's server stand-in, driven by typed lines.
 /// </summary>
-public static class HostRun
+public sealed class HostRun : IDisposable
 {
-    public static string Play(ServerStandIn server, params string[] lines)
+    readonly Process host;
+
+    public HostRun(ServerStandIn server)
     {
         string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
         CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), data);
@@ -26,17 +29,63 @@ public static class HostRun
         };
         start.Environment["GAME_DATA"] = data;
         start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(data, "persistent");
-        using (Process host = Process.Start(start))
+        host = Process.Start(start);
+        host.ErrorDataReceived += (sender, e) => { };
+        host.BeginErrorReadLine();
+    }
+
+    /// <summary>Logs the sample user (stubs/GameServer/replies/login.json) in, with the named or given
+    /// replies besides, and waits for the main window.</summary>
+    public static HostRun LoggedIn(params string[] replies)
+    {
+        List<string> all = new List<string> { "login" };
+        all.AddRange(replies);
+        HostRun run = new HostRun(new ServerStandIn(all.ToArray()));
+        run.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+        run.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+        run.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+        run.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+        run.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
+        run.Do("click UI Root/GameLoginWindow/Btn_Login");
+        run.ShowWhen("UI Root/MainWindow/");
+        return run;
+    }
+
+    public void Do(string line)
+    {
+        host.StandardInput.WriteLine(line);
+    }
+
+    /// <summary>The screen as `show` lists it.</summary>
+    public string Show()
+    {
+        Do("show");
+        StringBuilder screen = new StringBuilder();
+        string line;
+        while (!string.IsNullOrEmpty(line = host.StandardOutput.ReadLine()))
+            screen.AppendLine(line);
+        return screen.ToString();
+    }
+
+    /// <summary>The screen once it shows the text, letting game time pass meanwhile; after a generous
+    /// limit, the screen as it is.</summary>
+    public string ShowWhen(string text)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(60);
+        string screen = Show();
+        while (!screen.Contains(text) && DateTime.UtcNow < end)
         {
-            host.ErrorDataReceived += (sender, e) => { };
-            host.BeginErrorReadLine();
-            foreach (string line in lines)
-                host.StandardInput.WriteLine(line);
-            host.StandardInput.WriteLine("quit");
-            string output = host.StandardOutput.ReadToEnd();
-            host.WaitForExit();
-            return output;
+            Do("wait 0.5");
+            screen = Show();
         }
+        return screen;
+    }
+
+    public void Dispose()
+    {
+        Do("quit");
+        host.WaitForExit();
+        host.Dispose();
     }
 
     static void CopyFolder(string from, string to)

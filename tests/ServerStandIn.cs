@@ -1,22 +1,35 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-/// <summary>The game server stand-in, started in the test's process on free ports with the replies the
-/// test gives; GAME_PORT in them stands for the game port.</summary>
+/// <summary>
+/// The game server stand-in, started in the test's process on free ports with the sample replies
+/// files named (from stubs/GameServer/replies/) and then the test's own replies, later ones winning.
+/// </summary>
 public sealed class ServerStandIn
 {
     public readonly int centerPort = FreePort();
     public readonly int gamePort = FreePort();
 
-    public ServerStandIn(string repliesJson)
+    /// <summary>Each entry is the name of a sample replies file ("login") or a replies JSON text.</summary>
+    public ServerStandIn(params string[] replies)
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, repliesJson.Replace("GAME_PORT", gamePort.ToString()));
-        string[] args = { centerPort.ToString(), gamePort.ToString(), file };
-        new Thread(() => GameServer.Program.Main(args)) { IsBackground = true }.Start();
+        List<string> args = new List<string> { centerPort.ToString(), gamePort.ToString() };
+        foreach (string entry in replies)
+        {
+            if (entry.TrimStart().StartsWith("{"))
+            {
+                string file = Path.GetTempFileName();
+                File.WriteAllText(file, entry);
+                args.Add(file);
+            }
+            else
+                args.Add(Path.Combine(AppContext.BaseDirectory, "replies", entry + ".json"));
+        }
+        new Thread(() => GameServer.Program.Main(args.ToArray())) { IsBackground = true }.Start();
         Until(() => Accepts(centerPort) && Accepts(gamePort));
     }
 

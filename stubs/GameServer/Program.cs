@@ -8,7 +8,7 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// dotnet run --project stubs/GameServer -- CENTER_PORT GAME_PORT REPLIES_FILE
+    /// dotnet run --project stubs/GameServer -- CENTER_PORT GAME_PORT REPLIES_FILE...
     /// Listens on 127.0.0.1: the center port stands in for the account server (the client's
     /// MJSession), the game port for the game server a server-list entry points at (its session).
     /// </summary>
@@ -16,15 +16,19 @@ namespace GameServer
     {
         public static int Main(string[] args)
         {
-            if (args.Length != 3)
+            if (args.Length < 3)
             {
-                Console.Error.WriteLine("usage: GameServer CENTER_PORT GAME_PORT REPLIES_FILE");
+                Console.Error.WriteLine("usage: GameServer CENTER_PORT GAME_PORT REPLIES_FILE...");
                 return 2;
             }
-            Replies replies = Replies.Load(args[2]);
+            Replies replies = new Replies();
+            for (int i = 2; i < args.Length; i++)
+            {
+                replies.Load(args[i], int.Parse(args[1]));
+            }
             TcpListener center = Listen(int.Parse(args[0]), "center", replies);
             TcpListener game = Listen(int.Parse(args[1]), "game", replies);
-            Console.Error.WriteLine("GameServer: center on " + center.LocalEndpoint + ", game on " + game.LocalEndpoint + ", replies from " + args[2]);
+            Console.Error.WriteLine("GameServer: center on " + center.LocalEndpoint + ", game on " + game.LocalEndpoint + ", replies from " + string.Join(" ", args, 2, args.Length - 2));
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

@@ -11,20 +11,20 @@ namespace GameServer
     ///   "replies": { "MAJOR/MINOR": [MESSAGE…], … } }
     /// where a MESSAGE is { "id": "MAJOR/MINOR", "body": { the reply's fields } }. A request
     /// "MAJOR/MINOR" is answered with its list, in order; "push" lists what a session gets as soon
-    /// as it connects to that side. Both parts are optional.
+    /// as it connects to that side. Both parts are optional. Several files add up, a later file's
+    /// entry for an id replacing an earlier one; "GAME_PORT" (with its quotes) stands for the game
+    /// port, so a server-list entry can point at this stand-in.
     /// </summary>
     public class Replies
     {
         public readonly Dictionary<string, List<Message>> answers = new Dictionary<string, List<Message>>();
         public readonly Dictionary<string, List<Message>> pushes = new Dictionary<string, List<Message>>();
 
-        public static Replies Load(string _path)
+        public void Load(string _path, int _gamePort)
         {
-            JsonData file = JsonMapper.ToObject(File.ReadAllText(_path));
-            Replies replies = new Replies();
-            Read(file, "replies", replies.answers);
-            Read(file, "push", replies.pushes);
-            return replies;
+            JsonData file = JsonMapper.ToObject(File.ReadAllText(_path).Replace("\"GAME_PORT\"", _gamePort.ToString()));
+            Read(file, "replies", answers);
+            Read(file, "push", pushes);
         }
 
         public List<Message> Answer(string _request)
