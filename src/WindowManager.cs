@@ -107,6 +107,13 @@ public class WindowManager : MonoBehaviour
             GoBackTo(index);
     }
 
+    /// <summary>Closes every open window and drops the screen history (a return to the login stage).</summary>
+    public void CloseAll()
+    {
+        recordOpenList.Clear();
+        CloseAllBut(new List<BaseWindow>());
+    }
+
     /// <summary>The back button of a window of the latest screen: the windows it replaced come back.</summary>
     internal bool ReturnFrom(BaseWindow window)
     {

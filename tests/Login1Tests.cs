@@ -1,0 +1,85 @@
+using Xunit;
+
+/// <summary>
+/// Start-up and accounts (jobs 2-6): registration, server choice, kick-out and logout; the account
+/// and profile screens; guides and tutorial; level-up and feature unlock.
+/// </summary>
+public class Login1Tests
+{
+    static HostRun AtLogin(params string[] replies)
+    {
+        HostRun game = new HostRun(new ServerStandIn(replies));
+        game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+        return game;
+    }
+
+    [Fact]
+    public void Registering_a_new_account_logs_it_in_to_the_server_choice()
+    {
+        using (HostRun game = AtLogin("login", "login1"))
+        {
+            game.Do("click UI Root/MJLoginWindow/Btn_RegUser");
+            game.ShowWhen("UI Root/MJRegWindow/Ipt_Account");
+            game.Do("type UI Root/MJRegWindow/Ipt_Account newbie");
+            game.Do("type UI Root/MJRegWindow/Ipt_Password pw");
+            game.Do("click UI Root/MJRegWindow/Btn_Confirm");
+            string screen = game.ShowWhen("UI Root/GameLoginWindow/Lbl_CurrentUser: newbie");
+
+            Assert.Contains("UI Root/GameLoginWindow/Lbl_CurrentUser: newbie", screen);
+            Assert.DoesNotContain("UI Root/MJRegWindow/", screen);
+        }
+    }
+
+    [Fact]
+    public void Choosing_another_server_shows_it_and_enters_the_game_there()
+    {
+        using (HostRun game = AtLogin("login", "login1"))
+        {
+            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName: 1");
+            game.Do("click UI Root/GameLoginWindow/Btn_ChangeSever");
+            string list = game.ShowWhen("UI Root/SeverListWindow/UISv_Server/UIGrid/1/Lbl_Name");
+            Assert.Contains("UIGrid/1/Lbl_Name: 2 Stand-in 2", list);
+
+            game.Do("click UI Root/SeverListWindow/UISv_Server/UIGrid/1");
+            string screen = game.ShowWhen("Lbl_ServerName: 2");
+            Assert.Contains("UI Root/GameLoginWindow/Lbl_ServerName: 2       Stand-in 2", screen);
+            Assert.Contains("UI Root/GameLoginWindow/Lbl_Status: Busy", screen);
+
+            game.Do("click UI Root/GameLoginWindow/Btn_Login");
+            Assert.Contains("PlayerGroup/Lbl_Name: Newcomer", game.ShowWhen("UI Root/MainWindow/"));
+        }
+    }
+
+    [Fact]
+    public void Logging_out_from_the_profile_returns_to_the_login_screen_alone()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            game.ShowWhen("UI Root/PlayerDetialWindow/Btn_Logout");
+            game.Do("click UI Root/PlayerDetialWindow/Btn_Logout");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            string screen = game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+
+            Assert.Contains("UI Root/MJLoginWindow/Ipt_Account", screen);
+            Assert.DoesNotContain("UI Root/MainWindow/", screen);
+            Assert.DoesNotContain("UI Root/PlayerDetialWindow/", screen);
+        }
+    }
+
+    [Fact]
+    public void A_kick_out_from_the_game_server_shows_its_reason()
+    {
+        string kick = "{\"replies\":{\"1/204\":[{\"id\":\"1/204\",\"body\":{}},{\"id\":\"1/81\",\"body\":{\"ko\":3}}]}}";
+        using (HostRun game = HostRun.LoggedIn("login1", kick))
+        {
+            string screen = game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content");
+
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Your account signed in on another device.", screen);
+        }
+    }
+}
