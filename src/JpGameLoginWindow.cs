@@ -66,6 +66,8 @@ public class JpGameLoginWindow : BaseWindowWrapper<JpGameLoginWindow>
         recommend.text = string.Empty;
 
         EventDelegate.Set(buttonChange.onClick, SeverListWindow.Open);
+        buttonAccount = uiPrefab.GetChildControl<UIButton>("Btn_Account");
+        EventDelegate.Set(buttonAccount.onClick, AccountMoveInWindow.Open);
 
     }
 

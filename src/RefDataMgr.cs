@@ -9,7 +9,8 @@ using UnityEngine;
 /// Loads the config tables: every class derived from RefTable reads data/Config/&lt;its name&gt;.json
 /// (RefCard from data/Config/RefCard.json). A table with no file stays empty.
 /// A column of an enum type may hold the member's name ("ShowHand") or its number; a name the
-/// enum lacks reads as the value 0.
+/// enum lacks reads as the value 0. The loading window (EnterGameWindow) shows the progress, a
+/// ProcessLoad_Refdata message a table.
 /// </summary>
 public class RefDataMgr : PluginSingleton<RefDataMgr>
 {
@@ -17,13 +18,13 @@ public class RefDataMgr : PluginSingleton<RefDataMgr>
 
     public IEnumerator Init()
     {
-        foreach (Type type in typeof(RefDataMgr).Assembly.GetTypes())
+        List<Type> types = new List<Type>(typeof(RefDataMgr).Assembly.GetTypes()).FindAll(t => !t.IsAbstract && TableOf(t) != null);
+        BaseWindowWrapper<EnterGameWindow>.instance.ShowChecking();
+        for (int i = 0; i < types.Count; i++)
         {
-            Type table = type.IsAbstract ? null : TableOf(type);
-            if (table == null)
-            {
-                continue;
-            }
+            Type type = types[i];
+            Type table = TableOf(type);
+            WinMsg.SendMsg(WinMsgType.ProcessLoad_Refdata, i + 1, types.Count, (i + 1) / (float)types.Count);
             TextAsset asset = Resources.Load<TextAsset>("Config/" + type.Name);
             if (asset == null)
             {

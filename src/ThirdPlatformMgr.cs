@@ -15,9 +15,10 @@ public class ThirdPlatformMgr : PluginSingleton<ThirdPlatformMgr>
     /// </summary>
     public static string IdentificationCode = string.Empty;
     /// <summary>
-    /// The platforms an account can switch to (by index in the "25_i" call).
+    /// The platforms an account can bind or switch to (by index in the "24_i" and "25_i" calls), the
+    /// three the account settings show.
     /// </summary>
-    public static string[] platforms = new string[0];
+    public static string[] platforms = new string[] { "VK", "FB", "Google" };
     /// <summary>
     /// Set while the SDK updates itself at start; entry to the first stage waits on it.
     /// </summary>

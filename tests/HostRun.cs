@@ -13,12 +13,16 @@ public sealed class HostRun : IDisposable
 {
     readonly Process host;
 
-    public HostRun(ServerStandIn server)
+    /// <summary>The host against the server stand-in; the VersionMgr flags named (e.g. "fastLogin")
+    /// are switched on in its settings, as a build with them ships.</summary>
+    public HostRun(ServerStandIn server, params string[] versionFlagsOn)
     {
         string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
         CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), data);
         JsonData settings = JsonMapper.ToObject(File.ReadAllText(Path.Combine(data, "Settings.json")));
         settings["CenterServerPort"] = server.centerPort;
+        foreach (string flag in versionFlagsOn)
+            settings["VersionMgr"][flag] = true;
         File.WriteAllText(Path.Combine(data, "Settings.json"), settings.ToJson());
 
         ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")

@@ -82,4 +82,44 @@ public class Login1Tests
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Your account signed in on another device.", screen);
         }
     }
+
+    [Fact]
+    public void The_account_settings_show_the_bind_state_the_server_sends()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            game.ShowWhen("UI Root/PlayerDetialWindow/Btn_UserBind");
+            game.Do("click UI Root/PlayerDetialWindow/Btn_UserBind");
+            string settings = game.ShowWhen("UI Root/RuUserSetWindow/Lbl_Remcomond");
+            Assert.Contains("UI Root/RuUserSetWindow/Lbl_Remcomond: Your account is bound and safe.", settings);
+
+            game.Do("click UI Root/RuUserSetWindow/Btn_Bond");
+            string bond = game.ShowWhen("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now");
+            Assert.Contains("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now: Account status: safe", bond);
+            Assert.Contains("Btn_Temp(Clone)/Lbl_Content: Unbind", bond);
+            Assert.Contains("Btn_Temp(Clone)/Lbl_Content: Bind", bond);
+        }
+    }
+
+    [Fact]
+    public void A_fast_login_build_asks_for_the_terms_and_moves_an_account_in()
+    {
+        string refused = "{\"replies\":{\"241/82\":[{\"id\":\"241/82\",\"body\":{\"ret\":1}}]}}";
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1", refused), "fastLogin"))
+        {
+            string terms = game.ShowWhen("UI Root/RightProtectWindow/UISv_Rule/Panel/UIGrid/Lbl_Content");
+            Assert.Contains("Lbl_Content: Terms of service: by playing you agree", terms);
+            game.Do("click UI Root/RightProtectWindow/Btn_Sure");
+
+            game.Do("click UI Root/JpGameLoginWindow/Btn_Account");
+            game.ShowWhen("UI Root/AccountMoveInWindow/Ipt_Password");
+            game.Do("type UI Root/AccountMoveInWindow/Ipt_Password abc123");
+            game.Do("click UI Root/AccountMoveInWindow/Btn_Confirm");
+            Assert.Contains("Move the account in with the code abc123?", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+
+            Assert.Contains("The account could not be moved in. Check the code.", game.ShowWhen("Check the code."));
+        }
+    }
 }
