@@ -4,8 +4,8 @@ using CrystalNetClient;
 
 /// <summary>
 /// Hiring friends' leader cards (3/x): the cards friends and recommended players offer (3/49),
-/// the hire of one (3/50) and the gold others paid to hire the player's card (3/51, collected with
-/// 3/52).
+/// the hire of one (3/50) and the gold others paid to hire the player's card (asked with 3/51, answered
+/// as 3/53; collected with 3/52).
 /// </summary>
 public class FriendMercenaryMgr : PluginSingleton<FriendMercenaryMgr>
 {
@@ -21,7 +21,7 @@ public class FriendMercenaryMgr : PluginSingleton<FriendMercenaryMgr>
         ProtolHandler handler = PluginSingleton<ProtolHandler>.Instance;
         handler.RegisterHandler(3, 49, S0331_QueryMercenaryCards, true);
         handler.RegisterHandler(3, 50, S0332_HireMercenary, true);
-        handler.RegisterHandler(3, 51, S0333_QueryCommissionInfo, true);
+        handler.RegisterHandler(3, 53, S0333_QueryCommissionInfo, true);
         handler.RegisterHandler(3, 52, S0334_GetCommissionInfo, true);
     }
 
@@ -30,7 +30,7 @@ public class FriendMercenaryMgr : PluginSingleton<FriendMercenaryMgr>
         ProtolHandler handler = PluginSingleton<ProtolHandler>.Instance;
         handler.UnregisterHandler(3, 49, S0331_QueryMercenaryCards);
         handler.UnregisterHandler(3, 50, S0332_HireMercenary);
-        handler.UnregisterHandler(3, 51, S0333_QueryCommissionInfo);
+        handler.UnregisterHandler(3, 53, S0333_QueryCommissionInfo);
         handler.UnregisterHandler(3, 52, S0334_GetCommissionInfo);
         selectHireInfo = null;
         hireSuccessFunc = null;
