@@ -4,7 +4,7 @@ using UnityEngine;
 /// Card detail window: shows one card's stats, runes, stars, skills, awakening and breakthrough,
 /// sends upgrade requests and plays the effects for their results.
 /// </summary>
-public class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
+public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 {
 	private const int MaxRedStage = 15;
 

@@ -25,4 +25,26 @@ public class CardsTests
             Assert.DoesNotContain("Btn_ClimbTowerReward", screen);
         }
     }
+
+    [Fact]
+    public void The_hero_button_shows_the_team_leader_and_a_star_up_spends_what_the_star_table_asks()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            string screen = game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+
+            Assert.Contains("Container_Hero/Lbl_CardName: Ares", screen);
+            Assert.Contains("Container_Hero/Lbl_CardLevel: 10", screen);
+            Assert.Contains("Container_Evolve/Lbl_SpendGold: 3000", screen);
+            Assert.Contains("Container_Evolve/Spt_MaterialTwo/Lbl_Num: 1/1", screen);
+            Assert.Contains("UI Root/CardDetailWindow/Lbl_CardNum: 4/60", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade");
+            screen = game.ShowWhen("UI Root/StarUpSuccessWindow/");
+            Assert.Contains("Container_Evolve/Lbl_SpendGold: 4000", screen);
+            Assert.Contains("Container_Evolve/Spt_MaterialOne/Lbl_Num: 4/2", screen);
+        }
+    }
 }
