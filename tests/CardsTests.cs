@@ -47,4 +47,28 @@ public class CardsTests
             Assert.Contains("Container_Evolve/Spt_MaterialOne/Lbl_Num: 4/2", screen);
         }
     }
+
+    [Fact]
+    public void The_team_button_shows_the_saved_team_and_a_card_swapped_in_changes_the_power_and_saves()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
+            string screen = game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+
+            Assert.Contains("CardTeamWindow/Lbl_Title: Main team", screen);
+            Assert.Contains("Container_Battle/Pos1/ViewCard(Clone)/Lbl_Lv: 5", screen);
+            Assert.Contains("CardTeamWindow/Lbl_Power: 1154", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Container_Battle/Pos1/ViewCard(Clone)");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item3");
+            screen = game.ShowWhen("Container_Battle/Pos1/ViewCard(Clone)/Lbl_Lv: 3");
+            Assert.Contains("CardTeamWindow/Lbl_Power: 1093", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Btn_Save");
+            screen = game.ShowWhen("UI Root/MainWindow/");
+            Assert.DoesNotContain("UI Root/CardTeamWindow/", screen);
+        }
+    }
 }
