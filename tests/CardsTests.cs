@@ -1,0 +1,74 @@
+using Xunit;
+
+/// <summary>
+/// The main city, cards, teams and upgrades (jobs 7-10), followed from the start with the sample
+/// replies of stubs/GameServer/replies/cards.json.
+/// </summary>
+public class CardsTests
+{
+    [Fact]
+    public void Hire_rewards_list_each_friend_and_collecting_them_pays_the_gold()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            game.ShowWhen("UI Root/MainWindow/Btn_ClimbTowerReward");
+            game.Do("click UI Root/MainWindow/Btn_ClimbTowerReward");
+            string screen = game.ShowWhen("UI Root/MainRewardWindow/");
+
+            Assert.Contains("Container_Sweep(Clone)/Lbl_Title: Aria hired your hero", screen);
+            Assert.Contains("Container_Sweep(Clone)/Lbl_Gold: 300", screen);
+            Assert.Contains("Container_Sweep(Clone)/Lbl_Title: Borin hired your hero", screen);
+
+            game.Do("click UI Root/MainRewardWindow/Btn_AllReceive");
+            screen = game.ShowWhen("Gold/Lbl_Value: 5450");
+            Assert.Contains("Gold/Lbl_Value: 5450", screen);
+            Assert.DoesNotContain("Btn_ClimbTowerReward", screen);
+        }
+    }
+
+    [Fact]
+    public void The_hero_button_shows_the_team_leader_and_a_star_up_spends_what_the_star_table_asks()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            string screen = game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+
+            Assert.Contains("Container_Hero/Lbl_CardName: Ares", screen);
+            Assert.Contains("Container_Hero/Lbl_CardLevel: 10", screen);
+            Assert.Contains("Container_Evolve/Lbl_SpendGold: 3000", screen);
+            Assert.Contains("Container_Evolve/Spt_MaterialTwo/Lbl_Num: 1/1", screen);
+            Assert.Contains("UI Root/CardDetailWindow/Lbl_CardNum: 4/60", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade");
+            screen = game.ShowWhen("UI Root/StarUpSuccessWindow/");
+            Assert.Contains("Container_Evolve/Lbl_SpendGold: 4000", screen);
+            Assert.Contains("Container_Evolve/Spt_MaterialOne/Lbl_Num: 4/2", screen);
+        }
+    }
+
+    [Fact]
+    public void The_team_button_shows_the_saved_team_and_a_card_swapped_in_changes_the_power_and_saves()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
+            string screen = game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+
+            Assert.Contains("CardTeamWindow/Lbl_Title: Main team", screen);
+            Assert.Contains("Container_Battle/Pos1/ViewCard(Clone)/Lbl_Lv: 5", screen);
+            Assert.Contains("CardTeamWindow/Lbl_Power: 1154", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Container_Battle/Pos1/ViewCard(Clone)");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item3");
+            screen = game.ShowWhen("Container_Battle/Pos1/ViewCard(Clone)/Lbl_Lv: 3");
+            Assert.Contains("CardTeamWindow/Lbl_Power: 1093", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Btn_Save");
+            screen = game.ShowWhen("UI Root/MainWindow/");
+            Assert.DoesNotContain("UI Root/CardTeamWindow/", screen);
+        }
+    }
+}
