@@ -186,6 +186,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
         arenaPanel = UnityEngineExtends.GetChildControl<UIPanel>(uiPrefab, "UISv_Select/Panel");
         autoCenter = UnityEngineExtends.GetChildControl<UICenterOnChild>(uiPrefab, "UISv_Select/Panel");
         arenaScroll = UnityEngineExtends.GetChildControl<UIScrollView>(uiPrefab, "UISv_Select/Panel");
+        autoCenter.Recenter();
         autoCenter.onFinished += OnCenter;
         arenaPanel.onClipMove += OnClipMove;
 
