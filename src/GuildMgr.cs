@@ -137,7 +137,7 @@ public class GuildMgr : PluginSingleton<GuildMgr>
     }
 
     /// <summary>
-    /// Leaving empties the guild state; the join cooldown comes from the reply.
+    /// Leaving empties the guild state and goes back to the city; the join cooldown comes from the reply.
     /// </summary>
     private void S1011_LeaveGuild(NetworkPacket _msg)
     {
@@ -151,6 +151,8 @@ public class GuildMgr : PluginSingleton<GuildMgr>
         memberInfo = new GuildMemberInfo();
         memberList.Clear();
         surplusTime = data.surplusTime;
+        // The guild hall is left for the city.
+        Send.SendMsg(SendType.Restrict, new Action(DefaultOpen.OpenMainWindow));
     }
 
     /// <summary>

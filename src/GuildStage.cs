@@ -11,11 +11,12 @@ public class GuildStage : MonoBehaviour
     public static GuildCameraControl guildControl = new GuildCameraControl();
 
     /// <summary>
-    /// Goes to the guild hall.
+    /// Run once the guild hall has loaded: opens the guild home page.
     /// </summary>
     public static void EnterGuildStage()
     {
-        Singleton<StageMgr>.Instance.LoadStage(GameStage.Guild, "TileSet098_Prefab00", false);
+        WindowManager.Instance.OpenAndRecordAllOpen<GuildInfoWindow>(BaseWindowWrapper<GuildInfoWindow>.instance,
+            BaseWindowWrapper<PlayerResourceBarWindow>.instance);
     }
 
     void Start()
