@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A recycle tab that lists the things its kind of recycling takes (of the view kind shown),
-/// chosen and unchosen by a click, with how many are chosen. Opening the tab starts with none
-/// chosen.
+/// chosen and unchosen by a click, with how many are chosen; its button recycles the chosen ones
+/// (RecyleMgr). Opening the tab starts with none chosen.
 /// </summary>
 public abstract class RecyleListGroup : RecyleBaseGroup
 {
@@ -26,6 +26,7 @@ public abstract class RecyleListGroup : RecyleBaseGroup
         listView.Init(_parent.GetChildControl<UIPanel>("UISv_Item"));
         listView.ItemClickEvent = OnClickItem;
         listView.ItemWrapEnterEvent = (group, item, index) => group.SetSelect(selected.Contains(item));
+        EventDelegate.Set(_parent.GetChildControl<UIButton>("Btn_Recyle").onClick, () => Singleton<RecyleMgr>.Instance.Send_Recyle(listView.recyleType, selected));
     }
 
     public override void SetActive(bool _active)

@@ -334,9 +334,6 @@ public class RecyleSuccessWindow : BaseWindowWrapper<RecyleSuccessWindow>
         Open();
     }
 
-    /// <summary>
-    /// Recyle_Type.Break has no title case here, so the label keeps its previous text.
-    /// </summary>
     void RefrehsWnd()
     {
         switch (recyleType)
@@ -356,6 +353,9 @@ public class RecyleSuccessWindow : BaseWindowWrapper<RecyleSuccessWindow>
                 } else {
                     lblTitle.text = GameMessage.GetLang("Recyle_Merge_Faild");
                 }
+                break;
+            case Recyle_Type.Break:
+                lblTitle.text = GameMessage.GetLang("Recyle_Break_Success");
                 break;
         }
         // When either resource label is shown, the list moves down to 25 below centre to make room
