@@ -121,6 +121,7 @@ public class ItemAccessWindow : BaseWindowWrapper<ItemAccessWindow>
 
         public void SetGroupValue(RewardStruct itemData)
         {
+            this.itemData = itemData;
             lblName.text = itemData.itemName;
             // The count shown is what ItemMgr.GetConsumeCount returns for this item, not the
             // amount in the reward.
@@ -128,6 +129,7 @@ public class ItemAccessWindow : BaseWindowWrapper<ItemAccessWindow>
             lblNum.text = rewardCount.ToString();
             SetIcon(itemData.ItemType, itemData.ItemID);
             SetQuality(itemData.quality);
+            SetStar();
         }
 
         private void SetIcon(PrizeType _type, int _id)
