@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -10,6 +11,20 @@ public class Login1Tests
     {
         HostRun game = new HostRun(new ServerStandIn(replies));
         game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+        return game;
+    }
+
+    /// <summary>The sample user logged in to the main window of a build with the version flag on.</summary>
+    static HostRun LoggedInWith(string versionFlag, params string[] replies)
+    {
+        HostRun game = new HostRun(new ServerStandIn(new[] { "login", "login1" }.Concat(replies).ToArray()), versionFlag);
+        game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+        game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+        game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+        game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+        game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
+        game.Do("click UI Root/GameLoginWindow/Btn_Login");
+        game.ShowWhen("UI Root/MainWindow/");
         return game;
     }
 
@@ -120,6 +135,43 @@ public class Login1Tests
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
 
             Assert.Contains("The account could not be moved in. Check the code.", game.ShowWhen("Check the code."));
+        }
+    }
+
+    [Fact]
+    public void The_profile_shows_the_player_and_redeems_a_gift_code()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            string profile = game.ShowWhen("UI Root/PlayerDetialWindow/DetialContent/Lbl_PlayerIDValue");
+            Assert.Contains("UI Root/PlayerDetialWindow/DetialContent/Lbl_PlayerIDValue: 10001", profile);
+            Assert.Contains("UI Root/PlayerDetialWindow/DetialContent/UIPrg_NewName/Lbl_Content: 0/100", profile);
+
+            game.Do("click UI Root/PlayerDetialWindow/Btn_ExchangeGift");
+            game.ShowWhen("UI Root/ExchangeCodeWindow/Ipt_Input");
+            game.Do("type UI Root/ExchangeCodeWindow/Ipt_Input GIFT2024");
+            game.Do("click UI Root/ExchangeCodeWindow/Btn_OK");
+            string screen = game.ShowWhen("UI Root/CenterTipsWindow/Lbl_Content");
+
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_Content: Gift received! Check your mail.", screen);
+            Assert.DoesNotContain("UI Root/ExchangeCodeWindow/", screen);
+        }
+    }
+
+    [Fact]
+    public void The_help_lists_the_topics_and_opens_one()
+    {
+        using (HostRun game = LoggedInWith("jpHelpSys"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            game.ShowWhen("UI Root/PlayerDetialWindow/Btn_HelpSys");
+            game.Do("click UI Root/PlayerDetialWindow/Btn_HelpSys");
+            string list = game.ShowWhen("UI Root/HelpSysWindow/UISv_Button/Panel/1/Btn_Temp/Lbl_Content");
+            Assert.Contains("UI Root/HelpSysWindow/UISv_Button/Panel/1/Btn_Temp/Lbl_Content: Arena", list);
+
+            game.Do("click UI Root/HelpSysWindow/UISv_Button/Panel/1/Btn_Temp");
+            Assert.Contains("UI Root/RuleWindow/Lbl_Content: Fight other players for rank and rewards.", game.ShowWhen("UI Root/RuleWindow/Lbl_Content"));
         }
     }
 }
