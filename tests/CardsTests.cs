@@ -71,4 +71,36 @@ public class CardsTests
             Assert.DoesNotContain("UI Root/CardTeamWindow/", screen);
         }
     }
+
+    /// <summary>The sample user at level 3, where the upgrade hub and the hallows unlock.</summary>
+    const string LevelThree = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[{\"id\":10001,\"name\":\"Newcomer\",\"teamLevel\":3,\"money\":5000,\"crystal\":120,\"activity\":60,\"vipLevel\":0,\"exp\":0,\"iconId\":0}]}}]}}";
+
+    [Fact]
+    public void The_upgrade_hub_opens_a_hallow_camp_whose_first_node_asks_the_cost_of_its_table_row()
+    {
+        using (HostRun game = new HostRun(new ServerStandIn("login", "cards", LevelThree)))
+        {
+            // At level 3 the month's sign-in screen opens over the main window once logged in.
+            game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
+            game.Do("click UI Root/GameLoginWindow/Btn_Login");
+            game.ShowWhen("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
+            game.ShowWhen("Btn_Cultivate");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
+            game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
+            game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
+            string screen = game.ShowWhen("UI Root/UpgradeHallowsWindow/");
+            Assert.Contains("001_Hallow/Lbl_Progress: 0/25", screen);
+
+            game.Do("click UI Root/UpgradeHallowsWindow/UISv_TypeList/Panel/UIGrid/001_Hallow");
+            screen = game.ShowWhen("UI Root/UpgradeHallowsNodeWindow/Container_Info");
+            Assert.Contains("Area1/Node1/Lbl_Progress: 0/5", screen);
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/1000", screen);
+            Assert.Contains("Container_Back/Btn_Back: HallowCampType_GOD", screen);
+        }
+    }
 }
