@@ -112,6 +112,7 @@ public class HonorArenaSelectWindow : BaseWindowWrapper<HonorArenaSelectWindow>
         base.OnPreOpen();
         // Switches the shared resource bar to its arena layout before the window shows.
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.HonorArenaSelect);
+        EventDelegate.Add(Launch.OnClickReturn, OnReturn);
     }
     protected override void OnPreClose()
     {
@@ -125,10 +126,12 @@ public class HonorArenaSelectWindow : BaseWindowWrapper<HonorArenaSelectWindow>
         // Refreshing on every open keeps buttons and texts in step with the arena status held by
         // HonorArenaMgr.
         RefreshHonorArena();
+        OnTimeMsg.RegisterMsg(OnTimeMsgType.ONE_SECOND, RefreshTime);
     }
     protected override void OnClose()
     {
         base.OnClose();
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.ONE_SECOND, RefreshTime);
     }
 
     /// <summary>

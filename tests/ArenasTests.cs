@@ -6,14 +6,35 @@ public class ArenasTests
 
     /// <summary>The sample user at level 30 (stubs/GameServer/replies/arenas.json), past the first-buy
     /// tip the main window shows him, in the arena hub.</summary>
-    static HostRun InArenaHub()
+    static HostRun InArenaHub(params string[] replies)
     {
-        HostRun game = HostRun.LoggedIn("arenas");
+        HostRun game = HostRun.LoggedIn(Replies(replies));
         game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
         game.Do("click UI Root/FirstBuyWindow/Btn_Close");
         game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
         game.ShowWhen("UI Root/ArenaSelectWindow/");
+        return game;
+    }
+
+    static string[] Replies(string[] extra)
+    {
+        string[] all = new string[extra.Length + 1];
+        all[0] = "arenas";
+        extra.CopyTo(all, 1);
+        return all;
+    }
+
+    /// <summary>The senior honor arena's screen for its state (the preliminary, or the final when a
+    /// reply says so): the hub's honor card centred and opened, then the senior tier.</summary>
+    static HostRun InHonorArena(string window, params string[] replies)
+    {
+        HostRun game = InArenaHub(replies);
+        game.Do("click " + Hub + "Container_HonorArena");
+        game.Do("click " + Hub + "Container_HonorArena");
+        game.ShowWhen("UI Root/HonorArenaSelectWindow/Container_Arena1");
+        game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
+        game.ShowWhen("UI Root/" + window + "/");
         return game;
     }
 
@@ -28,6 +49,50 @@ public class ArenasTests
             Assert.Contains("Container_HonorArena/Container_Info/Lbl_Info: Preliminaries under way", screen);
             Assert.Contains("Container_HonorArena/Container_Info/Lbl_Time: Preliminaries end in 2 d 3 h", screen);
             Assert.Contains("Container_Back/Btn_Back: Arenas", screen);
+        }
+    }
+
+    [Fact]
+    public void The_honor_preliminary_shows_the_players_rank_fights_rewards_and_opponents()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            string screen = game.ShowWhen("UIGrid/100041/Prefab_PlayerGroup/Lbl_Name");
+
+            Assert.Contains("Container_PlayerInfo/Lbl_Ranking: Rank: 45", screen);
+            Assert.Contains("Container_PlayerInfo/Lbl_FightTime: Fights left: 4/5", screen);
+            Assert.Contains("Container_PlayerInfo/Lbl_RewardNow: 120", screen);
+            Assert.Contains("UIGrid/100038/Prefab_PlayerGroup/Lbl_Name: Aldric", screen);
+            Assert.Contains("UIGrid/100038/Btn_Challenge [button]", screen);
+            Assert.Contains("UIGrid/100045/Btn_Exchange [button]", screen);
+        }
+    }
+
+    [Fact]
+    public void Liking_a_ranked_player_takes_one_of_todays_likes()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            game.Do("click UI Root/HonorArenaWindow/Btn_Rank");
+            Assert.Contains("Lbl_PraiseTodayTime: Likes left today: 3", game.ShowWhen("Panel/Item1/Prefab_PlayerGroup/Lbl_Name: Goran"));
+            game.Do("click UI Root/HonorArenaRankWindow/UISv_RankList/Panel/Item1/Btn_Praise");
+
+            Assert.Contains("Lbl_PraiseTodayTime: Likes left today: 2", game.ShowWhen("Likes left today: 2"));
+        }
+    }
+
+    [Fact]
+    public void A_honor_record_plays_back_as_the_fights_statistics()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            game.Do("click UI Root/HonorArenaWindow/Btn_Record");
+            game.ShowWhen("Btn_Playback");
+            game.Do("click UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/999998300000000/Btn_Playback");
+            string screen = game.ShowWhen("UI Root/ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName");
+
+            Assert.Contains("ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName: Aldric", screen);
+            Assert.Contains("ArenaDamageStatisticsWindow/UIGrid/0/Lbl_DefendPower: 5200", screen);
         }
     }
 }
