@@ -43,6 +43,8 @@ public class WindowManager : MonoBehaviour
                 uiRoot = new GameObject("UI Root");
                 uiRoot.AddComponent<UIRoot>();
                 DontDestroyOnLoad(uiRoot);
+                // The UI scene's shared object that reward flights move (GameObject.Find("FlyEffect")).
+                DontDestroyOnLoad(new GameObject("FlyEffect"));
                 manager = uiRoot.AddComponent<WindowManager>();
             }
             return manager;

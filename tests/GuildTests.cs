@@ -42,4 +42,46 @@ public class GuildTests
             Assert.DoesNotContain("UI Root/GuildInfoWindow/", screen);
         }
     }
+
+    static string OpenCave(HostRun game)
+    {
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+        game.ShowWhen("Panel/Container_Mine");
+        game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Mine");
+        game.ShowWhen("Mine/02/Btn_Enter");
+        game.Do("click UI Root/MineSelectWindow/Mine/02/Btn_Enter");
+        return game.ShowWhen("Grid1/01/UIPrg_progress/Lbl_Content");
+    }
+
+    [Fact]
+    public void A_cave_chosen_from_the_challenges_shows_its_grid_and_a_dig_advances_the_slot()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild"))
+        {
+            string screen = OpenCave(game);
+            Assert.Contains("MineWindow/Grid1/01/UIPrg_progress/Lbl_Content: 1/3", screen);
+            Assert.Contains("MineWindow/Grid2/02/Lbl_Num: 4/5", screen);
+            Assert.Contains("MineWindow/Lbl_Num: Digs 5/10", screen);
+
+            game.Do("click UI Root/MineWindow/Grid1/01");
+            screen = game.ShowWhen("Lbl_Content: 2/3");
+            Assert.Contains("MineWindow/Lbl_Num: Digs 4/10", screen);
+            Assert.Contains("MineWindow/Grid1/01/Lbl_up: 2", screen);
+        }
+    }
+
+    [Fact]
+    public void Buying_digs_asks_the_crystal_price_and_adds_the_digs()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild"))
+        {
+            OpenCave(game);
+            game.Do("click UI Root/MineWindow/Lbl_Num/Btn_Add");
+            Assert.Contains("MineBuyWindow/Btn_Buy/Lbl_Num: 20", game.ShowWhen("UI Root/MineBuyWindow/"));
+            game.Do("click UI Root/MineBuyWindow/Btn_Buy");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Buy 1 digs for 20 crystals?", game.ShowWhen("UI Root/SystemPromptWindow/"));
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.Contains("MineWindow/Lbl_Num: Digs 6/10", game.ShowWhen("Digs 6/10"));
+        }
+    }
 }
