@@ -1,0 +1,86 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Activities, VIP, chests, challenge hub and chat, reached from the main window with the
+/// replies of stubs/GameServer/replies/activities.json.</summary>
+public class ActivitiesTests
+{
+    const string Unsigned = "{\"replies\":{\"2/112\":[{\"id\":\"2/112\",\"body\":{\"signedToday\":false,\"signInCount\":2}}]}}";
+
+    /// <summary>The path of the activity tab of that type (its name starts with its sort key).</summary>
+    static string Tab(string screen, string type)
+    {
+        return screen.Split('\n').Select(l => l.Trim())
+            .First(l => l.StartsWith("UI Root/ActivityWindow/UISv_ActivityList/Panel/") && l.EndsWith(type + " [button]"))
+            .Replace(" [button]", "");
+    }
+
+    static HostRun ActivityTab(string type)
+    {
+        HostRun game = HostRun.LoggedIn("activities");
+        game.Do("click UI Root/MainWindow/Btn_Activity");
+        string screen = game.ShowWhen(type + " [button]");
+        game.Do("click " + Tab(screen, type));
+        return game;
+    }
+
+    [Fact]
+    public void Not_yet_checked_in_the_login_opens_the_check_in_and_signing_counts_the_day()
+    {
+        using (HostRun game = new HostRun(new ServerStandIn("login", "activities", Unsigned)))
+        {
+            game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
+            game.Do("click UI Root/GameLoginWindow/Btn_Login");
+            string before = game.ShowWhen("UI Root/ActivitySingIn/Btn_Sign");
+            Assert.Contains("Lbl_CountSignNUM: Checked in 2 times this month", before);
+            Assert.Contains("Grd_Day/1/Item/Lbl_Num: 5000", before);
+
+            game.Do("click UI Root/ActivitySingIn/Btn_Sign");
+            string after = game.ShowWhen("Checked in 3 times");
+
+            Assert.Contains("Lbl_CountSignNUM: Checked in 3 times this month", after);
+            Assert.DoesNotContain("UI Root/ActivitySingIn/Btn_Sign", after);
+        }
+    }
+
+    [Fact]
+    public void The_activity_centre_lists_the_running_activities_and_the_crystal_wheel_pays_the_drawn_grid()
+    {
+        using (HostRun game = HostRun.LoggedIn("activities"))
+        {
+            game.Do("click UI Root/MainWindow/Btn_Activity");
+            string screen = game.ShowWhen("UI Root/ActivityCrystalDraw/");
+
+            Assert.Contains("ActivateDraw/Checkmark/Lbl_NewName: Crystal Wheel", screen);
+            Assert.Contains("ActLoginSevenDay/Checkmark/Lbl_NewName: Seven-Day Login", screen);
+            Assert.Contains("UI Root/ActivityCrystalDraw/Btn_Go/Lbl_Free: 1", screen);
+            Assert.Contains("UI Root/ActivityCrystalDraw/Btn_GoTen/Lbl_Cost: 450", screen);
+            Assert.Contains("Texture_Bg/Panel/Reward3/Lbl_Num: 3000", screen);
+
+            game.Do("click UI Root/ActivityCrystalDraw/Btn_Go");
+            Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x3000", game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num"));
+        }
+    }
+
+    [Fact]
+    public void The_limited_draw_shows_rank_and_its_reward_tier_and_a_draw_shows_the_card()
+    {
+        using (HostRun game = ActivityTab("eAT_TimeLimitDrawCard"))
+        {
+            string screen = game.ShowWhen("Info/Lbl_Rank");
+            Assert.Contains("Info/Lbl_Score: My score: 120", screen);
+            Assert.Contains("Info/Lbl_Rank: Rank 12", screen);
+            Assert.Contains("Info/RewardList/Prefab_Reward1/Lbl_Num: 20000", screen);
+            Assert.Contains("Lbl_TimeFree/Lbl_Cost: 300", screen);
+
+            game.Do("click UI Root/ActivityDivination/Btn_DrawOnce");
+            string result = game.ShowWhen("UI Root/DivinationResultWindow/Panel_Cards/Btn_Again");
+            Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Goblin King", result);
+            Assert.Contains("Btn_Again/Lbl_SpendOne: 300", result);
+        }
+    }
+}
