@@ -159,7 +159,7 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 		BaseFightObj obj = Singleton<ObjectControlMgr>.Instance.GetObject(_resultInfo.attackerSid);
 		if (obj == null)
 			return;
-		if (obj.roleType != RoleType.Player)
+		if (obj.roleType == RoleType.Summon)
 		{  //召唤生物
 			if (((SummonFightObj)obj).owenerObj == null) {
 				Debug.LogError("主人已跪");

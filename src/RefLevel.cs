@@ -32,6 +32,14 @@ public class RefLevel : RefTable<int, RefLevel>
         return Find(levelId);
     }
 
+    /// <summary>
+    /// The levels of a kind (by the ten-thousands of their ids), in file order.
+    /// </summary>
+    public static List<RefLevel> GetRefLevels(AdventureType type)
+    {
+        return Rows.FindAll(level => level.LevelID / 10000 == (int)type);
+    }
+
     public string GetName()
     {
         return GameMessage.GetLang(Name);

@@ -1,15 +1,36 @@
+using UnityEngine;
+
 /// <summary>
-/// The adventure chapters screen.
+/// The adventure chapters screen: one row a level of the chosen kind (its name and stars); a row's
+/// click opens the level's screen (DefaultOpen.OpenLevelPrepareWindow), which ignores levels not open yet.
 /// </summary>
 public class RiskLevelsWindow : ScreenWindow<RiskLevelsWindow>
 {
+    RowList rows;
+
     public RiskLevelsWindow() : base(ToggleWindow.LevelList)
     {
     }
 
-    /// <summary>Opens the screen; the chapter list of _type is not shown.</summary>
+    protected override void OnInitUIControlLogic()
+    {
+        base.OnInitUIControlLogic();
+        rows = new RowList(uiPrefab, "UIGrid/Prefab_Level");
+    }
+
+    /// <summary>Opens the screen on the levels of _type.</summary>
     public void OpenRiskLevelWindow(AdventureType _type)
     {
+        rows.Clear();
+        foreach (RefLevel level in RefLevel.GetRefLevels(_type))
+        {
+            RefLevel one = level;
+            LevelProgressInfo progress = PluginSingleton<LevelMgr>.Instance.GetLevelProgress(one.LevelID);
+            GameObject row = rows.AddRow();
+            row.GetChildControl<UILabelEx>("Lbl_Name").text = one.GetName();
+            row.GetChildControl<UILabelEx>("Lbl_Star").text = (progress == null ? 0 : progress.star).ToString();
+            EventDelegate.Set(NGUITools.AddMissingComponent<UIButton>(row).onClick, () => DefaultOpen.OpenLevelPrepareWindow(one, null));
+        }
         OpenScreen();
     }
 }

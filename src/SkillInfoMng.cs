@@ -43,8 +43,8 @@ public class SkillInfoMng
         }
         SkillActualInfo info = new SkillActualInfo(refSkill, skillLv);
         info.cd = skillId == owner.normalAttackId
-            ? PluginSingleton<GeneralDefine>.Instance.SkillPublicCD * owner.CurAtkSpeed
-            : PluginSingleton<GeneralDefine>.Instance.SkillPublicCD;
+            ? PluginSingleton<GeneralDefine>.Instance.SkillPublicCD / 1000f * owner.CurAtkSpeed
+            : PluginSingleton<GeneralDefine>.Instance.SkillPublicCD / 1000f;
         skillActualInfoList[skillId] = info;
     }
 
@@ -77,7 +77,7 @@ public class SkillInfoMng
         SkillActualInfo info;
         if (skillActualInfoList.TryGetValue(owner.normalAttackId, out info))
         {
-            info.cd = PluginSingleton<GeneralDefine>.Instance.SkillPublicCD * owner.CurAtkSpeed;
+            info.cd = PluginSingleton<GeneralDefine>.Instance.SkillPublicCD / 1000f * owner.CurAtkSpeed;
         }
     }
 
