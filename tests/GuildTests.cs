@@ -84,4 +84,26 @@ public class GuildTests
             Assert.Contains("MineWindow/Lbl_Num: Digs 6/10", game.ShowWhen("Digs 6/10"));
         }
     }
+
+    [Fact]
+    public void The_tower_defence_screen_leads_to_the_mines_of_a_type_with_their_output_and_sweep()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.ShowWhen("Panel/Container_TD");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD");
+            game.ShowWhen("TDInfoWindow/Btn_Occupy");
+            game.Do("click UI Root/TDInfoWindow/Btn_Occupy");
+            game.ShowWhen("TDSelectWindow/01/Container/Btn_Common");
+            game.Do("click UI Root/TDSelectWindow/01/Container/Btn_Common");
+            string screen = game.ShowWhen("TDSelectDiffcultWindow/Lbl_Now");
+
+            Assert.Contains("Spt_Title/Lbl_Title: Normal Magic powder mines", screen);
+            Assert.Contains("TDSelectDiffcultWindow/Lbl_Now: Mines held: 0/", screen);
+            Assert.Contains("TDSelectDiffcultWindow/00/Lbl_Num: 100", screen);
+            Assert.Contains("TDSelectDiffcultWindow/00/Lbl_Time: 2 h", screen);
+            Assert.Contains("TDSelectDiffcultWindow/00/BtnGrid/Btn_Sweep [button]", screen);
+        }
+    }
 }
