@@ -879,9 +879,7 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
             lblCount.text = allLevelOwn.ToString();          // 计算各个大师分支下的所有节点……
             int fastActiveIndex = -1;
             Dictionary<int, RewardStruct> rewardDic = new Dictionary<int, RewardStruct>();
-            // Iterates over all seven slots, not only the filled ones. A slot not filled in this
-            // call keeps the refNode and state it was last given.
-            int ownCount = nodeGroupList.Count;
+            int ownCount = Mathf.Min(_nodeList.Count, nodeGroupList.Count);
 
             // 当前大师分支是否可以提示快速激活，如果快速激活则自动选中第一个可以激活的节点
             #region

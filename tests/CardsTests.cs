@@ -76,7 +76,7 @@ public class CardsTests
     const string LevelThree = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[{\"id\":10001,\"name\":\"Newcomer\",\"teamLevel\":3,\"money\":5000,\"crystal\":120,\"activity\":60,\"vipLevel\":0,\"exp\":0,\"iconId\":0}]}}]}}";
 
     [Fact]
-    public void The_upgrade_hub_opens_a_hallow_camp_whose_first_node_asks_the_cost_of_its_table_row()
+    public void The_upgrade_hub_opens_a_hallow_camp_and_a_node_upgrade_asks_the_next_level_cost()
     {
         using (HostRun game = new HostRun(new ServerStandIn("login", "cards", LevelThree)))
         {
@@ -101,6 +101,11 @@ public class CardsTests
             Assert.Contains("Area1/Node1/Lbl_Progress: 0/5", screen);
             Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/1000", screen);
             Assert.Contains("Container_Back/Btn_Back: HallowCampType_GOD", screen);
+
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Normal/Btn_Upgrade");
+            screen = game.ShowWhen("Area1/Node1/Lbl_Progress: 1/5");
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 4000/2000", screen);
+            Assert.Contains("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 2/2", screen);
         }
     }
 }
