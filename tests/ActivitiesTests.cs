@@ -83,4 +83,59 @@ public class ActivitiesTests
             Assert.Contains("Btn_Again/Lbl_SpendOne: 300", result);
         }
     }
+
+    [Fact]
+    public void The_recharge_lottery_pays_the_slot_of_the_drawn_grid_and_counts_the_draw()
+    {
+        using (HostRun game = ActivityTab("ActRechargeLottery"))
+        {
+            string screen = game.ShowWhen("UI Root/ActivityRechargeDraw/Btn_Go");
+            Assert.Contains("Information/Lbl_SurplusTime: 1/5", screen);
+            Assert.Contains("UI Root/ActivityRechargeDraw/Lbl_Time: 2", screen);
+
+            game.Do("click UI Root/ActivityRechargeDraw/Btn_Go");
+            string result = game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num");
+            Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x8000", result);
+            Assert.Contains("Information/Lbl_SurplusTime: 2/5", result);
+        }
+    }
+
+    [Fact]
+    public void A_dream_gift_shows_its_contents_and_buying_it_unpaid_leaves_the_count()
+    {
+        using (HostRun game = ActivityTab("DreamGift"))
+        {
+            string gift = "UI Root/ActivityDreamGift/UISv_GiftList/Panel/UIGrid/Prefab_Gift(Clone)";
+            Assert.Contains(gift + "/Lbl_Limit: Today 0/3", game.ShowWhen(gift + "/Lbl_Limit"));
+
+            game.Do("click " + gift);
+            string buy = game.ShowWhen("UI Root/DreamGiftBuyWindow/Btn_Get");
+            Assert.Contains("UI Root/DreamGiftBuyWindow/Lbl_Name: Hero Supply Pack", buy);
+            Assert.Contains("Container_ChestDesc/Panel/Item/Lbl_Num: 10000", buy);
+
+            game.Do("click UI Root/DreamGiftBuyWindow/Btn_Get");
+            game.Do("wait 1");
+            string after = game.ShowWhen(gift + "/Lbl_Limit");
+            Assert.DoesNotContain("UI Root/DreamGiftBuyWindow/", after);
+            Assert.Contains(gift + "/Lbl_Limit: Today 0/3", after);
+        }
+    }
+
+    [Fact]
+    public void Seven_day_login_marks_the_days_by_what_was_picked_up_and_picking_up_shows_the_prize()
+    {
+        using (HostRun game = ActivityTab("ActLoginSevenDay"))
+        {
+            string rows = "UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/";
+            string screen = game.ShowWhen(rows + "a0000000002/Btn_Get");
+            Assert.DoesNotContain(rows + "b0000000001/Btn_", screen);
+            Assert.Contains(rows + "a0000000003/Btn_TomorrowGet", screen);
+            Assert.Contains(rows + "a0000000004/Btn_GetAgain", screen);
+
+            game.Do("click " + rows + "a0000000002/Btn_Get");
+            string prize = game.ShowWhen("UI Root/GetRewardWindow/UIGrid/1/Lbl_Num");
+            Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x5000", prize);
+            Assert.Contains("UI Root/GetRewardWindow/UIGrid/1/Lbl_Num: x50", prize);
+        }
+    }
 }
