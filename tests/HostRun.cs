@@ -14,13 +14,15 @@ public sealed class HostRun : IDisposable
     readonly Process host;
 
     /// <summary>The host against the server stand-in; the VersionMgr flags named (e.g. "fastLogin")
-    /// are switched on in its settings, as a build with them ships.</summary>
+    /// are switched on in its settings, as a build with them ships. The daily first-recharge advert
+    /// (firstBuyTips), which opens over any screen 10 s into the city from level 6, is off.</summary>
     public HostRun(ServerStandIn server, params string[] versionFlagsOn)
     {
         string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
         CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), data);
         JsonData settings = JsonMapper.ToObject(File.ReadAllText(Path.Combine(data, "Settings.json")));
         settings["CenterServerPort"] = server.centerPort;
+        settings["VersionMgr"]["firstBuyTips"] = false;
         foreach (string flag in versionFlagsOn)
             settings["VersionMgr"][flag] = true;
         File.WriteAllText(Path.Combine(data, "Settings.json"), settings.ToJson());
