@@ -62,6 +62,7 @@ public class GameGuideMgr : Singleton<GameGuideMgr>
         WinMsg.RegisterMsg(WinMsgType.GUIDE_END, OnGuideEnd);               //结束某个引导
         WinMsg.RegisterMsg(WinMsgType.CHANGE_CARDGROUP, OnReceiveProto);    //接收协议
         WinMsg.RegisterMsg(WinMsgType.GUIDE_UNLOCK_EFFECT, OnUnlockEffectEnd);   //引导解锁特效消息
+        WinMsg.RegisterMsg(WinMsgType.START_GUIDE, DialogueGuideWindow.OnStartGuide);
 
         ProtolHandler.Instance.RegisterHandler(2, 25, OnLoadGuideData, true);
         ProtolHandler.Instance.RegisterHandler(2, 26, OnSaveGuideData, true);
@@ -110,6 +111,7 @@ public class GameGuideMgr : Singleton<GameGuideMgr>
         WinMsg.UnregisterMsg(WinMsgType.GUIDE_END, OnGuideEnd);               //结束某个引导
         WinMsg.UnregisterMsg(WinMsgType.CHANGE_CARDGROUP, OnReceiveProto);    //接收协议
         WinMsg.UnregisterMsg(WinMsgType.GUIDE_UNLOCK_EFFECT, OnUnlockEffectEnd);   //引导解锁特效消息
+        WinMsg.UnregisterMsg(WinMsgType.START_GUIDE, DialogueGuideWindow.OnStartGuide);
 
         ProtolHandler.Instance.UnregisterHandler(2, 25, OnLoadGuideData);
         ProtolHandler.Instance.UnregisterHandler(2, 26, OnSaveGuideData);

@@ -1,21 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// The tutorial's overlay: the text of the step under way (its parameter, a language key).
+/// The tutorial's overlay: the text of the step under way (its parameter, a language key; a hand
+/// step points and shows no text). A tap on it is the player's click on the step (TeachClick with
+/// the step's ID), which ends a step that waits for it.
 /// </summary>
 public class TeachWindow : BaseWindowWrapper<TeachWindow>
 {
     UILabelEx content;
+    RefTeach step;
 
     protected override void OnInitUIControlLogic()
     {
         base.OnInitUIControlLogic();
         content = uiPrefab.GetChildControl<UILabelEx>("Lbl_Content");
+        EventDelegate.Set(uiPrefab.GetChildControl<UIButton>("Btn_Click").onClick, OnClick);
     }
 
     public void StartTeach(RefTeach _step)
     {
-        content.text = GameMessage.GetLang(_step.GetCommandParam());
+        step = _step;
+        content.text = _step.TeachCommand == TeachCommand.ShowHand ? string.Empty : GameMessage.GetLang(_step.GetCommandParam());
         DoOpen();
     }
 
@@ -23,5 +28,10 @@ public class TeachWindow : BaseWindowWrapper<TeachWindow>
     public void UnloadResource()
     {
         DoClose();
+    }
+
+    void OnClick()
+    {
+        Send.SendMsg(SendType.TeachClick, step.ID);
     }
 }

@@ -174,4 +174,41 @@ public class Login1Tests
             Assert.Contains("UI Root/RuleWindow/Lbl_Content: Fight other players for rank and rewards.", game.ShowWhen("UI Root/RuleWindow/Lbl_Content"));
         }
     }
+
+    [Fact]
+    public void A_new_players_guide_points_at_the_hero_button_until_it_is_clicked()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1"))
+        {
+            string screen = game.ShowWhen("UI Root/DialogueGuideWindow/");
+            Assert.Contains("UI Root/NpcGuideWindow/Lbl_Content: Welcome, commander! Tap a hero to see what they can do.", screen);
+            Assert.Contains("UI Root/DialogueGuideWindow/", screen);
+
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            Assert.DoesNotContain("UI Root/DialogueGuideWindow/", game.Show());
+        }
+    }
+
+    [Fact]
+    public void An_account_without_a_role_plays_the_tutorial_fight_step_by_step()
+    {
+        string noRole = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[]}}]}}";
+        using (HostRun game = AtLogin("login", "login1", noRole))
+        {
+            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
+            game.Do("click UI Root/GameLoginWindow/Btn_Login");
+            string first = game.ShowWhen("UI Root/TeachWindow/Lbl_Content");
+            Assert.Contains("UI Root/TeachWindow/Lbl_Content: Heroes attack on their own.", first);
+            Assert.Contains("UI Root/CombatWindow/", first);
+
+            game.Do("click UI Root/TeachWindow/Btn_Click");
+            game.Do("wait 1");
+            game.Do("click UI Root/TeachWindow/Btn_Click");
+            Assert.Contains("UI Root/TeachWindow/Lbl_Content: Tap a skill to cast it.", game.ShowWhen("Tap a skill"));
+        }
+    }
 }
