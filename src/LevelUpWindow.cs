@@ -135,7 +135,7 @@ public class LevelUpWindow : BaseWindowWrapper<LevelUpWindow>
 	{
 		base.OnOpen();
 		uiPrefab.BeginTween(true, false);
-		// Cleared on open, after OpenLevelChangeWindow has already tested it for the share reward.
+		// Cleared on open; OpenLevelChangeWindow reads it before opening, for the share reward.
 		PluginSingleton<PlayerInforMgr>.Instance.levelChange = false;
 		if (PluginSingleton<VersionMgr>.Instance.ruFaceBook)
 		{
@@ -176,6 +176,7 @@ public class LevelUpWindow : BaseWindowWrapper<LevelUpWindow>
 	public void OpenLevelChangeWindow(EventDelegate.Callback _closeCall)
 	{
 		S_TeamLevelChange.data upgradeData = PluginSingleton<PlayerInforMgr>.Instance.upgradeData;
+		bool levelChange = PluginSingleton<PlayerInforMgr>.Instance.levelChange;
 		DoOpen();
 		EventDelegate.Add(OnCloseCallBack, _closeCall, true);
 		uiPrefab.ResetTween(false);
@@ -233,9 +234,9 @@ public class LevelUpWindow : BaseWindowWrapper<LevelUpWindow>
 		{
 			BaseWindowWrapper<MainWindow>.instance.SendShowAppStoreWnd();
 		}
-		// Share reward opens only on every fifth level, e.g. 5, 10, 15, and only while levelChange
-		// is still set.
-		if (PluginSingleton<VersionMgr>.Instance.enFaceBook && upgradeData.lvl % 5 == 0 && PluginSingleton<PlayerInforMgr>.Instance.levelChange)
+		// Share reward opens only on every fifth level, e.g. 5, 10, 15, and only when levelChange
+		// was set as the window opened (OnOpen clears it).
+		if (PluginSingleton<VersionMgr>.Instance.enFaceBook && upgradeData.lvl % 5 == 0 && levelChange)
 		{
 			BaseWindowWrapper<ShareRewardWindow>.instance.isLevelUp = true;
 			BaseWindowWrapper<ShareRewardWindow>.instance.DoOpen();

@@ -211,4 +211,41 @@ public class Login1Tests
             Assert.Contains("UI Root/TeachWindow/Lbl_Content: Tap a skill to cast it.", game.ShowWhen("Tap a skill"));
         }
     }
+
+    /// <summary>Replies whose friend list (asked for once the main window is open) comes with a team
+    /// level change from the old level to the new.</summary>
+    static string LevelUp(int oldLvl, int lvl, int oldExp, int exp)
+    {
+        return "{\"replies\":{\"9/1\":[{\"id\":\"9/1\",\"body\":{}},{\"id\":\"2/37\",\"body\":{\"oldLvl\":" + oldLvl + ",\"lvl\":" + lvl
+            + ",\"oldExp\":" + oldExp + ",\"exp\":" + exp + ",\"OldActivity\":60,\"activity\":64}}]}}";
+    }
+
+    [Fact]
+    public void A_team_level_change_shows_the_levels_and_the_features_it_unlocks()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1", LevelUp(1, 2, 90, 20)))
+        {
+            string screen = game.ShowWhen("UI Root/LevelUpWindow/Lbl_LevelNext");
+
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext: 2", screen);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_Exp: 90/100", screen);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_ExpNext: 20/200", screen);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_EnergyNext: 64/64", screen);
+            Assert.Contains("Function/Function1/List/Btn_Function1/Lbl_Content: Friends", screen);
+            Assert.Contains("Function/Function2/Lbl_New: Opens at level 3", screen);
+            Assert.DoesNotContain("UI Root/ShareRewardWindow/", screen);
+        }
+    }
+
+    [Fact]
+    public void Every_fifth_team_level_offers_the_share_reward()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1", LevelUp(4, 5, 390, 10)))
+        {
+            string screen = game.ShowWhen("UI Root/ShareRewardWindow/");
+
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext: 5", screen);
+            Assert.Contains("UI Root/ShareRewardWindow/Btn_Share", screen);
+        }
+    }
 }
