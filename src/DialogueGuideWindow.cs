@@ -24,6 +24,10 @@ public class DialogueGuideWindow : PopupWindow<DialogueGuideWindow>
         {
             return;
         }
+        if (target != null)
+        {
+            UIEventListener.Get(target).onClick -= OnTargetClick;
+        }
         guide = _guide;
         target = _target;
         UIEventListener.Get(target).onClick += OnTargetClick;
