@@ -34,7 +34,17 @@ public class ArenaDungeon : BaseArenaDungeon
     {
         cameraOffsetGo = new GameObject("CameraOffset");
         yield return CoDelegator.Coroutine(base.Start());
+        OpenCombatWindow();
         creatComplete = true;
+    }
+
+    /// <summary>
+    /// The fight screen: ArenaCombatWindow readies itself for this fight and opens as the loading
+    /// screen closes; when its intro closes the fight begins (ReqClentFightPlot).
+    /// </summary>
+    protected virtual void OpenCombatWindow()
+    {
+        BaseWindowWrapper<ArenaCombatWindow>.instance.InitCombatWindow();
     }
 
     /// <summary>

@@ -84,7 +84,7 @@ public class AttackTDDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.RouteBroadcast, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
         Singleton<ArenaCombatMgr>.Instance.Send_CommitTDPlunderFightResult(PlayerWon ? FightResult.ATTACKSUCCESS : FightResult.DEFENDSUCCESS, checks, cardHp);
     }
 }

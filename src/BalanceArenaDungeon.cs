@@ -16,7 +16,7 @@ public class BalanceArenaDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.RouteBroadcast, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
         Singleton<ArenaCombatMgr>.Instance.Send_Balance_CommitFight(PlayerWon ? FightResult.ATTACKSUCCESS : FightResult.DEFENDSUCCESS, checks);
     }
 }

@@ -8,7 +8,7 @@ public class BarrierArenaDungeon : ArenaDungeon {
 	}
 
 	protected override void EndDungeon() {
-		Send.UnregisterMsg(SendType.RouteBroadcast, OnBeginFight);
+		Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
 		if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id) {
 			Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.Attack;
 			Singleton<ArenaCombatMgr>.Instance.Send_RichRiskCommitFight(0);

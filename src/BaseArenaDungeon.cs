@@ -41,7 +41,7 @@ public class BaseArenaDungeon : BaseDungeon {
 			playerFightObj = Singleton<ObjectControlMgr>.Instance.GetObject(Singleton<FocusActor>.Instance.Target.sid);
 		}
 		started = false;
-		Send.RegisterMsg(SendType.RouteBroadcast, OnBeginFight);
+		Send.RegisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
 	}
 
 	private void InitCreatPos() {
@@ -231,13 +231,13 @@ public class BaseArenaDungeon : BaseDungeon {
 
 	protected override void EndDungeon() {
 		base.EndDungeon();
-		Send.UnregisterMsg(SendType.RouteBroadcast, OnBeginFight);
+		Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
 	}
 
 	protected void OnBeginFight(object[] _objs) {
 		started = true;
 		OrbitFollowCameraCtrl.inst.destDistance = PluginSingleton<GeneralDefine>.Instance.ArenaBattleCameraDistance;
-		Send.SendMsg(SendType.BeginFight);
+		Send.SendMsg(SendType.StartBattle, true);
 	}
 
 	protected PlayerFightObj GetWinObj() {

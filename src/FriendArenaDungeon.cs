@@ -15,7 +15,7 @@ public class FriendArenaDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.RouteBroadcast, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
         BaseWindowWrapper<ArenaResultWindow>.instance.OpenFriendArenaResultWindow(PlayerWon);
     }
 }

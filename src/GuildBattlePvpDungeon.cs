@@ -90,7 +90,7 @@ public class GuildBattlePvpDungeon : ArenaDungeon
     /// </summary>
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.BroadcastFightStart, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
 
         if (hasSend)
         {

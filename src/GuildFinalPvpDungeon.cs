@@ -23,7 +23,7 @@ public class GuildFinalPvpDungeon : ArenaDungeon
     
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.BEGIN_FIGHT, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
 
         // A win needs both the player id and the server to match, since ids alone may repeat
         // across servers.

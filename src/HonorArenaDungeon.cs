@@ -19,7 +19,7 @@ public class HonorArenaDungeon : ArenaDungeon
     
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.BEGIN_FIGHT, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
         if (ArenaCombatMgr.Instance.winnerCid == PlayerInforMgr.Instance.playerInfo.id && ArenaCombatMgr.Instance.winnerServerId == LoginMgr.Instance.selectServer)
         {
             ArenaCombatMgr.Instance.Winner = FightGroupType.Attack;

@@ -22,7 +22,7 @@ public class LadderArenaDungeon : ArenaDungeon
     
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.BEGIN_FIGHT, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
         // Player id and server must both match the recorded winner for a win.
         if (ArenaCombatMgr.Instance.winnerCid == PlayerInforMgr.Instance.playerInfo.id && ArenaCombatMgr.Instance.winnerServerId == LoginMgr.Instance.selectServer)
         {

@@ -19,7 +19,7 @@ public class TournamentDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
+        Send.UnregisterMsg(SendType.ReqClentFightPlot, OnBeginFight);
         // A win needs both the player ID and the server to match, since IDs can repeat on
         // different servers.
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id && Singleton<ArenaCombatMgr>.Instance.winnerServerId == Singleton<LoginMgr>.Instance.selectServer)
