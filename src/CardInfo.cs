@@ -700,18 +700,23 @@ public class CardInfo
     #region 培养提示
 
     /// <summary>
-    /// Whether the next awakening (quality-up) can be paid now: the stars and quality it needs are
-    /// reached, and the player has its stones and gold.
+    /// Whether the quality can be raised with runes now: below the top quality, and every rune the
+    /// current quality needs is put on.
     /// </summary>
     public bool IsCanQualityUp(bool _showTip)
     {
-        RefQualityUpInfo info = RefQualityUpInfo.GetQualityUpInfo(cardData.AwakenID);
-        if (info == null || cardData.IsAwaken || starLevel < info.StarLevel || quality < info.QualityLevel)
+        if (quality >= PluginSingleton<GeneralDefine>.Instance.MaxQuality || cardData.GetNeedRuneId(quality, 0) == 0)
         {
             return false;
         }
-        return PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, info.GoldCount, _showTip)
-            && PluginSingleton<ItemMgr>.Instance.GetItemCount(EvolutionStoneItemID) >= info.EvolutionStoneCount;
+        for (int i = 0; cardData.GetNeedRuneId(quality, i) != 0; i++)
+        {
+            if (i >= equipRuneId.Count || equipRuneId[i] != cardData.GetNeedRuneId(quality, i))
+            {
+                return false;
+            }
+        }
+        return true;
     }
 
     /// <summary>
