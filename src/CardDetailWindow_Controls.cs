@@ -5,7 +5,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
     /// <summary>
     /// Binds the window once: the close and help buttons, the card view, the four tab views with
     /// their tab toggles (one radio group), the card list with its selection marker, and the fate
-    /// and rune views that slide in over the card.
+    /// and rune views that slide in over the card; the awakened card's three sub-tabs are one radio group.
     /// </summary>
     protected override void OnInitUIControlLogic()
     {
@@ -23,6 +23,10 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         InitDetailTab(viewDetail);
         InitSkillTab(viewSkill);
         InitAwakeShow(viewAwake);
+        foreach (UIToggle tab in toggleBreak)
+        {
+            tab.group = 32;
+        }
         BindTab(CardDetailType.Hero, viewHero);
         BindTab(CardDetailType.Detail, viewDetail);
         BindTab(CardDetailType.Skill, viewSkill);

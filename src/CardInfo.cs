@@ -15,10 +15,6 @@ public class CardInfo
     /// skillStartLevel[i].
     /// </summary>
     public static readonly int[] skillStartLevel = { 0, 10, 20, 30 };
-    /// <summary>
-    /// The item the awakenings cost (the recycle result shows evolution stones as item 100).
-    /// </summary>
-    private const int EvolutionStoneItemID = 100;
 
     public long sId;
     public RefCard cardData;

@@ -42,6 +42,12 @@ public class WindowManager : MonoBehaviour
             {
                 uiRoot = new GameObject("UI Root");
                 uiRoot.AddComponent<UIRoot>();
+                // The UI root's camera, on the NGUI layer (NGUITools.FindCameraForLayer).
+                GameObject uiCamera = new GameObject("Camera");
+                uiCamera.layer = Layer.NGUILayer;
+                uiCamera.AddComponent<Camera>();
+                uiCamera.AddComponent<UICamera>();
+                uiCamera.transform.parent = uiRoot.transform;
                 DontDestroyOnLoad(uiRoot);
                 // The UI scene's shared object that reward flights move (GameObject.Find("FlyEffect")).
                 DontDestroyOnLoad(new GameObject("FlyEffect"));

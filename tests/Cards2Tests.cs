@@ -32,4 +32,52 @@ public class Cards2Tests
             Assert.DoesNotContain("Container_Rune/Btn_QualityUp", screen);
         }
     }
+
+    [Fact]
+    public void An_awakening_turns_the_card_into_its_awakened_form_listing_its_breakthroughs_and_a_leader_skill_step()
+    {
+        using (HostRun game = HeroWindow())
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/UISv_CardList/Panel/Item4");
+            game.Do("click UI Root/CardDetailWindow/Tabs/Tge_Awake");
+            string screen = game.ShowWhen("Container_Awake/Lbl_SpendGold");
+            Assert.Contains("Container_Awake/Lbl_SpendGold: 5000", screen);
+            Assert.Contains("Container_Awake/Condition/SpendItem/Lbl_Num: 5/5", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_AwakeTab/Container_Awake/Btn_WakeUp");
+            screen = game.ShowWhen("Spt_WakeUpFinish/Container_Breakthrough");
+            Assert.Contains("UIGrid/0_0000000000/Lbl_Desc: Breakthrough 3: won in battle", screen);
+            Assert.Contains("UIGrid/1_2147483646/Lbl_Desc: Life +120", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_AwakeTab/Spt_WakeUpFinish/Tge_CaptainSkill");
+            screen = game.ShowWhen("Container_CaptainSkill/Lbl_CaptainSkillLevel");
+            Assert.DoesNotContain("Spt_WakeUpFinish/Container_Breakthrough", screen);
+            Assert.Contains("Container_CaptainSkill/Lbl_CaptainSkillLevel: 1/2", screen);
+            Assert.Contains("Container_CaptainSkill/Lbl_NextSkill: Next: Team attack +11%.", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_AwakeTab/Spt_WakeUpFinish/Container_CaptainSkill/Btn_UpGrade");
+            screen = game.ShowWhen("Container_CaptainSkill/Lbl_CaptainSkillLevel: 2/2");
+            Assert.Contains("Container_CaptainSkill/Lbl_CurrentSkill: Now: Team attack +11%.", screen);
+            Assert.DoesNotContain("Container_CaptainSkill/Btn_UpGrade", screen);
+        }
+    }
+
+    [Fact]
+    public void A_passive_skill_step_spends_a_skill_point_and_the_next_costs_the_grown_gold()
+    {
+        using (HostRun game = HeroWindow())
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/Tabs/Tge_Skill");
+            string screen = game.ShowWhen("Container_Skill/Btn_Upgrade/Lbl_Gold");
+            Assert.Contains("Container_Skill/Btn_Upgrade/Lbl_Gold: 500", screen);
+            Assert.Contains("Container_Skill/Lbl_SkillPoint: Skill points: 5", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_SkillTab/Container_Skill/Btn_Upgrade");
+            screen = game.ShowWhen("Container_Skill/Lbl_SkillLevel: Lv.2");
+            Assert.Contains("Container_Skill/Btn_Upgrade/Lbl_Gold: 1000", screen);
+            Assert.Contains("Container_Skill/Lbl_SkillPoint: Skill points: 4", screen);
+        }
+    }
 }
