@@ -683,12 +683,19 @@ public class CardInfo
     }
 
     /// <summary>
-    /// The things the next red step (or, _oneKey, the rest of the stage) costs. RefRedUpGrade has no
-    /// cost columns yet, so the list is empty and the server alone checks the cost.
+    /// The things the next red step (or, _oneKey, the rest of the stage's five steps) costs: the
+    /// next stage's cost of a step (uniform items), times the steps.
     /// </summary>
     public List<RewardStruct> GetRedUpRewardList(bool _oneKey)
     {
-        return new List<RewardStruct>();
+        List<RewardStruct> list = new List<RewardStruct>();
+        RefRedUpGrade next = RefRedUpGrade.GetRef(cardData.ID * 100 + redStage + 1);
+        int steps = _oneKey ? 5 - redLevel : 1;
+        for (int i = 0; next != null && i < next.CostItemList.Count && i < next.CostCountList.Count; i++)
+        {
+            list.Add(new RewardStruct(RefUniformItem.GetRef(next.CostItemList[i]), next.CostCountList[i] * steps));
+        }
+        return list;
     }
 
     #endregion

@@ -2,12 +2,14 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A red-upgrade stage of a card (ID = card id × 100 + stage): the attributes it raises, one a
-/// level of the stage, and by how much.
+/// level of the stage, and by how much; what a step of the stage costs (uniform items).
 /// </summary>
 public class RefRedUpGrade : RefData<RefRedUpGrade>
 {
     public List<BuffType> AttributeTypeList = new List<BuffType>();
     public List<float> AttributeValueList = new List<float>();
+    public List<int> CostItemList = new List<int>();
+    public List<int> CostCountList = new List<int>();
 
     public static RefRedUpGrade GetRef(int id)
     {

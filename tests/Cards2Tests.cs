@@ -80,4 +80,23 @@ public class Cards2Tests
             Assert.Contains("Container_Skill/Lbl_SkillPoint: Skill points: 4", screen);
         }
     }
+
+    [Fact]
+    public void A_red_card_opens_the_red_upgrade_screen_with_the_next_stage_step_cost()
+    {
+        using (HostRun game = HeroWindow())
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/UISv_CardList/Panel/Item5");
+            string screen = game.ShowWhen("Container_Hero/UpRed/Lbl_Lv");
+            Assert.Contains("Container_Hero/UpRed/Lbl_Lv: Red I", screen);
+            Assert.Contains("UpRed/Value/Lbl_Value2: Life +400", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_Hero/UpRed/Btn_LevelUp");
+            screen = game.ShowWhen("UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            Assert.Contains("UpRedWindow/Lbl_Title: Red I", screen);
+            Assert.Contains("UpRedWindow/Reward/Reward1/Lbl_Num: 1000", screen);
+            Assert.Contains("UpRedWindow/Reward/Reward2/Lbl_Num: 1", screen);
+        }
+    }
 }
