@@ -99,4 +99,25 @@ public class Cards2Tests
             Assert.Contains("UpRedWindow/Reward/Reward2/Lbl_Num: 1", screen);
         }
     }
+
+    [Fact]
+    public void A_story_level_team_lists_the_friends_cards_for_hire_with_their_price()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "cards", "cards2"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Btn_GuanQia");
+            game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0");
+            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
+            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_FriendLeader");
+            string screen = game.ShowWhen("Container_Friend/Friend1/Lbl_Name");
+            Assert.Contains("Container_Friend/Friend1/Lbl_Name: Aria", screen);
+            Assert.Contains("Container_Friend/Friend1/Lbl_Lv: 15", screen);
+            Assert.Contains("Container_Friend/Friend1/Lbl_Spend: 200", screen);
+            Assert.DoesNotContain("Container_Friend/Friend2/Lbl_Name", screen);
+        }
+    }
 }
