@@ -15,10 +15,6 @@ public class CardInfo
     /// skillStartLevel[i].
     /// </summary>
     public static readonly int[] skillStartLevel = { 0, 10, 20, 30 };
-    /// <summary>
-    /// The item the awakenings cost (the recycle result shows evolution stones as item 100).
-    /// </summary>
-    private const int EvolutionStoneItemID = 100;
 
     public long sId;
     public RefCard cardData;
@@ -687,12 +683,19 @@ public class CardInfo
     }
 
     /// <summary>
-    /// The things the next red step (or, _oneKey, the rest of the stage) costs. RefRedUpGrade has no
-    /// cost columns yet, so the list is empty and the server alone checks the cost.
+    /// The things the next red step (or, _oneKey, the rest of the stage's five steps) costs: the
+    /// next stage's cost of a step (uniform items), times the steps.
     /// </summary>
     public List<RewardStruct> GetRedUpRewardList(bool _oneKey)
     {
-        return new List<RewardStruct>();
+        List<RewardStruct> list = new List<RewardStruct>();
+        RefRedUpGrade next = RefRedUpGrade.GetRef(cardData.ID * 100 + redStage + 1);
+        int steps = _oneKey ? 5 - redLevel : 1;
+        for (int i = 0; next != null && i < next.CostItemList.Count && i < next.CostCountList.Count; i++)
+        {
+            list.Add(new RewardStruct(RefUniformItem.GetRef(next.CostItemList[i]), next.CostCountList[i] * steps));
+        }
+        return list;
     }
 
     #endregion
@@ -700,18 +703,23 @@ public class CardInfo
     #region 培养提示
 
     /// <summary>
-    /// Whether the next awakening (quality-up) can be paid now: the stars and quality it needs are
-    /// reached, and the player has its stones and gold.
+    /// Whether the quality can be raised with runes now: below the top quality, and every rune the
+    /// current quality needs is put on.
     /// </summary>
     public bool IsCanQualityUp(bool _showTip)
     {
-        RefQualityUpInfo info = RefQualityUpInfo.GetQualityUpInfo(cardData.AwakenID);
-        if (info == null || cardData.IsAwaken || starLevel < info.StarLevel || quality < info.QualityLevel)
+        if (quality >= PluginSingleton<GeneralDefine>.Instance.MaxQuality || cardData.GetNeedRuneId(quality, 0) == 0)
         {
             return false;
         }
-        return PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, info.GoldCount, _showTip)
-            && PluginSingleton<ItemMgr>.Instance.GetItemCount(EvolutionStoneItemID) >= info.EvolutionStoneCount;
+        for (int i = 0; cardData.GetNeedRuneId(quality, i) != 0; i++)
+        {
+            if (i >= equipRuneId.Count || equipRuneId[i] != cardData.GetNeedRuneId(quality, i))
+            {
+                return false;
+            }
+        }
+        return true;
     }
 
     /// <summary>
