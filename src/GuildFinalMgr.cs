@@ -39,6 +39,7 @@ public class GuildFinalMgr : PluginSingleton<GuildFinalMgr>
         PVPDueTimeCall.Clear();
     }
 
+    public void Send_QueryMatchInfo() { Session.session.Send(make_C0a50_GuildFinals_QueryMatchInfo.Make()); }
     public void Send_QueryBattlefieldInfo(GuildMatchType _matchType) { Session.session.Send(make_C0a51_GuildFinals_BattlefieldInfo.Make((int)_matchType)); }
     public void Send_QueryChallengeInfo() { Session.session.Send(make_C0a52_GuildFinals_ChallengeInfo.Make()); }
     public void Send_PointFightRecords(GuildMatchType _matchType, long _guildId) { Session.session.Send(make_C0a5a_GuildFinals_PointFightRecords.Make((int)_matchType, _guildId)); }

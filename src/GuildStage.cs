@@ -11,12 +11,11 @@ public class GuildStage : MonoBehaviour
     public static GuildCameraControl guildControl = new GuildCameraControl();
 
     /// <summary>
-    /// Run once the guild hall has loaded: opens the guild home page.
+    /// Run once the guild hall has loaded: opens the hall's screen.
     /// </summary>
     public static void EnterGuildStage()
     {
-        WindowManager.Instance.OpenAndRecordAllOpen<GuildInfoWindow>(BaseWindowWrapper<GuildInfoWindow>.instance,
-            BaseWindowWrapper<PlayerResourceBarWindow>.instance);
+        BaseWindowWrapper<GuildStageWindow>.instance.OpenGuildStage();
     }
 
     void Start()

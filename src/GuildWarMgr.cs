@@ -51,6 +51,8 @@ public class GuildWarMgr : PluginSingleton<GuildWarMgr>
         handler.UnregisterHandler(23, 53, S1735_GuildWar_FightQueueQuitNotify);
     }
 
+    public void Send_QueryWarInfo() { Session.session.Send(make_C0a10_GuildWar_QueryWarInfo.Make()); }
+    public void Send_PlunderPrepare(int _id) { Session.session.Send(make_C0a33_GuildWar_PlunderPrepare.Make(_id)); }
     public void Send_ExitPlunderPrepare(int _id) { Session.session.Send(make_C0a34_GuildWar_ExitPlunderPrepare.Make(_id)); }
     public void Send_GuildWar_ReqLeaveGuildFightQueue(int _id) { Session.session.Send(make_C1733_GuildWar_ReqLeaveGuildFightQueue.Make(_id)); }
 

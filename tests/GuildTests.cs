@@ -7,6 +7,7 @@ using Xunit;
 public class GuildTests
 {
     const string GuildButton = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild";
+    const string GuildBoard = "click UI Root/GuildStageWindow/Btn_Info";
 
     [Fact]
     public void The_guild_button_opens_the_home_page_with_members_and_the_ranking()
@@ -14,6 +15,8 @@ public class GuildTests
         using (HostRun game = HostRun.LoggedIn("guild"))
         {
             game.Do(GuildButton);
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
+            game.Do(GuildBoard);
             string screen = game.ShowWhen("Lbl_Name: Greywolf");
 
             Assert.Contains("GuildInfor/Lbl_GuildName: Iron Wolves Lv.1", screen);
@@ -33,6 +36,8 @@ public class GuildTests
         using (HostRun game = HostRun.LoggedIn("guild"))
         {
             game.Do(GuildButton);
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
+            game.Do(GuildBoard);
             game.ShowWhen("GuildNotice/Panel/UIGrid/Btn_Out");
             game.Do("click UI Root/GuildInfoWindow/GuildNotice/Panel/UIGrid/Btn_Out");
             Assert.Contains("SystemPromptWindow/Lbl_Content: Leave the guild?", game.ShowWhen("UI Root/SystemPromptWindow/"));
