@@ -229,7 +229,6 @@ public class GuildWarFinalEnemyPointWindow : BaseWindowWrapper<GuildWarFinalEnem
 			// Sorting works on a copy, so the caller's list keeps its order.
 			rankDatas = new List<ArenaOpponentInfo>(_rankDatas);
 			rankDatas.Sort(ArenaOpponentInfo.Sort);
-			wrapGrid.allItemCount = rankDatas.Count;
 			// Row groups are only ever added, never removed, so the pool grows to the largest list
 			// shown.
 			for (int i = 0; i < _rankDatas.Count; i++)
@@ -240,6 +239,7 @@ public class GuildWarFinalEnemyPointWindow : BaseWindowWrapper<GuildWarFinalEnem
 					rankListView.Add(item);
 				}
 			}
+			wrapGrid.allItemCount = rankDatas.Count;
 			wrapGrid.ResetPosition();
 		}
 

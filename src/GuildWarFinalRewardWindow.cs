@@ -76,6 +76,7 @@ public class GuildWarFinalRewardWindow : BaseWindowWrapper<GuildWarFinalRewardWi
 
 	private void ChangeToGuild()
 	{
+		tableGuild.gameObject.SetActive(toggleGuild.value);
 		if (toggleGuild.value)
 		{
 			tableGuild.Reposition();
@@ -85,6 +86,7 @@ public class GuildWarFinalRewardWindow : BaseWindowWrapper<GuildWarFinalRewardWi
 
 	private void ChangeToSingle()
 	{
+		tableSingle.gameObject.SetActive(toggleSingle.value);
 		if (toggleSingle.value)
 		{
 			tableSingle.Reposition();

@@ -57,4 +57,68 @@ public class Guild2Tests
             Assert.Contains("UISv_Rank/Lbl_Info: Rank 2", screen);
         }
     }
+
+    static HostRun Battlefield()
+    {
+        HostRun game = HostRun.LoggedIn("guild", "guild2");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+        game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
+        game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
+        game.ShowWhen("GuildList14/Guild2/Lbl_Name");
+        game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
+        game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
+        return game;
+    }
+
+    [Fact]
+    public void The_finals_bracket_leads_to_the_battlefield_the_guild_points_and_the_fight_log()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
+            game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
+            string screen = game.ShowWhen("GuildList14/Guild2/Lbl_Name");
+            Assert.Contains("GuildWarFinalPlanWindow/Lbl_Time: Semifinals end in ", screen);
+            Assert.Contains("GuildList14/Guild1/Lbl_Name: Iron Wolves", screen);
+            Assert.Contains("GuildList14/Guild2/Lbl_Name: Dawn Riders", screen);
+            Assert.Contains("GuildList23/Guild1/Lbl_Name: Night Owls", screen);
+
+            game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
+            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_MyGuild");
+            screen = game.ShowWhen("UI Root/GuildWarFinalPointWindow/Lbl_Title");
+            // The guild's points are its players' scores added up (420 + 150); 25 kills at a step
+            // of 10 reach level 2, the next at 30.
+            Assert.Contains("Container_PlayerInfo/Lbl_Score: 570", screen);
+            Assert.Contains("Container_PlayerInfo/Lbl_HeroKill: 25/30", screen);
+            Assert.Contains("Buff/Lbl_MultiUnlock: No buff yet", screen);
+
+            game.Do("click UI Root/GuildWarFinalPointWindow/Btn_Record");
+            screen = game.ShowWhen("Lbl_AttackDamage");
+            Assert.Contains("Group_Record(Clone)/Lbl_AttackDamage: 3500", screen);
+            Assert.Contains("Group_Record(Clone)/Lbl_DefendDamage: 900", screen);
+        }
+    }
+
+    [Fact]
+    public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges()
+    {
+        using (HostRun game = Battlefield())
+        {
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
+            string screen = game.ShowWhen("Btn_Challenge");
+            Assert.Contains("GuildWarFinalEnemyPointWindow/Lbl_Title: Dawn Riders", screen);
+            Assert.Contains("UIGrid/Item/Prefab_PlayerGroup/Lbl_Name: Ironhide", screen);
+            Assert.Contains("UIGrid/Item/Lbl_Score: Score:300", screen);
+
+            game.Do("click UI Root/GuildWarFinalEnemyPointWindow/Btn_Close");
+            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_Reward");
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_Reward");
+            game.ShowWhen("UI Root/GuildWarFinalRewardWindow/Btn_Rank");
+            game.Do("click UI Root/GuildWarFinalRewardWindow/Btn_Rank");
+            screen = game.ShowWhen("UIGuildGrid/");
+            Assert.Contains("UIGuildGrid/Container_Rank(Clone)/Lbl_Rank: 2-10", screen);
+        }
+    }
 }
