@@ -62,6 +62,7 @@ public class MineUseWindow : BaseWindowWrapper<MineUseWindow>
         EventDelegate.Set(sldNum.onChange, OnSldChange);
         EventDelegate.Set(btnReduce.onClick, OnReduce);
         EventDelegate.Set(btnAdd.onClick, OnAdd);
+        EventDelegate.Set(buyBtn.onClick, OnBuy);
     }
 
     protected override void OnPreOpen()

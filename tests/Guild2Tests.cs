@@ -121,4 +121,32 @@ public class Guild2Tests
             Assert.Contains("UIGuildGrid/Container_Rank(Clone)/Lbl_Rank: 2-10", screen);
         }
     }
+
+    [Fact]
+    public void Picks_used_from_the_dig_purchase_add_digs_to_the_cave()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.ShowWhen("Panel/Container_Mine");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Mine");
+            game.ShowWhen("Mine/02/Btn_Enter");
+            game.Do("click UI Root/MineSelectWindow/Mine/02/Btn_Enter");
+            game.ShowWhen("MineWindow/Lbl_Num: Digs 5/10");
+            game.Do("click UI Root/MineWindow/Lbl_Num/Btn_Add");
+            game.ShowWhen("UI Root/MineBuyWindow/Btn_Use");
+            game.Do("click UI Root/MineBuyWindow/Btn_Use");
+            string screen = game.ShowWhen("UI Root/MineUseWindow/");
+            Assert.Contains("MineUseWindow/Spt_Item/Lbl_UseNum: Picks owned:5", screen);
+            Assert.Contains("MineUseWindow/Slider_Num/Lbl_Max: 5", screen);
+
+            game.Do("click UI Root/MineUseWindow/Slider_Num/Btn_More");
+            game.Do("click UI Root/MineUseWindow/Slider_Num/Btn_More");
+            Assert.Contains("Slider_Num/Thumb/Lbl_Num: 3", game.Show());
+            game.Do("click UI Root/MineUseWindow/Btn_Use");
+            screen = game.ShowWhen("Digs 8/10");
+            Assert.Contains("MineWindow/Lbl_Num: Digs 8/10", screen);
+            Assert.DoesNotContain("UI Root/MineUseWindow/", screen);
+        }
+    }
 }
