@@ -1,0 +1,152 @@
+using Xunit;
+
+/// <summary>
+/// Guild war, its finals and the rest of the mines (jobs 16-18), played from the main window
+/// against the replies in stubs/GameServer/replies/guild.json (a level-20 guild member) and guild2.json.
+/// </summary>
+public class Guild2Tests
+{
+    static HostRun WarScreen()
+    {
+        HostRun game = HostRun.LoggedIn("guild", "guild2");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+        game.ShowWhen("UI Root/GuildStageWindow/Btn_War");
+        game.Do("click UI Root/GuildStageWindow/Btn_War");
+        game.ShowWhen("GuildWarWindow/UIGrid/1/Lbl_Name");
+        return game;
+    }
+
+    [Fact]
+    public void A_held_stronghold_shows_its_defender_and_health_and_its_fight_joins_the_queue()
+    {
+        using (HostRun game = WarScreen())
+        {
+            game.Do("click UI Root/GuildWarWindow/UIGrid/0");
+            string screen = game.ShowWhen("UI Root/GuildPlunderPrepareWindow/");
+            Assert.Contains("GuildPlunderPrepareWindow/Lbl_Title: North Fort(20points)", screen);
+            Assert.Contains("Container_Defend/Lbl_Name: Ironhide", screen);
+            // Cards at full health, half and dead: (1 + 0.5 + 0) / 3.
+            Assert.Contains("Container_Defend/UIPrg_Hp/Lbl_Content: 50.00 %", screen);
+            Assert.Contains("GuildPlunderPrepareWindow/Lbl_Reward: Reward x1000", screen);
+            Assert.Contains("UIGrid/00000001/Lbl_Score: 480 points", screen);
+            Assert.Contains("UISv_Rank/Lbl_Info: Held by Dawn Riders(1)", screen);
+
+            game.Do("click UI Root/GuildPlunderPrepareWindow/Btn_Fight");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            screen = game.ShowWhen("UI Root/GuildLineUpWindow/");
+            Assert.Contains("GuildLineUpWindow/Lbl_MasterGuild: 1 ahead of you", screen);
+            Assert.Contains("UIGrid/1/Lbl_Name: Newcomer", screen);
+
+            game.Do("click UI Root/GuildLineUpWindow/Btn_Leave");
+            game.Do("wait 1");
+            Assert.DoesNotContain("UI Root/GuildLineUpWindow/", game.Show());
+        }
+    }
+
+    [Fact]
+    public void An_empty_stronghold_shows_no_defender_and_ranks_the_guilds_by_damage()
+    {
+        using (HostRun game = WarScreen())
+        {
+            game.Do("click UI Root/GuildWarWindow/UIGrid/1");
+            string screen = game.ShowWhen("UI Root/GuildPlunderPrepareWindow/");
+            Assert.Contains("GuildPlunderPrepareWindow/Lbl_Title: South Fort(10points)", screen);
+            Assert.DoesNotContain("Container_Defend/", screen);
+            Assert.Contains("UIGrid/00000001/Lbl_Score: 480 damage", screen);
+            Assert.Contains("UISv_Rank/Lbl_Info: Rank 2", screen);
+        }
+    }
+
+    static HostRun Battlefield()
+    {
+        HostRun game = HostRun.LoggedIn("guild", "guild2");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+        game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
+        game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
+        game.ShowWhen("GuildList14/Guild2/Lbl_Name");
+        game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
+        game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
+        return game;
+    }
+
+    [Fact]
+    public void The_finals_bracket_leads_to_the_battlefield_the_guild_points_and_the_fight_log()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
+            game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
+            string screen = game.ShowWhen("GuildList14/Guild2/Lbl_Name");
+            Assert.Contains("GuildWarFinalPlanWindow/Lbl_Time: Semifinals end in ", screen);
+            Assert.Contains("GuildList14/Guild1/Lbl_Name: Iron Wolves", screen);
+            Assert.Contains("GuildList14/Guild2/Lbl_Name: Dawn Riders", screen);
+            Assert.Contains("GuildList23/Guild1/Lbl_Name: Night Owls", screen);
+
+            game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
+            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_MyGuild");
+            screen = game.ShowWhen("UI Root/GuildWarFinalPointWindow/Lbl_Title");
+            // The guild's points are its players' scores added up (420 + 150); 25 kills at a step
+            // of 10 reach level 2, the next at 30.
+            Assert.Contains("Container_PlayerInfo/Lbl_Score: 570", screen);
+            Assert.Contains("Container_PlayerInfo/Lbl_HeroKill: 25/30", screen);
+            Assert.Contains("Buff/Lbl_MultiUnlock: No buff yet", screen);
+
+            game.Do("click UI Root/GuildWarFinalPointWindow/Btn_Record");
+            screen = game.ShowWhen("Lbl_AttackDamage");
+            Assert.Contains("Group_Record(Clone)/Lbl_AttackDamage: 3500", screen);
+            Assert.Contains("Group_Record(Clone)/Lbl_DefendDamage: 900", screen);
+        }
+    }
+
+    [Fact]
+    public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges()
+    {
+        using (HostRun game = Battlefield())
+        {
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
+            string screen = game.ShowWhen("Btn_Challenge");
+            Assert.Contains("GuildWarFinalEnemyPointWindow/Lbl_Title: Dawn Riders", screen);
+            Assert.Contains("UIGrid/Item/Prefab_PlayerGroup/Lbl_Name: Ironhide", screen);
+            Assert.Contains("UIGrid/Item/Lbl_Score: Score:300", screen);
+
+            game.Do("click UI Root/GuildWarFinalEnemyPointWindow/Btn_Close");
+            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_Reward");
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_Reward");
+            game.ShowWhen("UI Root/GuildWarFinalRewardWindow/Btn_Rank");
+            game.Do("click UI Root/GuildWarFinalRewardWindow/Btn_Rank");
+            screen = game.ShowWhen("UIGuildGrid/");
+            Assert.Contains("UIGuildGrid/Container_Rank(Clone)/Lbl_Rank: 2-10", screen);
+        }
+    }
+
+    [Fact]
+    public void Picks_used_from_the_dig_purchase_add_digs_to_the_cave()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.ShowWhen("Panel/Container_Mine");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Mine");
+            game.ShowWhen("Mine/02/Btn_Enter");
+            game.Do("click UI Root/MineSelectWindow/Mine/02/Btn_Enter");
+            game.ShowWhen("MineWindow/Lbl_Num: Digs 5/10");
+            game.Do("click UI Root/MineWindow/Lbl_Num/Btn_Add");
+            game.ShowWhen("UI Root/MineBuyWindow/Btn_Use");
+            game.Do("click UI Root/MineBuyWindow/Btn_Use");
+            string screen = game.ShowWhen("UI Root/MineUseWindow/");
+            Assert.Contains("MineUseWindow/Spt_Item/Lbl_UseNum: Picks owned:5", screen);
+            Assert.Contains("MineUseWindow/Slider_Num/Lbl_Max: 5", screen);
+
+            game.Do("click UI Root/MineUseWindow/Slider_Num/Btn_More");
+            game.Do("click UI Root/MineUseWindow/Slider_Num/Btn_More");
+            Assert.Contains("Slider_Num/Thumb/Lbl_Num: 3", game.Show());
+            game.Do("click UI Root/MineUseWindow/Btn_Use");
+            screen = game.ShowWhen("Digs 8/10");
+            Assert.Contains("MineWindow/Lbl_Num: Digs 8/10", screen);
+            Assert.DoesNotContain("UI Root/MineUseWindow/", screen);
+        }
+    }
+}
