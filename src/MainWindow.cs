@@ -401,7 +401,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         WinMsg.RegisterMsg(WinMsgType.CHAMPIONSHIP_UPDATE_REWARD, OnChampionshipReward);
         WinMsg.RegisterMsg(WinMsgType.HAPPYSEVEN_UPDATE, OnUpdateHappySeven);
         WinMsg.RegisterMsg(WinMsgType.SHOP_MARKET_UPDATE, OnUpdateShopmarket);
-        WinMsg.RegisterMsg(WinMsgType.VIP_OPNE, OnOpenVipUpgrade);
+        WinMsg.RegisterMsg(WinMsgType.WinMsg_VIPUp, OnOpenVipUpgrade);
 
         WinMsg.RegisterMsg(WinMsgType.GUARDIAN_UPDATE, OnUpdateGuardian);
 
@@ -546,7 +546,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         WinMsg.UnregisterMsg(WinMsgType.CHAMPIONSHIP_UPDATE_REWARD, OnChampionshipReward);
         WinMsg.UnregisterMsg(WinMsgType.HAPPYSEVEN_UPDATE, OnUpdateHappySeven);
         WinMsg.UnregisterMsg(WinMsgType.SHOP_MARKET_UPDATE, OnUpdateShopmarket);
-        WinMsg.UnregisterMsg(WinMsgType.VIP_OPNE, OnOpenVipUpgrade);
+        WinMsg.UnregisterMsg(WinMsgType.WinMsg_VIPUp, OnOpenVipUpgrade);
 
         WinMsg.UnregisterMsg(WinMsgType.GUARDIAN_UPDATE, OnUpdateGuardian);
 

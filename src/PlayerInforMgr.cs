@@ -257,6 +257,9 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
         playerInfo.skillPoint = data.skillPoint;
     }
 
+    /// <summary>
+    /// A rise of the VIP level opens the VIP level-up window (VIPUpWindow).
+    /// </summary>
     private void OnVipChange(NetworkPacket _msg)
     {
         S_ChangeVipLevel.data data = _msg.GetPacketData<S_ChangeVipLevel.data>();
@@ -265,7 +268,7 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
         vipExp = data.vipExp;
         if (playerInfo.vipLevel.VIPLevel > oldLevel)
         {
-            WinMsg.SendMsg(WinMsgType.VIP_OPNE, oldLevel, playerInfo.vipLevel.VIPLevel);
+            BaseWindowWrapper<VIPUpWindow>.instance.DoOpen();
         }
     }
 
@@ -275,9 +278,9 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
         playerInfo.SetVipLevel(data.vipLevel);
         vipExp = data.vipExp;
         vipGiftState.Clear();
-        foreach (int level in data.boughtGifts)
+        foreach (int level in RefVIP.vip.Keys)
         {
-            vipGiftState[level] = true;
+            vipGiftState[level] = data.boughtGifts.Contains(level);
         }
     }
 

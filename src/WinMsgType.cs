@@ -116,7 +116,6 @@ public enum WinMsgType
     UnlockArenaSelect,
     UpdateItem,
     UpdateLoadingTip,
-    VIP_OPNE,
     WINDOW_AFTER_CLOSE,
     WinMsg_VIPUp,
     WindowClosed,

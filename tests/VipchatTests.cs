@@ -1,0 +1,69 @@
+using Xunit;
+
+/// <summary>VIP, chests, challenge hub and chat, reached from the main window with the replies of
+/// stubs/GameServer/replies/vipchat.json.</summary>
+public class VipchatTests
+{
+    /// <summary>The server's notice that the VIP level went up to 1, sent with the main window's buff query.</summary>
+    const string VipUp = "{\"replies\":{\"1/204\":[{\"id\":\"1/204\",\"body\":{}},{\"id\":\"2/6\",\"body\":{\"vipLevel\":1,\"vipExp\":60}}]}}";
+
+    static HostRun Vip()
+    {
+        HostRun game = HostRun.LoggedIn("vipchat");
+        game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/Crystal/Btn_Add");
+        game.ShowWhen("UI Root/ShopBuyCrystalWindow/Btn_Vip");
+        game.Do("click UI Root/ShopBuyCrystalWindow/Btn_Vip");
+        return game;
+    }
+
+    [Fact]
+    public void The_vip_screen_shows_the_level_what_the_next_takes_and_the_privileges_page_by_page()
+    {
+        using (HostRun game = Vip())
+        {
+            string screen = game.ShowWhen("UI Root/VipWindow/Lbl_VipLevel");
+            Assert.Contains("UI Root/VipWindow/Lbl_VipLevel: VIP0", screen);
+            Assert.Contains("Container_Info/Lbl_RechargeMoreValue: 60", screen);
+            Assert.Contains("UIPrg_Vip/Lbl_Content: 0/60", screen);
+            Assert.Contains("UISv_VipInfo/Panel/UIGrid/2: Buy energy 2 times", screen);
+
+            game.Do("click UI Root/VipWindow/Btn_Right");
+            string next = game.ShowWhen("VIP 1 privileges");
+            Assert.Contains("UISv_VipInfo/Panel/UIGrid/2: Buy energy 3 times", next);
+            Assert.DoesNotContain("Buy skill points 1 time", next);
+            Assert.Contains("Btn_Receive/Lbl_Content: Reach VIP 1 to buy", next);
+        }
+    }
+
+    [Fact]
+    public void A_vip_level_up_lists_what_the_new_level_adds_and_its_gift_button_opens_that_level()
+    {
+        using (HostRun game = HostRun.LoggedIn("vipchat", VipUp))
+        {
+            string up = game.ShowWhen("UI Root/VIPUpWindow/Btn_ToGitf");
+            Assert.Contains("UI Root/VIPUpWindow/UISv_VipInfo/Lbl_Title: VIP 1 privileges", up);
+            Assert.Contains("UISv_VipInfo/Panel/UIGrid/2: Buy energy 3 times a day", up);
+            Assert.DoesNotContain("Elite level resets", up);
+
+            game.Do("click UI Root/VIPUpWindow/Btn_ToGitf");
+            string vip = game.ShowWhen("UI Root/VipWindow/Lbl_VipLevel");
+            Assert.DoesNotContain("UI Root/VIPUpWindow/", vip);
+            Assert.Contains("UI Root/VipWindow/Lbl_VipLevel: VIP1", vip);
+            Assert.Contains("Container_Info/Lbl_RechargeMoreValue: 240", vip);
+            Assert.Contains("UI Root/VipWindow/Btn_Receive/Lbl_Content: Buy", vip);
+        }
+    }
+
+    [Fact]
+    public void Taking_the_free_vip_0_gift_shows_its_rewards_and_marks_it_purchased()
+    {
+        using (HostRun game = Vip())
+        {
+            Assert.Contains("Btn_Receive/Lbl_Content: Buy", game.ShowWhen("UI Root/VipWindow/Btn_Receive/Lbl_Content"));
+            game.Do("click UI Root/VipWindow/Btn_Receive");
+            string got = game.ShowWhen("UI Root/GetRewardWindow/UIGrid/1/Lbl_Num");
+            Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x5000", got);
+            Assert.Contains("UI Root/VipWindow/Btn_Receive/Lbl_Content: Purchased", got);
+        }
+    }
+}
