@@ -323,11 +323,8 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
             // The unlock is marked finished before the animation starts, so closing the window
             // mid-effect does not replay it on the next open.
             PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(currentUnlock);
-            // The unlock type's name must match a ChallengeType member exactly; Enum.Parse throws
-            // otherwise, and the parsed type must also be a key in challengeButton or the lookup
-            // throws.
-            ChallengeType type = (ChallengeType)System.Enum.Parse(typeof(ChallengeType), currentUnlock.ToString());
-            autoCenter.CenterOn(challengeButton[type].transform);
+            // The unlock's shade lies on its mode's container, which is centred.
+            autoCenter.CenterOn(unlockObject[currentUnlock].transform.parent);
 
             UnlockEffectBegin();
         }

@@ -66,4 +66,23 @@ public class VipchatTests
             Assert.Contains("UI Root/VipWindow/Btn_Receive/Lbl_Content: Purchased", got);
         }
     }
+
+    [Fact]
+    public void The_challenge_hub_shows_tower_trials_and_the_world_boss_countdown_and_booking_asks_for_vip_3()
+    {
+        using (HostRun game = HostRun.LoggedIn("vipchat"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            string panel = "UI Root/ChallengeWindow/UISv_Select/Panel/";
+            string hub = game.ShowWhen(panel + "Container_WorldBoss/Btn_PreFight/Lbl_Cost");
+            Assert.Contains(panel + "Container_ClimbTower/Lbl_Level: Best: floor 35", hub);
+            Assert.Contains(panel + "Container_ClimbTower/Lbl_RankValue: 12", hub);
+            Assert.Contains(panel + "Container_Trial/Lbl_TipTimes: 3", hub);
+            Assert.Contains(panel + "Container_WorldBoss/Lbl_RankValue/Lbl_Rank: World boss in 00:", hub);
+            Assert.Contains(panel + "Container_WorldBoss/Btn_PreFight/Lbl_Cost: 10", hub);
+
+            game.Do("click " + panel + "Container_WorldBoss/Btn_PreFight");
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_Content: Needs VIP 3.", game.ShowWhen("Needs VIP"));
+        }
+    }
 }
