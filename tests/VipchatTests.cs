@@ -85,4 +85,18 @@ public class VipchatTests
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_Content: Needs VIP 3.", game.ShowWhen("Needs VIP"));
         }
     }
+
+    [Fact]
+    public void The_chat_lists_the_latest_world_messages_with_sender_and_vip()
+    {
+        using (HostRun game = HostRun.LoggedIn("vipchat"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat");
+            string rows = "UI Root/ChatWindow/Group_0/UISv_Chat/Panel/";
+            string chat = game.ShowWhen(rows + "01700000060/Lbl_Content");
+            Assert.Contains(rows + "01700000000/Lbl_Content: Anyone up for the world boss tonight?", chat);
+            Assert.Contains(rows + "01700000000/Prefab_PlayerGroup/Lbl_Vip: VIP3", chat);
+            Assert.Contains(rows + "01700000060/Lbl_Name: Newcomer", chat);
+        }
+    }
 }
