@@ -95,4 +95,25 @@ public class ArenasTests
             Assert.Contains("ArenaDamageStatisticsWindow/UIGrid/0/Lbl_DefendPower: 5200", screen);
         }
     }
+
+    [Fact]
+    public void The_honor_final_counts_down_on_the_tier_screen_and_scores_wins_and_draws()
+    {
+        string final = "{\"replies\":{\"23/1\":[{\"id\":\"23/1\",\"body\":{\"status\":5,\"arenaType\":0,\"investtime\":0,\"switchtime\":185400}}]}}";
+        using (HostRun game = InArenaHub(final))
+        {
+            game.Do("click " + Hub + "Container_HonorArena");
+            game.Do("click " + Hub + "Container_HonorArena");
+            string tiers = game.ShowWhen("Container_Arena1/Container_Info/Lbl_Time: ");
+            Assert.Contains("Container_Arena1/Container_Info/Lbl_Time: Final ends in 2 d 3 h", tiers);
+
+            game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
+            string screen = game.ShowWhen("UI Root/HonorArenaFinalWindow/Container_PlayerInfo/Lbl_Score");
+
+            Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_Score: Score: 9", screen);
+            Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_WinNum: 3", screen);
+            Assert.Contains("UIGrid/100041/Prefab_PlayerGroup/Lbl_Name: Brenna", screen);
+            Assert.DoesNotContain("UIGrid/100045/", screen);
+        }
+    }
 }
