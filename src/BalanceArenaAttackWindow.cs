@@ -99,9 +99,7 @@ public class BalanceArenaAttackWindow : BaseWindowWrapper<BalanceArenaAttackWind
 			// Team data must be synced from the on-screen picks before the fullness check and card
 			// list are read.
 			this.teamData.OnSetTeamData();
-			// The hint is shown when ISFullTeam returns true, so the fight request is sent only
-			// when it returns false.
-			bool flag = this.teamData.ISFullTeam();
+			bool flag = !this.teamData.ISFullTeam();
 			if (flag)
 			{
 				GameMessage.ShowSystemNotice(GameMessage.GetLang("BalanceArenaTeamNotFull"), MessageWindowType.Text);

@@ -63,7 +63,7 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
     public bool needShowRecordFlag = false;
     public bool needShowRevengeFlag = false;
 
-    //所有平衡卡及已解锁的平衡卡id
+    //所有平衡卡(Heroes())及已解锁的平衡卡id
     private List<CardInfo> heroList = new List<CardInfo>();
     private List<int> unlockIds = new List<int>();
     private List<int> weekFreeIds = new List<int>();
@@ -171,17 +171,7 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
         c2g.S_Balance_HeroInfo.data data = _msg.GetPacketData<c2g.S_Balance_HeroInfo.data>();
         unlockIds = new List<int>(data.unlockIds);
         weekFreeIds = new List<int>(data.weekFreeIds);
-        heroList.Clear();
-        weekFreeCardList.Clear();
-        foreach (RefBalanceCard refCard in RefBalanceCard.GetAll())
-        {
-            CardInfo card = CardInfo.CreateBalanceCard(refCard);
-            heroList.Add(card);
-            if (weekFreeIds.Contains(refCard.ID))
-            {
-                weekFreeCardList.Add(card);
-            }
-        }
+        weekFreeCardList = Heroes().FindAll(c => weekFreeIds.Contains(c.BalanceArenaTeamfreeId));
         // The heroes the player has already seen unlocked are kept on the device.
         newUnLockIdString = LocalSave.GetString("BalanceUnlockId" + PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id);
         NewUnLockCardBalanceIDList.Clear();
@@ -351,7 +341,7 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
     /// </summary>
     public List<CardInfo> AtkViewShowList()
     {
-        return heroList.FindAll(c => isUnlockCard(c.BalanceArenaTeamfreeId));
+        return Heroes().FindAll(c => isUnlockCard(c.BalanceArenaTeamfreeId));
     }
 
     /// <summary>
@@ -360,13 +350,29 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
     public List<CardInfo> DefViewShowList()
     {
         List<CardInfo> list = AtkViewShowList();
-        list.AddRange(heroList.FindAll(c => !isUnlockCard(c.BalanceArenaTeamfreeId)));
+        list.AddRange(Heroes().FindAll(c => !isUnlockCard(c.BalanceArenaTeamfreeId)));
         return list;
     }
 
     private CardInfo GetHero(int _balanceId)
     {
-        return _balanceId == 0 ? null : heroList.Find(c => c.BalanceArenaTeamfreeId == _balanceId);
+        return _balanceId == 0 ? null : Heroes().Find(c => c.BalanceArenaTeamfreeId == _balanceId);
+    }
+
+    /// <summary>
+    /// Every balance hero (RefBalanceCard), made on first use: teams that arrive before the hero
+    /// info (33/2) name them too.
+    /// </summary>
+    private List<CardInfo> Heroes()
+    {
+        if (heroList.Count == 0)
+        {
+            foreach (RefBalanceCard refCard in RefBalanceCard.GetAll())
+            {
+                heroList.Add(CardInfo.CreateBalanceCard(refCard));
+            }
+        }
+        return heroList;
     }
     #endregion
 }

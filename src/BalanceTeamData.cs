@@ -27,16 +27,16 @@ public class BalanceTeamData : CardTeamData
         get { return recordBalanceTeamList[ForbidIndex]; }
     }
 
-    //编辑中的上阵卡牌(不含空位)
+    //编辑中的上阵卡牌(每个位置一项, 空位为null, 如CardTeamData)
     public List<CardInfo> recordBattle
     {
-        get { return Filled(0, BattleCount); }
+        get { return recordBalanceTeamList.GetRange(0, BattleCount); }
     }
 
-    //编辑中的替补卡牌(不含空位)
+    //编辑中的替补卡牌(每个位置一项, 空位为null)
     public List<CardInfo> recordReserve
     {
-        get { return Filled(BattleCount, ReserveCount); }
+        get { return recordBalanceTeamList.GetRange(BattleCount, ReserveCount); }
     }
 
     private Action saveCallback = null;
@@ -44,19 +44,6 @@ public class BalanceTeamData : CardTeamData
     private static List<CardInfo> NewSlots()
     {
         return new List<CardInfo>(new CardInfo[SlotCount]);
-    }
-
-    private List<CardInfo> Filled(int _from, int _count)
-    {
-        List<CardInfo> list = new List<CardInfo>();
-        for (int i = _from; i < _from + _count; ++i)
-        {
-            if (recordBalanceTeamList[i] != null)
-            {
-                list.Add(recordBalanceTeamList[i]);
-            }
-        }
-        return list;
     }
 
     /// <summary>

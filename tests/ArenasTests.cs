@@ -38,6 +38,16 @@ public class ArenasTests
         return game;
     }
 
+    /// <summary>The balance arena's main screen, through the hub's balance card.</summary>
+    static HostRun InBalanceArena(params string[] replies)
+    {
+        HostRun game = InArenaHub(replies);
+        game.Do("click " + Hub + "Container_BalanceArena");
+        game.Do("click " + Hub + "Container_BalanceArena");
+        game.ShowWhen("UI Root/BalanceArenaWindow/Panel/Top3/Lbl_Name");
+        return game;
+    }
+
     [Fact]
     public void The_arena_hub_centres_the_honor_arena_and_shows_its_state_and_time_left()
     {
@@ -114,6 +124,37 @@ public class ArenasTests
             Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_WinNum: 3", screen);
             Assert.Contains("UIGrid/100041/Prefab_PlayerGroup/Lbl_Name: Brenna", screen);
             Assert.DoesNotContain("UIGrid/100045/", screen);
+        }
+    }
+
+    [Fact]
+    public void The_balance_arena_shows_the_players_standing_and_the_offered_opponents_by_score_to_gain()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            string screen = game.Show();
+
+            Assert.Contains("Container_PlayerInfo/Lbl_Rank: Rank: 37", screen);
+            Assert.Contains("Container_PlayerInfo/Lbl_WinPre: Win rate: 70%", screen);
+            Assert.Contains("Container_PlayerInfo/Lbl_Num: 1250", screen);
+            Assert.Contains("Container_Btn/Btn_Buy/Lbl_Remain: Fights left: 5", screen);
+            Assert.Contains("Panel/Top1/Lbl_Name: Edda", screen);
+            Assert.Contains("Panel/Top3/Lbl_Name: Dorian", screen);
+            Assert.DoesNotContain("UI Root/BalanceArenaBanWindow/", screen);
+        }
+    }
+
+    [Fact]
+    public void Attacking_a_balance_opponent_shows_his_defence_team_beside_the_heroes_to_pick()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Panel/Top1/Btn_Go");
+            string screen = game.ShowWhen("UI Root/BalanceArenaAttackWindow/AllEnemy/Prefab_Enemy7/Lbl_Power");
+
+            Assert.Contains("AllEnemy/Prefab_Enemy1/Spt_Crown/Lbl_TeamSkill: Team attack +10%.", screen);
+            Assert.Contains("AllEnemy/Prefab_Enemy7/Lbl_Power", screen);
+            Assert.Contains("BalanceArenaAttackWindow/UISv_HeroList/Panel/Item6/Lbl_Name: Goblin King", screen);
         }
     }
 }
