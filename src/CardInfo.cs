@@ -82,13 +82,15 @@ public class CardInfo
 
     /// <summary>
     /// A card of the balance arena (every player fights with the same cards): the card its row
-    /// stands for at level 1, marked with the row's id.
+    /// stands for at level 1, marked with the row's id, which is also its sId (the balance team
+    /// windows tell the cards in a team apart by sId).
     /// </summary>
     public static CardInfo CreateBalanceCard(RefBalanceCard _ref)
     {
         CardInfo card = new CardInfo();
         card.SetRefData(_ref.CardId, 1);
         card.BalanceArenaTeamfreeId = _ref.ID;
+        card.sId = _ref.ID;
         return card;
     }
 
