@@ -32,6 +32,7 @@ public class ArenaDungeon : BaseArenaDungeon
 
     public override IEnumerator Start()
     {
+        OpenCombatWindow();
         cameraOffsetGo = new GameObject("CameraOffset");
         yield return CoDelegator.Coroutine(base.Start());
         creatComplete = true;
@@ -41,6 +42,15 @@ public class ArenaDungeon : BaseArenaDungeon
     /// A fallen card is replaced by its side's next reserve; a side with no card and no reserve
     /// left loses.
     /// </summary>
+    /// <summary>
+    /// The fight screen: ArenaCombatWindow readies itself for this dungeon (both sides' names and
+    /// power, the time limit) and opens as the loading screen closes.
+    /// </summary>
+    protected virtual void OpenCombatWindow()
+    {
+        BaseWindowWrapper<ArenaCombatWindow>.instance.InitCombatWindow();
+    }
+
     public override void CheckDie(BaseFightObj obj)
     {
         base.CheckDie(obj);

@@ -21,6 +21,14 @@ public class AttackTDDungeon : ArenaDungeon
         dungeonType = DungeonType.ActivityBossDungeon;
     }
 
+    /// <summary>
+    /// A tower-defence attack is fought on CombatWindow.
+    /// </summary>
+    protected override void OpenCombatWindow()
+    {
+        BaseWindowWrapper<CombatWindow>.instance.InitCombatWindow();
+    }
+
     private static List<CardInfo> Join(List<CardInfo> a, List<CardInfo> b)
     {
         List<CardInfo> list = new List<CardInfo>(a);

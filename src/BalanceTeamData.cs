@@ -27,18 +27,6 @@ public class BalanceTeamData : CardTeamData
         get { return recordBalanceTeamList[ForbidIndex]; }
     }
 
-    //编辑中的上阵卡牌(每个位置一项, 空位为null, 如CardTeamData)
-    public List<CardInfo> recordBattle
-    {
-        get { return recordBalanceTeamList.GetRange(0, BattleCount); }
-    }
-
-    //编辑中的替补卡牌(每个位置一项, 空位为null)
-    public List<CardInfo> recordReserve
-    {
-        get { return recordBalanceTeamList.GetRange(BattleCount, ReserveCount); }
-    }
-
     private Action saveCallback = null;
 
     private static List<CardInfo> NewSlots()
@@ -57,6 +45,7 @@ public class BalanceTeamData : CardTeamData
             balanceTeamList[i] = _slots[i];
         }
         recordBalanceTeamList = new List<CardInfo>(balanceTeamList);
+        SyncRecord();
     }
 
     /// <summary>
@@ -76,6 +65,23 @@ public class BalanceTeamData : CardTeamData
             }
         }
         recordBalanceTeamList[_index] = _card;
+        SyncRecord();
+    }
+
+    /// <summary>
+    /// The edit copy's fight and reserve slots are the team's recordBattle and recordReserve
+    /// (empty slots null), which the fight and the team power read.
+    /// </summary>
+    private void SyncRecord()
+    {
+        for (int i = 0; i < BattleCount; ++i)
+        {
+            recordBattle[i] = recordBalanceTeamList[i];
+        }
+        for (int i = 0; i < ReserveCount; ++i)
+        {
+            recordReserve[i] = recordBalanceTeamList[BattleCount + i];
+        }
     }
 
     public void OnSetTeamData()
