@@ -157,4 +157,23 @@ public class ArenasTests
             Assert.Contains("BalanceArenaAttackWindow/UISv_HeroList/Panel/Item6/Lbl_Name: Goblin King", screen);
         }
     }
+
+    [Fact]
+    public void A_begun_balance_fight_shows_both_sides_names_team_power_and_time_limit()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Panel/Top1/Btn_Go");
+            game.ShowWhen("UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/Item6/Lbl_Name");
+            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3", "Item4", "Item5", "Item6" })
+                game.Do("click UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/" + item);
+            game.Do("click UI Root/BalanceArenaAttackWindow/Btn_SaveTeam");
+            string screen = game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_Time");
+
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerName: Newcomer", screen);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Edda", screen);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerPower: 3350", screen);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_Time: 00:01:30", screen);
+        }
+    }
 }
