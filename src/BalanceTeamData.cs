@@ -27,36 +27,11 @@ public class BalanceTeamData : CardTeamData
         get { return recordBalanceTeamList[ForbidIndex]; }
     }
 
-    //编辑中的上阵卡牌(不含空位)
-    public List<CardInfo> recordBattle
-    {
-        get { return Filled(0, BattleCount); }
-    }
-
-    //编辑中的替补卡牌(不含空位)
-    public List<CardInfo> recordReserve
-    {
-        get { return Filled(BattleCount, ReserveCount); }
-    }
-
     private Action saveCallback = null;
 
     private static List<CardInfo> NewSlots()
     {
         return new List<CardInfo>(new CardInfo[SlotCount]);
-    }
-
-    private List<CardInfo> Filled(int _from, int _count)
-    {
-        List<CardInfo> list = new List<CardInfo>();
-        for (int i = _from; i < _from + _count; ++i)
-        {
-            if (recordBalanceTeamList[i] != null)
-            {
-                list.Add(recordBalanceTeamList[i]);
-            }
-        }
-        return list;
     }
 
     /// <summary>
@@ -70,6 +45,7 @@ public class BalanceTeamData : CardTeamData
             balanceTeamList[i] = _slots[i];
         }
         recordBalanceTeamList = new List<CardInfo>(balanceTeamList);
+        SyncRecord();
     }
 
     /// <summary>
@@ -89,6 +65,23 @@ public class BalanceTeamData : CardTeamData
             }
         }
         recordBalanceTeamList[_index] = _card;
+        SyncRecord();
+    }
+
+    /// <summary>
+    /// The edit copy's fight and reserve slots are the team's recordBattle and recordReserve
+    /// (empty slots null), which the fight and the team power read.
+    /// </summary>
+    private void SyncRecord()
+    {
+        for (int i = 0; i < BattleCount; ++i)
+        {
+            recordBattle[i] = recordBalanceTeamList[i];
+        }
+        for (int i = 0; i < ReserveCount; ++i)
+        {
+            recordReserve[i] = recordBalanceTeamList[BattleCount + i];
+        }
     }
 
     public void OnSetTeamData()
