@@ -58,4 +58,33 @@ public class MinesTests
             Assert.DoesNotContain("UI Root/GetRewardWindow/", screen);
         }
     }
+
+    [Fact]
+    public void The_friends_list_shows_the_friends_and_enters_an_open_friend_cave_to_open_a_slot_there()
+    {
+        const string friendOpen = "{\"replies\": {\"32/26\": [{\"id\": \"32/26\", \"body\": {\"result\": 0, \"prizes\": [{\"prizeType\": 1, \"prizeID\": 0, \"amount\": 800}], \"slot\": {\"slotId\": 5, \"isOpen\": true, \"uniformId\": 1, \"count\": 800, \"playerName\": \"Newcomer\"}}}, {\"id\": \"32/28\", \"body\": {\"num\": 2}}]}}";
+        using (HostRun game = MineWindow(friendOpen))
+        {
+            game.Do("click UI Root/MineWindow/Btn_Help");
+            string screen = game.ShowWhen("Prefab_PlayerGroup/Lbl_Name: Bram");
+            Assert.Contains("Group_Player(Clone)/Prefab_PlayerGroup/Lbl_Name: Mira", screen);
+            Assert.Contains("Group_Player(Clone)/Prefab_PlayerGroup/Lbl_Lv: 22", screen);
+            Assert.Contains("Group_Player(Clone)/Lbl_Num: Ironhide Clan", screen);
+            Assert.Contains("MineFriendsWindow/Spt_Bg/Spt_LeftBg/Lbl_NewName: Friends' secret caves you can still explore today: 3", screen);
+            // Only Mira's cave is open (caveState 1); Bram's entry is disabled.
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Btn_Enter \\[button\\]"));
+
+            game.Do("click UI Root/MineFriendsWindow/UISv_RankList/Panel/UIGuildGrid/Group_Player(Clone)/Btn_Enter");
+            screen = game.ShowWhen("MineMysteriousWindow/Grid/4/Lbl_Name");
+            Assert.Contains("MineMysteriousWindow/Spt_Bg/Spt_LeftBg/Lbl_Tip1: Friends' secret caves you can still explore today: 3", screen);
+            Assert.DoesNotContain("UI Root/MineFriendsWindow/", screen);
+            Assert.DoesNotContain("MineMysteriousWindow/Btn_Sure", screen);
+
+            game.Do("click UI Root/MineMysteriousWindow/Grid/6");
+            game.Do("click UI Root/MineMysteriousWindow/Btn_Friend");
+            screen = game.ShowWhen("today: 2");
+            Assert.Contains("MineMysteriousWindow/Grid/6/Lbl_Num: 800", screen);
+            Assert.Contains("MineMysteriousWindow/Spt_Bg/Spt_LeftBg/Lbl_Tip1: Friends' secret caves you can still explore today: 2", screen);
+        }
+    }
 }
