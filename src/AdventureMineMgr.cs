@@ -74,6 +74,7 @@ public class AdventureMineMgr : PluginSingleton<AdventureMineMgr>
     public void C2013_MineCave_ResetCave(int _caveId) { Session.session.Send(make_C2013_MineCave_ResetCave.Make(_caveId)); }
     public void C2017_MineCave_QuerySecretCaveMiniInfo(long _cid) { Session.session.Send(make_C2017_MineCave_QuerySecretCaveMiniInfo.Make(_cid)); }
     public void C2018_MineCave_QuerySecretCaveFullInfo(long _cid) { Session.session.Send(make_C2018_MineCave_QuerySecretCaveFullInfo.Make(_cid)); }
+    public void C2019_MineCave_OpenRewardBox(int _boxId) { Session.session.Send(make_C2019_MineCave_OpenRewardBox.Make(_boxId)); }
     public void C201a_MineCave_OpenRewardSlot(long _cid, int _slotId) { Session.session.Send(make_C201a_MineCave_OpenRewardSlot.Make(_cid, _slotId)); }
     public void C201e_MineCave_FriendList() { Session.session.Send(make_C201e_MineCave_FriendList.Make()); }
     public void C2020_MineCave_BuyDigger(int _num) { Session.session.Send(make_C2020_MineCave_BuyDigger.Make(_num)); }

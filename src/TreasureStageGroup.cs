@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A stage box of the secret cave's progress bar: the digs it needs, lit once reached, marked once
-/// opened.
+/// opened. A click opens the box (32/25 answers with its prizes).
 /// </summary>
 public class TreasureStageGroup : UIGroup
 {
@@ -16,6 +16,7 @@ public class TreasureStageGroup : UIGroup
         need = _parent.GetChildControl<UILabelEx>("Lbl_Num");
         reached = _parent.GetChildControl<Transform>("Spt_Light").gameObject;
         opened = _parent.GetChildControl<Transform>("Spt_Opened").gameObject;
+        SetOnClickCall(OnOpen);
     }
 
     public void SetGroupValue(TreaureBox _box, int _progress)
@@ -24,5 +25,10 @@ public class TreasureStageGroup : UIGroup
         need.text = _box.boxId.ToString();
         reached.SetActive(_box.boxId <= _progress);
         opened.SetActive(_box.isOpened);
+    }
+
+    void OnOpen()
+    {
+        PluginSingleton<AdventureMineMgr>.Instance.C2019_MineCave_OpenRewardBox((int)sid);
     }
 }

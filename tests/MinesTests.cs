@@ -45,6 +45,20 @@ public class MinesTests
     }
 
     [Fact]
+    public void A_reached_stage_box_of_the_secret_cave_opens_with_its_prizes()
+    {
+        using (HostRun game = MineWindow())
+        {
+            game.Do("click UI Root/MineWindow/Mysterious");
+            game.ShowWhen("MineMysteriousWindow/Grid/4/Lbl_Name");
+            game.Do("click UI Root/MineMysteriousWindow/UIPrg_RewardOther/Spt_Point1");
+            string screen = game.ShowWhen("UI Root/GetRewardWindow/");
+            Assert.Contains("GetRewardWindow/UIGrid/0/Lbl_Num: x30", screen);
+            Assert.Contains("GetRewardWindow/UIGrid/1/Lbl_Num: x1", screen);
+        }
+    }
+
+    [Fact]
     public void Opening_an_own_secret_slot_that_costs_more_crystals_than_owned_offers_the_recharge()
     {
         const string dear = "{\"replies\": {\"32/24\": [{\"id\": \"32/24\", \"body\": {\"result\": 0, \"slots\": [{\"slotId\": 0, \"isOpen\": false}], \"boxes\": [], \"price\": 150, \"canExploreTimes\": 3}}, {\"id\": \"32/29\", \"body\": {\"price\": 150}}]}}";
