@@ -160,8 +160,7 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
         otherThreeTeamInfoList.Clear();
         foreach (core.Balance.player item in _list)
         {
-            BalanceArenaInfo info = new BalanceArenaInfo();
-            info.SetData(item);
+            BalanceArenaInfo info = ToInfo(item);
             otherThreeTeamInfoList[info.cid] = info;
         }
     }
@@ -279,8 +278,9 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
     {
         c2g.S_Balance_HotHeroRank.data data = _msg.GetPacketData<c2g.S_Balance_HotHeroRank.data>();
         hotCardList = new List<List<core.Balance.rank>>();
-        hotCardList.Add(new List<core.Balance.rank>(data.attackRank));
-        hotCardList.Add(new List<core.Balance.rank>(data.defendRank));
+        hotCardList.Add(new List<core.Balance.rank>(data.tankRank));
+        hotCardList.Add(new List<core.Balance.rank>(data.dpsRank));
+        hotCardList.Add(new List<core.Balance.rank>(data.aidRank));
         hotCardList.Add(new List<core.Balance.rank>(data.banRank));
     }
 
@@ -312,16 +312,25 @@ public class BalanceArenaMgr : PluginSingleton<BalanceArenaMgr>
         statue.accountSeconds = data.accountSeconds;
     }
 
-    private static List<BalanceArenaInfo> ToInfoList(List<core.Balance.player> _list)
+    private List<BalanceArenaInfo> ToInfoList(List<core.Balance.player> _list)
     {
         List<BalanceArenaInfo> result = new List<BalanceArenaInfo>();
         foreach (core.Balance.player item in _list)
         {
-            BalanceArenaInfo info = new BalanceArenaInfo();
-            info.SetData(item);
-            result.Add(info);
+            result.Add(ToInfo(item));
         }
         return result;
+    }
+
+    /// <summary>
+    /// A player with his defence team as its balance ids name it.
+    /// </summary>
+    private BalanceArenaInfo ToInfo(core.Balance.player _item)
+    {
+        BalanceArenaInfo info = new BalanceArenaInfo();
+        info.SetData(_item);
+        info.defendTeam.SetBalanceTeam(_item.cardIds.ConvertAll(GetHero));
+        return info;
     }
     #endregion
 

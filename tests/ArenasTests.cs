@@ -176,4 +176,35 @@ public class ArenasTests
             Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_Time: 00:01:30", screen);
         }
     }
+
+    [Fact]
+    public void The_balance_hot_hero_ranking_shows_each_roles_pick_rate_and_the_ban_count()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Container_Btn/Btn_Rank");
+            game.ShowWhen("UI Root/BalanceArenaRankWindow/Tge_Group/Tge_3");
+            game.Do("click UI Root/BalanceArenaRankWindow/Tge_Group/Tge_3");
+            string screen = game.ShowWhen("Group_BanHot/Perfab_hero/All_Hero/Hero1/Lbl_Rate");
+
+            Assert.Contains("Group_DPSHot/Perfab_hero/All_Hero/Hero2/Lbl_Rate: Picked 37.50%", screen);
+            Assert.Contains("Group_AidHot/Perfab_hero/All_Hero/Hero1/Lbl_Name: Countess", screen);
+            Assert.Contains("Group_BanHot/Perfab_hero/All_Hero/Hero1/Lbl_Rate: Banned 20 times", screen);
+        }
+    }
+
+    [Fact]
+    public void Revenge_on_a_balance_attacker_opens_the_attack_on_his_team()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Container_Btn/Btn_Revenge");
+            Assert.Contains("Top(Clone)/Lbl_Name: Ivo", game.ShowWhen("UI Root/BalanceArenaRevengeWindow/UISv_List/Panel/Grid/Top(Clone)/Btn_Revenge"));
+            game.Do("click UI Root/BalanceArenaRevengeWindow/UISv_List/Panel/Grid/Top(Clone)/Btn_Revenge");
+            string screen = game.ShowWhen("UI Root/BalanceArenaAttackWindow/AllEnemy/Prefab_Enemy7/Lbl_Power");
+
+            Assert.Contains("AllEnemy/Prefab_Enemy1/Spt_Crown/Lbl_TeamSkill", screen);
+            Assert.Contains("AllEnemy/Prefab_Enemy7/Lbl_Power: 1210", screen);
+        }
+    }
 }
