@@ -53,10 +53,10 @@ public partial class CardTeamWindow :BaseWindowWrapper<CardTeamWindow>
                 needCrystal.text = _cheerCondition.CostCrystal.ToString();
                 SetOnClickCall(() =>
                 {
-                    // Crystal cost is checked against PrizeType.Gold only after the player
-                    // confirms the prompt; the buy request is sent only if that check passes.
+                    // Crystal cost is checked only after the player confirms the prompt; the buy
+                    // request is sent only if that check passes.
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("WaringUnlockCheer", _cheerCondition.CostCrystal),()=> {
-                        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, _cheerCondition.CostCrystal, true))
+                        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, _cheerCondition.CostCrystal, true))
                             PluginSingleton<CardTeamMgr>.Instance.Send_BuyCheerNo(_cheerCondition.CheerNo);
                     }, ()=> { });
                 }, false);

@@ -65,6 +65,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
             cheerPosition[i] = uiPrefab.GetChildControl<Transform>("Container_Cheer/Pos" + i);
             unlockCheer[i] = new UnlockCheerGroup();
             unlockCheer[i].InitGroup(cheerPosition[i].GetChildControl<Transform>("Unlock").gameObject);
+            unlockCheer[i].SetGroupValue(RefCheerCondition.GetCheerCondition(i));
         }
 
         cardListView.Init(uiPrefab.GetChildControl<UIPanel>("UISv_CardList/Panel"));

@@ -7,4 +7,12 @@ public class RefCheerCondition : RefData<RefCheerCondition>
     public int NeedLevel;
     public int NeedVip;
     public int CostCrystal;
+
+    /// <summary>
+    /// The condition of cheer slot _cheerNo (from 0, the slot's index), or null.
+    /// </summary>
+    public static RefCheerCondition GetCheerCondition(int _cheerNo)
+    {
+        return Rows.Find(row => row.CheerNo == _cheerNo);
+    }
 }

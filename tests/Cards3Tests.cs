@@ -29,4 +29,53 @@ public class Cards3Tests
             Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 600", screen);
         }
     }
+
+    static HostRun TeamWindow()
+    {
+        HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
+        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
+        game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+        return game;
+    }
+
+    [Fact]
+    public void At_level_seven_a_cheer_slot_shows_its_conditions_and_buying_it_with_crystal_opens_it()
+    {
+        using (HostRun game = TeamWindow())
+        {
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
+            string screen = game.ShowWhen("Container_Cheer/Pos1/Unlock/Lbl_OpenCrystal");
+            Assert.DoesNotContain("Container_Cheer/Pos0/Unlock", screen);
+            Assert.Contains("Container_Cheer/Pos1/Unlock/Lbl_OpenLevel: Level 7", screen);
+            Assert.Contains("Container_Cheer/Pos1/Unlock/Lbl_OpenCrystal: 50", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Container_Cheer/Pos1/Unlock");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/CardTeamWindow/Btn_Back");
+            game.ShowWhen("Container_Main/Crystal/Lbl_Value: 70");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
+            game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
+            screen = game.ShowWhen("Container_Cheer/Pos2/Unlock/Lbl_OpenCrystal");
+            Assert.DoesNotContain("Container_Cheer/Pos1/Unlock", screen);
+        }
+    }
+
+    [Fact]
+    public void A_cheer_slot_costing_more_crystal_than_the_player_has_is_not_bought_whatever_the_gold()
+    {
+        using (HostRun game = TeamWindow())
+        {
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
+            game.ShowWhen("Container_Cheer/Pos2/Unlock/Lbl_OpenCrystal: 200");
+            game.Do("click UI Root/CardTeamWindow/Container_Cheer/Pos2/Unlock");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            string screen = game.ShowWhen("CenterTipsWindow/Lbl_Content");
+            Assert.Contains("CenterTipsWindow/Lbl_Content: Not enough crystal.", screen);
+            Assert.Contains("Container_Cheer/Pos2/Unlock", screen);
+        }
+    }
 }
