@@ -78,4 +78,31 @@ public class Cards3Tests
             Assert.Contains("Container_Cheer/Pos2/Unlock", screen);
         }
     }
+
+    [Fact]
+    public void A_friends_card_hired_on_a_level_seven_team_takes_a_free_place_and_the_paid_hire_starts_the_fight()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "cards", "cards2", "cards3"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Btn_GuanQia");
+            game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0");
+            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
+            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_FriendLeader");
+            game.ShowWhen("Container_Friend/Friend1/Lbl_Name: Aria");
+            game.Do("click UI Root/CardTeamWindow/Container_CallFriend/Container_Friend/Friend1");
+            string screen = game.ShowWhen("Container_Battle/Pos2/ViewCard(Clone)/Lbl_Lv: 15");
+            Assert.Contains("CardTeamWindow/Lbl_Power: 1959", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
+            screen = game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Hire Aria's Hunter for this fight for 200 gold?", screen);
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            screen = game.ShowWhen("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?", screen);
+        }
+    }
 }
