@@ -360,7 +360,9 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
 
     void RefreshResetItem()
     {
-        
+        var uniformItem = RefUniformItem.GetRef(RefFactor.GetRefFactor("HallowResetUseItem").Value);
+        if (uniformItem != null)
+            resetItem.SetGroupValue(new RewardStruct(uniformItem, (int)ItemMgr.GetItemCount(uniformItem.ItemType, uniformItem.ItemID)));
     }
 
     NodeGroup GetNodeGroup(RefHallowNode refNode)
@@ -810,6 +812,7 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
         var effect = UINormalEffect.BeginEffect(this, "UI_Hallows4", effectPlace2, 0, 1f, true);
         EventDelegate.Add(effect.OnFinished, () => {
             RefreshWindow();
+            RefreshNodeDetail(viewNode);
         }, true);
     }
 

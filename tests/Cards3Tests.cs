@@ -105,4 +105,59 @@ public class Cards3Tests
             Assert.Contains("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?", screen);
         }
     }
+
+    static HostRun HallowNodes()
+    {
+        HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
+        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
+        game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
+        game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
+        game.ShowWhen("UI Root/UpgradeHallowsWindow/UISv_TypeList/Panel/UIGrid/001_Hallow");
+        game.Do("click UI Root/UpgradeHallowsWindow/UISv_TypeList/Panel/UIGrid/001_Hallow");
+        game.ShowWhen("UI Root/UpgradeHallowsNodeWindow/Container_Info");
+        return game;
+    }
+
+    [Fact]
+    public void A_camp_reset_spends_a_stone_and_the_first_node_asks_its_first_level_cost_again()
+    {
+        using (HostRun game = HallowNodes())
+        {
+            string screen = game.ShowWhen("Btn_Resetting/Source/Lbl_Num");
+            Assert.Contains("Container_Node/Btn_Resetting/Source/Lbl_Num: 2", screen);
+            Assert.Contains("Area1/Node1/Lbl_Progress: 2/5", screen);
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/3000", screen);
+
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Node/Btn_Resetting");
+            screen = game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Reset every node of this camp? It spends a hallow stone; you have 2.", screen);
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            screen = game.ShowWhen("Area1/Node1/Lbl_Progress: 0/5");
+            Assert.Contains("Container_Node/Btn_Resetting/Source/Lbl_Num: 1", screen);
+            Assert.Contains("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 1/1", screen);
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/1000", screen);
+        }
+    }
+
+    [Fact]
+    public void A_node_short_of_stones_lists_where_they_drop_and_the_info_button_lists_the_camps_skills()
+    {
+        using (HostRun game = HallowNodes())
+        {
+            game.ShowWhen("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 2/3");
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Normal/Btn_Upgrade");
+            string screen = game.ShowWhen("UI Root/UpgradeHallowsAccessWindow/Btn_Close");
+            Assert.Contains("UpgradeHallowsAccessWindow/Prefab_Item/Lbl_Num: 2", screen);
+            Assert.Contains("Prefab_Way(Clone)/Lbl_Content: Arena", screen);
+            Assert.Contains("Prefab_Way(Clone)/Lbl_Content: Card draw", screen);
+
+            game.Do("click UI Root/UpgradeHallowsAccessWindow/Btn_Close");
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Btn_Infomation");
+            screen = game.ShowWhen("UI Root/UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Level");
+            Assert.DoesNotContain("UI Root/UpgradeHallowsAccessWindow/", screen);
+            Assert.Contains("UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Affixation: Attack +2%", screen);
+            Assert.Contains("UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Level: 2/5", screen);
+        }
+    }
 }
