@@ -160,4 +160,29 @@ public class Cards3Tests
             Assert.Contains("UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Level: 2/5", screen);
         }
     }
+
+    [Fact]
+    public void The_inherit_tab_picks_the_giving_hero_and_the_receiving_list_leaves_that_hero_out()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
+            game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit");
+            game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit");
+            game.ShowWhen("UI Root/UpgradeInheritWindow/Btn_SelectUse");
+            game.Do("click UI Root/UpgradeInheritWindow/Btn_SelectUse");
+            string screen = game.ShowWhen("InheritSelectHeroWindow/UISv_CardList/Panel/Item5/Lbl_Lv");
+            Assert.Contains("InheritSelectHeroWindow/Lbl_Tips: Choose the hero who passes on their growth.", screen);
+            Assert.Contains("InheritSelectHeroWindow/UISv_CardList/Panel/Item2/Lbl_Lv: 30", screen);
+
+            game.Do("click UI Root/InheritSelectHeroWindow/UISv_CardList/Panel/Item2");
+            game.Do("click UI Root/InheritSelectHeroWindow/Btn_Go");
+            game.Do("click UI Root/UpgradeInheritWindow/Btn_SelectReceive");
+            screen = game.ShowWhen("InheritSelectHeroWindow/Lbl_Tips: Choose the hero who receives it.");
+            Assert.Contains("InheritSelectHeroWindow/UISv_CardList/Panel/Item4/Lbl_Lv: 20", screen);
+            Assert.DoesNotContain("InheritSelectHeroWindow/UISv_CardList/Panel/Item5", screen);
+            Assert.DoesNotContain("Lbl_Lv: 30", screen);
+        }
+    }
 }
