@@ -1,0 +1,188 @@
+using Xunit;
+
+/// <summary>
+/// The last parts of the card jobs (8-10): a red step's new values; cheer slots and placing a
+/// hired friend's card on the team; the hallow node reset, skills and item sources, and the
+/// upgrade hub's tabs, followed from the start with the replies of
+/// stubs/GameServer/replies/cards.json, cards2.json and cards3.json.
+/// </summary>
+public class Cards3Tests
+{
+    [Fact]
+    public void A_red_step_raises_the_current_values_to_what_the_step_before_offered()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/UISv_CardList/Panel/Item5");
+            game.ShowWhen("Container_Hero/UpRed/Btn_LevelUp");
+            game.Do("click UI Root/CardDetailWindow/Container_Hero/UpRed/Btn_LevelUp");
+            string screen = game.ShowWhen("UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            Assert.Contains("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 100\n", screen.Replace("\r", ""));
+            Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 150\n", screen.Replace("\r", ""));
+
+            game.Do("click UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            screen = game.ShowWhen("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 150");
+            Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 600", screen);
+        }
+    }
+
+    static HostRun TeamWindow()
+    {
+        HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
+        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
+        game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+        return game;
+    }
+
+    [Fact]
+    public void At_level_seven_a_cheer_slot_shows_its_conditions_and_buying_it_with_crystal_opens_it()
+    {
+        using (HostRun game = TeamWindow())
+        {
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
+            string screen = game.ShowWhen("Container_Cheer/Pos1/Unlock/Lbl_OpenCrystal");
+            Assert.DoesNotContain("Container_Cheer/Pos0/Unlock", screen);
+            Assert.Contains("Container_Cheer/Pos1/Unlock/Lbl_OpenLevel: Level 7", screen);
+            Assert.Contains("Container_Cheer/Pos1/Unlock/Lbl_OpenCrystal: 50", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Container_Cheer/Pos1/Unlock");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/CardTeamWindow/Btn_Back");
+            game.ShowWhen("Container_Main/Crystal/Lbl_Value: 70");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
+            game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
+            screen = game.ShowWhen("Container_Cheer/Pos2/Unlock/Lbl_OpenCrystal");
+            Assert.DoesNotContain("Container_Cheer/Pos1/Unlock", screen);
+        }
+    }
+
+    [Fact]
+    public void A_cheer_slot_costing_more_crystal_than_the_player_has_is_not_bought_whatever_the_gold()
+    {
+        using (HostRun game = TeamWindow())
+        {
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
+            game.ShowWhen("Container_Cheer/Pos2/Unlock/Lbl_OpenCrystal: 200");
+            game.Do("click UI Root/CardTeamWindow/Container_Cheer/Pos2/Unlock");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            string screen = game.ShowWhen("CenterTipsWindow/Lbl_Content");
+            Assert.Contains("CenterTipsWindow/Lbl_Content: Not enough crystal.", screen);
+            Assert.Contains("Container_Cheer/Pos2/Unlock", screen);
+        }
+    }
+
+    [Fact]
+    public void A_friends_card_hired_on_a_level_seven_team_takes_a_free_place_and_the_paid_hire_starts_the_fight()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "cards", "cards2", "cards3"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Btn_GuanQia");
+            game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0");
+            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
+            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_FriendLeader");
+            game.ShowWhen("Container_Friend/Friend1/Lbl_Name: Aria");
+            game.Do("click UI Root/CardTeamWindow/Container_CallFriend/Container_Friend/Friend1");
+            string screen = game.ShowWhen("Container_Battle/Pos2/ViewCard(Clone)/Lbl_Lv: 15");
+            Assert.Contains("CardTeamWindow/Lbl_Power: 1959", screen);
+
+            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
+            screen = game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Hire Aria's Hunter for this fight for 200 gold?", screen);
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            screen = game.ShowWhen("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?", screen);
+        }
+    }
+
+    static HostRun HallowNodes()
+    {
+        HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
+        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
+        game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
+        game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
+        game.ShowWhen("UI Root/UpgradeHallowsWindow/UISv_TypeList/Panel/UIGrid/001_Hallow");
+        game.Do("click UI Root/UpgradeHallowsWindow/UISv_TypeList/Panel/UIGrid/001_Hallow");
+        game.ShowWhen("UI Root/UpgradeHallowsNodeWindow/Container_Info");
+        return game;
+    }
+
+    [Fact]
+    public void A_camp_reset_spends_a_stone_and_the_first_node_asks_its_first_level_cost_again()
+    {
+        using (HostRun game = HallowNodes())
+        {
+            string screen = game.ShowWhen("Btn_Resetting/Source/Lbl_Num");
+            Assert.Contains("Container_Node/Btn_Resetting/Source/Lbl_Num: 2", screen);
+            Assert.Contains("Area1/Node1/Lbl_Progress: 2/5", screen);
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/3000", screen);
+
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Node/Btn_Resetting");
+            screen = game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Reset every node of this camp? It spends a hallow stone; you have 2.", screen);
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            screen = game.ShowWhen("Area1/Node1/Lbl_Progress: 0/5");
+            Assert.Contains("Container_Node/Btn_Resetting/Source/Lbl_Num: 1", screen);
+            Assert.Contains("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 1/1", screen);
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/1000", screen);
+        }
+    }
+
+    [Fact]
+    public void A_node_short_of_stones_lists_where_they_drop_and_the_info_button_lists_the_camps_skills()
+    {
+        using (HostRun game = HallowNodes())
+        {
+            game.ShowWhen("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 2/3");
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Normal/Btn_Upgrade");
+            string screen = game.ShowWhen("UI Root/UpgradeHallowsAccessWindow/Btn_Close");
+            Assert.Contains("UpgradeHallowsAccessWindow/Prefab_Item/Lbl_Num: 2", screen);
+            Assert.Contains("Prefab_Way(Clone)/Lbl_Content: Arena", screen);
+            Assert.Contains("Prefab_Way(Clone)/Lbl_Content: Card draw", screen);
+
+            game.Do("click UI Root/UpgradeHallowsAccessWindow/Btn_Close");
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Btn_Infomation");
+            screen = game.ShowWhen("UI Root/UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Level");
+            Assert.DoesNotContain("UI Root/UpgradeHallowsAccessWindow/", screen);
+            Assert.Contains("UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Affixation: Attack +2%", screen);
+            Assert.Contains("UpgradeHallowsSkillWindow/UISv_Affixation/Panel/Item/Lbl_Level: 2/5", screen);
+        }
+    }
+
+    [Fact]
+    public void The_inherit_tab_picks_the_giving_hero_and_the_receiving_list_leaves_that_hero_out()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
+            game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit");
+            game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit");
+            game.ShowWhen("UI Root/UpgradeInheritWindow/Btn_SelectUse");
+            game.Do("click UI Root/UpgradeInheritWindow/Btn_SelectUse");
+            string screen = game.ShowWhen("InheritSelectHeroWindow/UISv_CardList/Panel/Item5/Lbl_Lv");
+            Assert.Contains("InheritSelectHeroWindow/Lbl_Tips: Choose the hero who passes on their growth.", screen);
+            Assert.Contains("InheritSelectHeroWindow/UISv_CardList/Panel/Item2/Lbl_Lv: 30", screen);
+
+            game.Do("click UI Root/InheritSelectHeroWindow/UISv_CardList/Panel/Item2");
+            game.Do("click UI Root/InheritSelectHeroWindow/Btn_Go");
+            game.Do("click UI Root/UpgradeInheritWindow/Btn_SelectReceive");
+            screen = game.ShowWhen("InheritSelectHeroWindow/Lbl_Tips: Choose the hero who receives it.");
+            Assert.Contains("InheritSelectHeroWindow/UISv_CardList/Panel/Item4/Lbl_Lv: 20", screen);
+            Assert.DoesNotContain("InheritSelectHeroWindow/UISv_CardList/Panel/Item5", screen);
+            Assert.DoesNotContain("Lbl_Lv: 30", screen);
+        }
+    }
+}
