@@ -270,7 +270,7 @@ public partial class CardTeamWindow :BaseWindowWrapper<CardTeamWindow>
                 return false;
             }
 
-            if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, price, true))
+            if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, price, true))
                 return false;
 
             string str = GameMessage.GetLang("BuySweepTimes_CanBuy", price, tmp.resetCount);
