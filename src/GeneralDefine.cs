@@ -98,6 +98,9 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
     public float TrailGoldFactor = 1f;
     public int TrailDropGoldFactor = 1;
     public float TrialScoreDamageFactor = 1f;
+    // The level each trial is fought on (TrialLevelType: exp, gold).
+    public int TrailExpLevelID = 60001;
+    public int TrailGoldLevelID = 60002;
 
     // Auto battle and VIP.
     public int VipOpenAutoBattleLevel = 1;

@@ -65,6 +65,7 @@ public class NormalDungeon : BaseDungeon
         yield return CoDelegator.Coroutine(CreatMob());
         creatComplete = true;
         started = true;
+        startLimitTime = true;
     }
 
     /// <summary>

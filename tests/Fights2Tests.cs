@@ -1,0 +1,41 @@
+using Xunit;
+
+public class Fights2Tests
+{
+    static HostRun Challenge(string container)
+    {
+        HostRun game = HostRun.LoggedIn("fights", "fights2");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+        game.ShowWhen("UI Root/ChallengeWindow/UISv_Select/Panel/" + container);
+        game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/" + container);
+        return game;
+    }
+
+    [Fact]
+    public void The_exp_trial_scores_each_kill_by_the_monster_card_exp_and_is_won_back_to_the_city()
+    {
+        using (HostRun game = Challenge("Container_Trial"))
+        {
+            Assert.Contains("UI Root/TrialSelectWindow/Container_Exp/Lbl_Times: Tries left: 2", game.ShowWhen("Container_Exp/Lbl_Times"));
+            game.Do("click UI Root/TrialSelectWindow/Container_Exp/Btn_Fight");
+
+            Assert.Contains("UI Root/CombatWindow/Lbl_Score: 10", game.ShowWhen("UI Root/CombatWindow/Lbl_Score: 10"));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void The_gold_trial_counts_down_its_time_and_scores_the_damage_to_its_chests()
+    {
+        using (HostRun game = Challenge("Container_Trial"))
+        {
+            game.ShowWhen("Container_Gold/Btn_Fight");
+            game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
+            string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
+
+            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage", screen);
+            Assert.DoesNotContain("UI Root/CombatWindow/Lbl_Score: 0\n", screen.Replace("\r", ""));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+}
