@@ -38,4 +38,21 @@ public class Fights2Tests
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
+
+    [Fact]
+    public void An_element_level_from_the_challenge_hub_is_fought_as_an_element_level_and_won()
+    {
+        using (HostRun game = Challenge("Container_Element"))
+        {
+            game.ShowWhen("UI Root/ElementSelectWindow/UIGrid/0");
+            game.Do("click UI Root/ElementSelectWindow/UIGrid/0");
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Name: Earth Shrine", game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight"));
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
+
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
 }
