@@ -83,6 +83,9 @@ public class DungeonMgr : Singleton<DungeonMgr> {
 		if (type == AdventureType.AT_ACTIVITY) {
 			Send.SendMsg(SendType.CLT_ACTIVITY, _level);
 		}
+		else if (type == AdventureType.Elite) {
+			Send.SendMsg((SendType)10, _level);
+		}
 		else {
 			Send.SendMsg(SendType.CLT_STAGE, _level);
 		}

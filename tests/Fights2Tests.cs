@@ -55,4 +55,25 @@ public class Fights2Tests
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
+
+    [Fact]
+    public void An_elite_level_from_the_chapter_tab_shows_its_stars_and_is_fought_to_a_win()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "fights2"))
+        {
+            game.Do("click UI Root/MainWindow/Btn_GuanQia");
+            game.ShowWhen("UI Root/RiskLevelsWindow/Btn_Elite");
+            game.Do("click UI Root/RiskLevelsWindow/Btn_Elite");
+            string levels = game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0/Lbl_Name: 1-1 Elite");
+            Assert.Contains("UI Root/RiskLevelsWindow/UIGrid/0/Lbl_Star: 1", levels);
+            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
+            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
+
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
 }
