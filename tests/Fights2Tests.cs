@@ -76,4 +76,35 @@ public class Fights2Tests
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
+
+    static string TowerFloor(HostRun game, int row)
+    {
+        game.ShowWhen("UI Root/ClimbTowerInforWindow/UIGrid/" + row);
+        game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/" + row);
+        return game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:0");
+    }
+
+    [Fact]
+    public void The_endless_tower_shows_the_floor_reached_and_a_hunt_floor_is_fought_on_its_clock()
+    {
+        using (HostRun game = Challenge("Container_ClimbTower"))
+        {
+            string tower = game.ShowWhen("UI Root/ClimbTowerInforWindow/Lbl_Level");
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Floor reached: 2", tower);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
+
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 0));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void A_gender_floor_of_the_endless_tower_is_fought_to_its_end()
+    {
+        using (HostRun game = Challenge("Container_ClimbTower"))
+        {
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 2));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
 }
