@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// A boss level: the player's team against one boss that starts at curBossHp (its full HP when
 /// 0). Killing the boss wins; losing every card loses. The fight waits for BossDungeonStart (the
-/// boss intro's end).
+/// boss intro's end: in a boss level, the fight banner's close).
 /// </summary>
 public class BossDungeon : NormalDungeon
 {
@@ -24,6 +24,13 @@ public class BossDungeon : NormalDungeon
     {
         yield return CoDelegator.Coroutine(base.Start());
         started = false;
+        if (dungeonType == DungeonType.Boss)
+        {
+            // The boss is met (its life bar and banner, then the fight banner), and the fight
+            // starts as the fight banner closes.
+            EventDelegate.Add(OpenFightWindow.instance.OnCloseCallBack, BossDungeonStart, true);
+            Send.SendMsg(SendType.Cncounter_BossBattle, bossObj.sid);
+        }
     }
 
     protected override IEnumerator CreatPlayer()
@@ -79,7 +86,7 @@ public class BossDungeon : NormalDungeon
     {
         started = true;
         startLimitTime = true;
-        Send.SendMsg(SendType.OnBossDungeonStart);
+        Send.SendMsg(SendType.OnBossDungeonStart, bossObj.sid);
     }
 
     protected override void CheckDefenderDie(BaseFightObj obj)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CrystalNetClient;
 using c2g;
 
@@ -8,6 +9,8 @@ using c2g;
 public class BossLevelMgr : Singleton<BossLevelMgr>
 {
     public int BossCount;
+    // The bosses there are to fight (RefBossLevel ids).
+    public List<int> bosses = new List<int>();
     public int PrizeCount;
 
     public void Init()
@@ -38,6 +41,7 @@ public class BossLevelMgr : Singleton<BossLevelMgr>
     {
         S_RequireBossLevelList.data data = _msg.GetPacketData<S_RequireBossLevelList.data>();
         BossCount = data.bosses.Count;
+        bosses = data.bosses;
         WinMsg.SendMsg(WinMsgType.BOSS_LEVEL_UPDATE);
     }
 

@@ -107,4 +107,20 @@ public class Fights2Tests
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
+
+    [Fact]
+    public void A_boss_level_from_the_main_window_shows_the_boss_life_bar_and_is_won_when_the_boss_falls()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "fights2"))
+        {
+            game.Do("click UI Root/MainWindow/Btn_Boss");
+            Assert.Contains("UI Root/BossLevelWindow/UIGrid/0/Lbl_Name: Goblin King", game.ShowWhen("UI Root/BossLevelWindow/UIGrid/0"));
+            game.Do("click UI Root/BossLevelWindow/UIGrid/0");
+            string fight = game.ShowWhen("UI Root/CombatWindow/Container_Boss/Lbl_BossName: Goblin King");
+
+            Assert.Contains("UI Root/CombatWindow/Container_Boss/Lbl_LV: Lv.5", fight);
+            Assert.Contains("/5000", fight);
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
 }
