@@ -1,0 +1,126 @@
+using Xunit;
+
+public class Fights2Tests
+{
+    static HostRun Challenge(string container)
+    {
+        HostRun game = HostRun.LoggedIn("fights", "fights2");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+        game.ShowWhen("UI Root/ChallengeWindow/UISv_Select/Panel/" + container);
+        game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/" + container);
+        return game;
+    }
+
+    [Fact]
+    public void The_exp_trial_scores_each_kill_by_the_monster_card_exp_and_is_won_back_to_the_city()
+    {
+        using (HostRun game = Challenge("Container_Trial"))
+        {
+            Assert.Contains("UI Root/TrialSelectWindow/Container_Exp/Lbl_Times: Tries left: 2", game.ShowWhen("Container_Exp/Lbl_Times"));
+            game.Do("click UI Root/TrialSelectWindow/Container_Exp/Btn_Fight");
+
+            Assert.Contains("UI Root/CombatWindow/Lbl_Score: 10", game.ShowWhen("UI Root/CombatWindow/Lbl_Score: 10"));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void The_gold_trial_counts_down_its_time_and_scores_the_damage_to_its_chests()
+    {
+        using (HostRun game = Challenge("Container_Trial"))
+        {
+            game.ShowWhen("Container_Gold/Btn_Fight");
+            game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
+            string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
+
+            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage", screen);
+            Assert.DoesNotContain("UI Root/CombatWindow/Lbl_Score: 0\n", screen.Replace("\r", ""));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void An_element_level_from_the_challenge_hub_is_fought_as_an_element_level_and_won()
+    {
+        using (HostRun game = Challenge("Container_Element"))
+        {
+            game.ShowWhen("UI Root/ElementSelectWindow/UIGrid/0");
+            game.Do("click UI Root/ElementSelectWindow/UIGrid/0");
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Name: Earth Shrine", game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight"));
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
+
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void An_elite_level_from_the_chapter_tab_shows_its_stars_and_is_fought_to_a_win()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "fights2"))
+        {
+            game.Do("click UI Root/MainWindow/Btn_GuanQia");
+            game.ShowWhen("UI Root/RiskLevelsWindow/Btn_Elite");
+            game.Do("click UI Root/RiskLevelsWindow/Btn_Elite");
+            string levels = game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0/Lbl_Name: 1-1 Elite");
+            Assert.Contains("UI Root/RiskLevelsWindow/UIGrid/0/Lbl_Star: 1", levels);
+            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
+            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
+            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
+            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
+
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    static string TowerFloor(HostRun game, int row)
+    {
+        game.ShowWhen("UI Root/ClimbTowerInforWindow/UIGrid/" + row);
+        game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/" + row);
+        return game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:0");
+    }
+
+    [Fact]
+    public void The_endless_tower_shows_the_floor_reached_and_a_hunt_floor_is_fought_on_its_clock()
+    {
+        using (HostRun game = Challenge("Container_ClimbTower"))
+        {
+            string tower = game.ShowWhen("UI Root/ClimbTowerInforWindow/Lbl_Level");
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Floor reached: 2", tower);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
+
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 0));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void A_gender_floor_of_the_endless_tower_is_fought_to_its_end()
+    {
+        using (HostRun game = Challenge("Container_ClimbTower"))
+        {
+            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 2));
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void A_boss_level_from_the_main_window_shows_the_boss_life_bar_and_is_won_when_the_boss_falls()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights", "fights2"))
+        {
+            game.Do("click UI Root/MainWindow/Btn_Boss");
+            Assert.Contains("UI Root/BossLevelWindow/UIGrid/0/Lbl_Name: Goblin King", game.ShowWhen("UI Root/BossLevelWindow/UIGrid/0"));
+            game.Do("click UI Root/BossLevelWindow/UIGrid/0");
+            string fight = game.ShowWhen("UI Root/CombatWindow/Container_Boss/Lbl_BossName: Goblin King");
+
+            Assert.Contains("UI Root/CombatWindow/Container_Boss/Lbl_LV: Lv.5", fight);
+            Assert.Contains("/5000", fight);
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+}
