@@ -125,7 +125,7 @@ public class BalanceArenaOtherTeamWindow : BaseWindowWrapper<BalanceArenaOtherTe
         {
             playerGroup.SetGroupValue(data);
             playerGroup.guildName.text = data.guildName;
-            int grade = ArenaMgr.GetArenaGrade(data.ranking);
+            int grade = ArenaMgr.GetArenaGrade(data.score);
             rankGrade.text = ArenaMgr.ArenaGradeLabel[grade];
             // With no games played, 50 is shown instead of dividing by zero.
             float winPre = (data.winTime + data.loseTime) == 0 ? 50 : data.winTime * 100 / (data.winTime + data.loseTime);

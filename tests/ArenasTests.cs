@@ -207,4 +207,33 @@ public class ArenasTests
             Assert.Contains("AllEnemy/Prefab_Enemy7/Lbl_Power: 1210", screen);
         }
     }
+
+    [Fact]
+    public void Another_balance_players_team_shows_his_grade_by_score_and_his_eight_cards()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Panel/Top2/Btn_Lock");
+            string screen = game.ShowWhen("UI Root/BalanceArenaOtherTeamWindow/Upper_BGone/Lbl_Rank");
+
+            Assert.Contains("Upper_BGone/Prefab_PlayerGroup/Lbl_Name: Cassia", screen);
+            Assert.Contains("Upper_BGone/Lbl_Rank: Silver", screen);
+            Assert.Contains("Team/Spt_TeamMember8/ViewCard(Clone)/Lbl_Lv: 1", screen);
+        }
+    }
+
+    [Fact]
+    public void A_balance_record_plays_back_as_the_fights_statistics()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Container_Btn/Btn_Record");
+            game.ShowWhen("Btn_Playback");
+            game.Do("click UI Root/BalanceArenaRecordWindow/UISv_RecordList/Panel/UIGrid/999998234300000/Btn_Playback");
+            string screen = game.ShowWhen("UI Root/ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName");
+
+            Assert.Contains("UIGrid/999998234300000/Lbl_Grades: -12", screen);
+            Assert.Contains("ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName: Ivo", screen);
+        }
+    }
 }
