@@ -236,4 +236,36 @@ public class ArenasTests
             Assert.Contains("ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName: Ivo", screen);
         }
     }
+
+    [Fact]
+    public void Collecting_the_honor_rank_rewards_takes_what_was_paid_off_the_total()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            Assert.Contains("Container_PlayerInfo/Lbl_RewardNow: 120", game.ShowWhen("Container_PlayerInfo/Btn_Get"));
+            game.Do("click UI Root/HonorArenaWindow/Container_PlayerInfo/Btn_Get");
+            string screen = game.ShowWhen("Container_PlayerInfo/Lbl_RewardNow: 0");
+
+            Assert.Contains("Container_PlayerInfo/Lbl_RewardNow: 0", screen);
+            Assert.DoesNotContain("Container_PlayerInfo/Btn_Get [button]", screen);
+        }
+    }
+
+    [Fact]
+    public void A_honor_vote_offers_gold_and_crystal_at_their_rates_and_is_not_sent_unpaid()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            game.Do("click UI Root/HonorArenaWindow/Btn_Rank");
+            game.ShowWhen("Panel/Item1/Btn_Vote");
+            game.Do("click UI Root/HonorArenaRankWindow/UISv_RankList/Panel/Item1/Btn_Vote");
+            string screen = game.ShowWhen("UI Root/HonorVoteWindow/Crystal/Lbl_Reward");
+
+            Assert.Contains("HonorVoteWindow/Prefab_PlayerGroup/Lbl_Name: Goran", screen);
+            Assert.Contains("HonorVoteWindow/Gold/Lbl_Reward: 66667", screen);
+            Assert.Contains("HonorVoteWindow/Crystal/Lbl_Reward: 500", screen);
+            game.Do("click UI Root/HonorVoteWindow/Crystal/Btn_Vote");
+            Assert.Contains("HonorVoteWindow/Crystal/Btn_Vote", game.Show());
+        }
+    }
 }
