@@ -268,4 +268,24 @@ public class ArenasTests
             Assert.Contains("HonorVoteWindow/Crystal/Btn_Vote", game.Show());
         }
     }
+
+    [Fact]
+    public void An_incomplete_balance_defence_team_is_asked_for_first_and_saving_it_returns_to_the_arena()
+    {
+        string incomplete = "{\"replies\":{\"33/3\":[{\"id\":\"33/3\",\"body\":{\"cid\":10001,\"cardIds\":[1,2,3,4,5,6,0,8]}}]}}";
+        using (HostRun game = InBalanceArena(incomplete))
+        {
+            string screen = game.ShowWhen("UI Root/BalanceArenaBanWindow/Btn_SaveTeam");
+            Assert.Contains("BalanceArenaBanWindow/Prefab_Hero/Lbl_Name: Ares", screen);
+            Assert.DoesNotContain("Prefab_Hero7/Lbl_Name", screen);
+
+            game.Do("click UI Root/BalanceArenaBanWindow/UISv_HeroList/Panel/Item6");
+            Assert.Contains("Lbl_HeroGrid/Prefab_Hero7/Lbl_Name: Goblin King", game.Show());
+            game.Do("click UI Root/BalanceArenaBanWindow/Btn_SaveTeam");
+            game.Do("wait 1");
+
+            Assert.DoesNotContain("UI Root/BalanceArenaBanWindow/", game.Show());
+            Assert.Contains("UI Root/BalanceArenaWindow/Container_PlayerInfo/Lbl_Name: Newcomer", game.Show());
+        }
+    }
 }
