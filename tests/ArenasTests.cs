@@ -207,4 +207,85 @@ public class ArenasTests
             Assert.Contains("AllEnemy/Prefab_Enemy7/Lbl_Power: 1210", screen);
         }
     }
+
+    [Fact]
+    public void Another_balance_players_team_shows_his_grade_by_score_and_his_eight_cards()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Panel/Top2/Btn_Lock");
+            string screen = game.ShowWhen("UI Root/BalanceArenaOtherTeamWindow/Upper_BGone/Lbl_Rank");
+
+            Assert.Contains("Upper_BGone/Prefab_PlayerGroup/Lbl_Name: Cassia", screen);
+            Assert.Contains("Upper_BGone/Lbl_Rank: Silver", screen);
+            Assert.Contains("Team/Spt_TeamMember8/ViewCard(Clone)/Lbl_Lv: 1", screen);
+        }
+    }
+
+    [Fact]
+    public void A_balance_record_plays_back_as_the_fights_statistics()
+    {
+        using (HostRun game = InBalanceArena())
+        {
+            game.Do("click UI Root/BalanceArenaWindow/Container_Btn/Btn_Record");
+            game.ShowWhen("Btn_Playback");
+            game.Do("click UI Root/BalanceArenaRecordWindow/UISv_RecordList/Panel/UIGrid/999998234300000/Btn_Playback");
+            string screen = game.ShowWhen("UI Root/ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName");
+
+            Assert.Contains("UIGrid/999998234300000/Lbl_Grades: -12", screen);
+            Assert.Contains("ArenaDamageStatisticsWindow/UIGrid/0/Lbl_AttackName: Ivo", screen);
+        }
+    }
+
+    [Fact]
+    public void Collecting_the_honor_rank_rewards_takes_what_was_paid_off_the_total()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            Assert.Contains("Container_PlayerInfo/Lbl_RewardNow: 120", game.ShowWhen("Container_PlayerInfo/Btn_Get"));
+            game.Do("click UI Root/HonorArenaWindow/Container_PlayerInfo/Btn_Get");
+            string screen = game.ShowWhen("Container_PlayerInfo/Lbl_RewardNow: 0");
+
+            Assert.Contains("Container_PlayerInfo/Lbl_RewardNow: 0", screen);
+            Assert.DoesNotContain("Container_PlayerInfo/Btn_Get [button]", screen);
+        }
+    }
+
+    [Fact]
+    public void A_honor_vote_offers_gold_and_crystal_at_their_rates_and_is_not_sent_unpaid()
+    {
+        using (HostRun game = InHonorArena("HonorArenaWindow"))
+        {
+            game.Do("click UI Root/HonorArenaWindow/Btn_Rank");
+            game.ShowWhen("Panel/Item1/Btn_Vote");
+            game.Do("click UI Root/HonorArenaRankWindow/UISv_RankList/Panel/Item1/Btn_Vote");
+            string screen = game.ShowWhen("UI Root/HonorVoteWindow/Crystal/Lbl_Reward");
+
+            Assert.Contains("HonorVoteWindow/Prefab_PlayerGroup/Lbl_Name: Goran", screen);
+            Assert.Contains("HonorVoteWindow/Gold/Lbl_Reward: 66667", screen);
+            Assert.Contains("HonorVoteWindow/Crystal/Lbl_Reward: 500", screen);
+            game.Do("click UI Root/HonorVoteWindow/Crystal/Btn_Vote");
+            Assert.Contains("HonorVoteWindow/Crystal/Btn_Vote", game.Show());
+        }
+    }
+
+    [Fact]
+    public void An_incomplete_balance_defence_team_is_asked_for_first_and_saving_it_returns_to_the_arena()
+    {
+        string incomplete = "{\"replies\":{\"33/3\":[{\"id\":\"33/3\",\"body\":{\"cid\":10001,\"cardIds\":[1,2,3,4,5,6,0,8]}}]}}";
+        using (HostRun game = InBalanceArena(incomplete))
+        {
+            string screen = game.ShowWhen("UI Root/BalanceArenaBanWindow/Btn_SaveTeam");
+            Assert.Contains("BalanceArenaBanWindow/Prefab_Hero/Lbl_Name: Ares", screen);
+            Assert.DoesNotContain("Prefab_Hero7/Lbl_Name", screen);
+
+            game.Do("click UI Root/BalanceArenaBanWindow/UISv_HeroList/Panel/Item6");
+            Assert.Contains("Lbl_HeroGrid/Prefab_Hero7/Lbl_Name: Goblin King", game.Show());
+            game.Do("click UI Root/BalanceArenaBanWindow/Btn_SaveTeam");
+            game.Do("wait 1");
+
+            Assert.DoesNotContain("UI Root/BalanceArenaBanWindow/", game.Show());
+            Assert.Contains("UI Root/BalanceArenaWindow/Container_PlayerInfo/Lbl_Name: Newcomer", game.Show());
+        }
+    }
 }
