@@ -35,13 +35,13 @@ public class ArenaDungeon : BaseArenaDungeon
         OpenCombatWindow();
         cameraOffsetGo = new GameObject("CameraOffset");
         yield return CoDelegator.Coroutine(base.Start());
-        OpenCombatWindow();
         creatComplete = true;
     }
 
     /// <summary>
-    /// The fight screen: ArenaCombatWindow readies itself for this fight and opens as the loading
-    /// screen closes; when its intro closes the fight begins (ReqClentFightPlot).
+    /// The fight screen: ArenaCombatWindow readies itself for this dungeon (both sides' names and
+    /// power, the time limit) and opens as the loading screen closes; when its intro closes the
+    /// fight begins (ReqClentFightPlot).
     /// </summary>
     protected virtual void OpenCombatWindow()
     {
@@ -52,15 +52,6 @@ public class ArenaDungeon : BaseArenaDungeon
     /// A fallen card is replaced by its side's next reserve; a side with no card and no reserve
     /// left loses.
     /// </summary>
-    /// <summary>
-    /// The fight screen: ArenaCombatWindow readies itself for this dungeon (both sides' names and
-    /// power, the time limit) and opens as the loading screen closes.
-    /// </summary>
-    protected virtual void OpenCombatWindow()
-    {
-        BaseWindowWrapper<ArenaCombatWindow>.instance.InitCombatWindow();
-    }
-
     public override void CheckDie(BaseFightObj obj)
     {
         base.CheckDie(obj);
