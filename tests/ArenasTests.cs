@@ -120,7 +120,7 @@ public class ArenasTests
             game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
             string screen = game.ShowWhen("UI Root/HonorArenaFinalWindow/Container_PlayerInfo/Lbl_Score");
 
-            Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_Score: Score: 9", screen);
+            Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_Score: My score: 9", screen);
             Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_WinNum: 3", screen);
             Assert.Contains("UIGrid/100041/Prefab_PlayerGroup/Lbl_Name: Brenna", screen);
             Assert.DoesNotContain("UIGrid/100045/", screen);

@@ -90,7 +90,7 @@ public class Fights2Tests
         using (HostRun game = Challenge("Container_ClimbTower"))
         {
             string tower = game.ShowWhen("UI Root/ClimbTowerInforWindow/Lbl_Level");
-            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Floor reached: 2", tower);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Best: floor 2", tower);
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
 
             Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 0));
