@@ -7,6 +7,7 @@ namespace core
     {
         public class data
         {
+            public int refId;
         }
     }
 }

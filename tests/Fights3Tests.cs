@@ -1,0 +1,29 @@
+using Xunit;
+
+/// <summary>
+/// The rest of the PvE fights (job 23): the guild dungeon, from the guild hall, against the replies
+/// in guild.json, fights.json and fights3.json.
+/// </summary>
+public class Fights3Tests
+{
+    [Fact]
+    public void The_guild_dungeon_lists_its_levels_with_the_health_left_and_fights_one()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "fights", "fights3"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_Dungeon");
+            game.Do("click UI Root/GuildStageWindow/Btn_Dungeon");
+            Assert.Contains("UI Root/GuildDungeonWindow/UIGrid/0/Lbl_Name: Wolf Den", game.ShowWhen("GuildDungeonWindow/UIGrid/0/Lbl_Name"));
+
+            game.Do("click UI Root/GuildDungeonWindow/UIGrid/0");
+            string screen = game.ShowWhen("GuildLevelWindow/UIGrid/0/Lbl_Hp");
+            Assert.Contains("UI Root/GuildLevelWindow/UIGrid/0/Lbl_Name: Den Entrance", screen);
+            Assert.Contains("UI Root/GuildLevelWindow/UIGrid/0/Lbl_Hp: 150/400", screen);
+
+            game.Do("click UI Root/GuildLevelWindow/UIGrid/0");
+            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
+            Assert.DoesNotContain("UI Root/LoseWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+}
