@@ -253,7 +253,7 @@ public class ArenaCombatWindow : BaseWindowWrapper<ArenaCombatWindow>
         Send.RegisterMsg(SendType.NtfSetFightHp, OnHPChangeView);
         Send.RegisterMsg(SendType.NtfSetFightEnergy, OnEnergyChangeView);
         Send.RegisterMsg(SendType.NtfKillCard, OnDieRefresh);
-        Send.RegisterMsg(SendType.NtfUpdateDungeonTime, OnChangeArenaTime);
+        Send.RegisterMsg(SendType.OnChangeBattleTime, OnChangeArenaTime);
         Send.RegisterMsg(SendType.NtfShowExtraSkillEffect, OnShowExtraSkillEffect);
         WinMsg.RegisterMsg(WinMsgType.OnUpdateRecordState, OnUpdateRecordState);
 
@@ -326,7 +326,7 @@ public class ArenaCombatWindow : BaseWindowWrapper<ArenaCombatWindow>
         Send.UnregisterMsg(SendType.NtfSetFightHp, OnHPChangeView);
         Send.UnregisterMsg(SendType.NtfSetFightEnergy, OnEnergyChangeView);
         Send.UnregisterMsg(SendType.NtfKillCard, OnDieRefresh);
-        Send.UnregisterMsg(SendType.NtfUpdateDungeonTime, OnChangeArenaTime);
+        Send.UnregisterMsg(SendType.OnChangeBattleTime, OnChangeArenaTime);
         Send.UnregisterMsg(SendType.NtfShowExtraSkillEffect, OnShowExtraSkillEffect);
         WinMsg.UnregisterMsg(WinMsgType.OnUpdateRecordState, OnUpdateRecordState);
         // Every slot is cleared and the sid map is emptied, so the next battle starts with blank

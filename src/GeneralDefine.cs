@@ -153,7 +153,7 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
     public float GuildFinalPveMoreRefreshTime = 3f;
 
     // Chests, crystal wheel, tower defence.
-    public int GuessChestReqScore = 10;
+    public int GuessChestReqScore = 3;
     public int GuessChestWinScore = 2;
     public int GuessChestLoseScore = 1;
     public int TreasyreOnceCost = 10;

@@ -1,0 +1,39 @@
+using Xunit;
+
+public class PvpTests
+{
+    const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
+
+    /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip.</summary>
+    static HostRun InArenaHub()
+    {
+        HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp");
+        game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
+        game.Do("click UI Root/FirstBuyWindow/Btn_Close");
+        game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
+        game.ShowWhen("UI Root/ArenaSelectWindow/");
+        return game;
+    }
+
+    [Fact]
+    public void A_balance_fight_runs_to_the_result_screen_with_both_names()
+    {
+        using (HostRun game = InArenaHub())
+        {
+            game.Do("click " + Hub + "Container_BalanceArena");
+            game.Do("click " + Hub + "Container_BalanceArena");
+            game.ShowWhen("UI Root/BalanceArenaWindow/Panel/Top1/Btn_Go");
+            game.Do("click UI Root/BalanceArenaWindow/Panel/Top1/Btn_Go");
+            game.ShowWhen("UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/Item6/Lbl_Name");
+            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3", "Item4", "Item5", "Item6" })
+                game.Do("click UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/" + item);
+            game.Do("click UI Root/BalanceArenaAttackWindow/Btn_SaveTeam");
+            game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_Time: 00:01:2");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameLeft: Newcomer", screen);
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Edda", screen);
+        }
+    }
+}
