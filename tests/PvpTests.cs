@@ -36,4 +36,25 @@ public class PvpTests
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Edda", screen);
         }
     }
+    [Fact]
+    public void A_honor_challenge_runs_to_the_result_screen_against_the_challenged_player()
+    {
+        using (HostRun game = InArenaHub())
+        {
+            game.Do("click " + Hub + "Container_HonorArena");
+            game.Do("click " + Hub + "Container_HonorArena");
+            game.ShowWhen("UI Root/HonorArenaSelectWindow/Container_Arena1");
+            game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
+            game.ShowWhen("UIGrid/100038/Btn_Challenge");
+            game.Do("click UI Root/HonorArenaWindow/UISv_Player/Panel/UIGrid/100038/Btn_Challenge");
+            game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item3");
+            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3" })
+                game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/" + item);
+            game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Aldric", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName"));
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Aldric", screen);
+        }
+    }
 }
