@@ -12,6 +12,7 @@ using LitJson;
 public sealed class HostRun : IDisposable
 {
     readonly Process host;
+    readonly System.Collections.Concurrent.BlockingCollection<string> output = new System.Collections.Concurrent.BlockingCollection<string>();
 
     /// <summary>The host against the server stand-in; the VersionMgr flags named (e.g. "fastLogin")
     /// are switched on in its settings, as a build with them ships. The daily first-recharge advert
@@ -38,6 +39,8 @@ public sealed class HostRun : IDisposable
         host = Process.Start(start);
         host.ErrorDataReceived += (sender, e) => { };
         host.BeginErrorReadLine();
+        host.OutputDataReceived += (sender, e) => { if (e.Data != null) output.Add(e.Data); };
+        host.BeginOutputReadLine();
     }
 
     /// <summary>Logs the sample user (stubs/GameServer/replies/login.json) in, with the named or given
@@ -68,9 +71,14 @@ public sealed class HostRun : IDisposable
         Do("show");
         StringBuilder screen = new StringBuilder();
         string line;
-        while (!string.IsNullOrEmpty(line = host.StandardOutput.ReadLine()))
+        while (true)
+        {
+            if (!output.TryTake(out line, TimeSpan.FromMinutes(2)))
+                throw new TimeoutException("the host printed no screen");
+            if (line.Length == 0)
+                return screen.ToString();
             screen.AppendLine(line);
-        return screen.ToString();
+        }
     }
 
     /// <summary>The screen once it shows the text, letting game time pass meanwhile; after a generous
@@ -90,7 +98,8 @@ public sealed class HostRun : IDisposable
     public void Dispose()
     {
         Do("quit");
-        host.WaitForExit();
+        if (!host.WaitForExit(30000))
+            host.Kill(true);
         host.Dispose();
     }
 
