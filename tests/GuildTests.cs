@@ -48,6 +48,23 @@ public class GuildTests
         }
     }
 
+    [Fact]
+    public void The_guild_hire_list_shows_the_lent_cards()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild"))
+        {
+            game.Do(GuildButton);
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
+            game.Do(GuildBoard);
+            game.ShowWhen("GuildNotice/Panel/UIGrid/Btn_Friend");
+            game.Do("click UI Root/GuildInfoWindow/GuildNotice/Panel/UIGrid/Btn_Friend");
+            string screen = game.ShowWhen("Lbl_Name: Griffin Knight");
+
+            Assert.Contains("UI Root/GuildMercenaryWindow/UISv_CardList/Panel/Item/Lbl_Name: Hunter", screen);
+            Assert.Contains("UI Root/GuildMercenaryWindow/UISv_CardList/Panel/Item1/Lbl_Lv: 18", screen);
+        }
+    }
+
     static string OpenCave(HostRun game)
     {
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");

@@ -160,6 +160,24 @@ public class Login1Tests
     }
 
     [Fact]
+    public void A_new_name_sent_from_the_profile_shows_on_it()
+    {
+        using (HostRun game = HostRun.LoggedIn("login1"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            game.ShowWhen("UI Root/PlayerDetialWindow/Btn_ChangeName");
+            game.Do("click UI Root/PlayerDetialWindow/Btn_ChangeName");
+            game.ShowWhen("UI Root/PlayerChangeNameWindow/Ipt_Name");
+            game.Do("type UI Root/PlayerChangeNameWindow/Ipt_Name Stormcaller");
+            game.Do("click UI Root/PlayerChangeNameWindow/Btn_Sure");
+            string screen = game.ShowWhen("Lbl_Name: Stormcaller");
+
+            Assert.Contains("UI Root/PlayerDetialWindow/Prefab_PlayerGroup/Lbl_Name: Stormcaller", screen);
+            Assert.DoesNotContain("UI Root/PlayerChangeNameWindow/", screen);
+        }
+    }
+
+    [Fact]
     public void The_help_lists_the_topics_and_opens_one()
     {
         using (HostRun game = LoggedInWith("jpHelpSys"))
