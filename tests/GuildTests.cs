@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -62,6 +63,25 @@ public class GuildTests
 
             Assert.Contains("UI Root/GuildMercenaryWindow/UISv_CardList/Panel/Item/Lbl_Name: Hunter", screen);
             Assert.Contains("UI Root/GuildMercenaryWindow/UISv_CardList/Panel/Item1/Lbl_Lv: 18", screen);
+        }
+    }
+
+    [Fact]
+    public void A_guild_member_clicked_shows_his_head()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild"))
+        {
+            game.Do(GuildButton);
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
+            game.Do(GuildBoard);
+            string members = game.ShowWhen("Lbl_Name: Greywolf");
+            string name = members.Split('\n').First(line => line.EndsWith("/Prefab_PlayerGroup/Lbl_Name: Greywolf"));
+            game.Do("click " + name.Substring(0, name.IndexOf("/Prefab_PlayerGroup/")));
+            string screen = game.ShowWhen("UI Root/ChatInfoWindow/");
+
+            Assert.Contains("UI Root/ChatInfoWindow/Prefab_PlayerGroup/Lbl_Name: Greywolf", screen);
+            Assert.Contains("UI Root/ChatInfoWindow/Prefab_PlayerGroup/Lbl_Lv: 32", screen);
+            Assert.Contains("UI Root/ChatInfoWindow/Prefab_PlayerGroup/Lbl_Guild: Iron Wolves", screen);
         }
     }
 
