@@ -17,6 +17,14 @@ public class Login1Tests
     /// <summary>The sample user logged in to the main window of a build with the version flag on.</summary>
     static HostRun LoggedInWith(string versionFlag, params string[] replies)
     {
+        HostRun game = EnteringWith(versionFlag, replies);
+        game.ShowWhen("UI Root/MainWindow/");
+        return game;
+    }
+
+    /// <summary>The sample user's login on a build with the version flag on, up to entering the server.</summary>
+    static HostRun EnteringWith(string versionFlag, params string[] replies)
+    {
         HostRun game = new HostRun(new ServerStandIn(new[] { "login", "login1" }.Concat(replies).ToArray()), versionFlag);
         game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
         game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
@@ -24,7 +32,6 @@ public class Login1Tests
         game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
         game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
         game.Do("click UI Root/GameLoginWindow/Btn_Login");
-        game.ShowWhen("UI Root/MainWindow/");
         return game;
     }
 
@@ -83,6 +90,21 @@ public class Login1Tests
             Assert.Contains("UI Root/MJLoginWindow/Ipt_Account", screen);
             Assert.DoesNotContain("UI Root/MainWindow/", screen);
             Assert.DoesNotContain("UI Root/PlayerDetialWindow/", screen);
+        }
+    }
+
+    [Fact]
+    public void A_KaKao_build_asks_to_use_the_closed_account_again_and_enters_the_city()
+    {
+        using (HostRun game = EnteringWith("krKaKao"))
+        {
+            string prompt = game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content");
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: This account was closed. Do you want to use it again?", prompt);
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            game.ShowWhen("UI Root/MainWindow/");
+
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            Assert.Contains("UI Root/PlayerDetialWindow/Spt_Kakao/Lbl_PlayerIDValue: 10001", game.ShowWhen("Spt_Kakao/Lbl_PlayerIDValue"));
         }
     }
 
