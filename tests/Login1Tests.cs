@@ -136,6 +136,13 @@ public class Login1Tests
             Assert.Contains("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now: Account status: safe", bond);
             Assert.Contains("Btn_Temp(Clone)/Lbl_Content: Unbind", bond);
             Assert.Contains("Btn_Temp(Clone)/Lbl_Content: Bind", bond);
+
+            game.Do("click UI Root/RuUserBondWindow/Container_Before/Grid/Btn_Temp(Clone)");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            string unbound = game.ShowWhen("Account status: at risk");
+            Assert.Contains("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now: Account status: at risk", unbound);
+            Assert.DoesNotContain("Lbl_Content: Unbind", unbound);
         }
     }
 
