@@ -205,17 +205,26 @@ public class Login1Tests
     }
 
     [Fact]
-    public void A_new_players_guide_points_at_the_hero_button_until_it_is_clicked()
+    public void A_new_players_guide_leads_to_the_hero_and_ends_when_the_hero_window_closes()
     {
         using (HostRun game = HostRun.LoggedIn("login1"))
         {
             string screen = game.ShowWhen("UI Root/DialogueGuideWindow/");
             Assert.Contains("UI Root/NpcGuideWindow/Lbl_Content: Welcome, commander! Tap a hero to see what they can do.", screen);
-            Assert.Contains("UI Root/DialogueGuideWindow/", screen);
 
             game.Do("click UI Root/NpcGuideWindow/Btn_Close");
             game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            string hero = game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+            Assert.Contains("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName: Ares", hero);
+            Assert.Contains("UI Root/NpcGuideWindow/Lbl_Content: This is your hero. Raise their level and skills here.", hero);
+            Assert.Contains("UI Root/DialogueGuideWindow/", hero);
+
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/Btn_Close");
             Assert.DoesNotContain("UI Root/DialogueGuideWindow/", game.Show());
+            // The guide group is over: Escape is no longer ignored and asks to quit.
+            game.Do("key escape");
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Quit the game?", game.ShowWhen("Quit the game?"));
         }
     }
 
