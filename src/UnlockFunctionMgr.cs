@@ -70,7 +70,7 @@ public class UnlockFunctionMgr : PluginSingleton<UnlockFunctionMgr>
         }
         if (_showTip)
         {
-            GameMessage.ShowMessage("UnlockLevelTip", RefUnlockFunction.GetUnlockData(_type).UnlockLevel);
+            GameMessage.ShowMessage("$WillOpenTip", RefUnlockFunction.GetUnlockData(_type).UnlockLevel);
         }
         return false;
     }

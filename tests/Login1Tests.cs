@@ -229,6 +229,17 @@ public class Login1Tests
     }
 
     [Fact]
+    public void A_locked_feature_says_at_which_level_it_opens()
+    {
+        using (HostRun game = HostRun.LoggedIn())
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Friend");
+
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_Content: Opens at level 2", game.ShowWhen("UI Root/CenterTipsWindow/Lbl_Content"));
+        }
+    }
+
+    [Fact]
     public void An_account_without_a_role_plays_the_tutorial_fight_step_by_step()
     {
         string noRole = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[]}}]}}";
