@@ -240,10 +240,9 @@ public class Login1Tests
     }
 
     [Fact]
-    public void An_account_without_a_role_plays_the_tutorial_fight_step_by_step()
+    public void An_account_without_a_role_plays_the_tutorial_fight_and_enters_the_city_with_its_new_role()
     {
-        string noRole = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[]}}]}}";
-        using (HostRun game = AtLogin("login", "login1", noRole))
+        using (HostRun game = AtLogin("login", "login1", "tutorial"))
         {
             game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
             game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
@@ -257,7 +256,11 @@ public class Login1Tests
             game.Do("click UI Root/TeachWindow/Btn_Click");
             game.Do("wait 1");
             game.Do("click UI Root/TeachWindow/Btn_Click");
-            Assert.Contains("UI Root/TeachWindow/Lbl_Content: Tap a skill to cast it.", game.ShowWhen("Tap a skill"));
+            // The first enemy down, the script asks for the role list again and the new role enters the city.
+            string city = game.ShowWhen("UI Root/MainWindow/");
+            Assert.Contains("PlayerGroup/Lbl_Name: Newcomer", city);
+            Assert.DoesNotContain("UI Root/CombatWindow/", city);
+            Assert.DoesNotContain("UI Root/TeachWindow/", city);
         }
     }
 

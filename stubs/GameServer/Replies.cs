@@ -13,12 +13,17 @@ namespace GameServer
     /// "MAJOR/MINOR" is answered with its list, in order; "push" lists what a session gets as soon
     /// as it connects to that side. Both parts are optional. Several files add up, a later file's
     /// entry for an id replacing an earlier one; "GAME_PORT" (with its quotes) stands for the game
-    /// port, so a server-list entry can point at this stand-in.
+    /// port, so a server-list entry can point at this stand-in. A request's entry may instead list
+    /// answers in order, [[MESSAGE…], [MESSAGE…], …]: the request's first asking gets the first
+    /// answer, the next the next, and the last answer repeats.
     /// </summary>
     public class Replies
     {
         public readonly Dictionary<string, List<Message>> answers = new Dictionary<string, List<Message>>();
         public readonly Dictionary<string, List<Message>> pushes = new Dictionary<string, List<Message>>();
+        // The answers listed in order for a request, and how often each request was asked.
+        private readonly Dictionary<string, List<List<Message>>> inOrder = new Dictionary<string, List<List<Message>>>();
+        private readonly Dictionary<string, int> asked = new Dictionary<string, int>();
 
         public void Load(string _path, int _gamePort)
         {
@@ -29,6 +34,17 @@ namespace GameServer
 
         public List<Message> Answer(string _request)
         {
+            List<List<Message>> listed;
+            if (inOrder.TryGetValue(_request, out listed))
+            {
+                lock (asked)
+                {
+                    int count;
+                    asked.TryGetValue(_request, out count);
+                    asked[_request] = count + 1;
+                    return listed[System.Math.Min(count, listed.Count - 1)];
+                }
+            }
             List<Message> list;
             return answers.TryGetValue(_request, out list) ? list : null;
         }
@@ -39,7 +55,7 @@ namespace GameServer
             return pushes.TryGetValue(_side, out list) ? list : new List<Message>();
         }
 
-        private static void Read(JsonData _file, string _part, Dictionary<string, List<Message>> _into)
+        private void Read(JsonData _file, string _part, Dictionary<string, List<Message>> _into)
         {
             if (!_file.ContainsKey(_part))
             {
@@ -47,13 +63,31 @@ namespace GameServer
             }
             foreach (string key in _file[_part].Keys)
             {
-                List<Message> list = new List<Message>();
-                foreach (JsonData message in _file[_part][key])
+                JsonData entry = _file[_part][key];
+                if (_into == answers && entry.Count > 0 && entry[0].IsArray)
                 {
-                    list.Add(Message.Read(message));
+                    List<List<Message>> listed = new List<List<Message>>();
+                    foreach (JsonData answer in entry)
+                    {
+                        listed.Add(Messages(answer));
+                    }
+                    inOrder[key] = listed;
+                    _into.Remove(key);
+                    continue;
                 }
-                _into[key] = list;
+                inOrder.Remove(key);
+                _into[key] = Messages(entry);
             }
+        }
+
+        private static List<Message> Messages(JsonData _list)
+        {
+            List<Message> list = new List<Message>();
+            foreach (JsonData message in _list)
+            {
+                list.Add(Message.Read(message));
+            }
+            return list;
         }
     }
 }
