@@ -17,6 +17,14 @@ public class Login1Tests
     /// <summary>The sample user logged in to the main window of a build with the version flag on.</summary>
     static HostRun LoggedInWith(string versionFlag, params string[] replies)
     {
+        HostRun game = EnteringWith(versionFlag, replies);
+        game.ShowWhen("UI Root/MainWindow/");
+        return game;
+    }
+
+    /// <summary>The sample user's login on a build with the version flag on, up to entering the server.</summary>
+    static HostRun EnteringWith(string versionFlag, params string[] replies)
+    {
         HostRun game = new HostRun(new ServerStandIn(new[] { "login", "login1" }.Concat(replies).ToArray()), versionFlag);
         game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
         game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
@@ -24,7 +32,6 @@ public class Login1Tests
         game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
         game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
         game.Do("click UI Root/GameLoginWindow/Btn_Login");
-        game.ShowWhen("UI Root/MainWindow/");
         return game;
     }
 
@@ -87,6 +94,21 @@ public class Login1Tests
     }
 
     [Fact]
+    public void A_KaKao_build_asks_to_use_the_closed_account_again_and_enters_the_city()
+    {
+        using (HostRun game = EnteringWith("krKaKao"))
+        {
+            string prompt = game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content");
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: This account was closed. Do you want to use it again?", prompt);
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            game.ShowWhen("UI Root/MainWindow/");
+
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            Assert.Contains("UI Root/PlayerDetialWindow/Spt_Kakao/Lbl_PlayerIDValue: 10001", game.ShowWhen("Spt_Kakao/Lbl_PlayerIDValue"));
+        }
+    }
+
+    [Fact]
     public void A_kick_out_from_the_game_server_shows_its_reason()
     {
         string kick = "{\"replies\":{\"1/204\":[{\"id\":\"1/204\",\"body\":{}},{\"id\":\"1/81\",\"body\":{\"ko\":3}}]}}";
@@ -114,6 +136,13 @@ public class Login1Tests
             Assert.Contains("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now: Account status: safe", bond);
             Assert.Contains("Btn_Temp(Clone)/Lbl_Content: Unbind", bond);
             Assert.Contains("Btn_Temp(Clone)/Lbl_Content: Bind", bond);
+
+            game.Do("click UI Root/RuUserBondWindow/Container_Before/Grid/Btn_Temp(Clone)");
+            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            string unbound = game.ShowWhen("Account status: at risk");
+            Assert.Contains("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now: Account status: at risk", unbound);
+            Assert.DoesNotContain("Lbl_Content: Unbind", unbound);
         }
     }
 
@@ -194,25 +223,44 @@ public class Login1Tests
     }
 
     [Fact]
-    public void A_new_players_guide_points_at_the_hero_button_until_it_is_clicked()
+    public void A_new_players_guide_leads_to_the_hero_and_ends_when_the_hero_window_closes()
     {
         using (HostRun game = HostRun.LoggedIn("login1"))
         {
             string screen = game.ShowWhen("UI Root/DialogueGuideWindow/");
             Assert.Contains("UI Root/NpcGuideWindow/Lbl_Content: Welcome, commander! Tap a hero to see what they can do.", screen);
-            Assert.Contains("UI Root/DialogueGuideWindow/", screen);
 
             game.Do("click UI Root/NpcGuideWindow/Btn_Close");
             game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            string hero = game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+            Assert.Contains("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName: Ares", hero);
+            Assert.Contains("UI Root/NpcGuideWindow/Lbl_Content: This is your hero. Raise their level and skills here.", hero);
+            Assert.Contains("UI Root/DialogueGuideWindow/", hero);
+
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/Btn_Close");
             Assert.DoesNotContain("UI Root/DialogueGuideWindow/", game.Show());
+            // The guide group is over: Escape is no longer ignored and asks to quit.
+            game.Do("key escape");
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Quit the game?", game.ShowWhen("Quit the game?"));
         }
     }
 
     [Fact]
-    public void An_account_without_a_role_plays_the_tutorial_fight_step_by_step()
+    public void A_locked_feature_says_at_which_level_it_opens()
     {
-        string noRole = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[]}}]}}";
-        using (HostRun game = AtLogin("login", "login1", noRole))
+        using (HostRun game = HostRun.LoggedIn())
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Friend");
+
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_Content: Opens at level 2", game.ShowWhen("UI Root/CenterTipsWindow/Lbl_Content"));
+        }
+    }
+
+    [Fact]
+    public void An_account_without_a_role_plays_the_tutorial_fight_and_enters_the_city_with_its_new_role()
+    {
+        using (HostRun game = AtLogin("login", "login1", "tutorial"))
         {
             game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
             game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
@@ -226,7 +274,11 @@ public class Login1Tests
             game.Do("click UI Root/TeachWindow/Btn_Click");
             game.Do("wait 1");
             game.Do("click UI Root/TeachWindow/Btn_Click");
-            Assert.Contains("UI Root/TeachWindow/Lbl_Content: Tap a skill to cast it.", game.ShowWhen("Tap a skill"));
+            // The first enemy down, the script asks for the role list again and the new role enters the city.
+            string city = game.ShowWhen("UI Root/MainWindow/");
+            Assert.Contains("PlayerGroup/Lbl_Name: Newcomer", city);
+            Assert.DoesNotContain("UI Root/CombatWindow/", city);
+            Assert.DoesNotContain("UI Root/TeachWindow/", city);
         }
     }
 
