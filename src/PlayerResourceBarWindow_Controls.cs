@@ -12,7 +12,7 @@ public partial class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceB
         base.OnInitUIControlLogic();
         containerMain = uiPrefab.GetChildControl<Transform>("Container_Main").gameObject;
         mainStrength = BindResource("Container_Main/Strength", OnAddStrengthEvent);
-        mainGold = BindResource("Container_Main/Gold", OpenGoldTreeWindow);
+        mainGold = BindResource("Container_Main/Gold", OnAddGoldEvent);
         mainCystal = BindResource("Container_Main/Crystal", OnAddCystalEvent);
         EventDelegate.Add(mainStrength.groupButton.onPress, OpenStrengthTips);
         EventDelegate.Add(mainStrength.groupButton.onRelease, CloseStrengthTips);
@@ -32,11 +32,17 @@ public partial class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceB
 
         containerBack = uiPrefab.GetChildControl<Transform>("Container_Back").gameObject;
         otherStrength = BindResource("Container_Back/Strength", OnAddStrengthEvent);
-        otherGold = BindResource("Container_Back/Gold", OpenGoldTreeWindow);
+        otherGold = BindResource("Container_Back/Gold", OnAddGoldEvent);
         otherCystal = BindResource("Container_Back/Crystal", OnAddCystalEvent);
         levelBack = uiPrefab.GetChildControl<UIButtonEx>("Container_Back/Btn_Back");
         scenTitle = uiPrefab.GetChildControl<UILabelEx>("Container_Back/Lbl_Title");
         scenTitle.SetActive(false);
+    }
+
+    /// <summary>Gold + asks to buy gold with crystal (the gold-launch prompt).</summary>
+    void OnAddGoldEvent()
+    {
+        ProcessAddEvent(DailyRefresh_ValueType.RT_GoldLaunch);
     }
 
     ResourceUIButton BindResource(string _path, EventDelegate.Callback _onAdd)

@@ -12,25 +12,25 @@ namespace config
         public int Gain;
 
         /// <summary>
-        /// What count buys cost after bought buys today.
+        /// What count buys cost from today's buy number first (1 for the first buy).
         /// </summary>
-        public static int GetSacrificeTotalCost(int bought, int count)
+        public static int GetSacrificeTotalCost(int first, int count)
         {
-            return Sum(bought, count, buy => buy.Cost);
+            return Sum(first, count, buy => buy.Cost);
         }
 
         /// <summary>
-        /// The gold count buys give after bought buys today.
+        /// The gold count buys give from today's buy number first.
         /// </summary>
-        public static int GetGetSacrificeTotalGain(int bought, int count)
+        public static int GetGetSacrificeTotalGain(int first, int count)
         {
-            return Sum(bought, count, buy => buy.Gain);
+            return Sum(first, count, buy => buy.Gain);
         }
 
-        private static int Sum(int bought, int count, Func<RefSacrificeInfo, int> value)
+        private static int Sum(int first, int count, Func<RefSacrificeInfo, int> value)
         {
             int total = 0;
-            for (int n = bought + 1; n <= bought + count; n++)
+            for (int n = first; n < first + count; n++)
             {
                 RefSacrificeInfo buy = Find(n) ?? (Rows.Count > 0 ? Rows[Rows.Count - 1] : null);
                 total += buy != null ? value(buy) : 0;
