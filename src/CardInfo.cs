@@ -736,7 +736,7 @@ public class CardInfo
             {
                 return false;
             }
-            if (!equipRuneId.Contains(runeId) && PluginSingleton<ItemMgr>.Instance.GetRuneCount(runeId) > 0)
+            if ((i >= equipRuneId.Count || equipRuneId[i] == 0) && PluginSingleton<ItemMgr>.Instance.GetRuneCount(runeId) > 0)
             {
                 return true;
             }

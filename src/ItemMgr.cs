@@ -96,6 +96,11 @@ public class ItemMgr : PluginSingleton<ItemMgr>
         Session.session.Send(make_C0864_CardQualityUpWithRune.Make(_cardSid));
     }
 
+    public void Send_PutonRune(long _cardSid, int _slot)
+    {
+        Session.session.Send(make_C0863_PutonRune.Make(_cardSid, _slot));
+    }
+
     public void Send_C1601_GetSignetInfo()
     {
         Session.session.Send(make_C1601_GetSignetInfo.Make());

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A rune slot of a card (slot 1 to 5): the rune put on it, or, greyed, the rune the card's
-/// quality needs there with the count owned; its ball lights when one is owned to put on.
+/// quality needs there with the count owned; its ball lights when one is owned to put on, and a
+/// click puts it on.
 /// </summary>
 public class RuneEquipGroup : ItemGroup
 {
@@ -14,6 +15,16 @@ public class RuneEquipGroup : ItemGroup
     {
         base.InitGroup(_parent);
         tgeBall = _parent.GetChildControl<UIToggle>("Tge_Ball");
+        SetOnClickCall(OnClickSlot);
+    }
+
+    /// <summary>An empty slot whose rune is owned puts it on.</summary>
+    void OnClickSlot()
+    {
+        if (card != null && card.equipRuneId[slot - 1] == 0 && PluginSingleton<ItemMgr>.Instance.GetRuneCount(itemData.ItemID) > 0)
+        {
+            PluginSingleton<ItemMgr>.Instance.Send_PutonRune(card.sId, slot);
+        }
     }
 
     /// <summary>An empty slot: the needed rune and how many are owned.</summary>

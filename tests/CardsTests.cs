@@ -49,6 +49,24 @@ public class CardsTests
     }
 
     [Fact]
+    public void A_click_on_an_empty_rune_slot_puts_the_owned_rune_on_and_the_next_slot_counts_one_left()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            string screen = game.ShowWhen("Container_Rune/Rune2/Lbl_Num");
+            Assert.Contains("Container_Rune/Rune1/Lbl_Num: 2", screen);
+
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune1");
+            screen = game.ShowWhen("Container_Rune/Rune2/Lbl_Num: 1");
+            Assert.Contains("Container_Rune/Rune2/Lbl_Num: 1", screen);
+            Assert.DoesNotContain("Container_Rune/Rune1/Lbl_Num", screen);
+        }
+    }
+
+    [Fact]
     public void The_team_button_shows_the_saved_team_and_a_card_swapped_in_changes_the_power_and_saves()
     {
         using (HostRun game = HostRun.LoggedIn("cards"))
