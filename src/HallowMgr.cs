@@ -89,7 +89,7 @@ public class HallowMgr : PluginSingleton<HallowMgr>
             if (level >= node.LevelMax)
                 continue;
             RefHallowNodeUp nodeUp = RefHallowNodeUp.GetRef(node.CostID, level + 1);
-            if (nodeUp != null && nodeUp.GetItemList().TrueForAll(item => ItemMgr.CheckItemCount(item.ItemType, item.count, item.ItemID)))
+            if (nodeUp != null && nodeUp.GetItemList().TrueForAll(item => ItemMgr.CheckItemCount(item.ItemType, item.count, item.ItemID, false)))
                 return true;
         }
         return false;
