@@ -712,12 +712,20 @@ public class CardInfo
     {
         if (quality >= PluginSingleton<GeneralDefine>.Instance.MaxQuality || cardData.GetNeedRuneId(quality, 0) == 0)
         {
+            if (_showTip)
+            {
+                GameMessage.ShowMessage("QualityUpMax");
+            }
             return false;
         }
         for (int i = 0; cardData.GetNeedRuneId(quality, i) != 0; i++)
         {
             if (i >= equipRuneId.Count || equipRuneId[i] != cardData.GetNeedRuneId(quality, i))
             {
+                if (_showTip)
+                {
+                    GameMessage.ShowMessage("QualityUpNeedRunes");
+                }
                 return false;
             }
         }
@@ -759,14 +767,24 @@ public class CardInfo
         }
         for (int i = 0; i < info.UseItemList.Count && i < info.ItemCountList.Count; i++)
         {
-            if (PluginSingleton<ItemMgr>.Instance.GetItemCount(info.UseItemList[i]) < info.ItemCountList[i])
+            if (!ItemMgr.CheckItemCount(PrizeType.Item, info.ItemCountList[i], info.UseItemList[i], _showTip))
             {
                 return false;
             }
         }
+        // Copies short are made up with the universal cards of the card's first star (the star-up
+        // asks before spending them).
         List<CardInfo> copies = PluginSingleton<CardListMgr>.Instance.GetRefIDList(cardData.ID);
         copies.RemoveAll(card => card.sId == sId || PredicateCard(card));
-        return copies.Count >= info.CardExpense;
+        if (copies.Count + PluginSingleton<ItemMgr>.Instance.GetUniversalCount(cardData.StarLevel[0]) >= info.CardExpense)
+        {
+            return true;
+        }
+        if (_showTip)
+        {
+            GameMessage.ShowMessage("CardNotEnough");
+        }
+        return false;
     }
 
     /// <summary>
