@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// An effect shown on a window's object (a glow, a burst): its object placed under that object, named
-/// after the effect. Nothing is drawn; the effect holds its place, scale and life.
+/// An effect shown on a window's object (a glow, a burst): a copy of its asset ("Effect/" and its
+/// name) placed under that object, named after the effect. Nothing is drawn; the effect holds its
+/// place, scale and life.
 /// </summary>
 public abstract class UIEffect : MonoBehaviour
 {
@@ -15,8 +16,8 @@ public abstract class UIEffect : MonoBehaviour
     {
         if (unique)
             Stop<T>(parent);
-        GameObject go = new GameObject(effectName);
-        go.transform.SetParent(parent.transform, false);
+        GameObject go = NGUITools.AddChild(parent, Resources.Load<GameObject>("Effect/" + effectName));
+        go.name = effectName;
         return go.AddComponent<T>();
     }
 

@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// An effect played once on an object: it starts after its delay, lasts its life time (0: until
-/// StopEffect), then runs OnFinished and goes.
+/// An effect played once on an object: it starts after its delay, lasts its life time (0: its own
+/// length, which a blank effect with no clip does not have, so it ends once its delay is over), then
+/// runs OnFinished and goes. Its life is counted on the window manager's update, so it ends whatever
+/// its object's state (an effect under a hidden panel ends too).
 /// </summary>
 public class UINormalEffect : UIEffect
 {
@@ -12,8 +14,7 @@ public class UINormalEffect : UIEffect
     public static UINormalEffect BeginEffect(BaseWindow owner, string effectName, GameObject parent, float delay = 0f, float lifeTime = 0f, bool unique = false)
     {
         UINormalEffect effect = Begin<UINormalEffect>(effectName, parent, unique);
-        if (lifeTime > 0f)
-            effect.EndAfter(delay + lifeTime);
+        effect.EndAfter(delay + lifeTime);
         return effect;
     }
 
@@ -31,11 +32,15 @@ public class UINormalEffect : UIEffect
     protected void EndAfter(float seconds)
     {
         endTime = Time.time + seconds;
+        EventDelegate.Add(WindowManager.Instance.onUpdate, CheckLife);
     }
 
-    void Update()
+    void CheckLife()
     {
-        if (Time.time < endTime)
+        if (this != null && Time.time < endTime)
+            return;
+        EventDelegate.Remove(WindowManager.Instance.onUpdate, CheckLife);
+        if (this == null)
             return;
         endTime = float.MaxValue;
         EventDelegate.Execute(OnFinished);

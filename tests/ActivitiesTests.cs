@@ -15,9 +15,9 @@ public class ActivitiesTests
             .Replace(" [button]", "");
     }
 
-    static HostRun ActivityTab(string type)
+    static HostRun ActivityTab(string type, params string[] versionFlagsOn)
     {
-        HostRun game = HostRun.LoggedIn("activities");
+        HostRun game = HostRun.LoggedInWith(versionFlagsOn, "activities");
         game.Do("click UI Root/MainWindow/Btn_Activity");
         string screen = game.ShowWhen(type + " [button]");
         game.Do("click " + Tab(screen, type));
@@ -66,10 +66,12 @@ public class ActivitiesTests
         }
     }
 
+    /// <summary>In a build with the share (ruFaceBook), a rare card new to the manual (3/4) is
+    /// offered for a share once its effect has shown it.</summary>
     [Fact]
-    public void The_limited_draw_shows_rank_and_its_reward_tier_and_a_draw_shows_the_card()
+    public void The_limited_draw_shows_rank_and_its_reward_tier_and_a_new_rare_card_offers_the_share()
     {
-        using (HostRun game = ActivityTab("eAT_TimeLimitDrawCard"))
+        using (HostRun game = ActivityTab("eAT_TimeLimitDrawCard", "ruFaceBook"))
         {
             string screen = game.ShowWhen("Info/Lbl_Rank");
             Assert.Contains("Info/Lbl_Score: My score: 120", screen);
@@ -78,9 +80,10 @@ public class ActivitiesTests
             Assert.Contains("Lbl_TimeFree/Lbl_Cost: 300", screen);
 
             game.Do("click UI Root/ActivityDivination/Btn_DrawOnce");
-            string result = game.ShowWhen("UI Root/DivinationResultWindow/Panel_Cards/Btn_Again");
-            Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Goblin King", result);
+            string result = game.ShowWhen("UI Root/ShareRewardWindow/Btn_Share");
+            Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Ares", result);
             Assert.Contains("Btn_Again/Lbl_SpendOne: 300", result);
+            Assert.Contains("UI Root/ShareRewardWindow/UISv_Reward/Panel/UIGrid/00000000/Lbl_Num: 1000", result);
         }
     }
 
