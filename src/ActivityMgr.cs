@@ -6,8 +6,8 @@ using CrystalNetClient;
 /// The activities: the activity list with each entry's icon state, title and time (12/15, updated
 /// by 12/17), gold buying (12/15, 12/16), check-in (2/112, 2/113), login prizes (2/119, 2/120),
 /// the crystal wheel (12/171, 12/172, 12/175), the time-limited draw (12/26, 12/27), the
-/// recharge lottery (12/51, 12/53, 12/54), treasure hunt (12/151), fate draw (12/176) and the
-/// dream gifts (12/251, 12/252). Handlers registered here run before the windows' own ones for
+/// recharge lottery (12/51, 12/53, 12/54), treasure hunt (12/151), fate draw (12/176), the
+/// dream gifts (12/251, 12/252) and the VIP reward activity's welfare gifts (12/70). Handlers registered here run before the windows' own ones for
 /// the same reply, so the windows redraw from the state stored here.
 /// </summary>
 public class ActivityMgr : PluginSingleton<ActivityMgr>
@@ -163,6 +163,7 @@ public class ActivityMgr : PluginSingleton<ActivityMgr>
         handler.RegisterHandler(12, 176, S0cb0_FateDrawInfo, true);
         handler.RegisterHandler(12, 251, S0cfb_DreamGiftPanel, true);
         handler.RegisterHandler(12, 252, S0cfc_DGRequestBuyCrystal, true);
+        handler.RegisterHandler(12, 70, S0c46_VipWelfareAwards, true);
     }
 
     public void Clear()
@@ -187,6 +188,7 @@ public class ActivityMgr : PluginSingleton<ActivityMgr>
         handler.UnregisterHandler(12, 176, S0cb0_FateDrawInfo);
         handler.UnregisterHandler(12, 251, S0cfb_DreamGiftPanel);
         handler.UnregisterHandler(12, 252, S0cfc_DGRequestBuyCrystal);
+        handler.UnregisterHandler(12, 70, S0c46_VipWelfareAwards);
     }
 
     #region 请求
@@ -562,6 +564,22 @@ public class ActivityMgr : PluginSingleton<ActivityMgr>
         divineRankList = data.rankList;
     }
     #endregion
+
+    /// <summary>
+    /// The VIP reward activity's welfare gifts, which its rule window lists by level.
+    /// </summary>
+    private void S0c46_VipWelfareAwards(NetworkPacket _msg)
+    {
+        c2g.S_VipWelfareAwards.data data = _msg.GetPacketData<c2g.S_VipWelfareAwards.data>();
+        welfareAwards.Clear();
+        foreach (c2g.S_VipWelfareAwards.Award award in data.awards)
+        {
+            VipGiftInfo gift = new VipGiftInfo();
+            gift.rewardID = award.rewardID;
+            gift.rwdItemList = award.prizes.ConvertAll(ToReward);
+            welfareAwards[award.rewardID] = gift;
+        }
+    }
 
     #region 充值抽奖
     private void S0c33_RechargeLotteryPanel(NetworkPacket _msg)

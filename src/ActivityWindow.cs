@@ -389,7 +389,7 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         festivalCollectTab.Init(eActivityType.eAT_FestivalCollect, "ActivityCollect", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         flameGoldRankTab.Init(eActivityType.FlameGoldRank, "ActivityFlameGold", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         limitGetTab.Init(eActivityType.LimitGetActivity, "ActivityLimitGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
-        vipAwardTab.Init(eActivityType.VipRewardActivity, "ActivityVipGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
+        vipAwardTab.Init(eActivityType.VipRewardActivity, "VipGiftRewardRuleWindow", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         collectRewardTab.Init(eActivityType.FestivalCollectActivity, "ActivityCollectGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         exchangeTab.Init(eActivityType.ExchangeActivity, "ActivityExchangeGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         treasureHunt.Init(eActivityType.TreasureHunt, "ActivitySearch", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
