@@ -367,6 +367,8 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         subUIPanels.Add(tabPanel);
 
         Tab_Template = uiPrefab.GetChildControl<Transform>("UISv_ActivityList/Tge_Tab_Template").gameObject;
+        // The tabs are one radio group, as the prefab's template toggle is (a blank template has none).
+        Tab_Template.GetComponent<UIToggle>().group = 41;
         autoCenter = uiPrefab.GetChildControl<UICenterOnChild>("UISv_ActivityList/Panel");
         autoCenter.enabled = false;
         sprintLevelTab.Init(eActivityType.eAT_SprintLevel, "ActivityQuickLevel", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
@@ -387,7 +389,7 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         festivalCollectTab.Init(eActivityType.eAT_FestivalCollect, "ActivityCollect", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         flameGoldRankTab.Init(eActivityType.FlameGoldRank, "ActivityFlameGold", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         limitGetTab.Init(eActivityType.LimitGetActivity, "ActivityLimitGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
-        vipAwardTab.Init(eActivityType.VipRewardActivity, "ActivityVipGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
+        vipAwardTab.Init(eActivityType.VipRewardActivity, "VipGiftRewardRuleWindow", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         collectRewardTab.Init(eActivityType.FestivalCollectActivity, "ActivityCollectGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         exchangeTab.Init(eActivityType.ExchangeActivity, "ActivityExchangeGift", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
         treasureHunt.Init(eActivityType.TreasureHunt, "ActivitySearch", NGUITools.AddChild(tabTable.gameObject, Tab_Template));
