@@ -93,7 +93,8 @@ public class Fights2Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Best: floor 2", tower);
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 0));
+            string floor = TowerFloor(game, 0);
+            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition1: Win within 120 s", floor);
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -103,7 +104,9 @@ public class Fights2Tests
     {
         using (HostRun game = Challenge("Container_ClimbTower"))
         {
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 2));
+            string floor = TowerFloor(game, 2);
+            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition1: Male heroes gain a skill", floor);
+            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition2: Three stars with 60 s left", floor);
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
