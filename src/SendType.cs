@@ -52,7 +52,6 @@ public enum SendType
     Cncounter_BossBattle,
     CombatAttackBattleLineup,
     CombatCallBossMsg,
-    CombatEvent,
     CombatPersonDie,
     CommandAction,
     CreatModel,
@@ -156,4 +155,6 @@ public enum SendType
     TeachCommandStart,
     UnPause,
     UpdateLineup,
+    /// <summary>A hit on a fighter (sid, AttackResultInfo, trigger check): the one injury message under the name the guild dungeons use.</summary>
+    CombatEvent = OtherHurt,
 }
