@@ -4,9 +4,9 @@
 /// </summary>
 public enum DungeonType
 {
-    // Story level (NormalDungeon), its hard variant and the element level.
+    // Story level (NormalDungeon), and the element level as an item source; a hard (elite) level
+    // and an element level are fought as story levels.
     Normal,
-    HardNormal,
     DT_ElementLevel,
     // Trials (exp and gold), endless tower, boss levels, world boss, tutorial.
     TrailDungeon,
@@ -84,4 +84,6 @@ public enum DungeonType
     DT_GuildShop,
     DT_WorldShop,
     DT_TowerShop,
+
+    HardNormal = Normal,
 }

@@ -1,10 +1,7 @@
 /// <summary>
-/// An element level: a story level of the element trials.
+/// An element level: a story level of the element trials, fought as a story level (DungeonType
+/// Normal: the opening banner, auto battle and the gold it drops).
 /// </summary>
 public class ElementDungeon : NormalDungeon
 {
-    public ElementDungeon()
-    {
-        dungeonType = DungeonType.DT_ElementLevel;
-    }
 }
