@@ -5,7 +5,7 @@ using UnityEngine;
 /// The PvE fight's shared state (the level, its boss, the HUD toggles, gold and damage) and its
 /// start and commit requests. The game's protocol has no PvE begin or commit message, so a level
 /// starts on the client (the dungeon bus message 9, as DungeonMgr.StartDungeon sends it) and a
-/// commit keeps its result here for the result windows.
+/// commit shows the result the fight reached.
 /// </summary>
 public class CombatMgr : Singleton<CombatMgr>
 {
@@ -24,10 +24,6 @@ public class CombatMgr : Singleton<CombatMgr>
     public bool isEndlessBoss;
     public bool isEndLessSingular;
     public List<core.BossLevelDamageInfo.data> bossDamage = new List<core.BossLevelDamageInfo.data>();
-
-    // The last committed result: whether it was won, and its score.
-    public bool lastWin;
-    public int lastScore;
 
     public void Init()
     {
@@ -77,9 +73,12 @@ public class CombatMgr : Singleton<CombatMgr>
         Commit(win, star);
     }
 
+    /// <summary>
+    /// A trial's result: won when it reached a win (its stars), lost when its time ran out.
+    /// </summary>
     public void Send_CommitTrialFight(int battleTime, int score, List<core.FightCheck.data> checks)
     {
-        Commit(true, score);
+        Commit(((NormalDungeon)Singleton<DungeonMgr>.Instance.CurDungeon).starValue > 0, score);
     }
 
     public void Send_SearchFight(int result, float damage, List<BaseFightObj> mobList, List<core.FightCheck.data> checks)
@@ -98,13 +97,11 @@ public class CombatMgr : Singleton<CombatMgr>
     }
 
     /// <summary>
-    /// Records the result and shows it: a loss opens LoseWindow over the fight; a win goes back to
+    /// Shows the result: a loss opens LoseWindow over the fight; a win goes back to
     /// the city (the game has no victory screen).
     /// </summary>
     private void Commit(bool win, int score)
     {
-        lastWin = win;
-        lastScore = score;
         Debug.Log("Fight committed: level " + currentLevelID + (win ? " won" : " lost") + ", score " + score);
         if (win)
         {

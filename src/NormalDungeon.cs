@@ -19,7 +19,8 @@ public class NormalDungeon : BaseDungeon
     // At most this many monsters alive at once (0: no limit), and the pause before a new wave.
     protected int limitMobNum;
     protected float refreshWaveDelay;
-    protected int starValue;
+    // The stars the fight reached: 0 for a loss.
+    public int starValue;
 
     private readonly List<RefRefreshMob> waitMobs = new List<RefRefreshMob>();
     // The camera's anchor at the birth point, which the camera turns to when the boss is killed.
