@@ -126,4 +126,22 @@ public class Fights2Tests
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
+
+    [Fact]
+    public void The_world_boss_is_fought_from_its_screen_with_the_damage_rank_and_ends_on_its_end_window()
+    {
+        using (HostRun game = Challenge("Container_WorldBoss"))
+        {
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_Level: Lv.5", game.ShowWhen("UI Root/WorldBossWindow/Btn_Fight"));
+            game.Do("click UI Root/WorldBossWindow/Btn_Fight");
+
+            // 7/21's own damage of the boss's health at grade 5 (5000 + 4 x 80).
+            Assert.Contains("Container_RankPlayer/Lbl_Atk: 25.00%", game.ShowWhen("Container_RankPlayer/Lbl_Atk: 25.00%"));
+            game.ShowWhen("UI Root/CombatWindow/Btn_OverFight [button]");
+            game.Do("click UI Root/CombatWindow/Btn_OverFight");
+            Assert.Contains("UI Root/WorldBossEndWindow/Lbl_Rank: Rank: 2", game.ShowWhen("UI Root/WorldBossEndWindow/Lbl_Damage"));
+            game.Do("click UI Root/WorldBossEndWindow/Btn_Return");
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
 }
