@@ -1,6 +1,7 @@
 // The start: does the Unity player's part and no more. It makes the scene's game object with
 // Launch, steps the engine's frames in real time, and between frames reads typed lines:
-//   click PATH | type PATH TEXT | key escape | show | wait SECONDS | quit
+//   click PATH | type PATH TEXT | key escape | tap X Y | show | wait SECONDS | quit
+// (`tap X Y` touches a fight's ground at the point (X, 0, Y): pressed one frame, then released).
 // `show` prints the open windows' visible labels, buttons and inputs by path, then an empty line.
 using System;
 using System.Threading;
@@ -38,6 +39,16 @@ public static class Program
                         Input.SetKey(KeyCode.Escape, false);
                     }
                     break;
+                case "tap":
+                    if (words.Length == 3 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float x)
+                        && float.TryParse(words[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float y))
+                    {
+                        Input.mousePosition = new Vector3(x, 0, y);
+                        Input.SetKey(KeyCode.Mouse0, true);
+                        PlayerLoop.Step();
+                        Input.SetKey(KeyCode.Mouse0, false);
+                    }
+                    break;
                 case "show":
                     foreach (string entry in UIScreen.Describe())
                         Console.WriteLine(entry);
@@ -51,7 +62,7 @@ public static class Program
                     Application.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: click PATH, type PATH TEXT, key escape, show, wait SECONDS, quit");
+                    Console.WriteLine("commands: click PATH, type PATH TEXT, key escape, tap X Y, show, wait SECONDS, quit");
                     break;
             }
             Run(settleSeconds);

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The fight stage: it starts the actor views, starts the dungeon DungeonCreatMgr left in
+/// The fight stage: it starts the actor views and the battle touch input, starts the dungeon DungeonCreatMgr left in
 /// DungeonMgr.nextDungeon (DungeonMgr.Init, which builds both sides), then runs it every frame
 /// (DungeonMgr.Process) until the stage ends with the scene.
 /// </summary>
@@ -16,6 +16,7 @@ public class DungeonStage : MonoBehaviour
     void Start()
     {
         Singleton<ActorMgr>.Instance.Init();
+        gameObject.AddComponent<PlayerInputListener>();
         StartCoroutine(StartDungeon());
     }
 

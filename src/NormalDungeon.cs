@@ -86,11 +86,61 @@ public class NormalDungeon : BaseDungeon
     protected virtual void InitMsg()
     {
         Send.RegisterMsg(SendType.ChangeInAttack, OnAttackStateChange);
+        Req.RegisterMsg(ReqType.Move, OnMoveReq);
+        Req.RegisterMsg(ReqType.Run, OnRunReq);
+        Req.RegisterMsg(ReqType.Talk, OnTalkReq);
     }
 
     protected virtual void ClearMsg()
     {
         Send.UnregisterMsg(SendType.ChangeInAttack, OnAttackStateChange);
+        Req.UnregisterMsg(ReqType.Move, OnMoveReq);
+        Req.UnregisterMsg(ReqType.Run, OnRunReq);
+        Req.UnregisterMsg(ReqType.Talk, OnTalkReq);
+    }
+
+    /// <summary>
+    /// A touch held on the ground (PlayerInputListener): the leader walks there, sped up to cover
+    /// the way in the run adjust time at most by the team's speed-up limit.
+    /// </summary>
+    private void OnMoveReq(object[] _objs)
+    {
+        if (playerFightObj != null)
+        {
+            // The move speed is in hundredths of a metre a second.
+            MoveLeader((Vector3)_objs[0], new Command.FixedTimeMove((Vector3)_objs[0], playerFightObj.speed / 100f * PluginSingleton<GeneralDefine>.Instance.RunAdjustTime));
+        }
+    }
+
+    /// <summary>
+    /// A double tap on the ground: the leader runs there at the auto-battle speed-up.
+    /// </summary>
+    private void OnRunReq(object[] _objs)
+    {
+        MoveLeader((Vector3)_objs[0], new Command.DoubleClickMove((Vector3)_objs[0], PluginSingleton<GeneralDefine>.Instance.AutoBattleSpeedUp));
+    }
+
+    private void MoveLeader(Vector3 dest, Command.Detail.CommandBase move)
+    {
+        if (playerFightObj == null || playerFightObj.IsDeath())
+        {
+            return;
+        }
+        Debug.Log(string.Format("The leader {0} moves to ({1:F1}, {2:F1})", playerFightObj.cardId, dest.x, dest.z));
+        playerFightObj.commandMng.Clear();
+        playerFightObj.commandMng.Push(move);
+    }
+
+    /// <summary>
+    /// A tap on an enemy: the leader's target (sid, refresh id).
+    /// </summary>
+    private void OnTalkReq(object[] _objs)
+    {
+        BaseFightObj target = Singleton<ObjectControlMgr>.Instance.GetObject((int)_objs[0]);
+        if (playerFightObj != null && playerFightObj.ai is PlayerAI && target != null && target.fightGroupType != playerFightObj.fightGroupType)
+        {
+            ((PlayerAI)playerFightObj.ai).selectTarget = target;
+        }
     }
 
     /// <summary>

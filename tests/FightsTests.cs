@@ -39,4 +39,16 @@ public class FightsTests
             Assert.DoesNotContain("UI Root/MainWindow/", screen);
         }
     }
+
+    [Fact]
+    public void A_tap_on_the_ground_in_a_fight_moves_the_leader_there()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights"))
+        {
+            FightLevel(game, 1);
+            game.Do("tap 3 -4.5");
+
+            Assert.Contains("moves to (3.0, -4.5)", game.LogWhen("The leader "));
+        }
+    }
 }

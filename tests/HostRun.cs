@@ -13,6 +13,7 @@ public sealed class HostRun : IDisposable
 {
     readonly Process host;
     readonly System.Collections.Concurrent.BlockingCollection<string> output = new System.Collections.Concurrent.BlockingCollection<string>();
+    readonly System.Collections.Concurrent.ConcurrentQueue<string> log = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
     /// <summary>The host against the server stand-in; the VersionMgr flags named (e.g. "fastLogin")
     /// are switched on in its settings, as a build with them ships. The daily first-recharge advert
@@ -37,7 +38,7 @@ public sealed class HostRun : IDisposable
         start.Environment["GAME_DATA"] = data;
         start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(data, "persistent");
         host = Process.Start(start);
-        host.ErrorDataReceived += (sender, e) => { };
+        host.ErrorDataReceived += (sender, e) => { if (e.Data != null) log.Enqueue(e.Data); };
         host.BeginErrorReadLine();
         host.OutputDataReceived += (sender, e) => { if (e.Data != null) output.Add(e.Data); };
         host.BeginOutputReadLine();
@@ -93,6 +94,15 @@ public sealed class HostRun : IDisposable
             screen = Show();
         }
         return screen;
+    }
+
+    /// <summary>Waits, up to a generous limit, until the game's log (its standard error) holds the
+    /// text, and returns that line.</summary>
+    public string LogWhen(string text)
+    {
+        string found = null;
+        ServerStandIn.Until(() => (found = Array.Find(log.ToArray(), line => line.Contains(text))) != null);
+        return found;
     }
 
     public void Dispose()
