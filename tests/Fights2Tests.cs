@@ -93,7 +93,8 @@ public class Fights2Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Best: floor 2", tower);
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 0));
+            string floor = TowerFloor(game, 0);
+            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition1: Win within 120 s", floor);
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -103,7 +104,9 @@ public class Fights2Tests
     {
         using (HostRun game = Challenge("Container_ClimbTower"))
         {
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 2));
+            string floor = TowerFloor(game, 2);
+            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition1: Male heroes gain a skill", floor);
+            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition2: Three stars with 60 s left", floor);
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -120,6 +123,24 @@ public class Fights2Tests
 
             Assert.Contains("UI Root/CombatWindow/Container_Boss/Lbl_LV: Lv.5", fight);
             Assert.Contains("/5000", fight);
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
+    public void The_world_boss_is_fought_from_its_screen_with_the_damage_rank_and_ends_on_its_end_window()
+    {
+        using (HostRun game = Challenge("Container_WorldBoss"))
+        {
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_Level: Lv.5", game.ShowWhen("UI Root/WorldBossWindow/Btn_Fight"));
+            game.Do("click UI Root/WorldBossWindow/Btn_Fight");
+
+            // 7/21's own damage of the boss's health at grade 5 (5000 + 4 x 80).
+            Assert.Contains("Container_RankPlayer/Lbl_Atk: 25.00%", game.ShowWhen("Container_RankPlayer/Lbl_Atk: 25.00%"));
+            game.ShowWhen("UI Root/CombatWindow/Btn_OverFight [button]");
+            game.Do("click UI Root/CombatWindow/Btn_OverFight");
+            Assert.Contains("UI Root/WorldBossEndWindow/Lbl_Rank: Rank: 2", game.ShowWhen("UI Root/WorldBossEndWindow/Lbl_Damage"));
+            game.Do("click UI Root/WorldBossEndWindow/Btn_Return");
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
