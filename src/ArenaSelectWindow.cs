@@ -342,12 +342,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
             // UnlockEffectEnd therefore no longer pulls the same unlock and does not replay the
             // effect.
             PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(currentUnlock);
-            // The arena is found by parsing the UnlockType name as an ArenaType name. This only
-            // works when both enums share the member name. ArenaPVP, ArenaSky, GloryArena and
-            // BalancedArena have no matching ArenaType member, so Enum.Parse throws for them and
-            // only LadderArena gets through.
-            ArenaType type = (ArenaType) System.Enum.Parse(typeof(ArenaType), currentUnlock.ToString());
-            autoCenter.CenterOn(arenaButton[type].transform);
+            autoCenter.CenterOn(unlockObject[currentUnlock].transform.parent);
             UnlockEffectBegin();
         }
     }

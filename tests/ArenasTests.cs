@@ -63,6 +63,22 @@ public class ArenasTests
     }
 
     [Fact]
+    public void An_arena_unlocked_in_play_is_shown_and_the_hub_still_asks_for_the_honor_state()
+    {
+        string levelUp = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[{\"id\":10001,\"name\":\"Newcomer\",\"teamLevel\":19}]}}],"
+            + "\"2/25\":[{\"id\":\"2/25\",\"body\":{\"groupId\":0,\"triggerList\":\"\",\"finishList\":\"\"}},{\"id\":\"2/37\",\"body\":{\"oldLvl\":19,\"lvl\":20}}]}}";
+        using (HostRun game = HostRun.LoggedIn(Replies(new[] { levelUp })))
+        {
+            game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
+            string screen = game.ShowWhen("Container_HonorArena/Container_Info/Lbl_Time");
+
+            Assert.Contains("Container_HonorArena/Container_Info/Lbl_Time: Preliminaries end in 2 d 3 h", screen);
+            Assert.Contains("Container_BalanceArena/Container_Info/Lbl_Info: Opens at level 25", screen);
+        }
+    }
+
+    [Fact]
     public void The_honor_preliminary_shows_the_players_rank_fights_rewards_and_opponents()
     {
         using (HostRun game = InHonorArena("HonorArenaWindow"))
