@@ -51,11 +51,13 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
         Send.RegisterMsg((SendType)30, new BroadcastCallBack(OnCreatBarrierArena));
         Send.RegisterMsg((SendType)32, new BroadcastCallBack(OnCreatBalanceDungeon));
         Send.RegisterMsg((SendType)33, new BroadcastCallBack(OnReturnCity));
+        Send.RegisterMsg(SendType.MainWindowShowLevelChange, new BroadcastCallBack(OnReturnCityShowLevelChange));
         Send.RegisterMsg((SendType)34, new BroadcastCallBack(OnReturnGuild));
     }
     private void DestoryMsg()
     {
         Send.UnregisterMsg((SendType)33, new BroadcastCallBack(OnReturnCity));
+        Send.UnregisterMsg(SendType.MainWindowShowLevelChange, new BroadcastCallBack(OnReturnCityShowLevelChange));
         Send.UnregisterMsg((SendType)19, new BroadcastCallBack(OnCreatGuildDungeon));
         Send.UnregisterMsg((SendType)20, new BroadcastCallBack(OnCreatTDDefense));
         Send.UnregisterMsg((SendType)21, new BroadcastCallBack(OnCreatTDAttack));
@@ -896,6 +898,22 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
             }
         }
         StageMgr.Instance.LoadStage(GameStage.City, "TileSet097_Prefab00", false); //返回城市
+    }
+
+    /// <summary>
+    /// Back to the city as OnReturnCity; after the Action given, a team level change that came
+    /// during the fight (while the main window, which shows one, was closed) shows.
+    /// </summary>
+    private void OnReturnCityShowLevelChange(object[] _params)
+    {
+        Action open = _params.Length > 0 ? (Action)_params[0] : null;
+        OnReturnCity(new object[] { new Action(() =>
+        {
+            if (open != null)
+                open();
+            if (PluginSingleton<PlayerInforMgr>.Instance.levelChange)
+                BaseWindowWrapper<LevelUpWindow>.instance.OpenLevelChangeWindow(UnityEngineExtends.DoNothing);
+        }) });
     }
 
     private void OnReturnGuild(object[] _params)

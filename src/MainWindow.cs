@@ -1353,7 +1353,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
     public void ReturnCityMainWindow()
     {
-        Send.SendMsg(SendType.Restrict, new System.Action(DefaultOpen.OpenMainWindow));
+        Send.SendMsg(SendType.MainWindowShowLevelChange, new System.Action(DefaultOpen.OpenMainWindow));
     }
 
     /// <summary>

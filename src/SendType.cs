@@ -72,6 +72,8 @@ public enum SendType
     MOB_DIE_ANIMTION,
     MSG_BULLET_TIME_END,
     MSG_BULLET_TIME_START,
+    /// <summary>Back to the city, then the Action given runs and a level change that came meanwhile shows.</summary>
+    MainWindowShowLevelChange,
     ManualArenaStartSearch,
     NotifyDie,
     NotifyRemainHp,

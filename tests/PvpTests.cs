@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class PvpTests
@@ -5,9 +6,9 @@ public class PvpTests
     const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
 
     /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip.</summary>
-    static HostRun InArenaHub()
+    static HostRun InArenaHub(params string[] more)
     {
-        HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp");
+        HostRun game = HostRun.LoggedIn(new[] { "arenas", "fights", "pvp" }.Concat(more).ToArray());
         game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
         game.Do("click UI Root/FirstBuyWindow/Btn_Close");
         game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
@@ -37,9 +38,9 @@ public class PvpTests
         }
     }
     [Fact]
-    public void A_honor_challenge_runs_to_the_result_screen_against_the_challenged_player()
+    public void A_honor_challenge_runs_to_the_result_screen_and_the_level_it_raised_shows_back_in_the_city()
     {
-        using (HostRun game = InArenaHub())
+        using (HostRun game = InArenaHub("levelup"))
         {
             game.Do("click " + Hub + "Container_HonorArena");
             game.Do("click " + Hub + "Container_HonorArena");
@@ -55,6 +56,13 @@ public class PvpTests
             string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
 
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Aldric", screen);
+            Assert.DoesNotContain("UI Root/LevelUpWindow/", screen);
+
+            game.Do("click UI Root/ArenaResultWindow/Container_Btn/Btn_Return");
+            string city = game.ShowWhen("UI Root/LevelUpWindow/Lbl_LevelNext");
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext: 31", city);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_ExpNext: 50/3100", city);
+            Assert.Contains("UI Root/MainWindow/", city);
         }
     }
 }
