@@ -111,8 +111,7 @@ public class Login1Tests
     [Fact]
     public void A_kick_out_from_the_game_server_shows_its_reason()
     {
-        string kick = "{\"replies\":{\"1/204\":[{\"id\":\"1/204\",\"body\":{}},{\"id\":\"1/81\",\"body\":{\"ko\":3}}]}}";
-        using (HostRun game = HostRun.LoggedIn("login1", kick))
+        using (HostRun game = HostRun.LoggedIn("login1", "kickout"))
         {
             string screen = game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content");
 
