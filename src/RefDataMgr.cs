@@ -19,12 +19,19 @@ public class RefDataMgr : PluginSingleton<RefDataMgr>
     public IEnumerator Init()
     {
         List<Type> types = new List<Type>(typeof(RefDataMgr).Assembly.GetTypes()).FindAll(t => !t.IsAbstract && TableOf(t) != null);
-        BaseWindowWrapper<EnterGameWindow>.instance.ShowChecking();
+        // The language table first: the loading window's texts come from it. The window then shows
+        // the progress a table a frame.
+        types.Remove(typeof(RefLanguage));
+        types.Insert(0, typeof(RefLanguage));
         for (int i = 0; i < types.Count; i++)
         {
             Type type = types[i];
             Type table = TableOf(type);
-            WinMsg.SendMsg(WinMsgType.ProcessLoad_Refdata, i + 1, types.Count, (i + 1) / (float)types.Count);
+            if (i > 0)
+            {
+                WinMsg.SendMsg(WinMsgType.ProcessLoad_Refdata, i + 1, types.Count, (i + 1) / (float)types.Count);
+            }
+            yield return null;
             TextAsset asset = Resources.Load<TextAsset>("Config/" + type.Name);
             if (asset == null)
             {
@@ -40,8 +47,11 @@ public class RefDataMgr : PluginSingleton<RefDataMgr>
             {
                 Debug.LogError("RefDataMgr: data/Config/" + type.Name + ".json: " + e.InnerException.Message);
             }
+            if (i == 0)
+            {
+                BaseWindowWrapper<EnterGameWindow>.instance.ShowChecking();
+            }
         }
-        yield break;
     }
 
     /// <summary>
