@@ -3,7 +3,7 @@ using Xunit;
 /// <summary>
 /// The last parts of the card jobs (8-10): a red step's new values; cheer slots and placing a
 /// hired friend's card on the team; the hallow node reset, skills and item sources, and the
-/// upgrade hub's tabs, followed from the start with the replies of
+/// upgrade hub's tabs and the inherit, followed from the start with the replies of
 /// stubs/GameServer/replies/cards.json, cards2.json and cards3.json.
 /// </summary>
 public class Cards3Tests
@@ -162,7 +162,7 @@ public class Cards3Tests
     }
 
     [Fact]
-    public void The_inherit_tab_picks_the_giving_hero_and_the_receiving_list_leaves_that_hero_out()
+    public void The_inherit_tab_picks_the_giving_hero_apart_from_the_receiving_one_and_the_inherit_shows_the_receiver_grown()
     {
         using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3"))
         {
@@ -183,6 +183,16 @@ public class Cards3Tests
             Assert.Contains("InheritSelectHeroWindow/UISv_CardList/Panel/Item4/Lbl_Lv: 20", screen);
             Assert.DoesNotContain("InheritSelectHeroWindow/UISv_CardList/Panel/Item5", screen);
             Assert.DoesNotContain("Lbl_Lv: 30", screen);
+
+            game.Do("click UI Root/InheritSelectHeroWindow/UISv_CardList/Panel/Item4");
+            game.Do("click UI Root/InheritSelectHeroWindow/Btn_Go");
+            screen = game.ShowWhen("UpgradeInheritWindow/Lbl_ReceiveName: Lyra");
+            Assert.Contains("UpgradeInheritWindow/Lbl_UseLv: 30", screen);
+            game.Do("click UI Root/UpgradeInheritWindow/Btn_Inherit");
+            screen = game.ShowWhen("UI Root/UpgradeInheritEndWindow/Attribute/Lbl_Lv/Lbl_Lv");
+            Assert.Contains("UpgradeInheritEndWindow/Container_Role/Lbl_Name: Lyra", screen);
+            Assert.Contains("UpgradeInheritEndWindow/Attribute/Lbl_Lv/Lbl_Lv: 30", screen);
+            Assert.Contains("Prefab_Reward(Clone)/Lbl_Num: 2000", screen);
         }
     }
 }
