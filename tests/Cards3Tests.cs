@@ -3,8 +3,8 @@ using Xunit;
 /// <summary>
 /// The last parts of the card jobs (8-10): a red step's new values; cheer slots and placing a
 /// hired friend's card on the team; the hallow node reset, skills and item sources, and the
-/// upgrade hub's tabs and the inherit, followed from the start with the replies of
-/// stubs/GameServer/replies/cards.json, cards2.json and cards3.json.
+/// upgrade hub's tabs, inherit and guardian level-up, followed from the start with the replies of
+/// stubs/GameServer/replies/cards.json, cards2.json, cards3.json and cards4.json.
 /// </summary>
 public class Cards3Tests
 {
@@ -193,6 +193,28 @@ public class Cards3Tests
             Assert.Contains("UpgradeInheritEndWindow/Container_Role/Lbl_Name: Lyra", screen);
             Assert.Contains("UpgradeInheritEndWindow/Attribute/Lbl_Lv/Lbl_Lv: 30", screen);
             Assert.Contains("Prefab_Reward(Clone)/Lbl_Num: 2000", screen);
+        }
+    }
+
+    [Fact]
+    public void A_guardian_picked_and_levelled_up_shows_its_values_before_and_after()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3", "cards4"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guardian");
+            string screen = game.ShowWhen("UI Root/GuardianWindow/UIGrid/Guardian1/Lbl_Lv");
+            Assert.Contains("GuardianWindow/UIGrid/Guardian0/Lbl_Lv: Lv.1", screen);
+            Assert.Contains("GuardianWindow/Lbl_Exp: 0/400", screen);
+
+            game.Do("click UI Root/GuardianWindow/UIGrid/Guardian0");
+            game.ShowWhen("GuardianWindow/Lbl_Exp: 150/100");
+            game.Do("click UI Root/GuardianWindow/Btn_LevelUp");
+            screen = game.ShowWhen("UI Root/UpgradeGuardianUpWindow/Lbl_NextNum1");
+            Assert.Contains("UpgradeGuardianUpWindow/Lbl_LvPast: Lv.1", screen);
+            Assert.Contains("UpgradeGuardianUpWindow/Lbl_Num1: 200", screen);
+            Assert.Contains("UpgradeGuardianUpWindow/Lbl_NextNum1: 400", screen);
+            Assert.Contains("GuardianWindow/Lbl_Exp: 50/200", screen);
         }
     }
 }
