@@ -3,8 +3,8 @@ using Xunit;
 /// <summary>
 /// The last parts of the card jobs (8-10): a red step's new values; cheer slots and placing a
 /// hired friend's card on the team; the hallow node reset, skills and item sources, and the
-/// upgrade hub's tabs, inherit and guardian level-up, followed from the start with the replies of
-/// stubs/GameServer/replies/cards.json, cards2.json, cards3.json and cards4.json.
+/// upgrade hub's tabs, inherit, guardian level-up and fate-draw hero pick, followed from the start
+/// with the replies of stubs/GameServer/replies/cards.json, cards2.json, cards3.json and cards4.json.
 /// </summary>
 public class Cards3Tests
 {
@@ -215,6 +215,28 @@ public class Cards3Tests
             Assert.Contains("UpgradeGuardianUpWindow/Lbl_Num1: 200", screen);
             Assert.Contains("UpgradeGuardianUpWindow/Lbl_NextNum1: 400", screen);
             Assert.Contains("GuardianWindow/Lbl_Exp: 50/200", screen);
+        }
+    }
+
+    [Fact]
+    public void The_fate_draw_tab_takes_the_seven_star_hero_picked_and_lists_what_the_draw_offers()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3", "cards4"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Btn_Activity");
+            string screen = game.ShowWhen("UI Root/ActivityFate/Lbl_Remain");
+            Assert.Contains("ActivityFate/Lbl_Remain: Draws left: 3", screen);
+
+            game.Do("click UI Root/ActivityFate/Btn_SelectHero");
+            screen = game.ShowWhen("FateSelectHeroWindow/UISv_CardList/Panel/Item/Lbl_Lv");
+            Assert.Contains("FateSelectHeroWindow/UISv_CardList/Panel/Item/Lbl_Lv: 40", screen);
+            Assert.DoesNotContain("FateSelectHeroWindow/UISv_CardList/Panel/Item1", screen);
+            game.Do("click UI Root/FateSelectHeroWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/FateSelectHeroWindow/Btn_Go");
+            screen = game.ShowWhen("ActivityFate/Lbl_HeroName: Griffin Knight");
+            Assert.Contains("Prefab_Award(Clone)/Lbl_Num: 5000", screen);
+            Assert.DoesNotContain("UI Root/FateSelectHeroWindow/", screen);
         }
     }
 }

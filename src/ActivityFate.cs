@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The fate draw page of the activity host: the hero picked in FateSelectHeroWindow (its button
+/// opens it; the pick is told with FATE_UPDATE_SELECT_HERO), the draws left (12/176) and the
+/// awards the draw offers with that hero (12/173, asked for on the pick).
+/// </summary>
+public class ActivityFate : ActivitySubWindow
+{
+    UILabelEx heroName;
+    UILabelEx remain;
+    UITable awardTable;
+    GameObject awardTemplate;
+    readonly List<ItemGroup> awards = new List<ItemGroup>();
+
+    protected override void OnInitUIControlLogic()
+    {
+        base.OnInitUIControlLogic();
+        heroName = uiPrefab.GetChildControl<UILabelEx>("Lbl_HeroName");
+        remain = uiPrefab.GetChildControl<UILabelEx>("Lbl_Remain");
+        awardTable = uiPrefab.GetChildControl<UITable>("UISv_Award/Panel/UIGrid");
+        awardTemplate = uiPrefab.GetChildControl<Transform>("UISv_Award/Prefab_Award").gameObject;
+        awardTemplate.SetActive(false);
+        EventDelegate.Set(uiPrefab.GetChildControl<UIButton>("Btn_SelectHero").onClick, BaseWindowWrapper<FateSelectHeroWindow>.Open);
+    }
+
+    protected override void OnPreOpen()
+    {
+        base.OnPreOpen();
+        WinMsg.RegisterMsg(WinMsgType.FATE_UPDATE_SELECT_HERO, OnSelectHero);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 173, OnFateAwardList);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 176, OnFateDrawInfo);
+    }
+
+    protected override void OnPreClose()
+    {
+        base.OnPreClose();
+        WinMsg.UnregisterMsg(WinMsgType.FATE_UPDATE_SELECT_HERO, OnSelectHero);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 173, OnFateAwardList);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 176, OnFateDrawInfo);
+    }
+
+    protected override void Refresh()
+    {
+        CardInfo hero = BaseWindowWrapper<FateSelectHeroWindow>.instance.CurrentCard;
+        heroName.text = hero != null ? hero.cardData.GetName() : GameMessage.GetLang("FateDrawSelectHero");
+        remain.text = GameMessage.GetLang("FateDrawRemainTime", PluginSingleton<ActivityMgr>.Instance.remainDrawNum);
+    }
+
+    void OnSelectHero(params object[] _objs)
+    {
+        Refresh();
+    }
+
+    void OnFateDrawInfo(CrystalNetClient.NetworkPacket _msg)
+    {
+        Refresh();
+    }
+
+    void OnFateAwardList(CrystalNetClient.NetworkPacket _msg)
+    {
+        List<RewardStruct> list = RefReward.GetRewardList(_msg.GetPacketData<c2g.S_RequestFateAwardList.data>().prize);
+        for (int i = 0; i < list.Count; i++)
+        {
+            if (i >= awards.Count)
+            {
+                ItemGroup award = new ItemGroup();
+                award.InitGroup(NGUITools.AddChild(awardTable.gameObject, awardTemplate));
+                awards.Add(award);
+            }
+            awards[i].Show(true);
+            awards[i].SetGroupValue(list[i]);
+        }
+        for (int i = list.Count; i < awards.Count; i++)
+        {
+            awards[i].Show(false);
+        }
+        awardTable.repositionNow = true;
+        Refresh();
+    }
+}
