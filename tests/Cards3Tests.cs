@@ -3,8 +3,8 @@ using Xunit;
 /// <summary>
 /// The last parts of the card jobs (8-10): a red step's new values; cheer slots and placing a
 /// hired friend's card on the team; the hallow node reset, skills and item sources, and the
-/// upgrade hub's tabs, followed from the start with the replies of
-/// stubs/GameServer/replies/cards.json, cards2.json and cards3.json.
+/// upgrade hub's tabs, inherit, guardian level-up and fate-draw hero pick, followed from the start
+/// with the replies of stubs/GameServer/replies/cards.json, cards2.json, cards3.json and cards4.json.
 /// </summary>
 public class Cards3Tests
 {
@@ -162,7 +162,7 @@ public class Cards3Tests
     }
 
     [Fact]
-    public void The_inherit_tab_picks_the_giving_hero_and_the_receiving_list_leaves_that_hero_out()
+    public void The_inherit_tab_picks_the_giving_hero_apart_from_the_receiving_one_and_the_inherit_shows_the_receiver_grown()
     {
         using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3"))
         {
@@ -183,6 +183,60 @@ public class Cards3Tests
             Assert.Contains("InheritSelectHeroWindow/UISv_CardList/Panel/Item4/Lbl_Lv: 20", screen);
             Assert.DoesNotContain("InheritSelectHeroWindow/UISv_CardList/Panel/Item5", screen);
             Assert.DoesNotContain("Lbl_Lv: 30", screen);
+
+            game.Do("click UI Root/InheritSelectHeroWindow/UISv_CardList/Panel/Item4");
+            game.Do("click UI Root/InheritSelectHeroWindow/Btn_Go");
+            screen = game.ShowWhen("UpgradeInheritWindow/Lbl_ReceiveName: Lyra");
+            Assert.Contains("UpgradeInheritWindow/Lbl_UseLv: 30", screen);
+            game.Do("click UI Root/UpgradeInheritWindow/Btn_Inherit");
+            screen = game.ShowWhen("UI Root/UpgradeInheritEndWindow/Attribute/Lbl_Lv/Lbl_Lv");
+            Assert.Contains("UpgradeInheritEndWindow/Container_Role/Lbl_Name: Lyra", screen);
+            Assert.Contains("UpgradeInheritEndWindow/Attribute/Lbl_Lv/Lbl_Lv: 30", screen);
+            Assert.Contains("Prefab_Reward(Clone)/Lbl_Num: 2000", screen);
+        }
+    }
+
+    [Fact]
+    public void A_guardian_picked_and_levelled_up_shows_its_values_before_and_after()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3", "cards4"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guardian");
+            string screen = game.ShowWhen("UI Root/GuardianWindow/UIGrid/Guardian1/Lbl_Lv");
+            Assert.Contains("GuardianWindow/UIGrid/Guardian0/Lbl_Lv: Lv.1", screen);
+            Assert.Contains("GuardianWindow/Lbl_Exp: 0/400", screen);
+
+            game.Do("click UI Root/GuardianWindow/UIGrid/Guardian0");
+            game.ShowWhen("GuardianWindow/Lbl_Exp: 150/100");
+            game.Do("click UI Root/GuardianWindow/Btn_LevelUp");
+            screen = game.ShowWhen("UI Root/UpgradeGuardianUpWindow/Lbl_NextNum1");
+            Assert.Contains("UpgradeGuardianUpWindow/Lbl_LvPast: Lv.1", screen);
+            Assert.Contains("UpgradeGuardianUpWindow/Lbl_Num1: 200", screen);
+            Assert.Contains("UpgradeGuardianUpWindow/Lbl_NextNum1: 400", screen);
+            Assert.Contains("GuardianWindow/Lbl_Exp: 50/200", screen);
+        }
+    }
+
+    [Fact]
+    public void The_fate_draw_tab_takes_the_seven_star_hero_picked_and_lists_what_the_draw_offers()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3", "cards4"))
+        {
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click UI Root/MainWindow/Btn_Activity");
+            string screen = game.ShowWhen("UI Root/ActivityFate/Lbl_Remain");
+            Assert.Contains("ActivityFate/Lbl_Remain: Draws left: 3", screen);
+
+            game.Do("click UI Root/ActivityFate/Btn_SelectHero");
+            screen = game.ShowWhen("FateSelectHeroWindow/UISv_CardList/Panel/Item/Lbl_Lv");
+            Assert.Contains("FateSelectHeroWindow/UISv_CardList/Panel/Item/Lbl_Lv: 40", screen);
+            Assert.DoesNotContain("FateSelectHeroWindow/UISv_CardList/Panel/Item1", screen);
+            game.Do("click UI Root/FateSelectHeroWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/FateSelectHeroWindow/Btn_Go");
+            screen = game.ShowWhen("ActivityFate/Lbl_HeroName: Griffin Knight");
+            Assert.Contains("Prefab_Award(Clone)/Lbl_Num: 5000", screen);
+            Assert.DoesNotContain("UI Root/FateSelectHeroWindow/", screen);
         }
     }
 }
