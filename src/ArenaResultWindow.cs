@@ -468,6 +468,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
         // fade-in completes. This one chains the counters, then the grade change, then the chest
         // points.
         EventDelegate.Add(tweener.onFinished, OnShowAdd, true);
+        PlayAfterWinBG(tweener);
         if (ArenaCombatMgr.Instance.winnerCid == PlayerInforMgr.Instance.playerInfo.id)
         {
             UIWidgetEffect.BeginEffect(this, "UI_WinWindow", uiPrefab, true);
@@ -535,6 +536,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
         InitChestPoint();
         var tweener = uiPrefab.GetChildControl<TweenAlpha>("Container_OpenChest");
         EventDelegate.Add(tweener.onFinished, BeginSkyArenaAddGold, true);
+        PlayAfterWinBG(tweener);
         if (SkyArenaMgr.Instance.result == core.ProtoEnum.TJArenaFightResult.tj_arena_pk_player_win)
         {
             UIWidgetEffect.BeginEffect(this, "UI_WinWindow", uiPrefab, true);
@@ -677,6 +679,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
         chestContainer.gameObject.SetActive(true);
         var tweener = uiPrefab.GetChildControl<TweenAlpha>("Container_OpenChest");
         EventDelegate.Add(tweener.onFinished, BeginTournament, true);
+        PlayAfterWinBG(tweener);
         HideAll();
         foreach (var gameObj in tournamentGo)
         {
@@ -724,6 +727,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		chestContainer.gameObject.SetActive(true);
 		var tweener = uiPrefab.GetChildControl<TweenAlpha>("Container_OpenChest");
 		EventDelegate.Add(tweener.onFinished, BeginHonorArena, true);
+		PlayAfterWinBG(tweener);
 		HideAll();
 		foreach (var gameObj in honorGo)
 		{
@@ -837,6 +841,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		// This handler is added without the one-shot flag, and BeginUpdate registers
 		// UpdateLadderGrade with onUpdate. OnClose removes that update handler.
 		EventDelegate.Add(tweener.onFinished, BeginUpdate);
+		PlayAfterWinBG(tweener);
 
 		if (_win)
 		{
@@ -1001,6 +1006,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		{
 			UIGrowthValue.Begin(chgScore, 0, _nowScore- _preScore, 15, LabelType.Growth);
 		}, true);
+		PlayAfterWinBG(score);
 		killNum.text =_killCount.ToString();
 		chgDonate.text = count.ToString();
         if (isWin)
@@ -1041,6 +1047,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		var isSelfWin = ArenaCombatMgr.Instance.winnerCid == PlayerInforMgr.Instance.playerInfo.id;
 		var tweeners = isSelfWin ? uiPrefab.GetChildControl<TweenAlpha>("RichRisk_Win") : uiPrefab.GetChildControl<TweenAlpha>("RichRisk_Lose");
 		EventDelegate.Add(tweeners.onFinished, BeginBarrierArenaAddReward, true);
+		PlayAfterWinBG(tweeners);
 		if (isSelfWin)
 		{
 			barrierWinGo.SetActive(true);
@@ -1093,6 +1100,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		var tweeners = uiPrefab.GetChildControl<TweenAlpha>("BalanceArena");
 
 		EventDelegate.Add(tweeners.onFinished, BeginBalanceArenaAddReward, true);
+		PlayAfterWinBG(tweeners);
 		if (isSelfWin)
 		{
 			UIWidgetEffect.BeginEffect(this, "UI_WinWindow", uiPrefab, true);
@@ -1105,6 +1113,12 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		}
 		DoOpen();
 	}
+
+    /// <summary>The mode's part fades in after the win background, and its handlers count on.</summary>
+    void PlayAfterWinBG(UITweener _tween)
+    {
+        EventDelegate.Add(firstTween.onFinished, _tween.PlayForward, true);
+    }
 
     public void Opentest()
     {

@@ -17,7 +17,7 @@ public class PvpTests
     }
 
     [Fact]
-    public void A_balance_fight_runs_to_the_result_screen_with_both_names()
+    public void A_balance_fight_runs_to_the_result_screen_with_both_names_its_coins_and_a_reward_card_to_flip()
     {
         using (HostRun game = InArenaHub())
         {
@@ -34,6 +34,12 @@ public class PvpTests
 
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameLeft: Newcomer", screen);
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Edda", screen);
+            Assert.Contains("ArenaResultWindow/BalanceArena/Lbl_Reward: +20", game.ShowWhen("UI Root/BalanceArenaRewardWindow/Btn_Close"));
+            game.Do("click UI Root/BalanceArenaRewardWindow/Grid/Container_Reward1/Btn_Front");
+            screen = game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num");
+
+            Assert.Contains("GetRewardWindow/UIGrid/0/Lbl_Num: x500", screen);
+            Assert.Contains("BalanceArenaRewardWindow/Btn_AllGet/Lbl_Cost: 500", screen);
         }
     }
     [Fact]
