@@ -9,15 +9,17 @@ using CrystalNetClient;
 public class ArenaMgr : Singleton<ArenaMgr>
 {
     //段位名
-    public static readonly string[] ArenaGradeLabel = { "Bronze", "Silver", "Gold", "Platinum", "Diamond", "King" };
+    public static readonly string[] ArenaGradeLabel = { "Bronze", "Silver", "Gold", "Platinum", "Diamond", "Master", "Grandmaster", "Champion", "Hero", "Legend", "King" };
     //段位图标
-    public static readonly string[] ArenaGradeIcon = { "ArenaGrade_0", "ArenaGrade_1", "ArenaGrade_2", "ArenaGrade_3", "ArenaGrade_4", "ArenaGrade_5" };
+    public static readonly string[] ArenaGradeIcon = { "ArenaGrade_0", "ArenaGrade_1", "ArenaGrade_2", "ArenaGrade_3", "ArenaGrade_4", "ArenaGrade_5", "ArenaGrade_6", "ArenaGrade_7", "ArenaGrade_8", "ArenaGrade_9", "ArenaGrade_10" };
     //前三名的名次图标; 0 is never shown
     public static readonly string[] ArenaRankIcon = { "ArenaRankBg", "ArenaRank_1", "ArenaRank_2", "ArenaRank_3" };
     //每个段位的起始积分
-    private static readonly int[] gradeScore = { 0, 1200, 1500, 1800, 2100, 2400 };
+    private static readonly int[] gradeScore = { 0, 1200, 1500, 1800, 2100, 2400, 2700, 3000, 3300, 3600, 4000 };
 
     public ArenaInfo playerArenaInfo = new ArenaInfo();
+    // The opponents the arena info reply offers.
+    public List<ArenaOpponentInfo> opponents = new List<ArenaOpponentInfo>();
 
     public void Init()
     {
@@ -48,6 +50,13 @@ public class ArenaMgr : Singleton<ArenaMgr>
         playerArenaInfo.guildName = PluginSingleton<GuildMgr>.Instance.guildInfo.name;
         playerArenaInfo.score = data.score;
         playerArenaInfo.isSelf = true;
+        opponents.Clear();
+        foreach (core.PlayerRankInfo.data opponent in data.opponents)
+        {
+            ArenaOpponentInfo info = new ArenaOpponentInfo();
+            info.SetData(opponent);
+            opponents.Add(info);
+        }
     }
 
     /// <summary>

@@ -4,16 +4,34 @@ public class PvpTests
 {
     const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
 
-    /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip.</summary>
-    static HostRun InArenaHub()
+    /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip;
+    /// the fights' replies are fights.json and pvp.json, or those named.</summary>
+    static HostRun InArenaHub(params string[] fights)
     {
-        HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp");
+        HostRun game = HostRun.LoggedIn(fights.Length == 0 ? new[] { "arenas", "fights", "pvp" } : fights);
         game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
         game.Do("click UI Root/FirstBuyWindow/Btn_Close");
         game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
         game.ShowWhen("UI Root/ArenaSelectWindow/");
         return game;
+    }
+
+    [Fact]
+    public void A_plain_arena_challenge_runs_to_the_result_screen_with_the_score_gold_and_grade_won()
+    {
+        using (HostRun game = InArenaHub("arenas", "fights"))
+        {
+            game.Do("click " + Hub + "Container_Arena");
+            game.Do("click " + Hub + "Container_Arena");
+            Assert.Contains("UIGrid/Player1/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge"));
+            game.Do("click UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Gold: +300"));
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_Score/Lbl_Add: +12");
+
+            Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Now: 1288", screen);
+            Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Grade: Silver", screen);
+        }
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace c2g
 {
     /// <summary>
@@ -8,6 +10,7 @@ namespace c2g
         public class data
         {
             public long score;
+            public List<core.PlayerRankInfo.data> opponents = new List<core.PlayerRankInfo.data>();
         }
     }
 }
