@@ -5,10 +5,11 @@ public class PvpTests
 {
     const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
 
-    /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip.</summary>
-    static HostRun InArenaHub(params string[] more)
+    /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip;
+    /// the fights' replies are fights.json and pvp.json, or those named.</summary>
+    static HostRun InArenaHub(params string[] fights)
     {
-        HostRun game = HostRun.LoggedIn(new[] { "arenas", "fights", "pvp" }.Concat(more).ToArray());
+        HostRun game = HostRun.LoggedIn(fights.Length == 0 ? new[] { "arenas", "fights", "pvp" } : fights);
         game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
         game.Do("click UI Root/FirstBuyWindow/Btn_Close");
         game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
@@ -18,7 +19,24 @@ public class PvpTests
     }
 
     [Fact]
-    public void A_balance_fight_runs_to_the_result_screen_with_both_names()
+    public void A_plain_arena_challenge_runs_to_the_result_screen_with_the_score_gold_and_grade_won()
+    {
+        using (HostRun game = InArenaHub("arenas", "fights"))
+        {
+            game.Do("click " + Hub + "Container_Arena");
+            game.Do("click " + Hub + "Container_Arena");
+            Assert.Contains("UIGrid/Player1/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge"));
+            game.Do("click UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Gold: +300"));
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_Score/Lbl_Add: +12");
+
+            Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Now: 1288", screen);
+            Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Grade: Silver", screen);
+        }
+    }
+
+    [Fact]
+    public void A_balance_fight_runs_to_the_result_screen_with_both_names_its_coins_and_a_reward_card_to_flip()
     {
         using (HostRun game = InArenaHub())
         {
@@ -35,12 +53,18 @@ public class PvpTests
 
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameLeft: Newcomer", screen);
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Edda", screen);
+            Assert.Contains("ArenaResultWindow/BalanceArena/Lbl_Reward: +20", game.ShowWhen("UI Root/BalanceArenaRewardWindow/Btn_Close"));
+            game.Do("click UI Root/BalanceArenaRewardWindow/Grid/Container_Reward1/Btn_Front");
+            screen = game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num");
+
+            Assert.Contains("GetRewardWindow/UIGrid/0/Lbl_Num: x500", screen);
+            Assert.Contains("BalanceArenaRewardWindow/Btn_AllGet/Lbl_Cost: 500", screen);
         }
     }
     [Fact]
     public void A_honor_challenge_runs_to_the_result_screen_and_the_level_it_raised_shows_back_in_the_city()
     {
-        using (HostRun game = InArenaHub("levelup"))
+        using (HostRun game = InArenaHub("arenas", "fights", "pvp", "levelup"))
         {
             game.Do("click " + Hub + "Container_HonorArena");
             game.Do("click " + Hub + "Container_HonorArena");
