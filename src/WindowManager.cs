@@ -32,6 +32,8 @@ public class WindowManager : MonoBehaviour
 
     readonly Dictionary<Type, BaseWindow> windows = new Dictionary<Type, BaseWindow>();
     readonly List<BaseWindow> openList = new List<BaseWindow>();
+    // The windows of screens opened this frame, shown at its end.
+    readonly List<BaseWindow> toOpen = new List<BaseWindow>();
 
     /// <summary>Made with the UI root on first use, kept across scene loads.</summary>
     public static WindowManager Instance
@@ -70,6 +72,23 @@ public class WindowManager : MonoBehaviour
         EventDelegate.Execute(onUpdate);
     }
 
+    /// <summary>A screen shows at the end of the frame it was opened in, as on a device once its prefab
+    /// has loaded: after the rest of the call that opened it (a fight's begin opens its screen, then
+    /// sends what builds its dungeon). When that call started loading a stage, it shows as the loading
+    /// screen closes, with the fight it opened.</summary>
+    void LateUpdate()
+    {
+        BaseWindow[] due = toOpen.ToArray();
+        toOpen.Clear();
+        foreach (BaseWindow window in due)
+        {
+            if (BaseWindowWrapper<LoadingWindow>.instance.hasOpen)
+                EventDelegate.Add(BaseWindowWrapper<LoadingWindow>.instance.OnPreCloseCallBack, window.DoOpen, true);
+            else
+                window.DoOpen();
+        }
+    }
+
     /// <summary>The window of that class (the class name, e.g. "ActivityCrystalDraw"), made on first use.</summary>
     public BaseWindow GetWindow(string className)
     {
@@ -89,7 +108,8 @@ public class WindowManager : MonoBehaviour
         return window;
     }
 
-    /// <summary>Opens the screen of T: the windows given (T's alone when none), replacing those open now.</summary>
+    /// <summary>Opens the screen of T: the windows given (T's alone when none), replacing those open now
+    /// (they show at the end of the frame: LateUpdate).</summary>
     public void OpenAndRecordAllOpen<T>(params BaseWindow[] screen) where T : BaseWindowWrapper<T>
     {
         List<BaseWindow> opened = screen.Length > 0 ? new List<BaseWindow>(screen) : new List<BaseWindow> { BaseWindowWrapper<T>.instance };
@@ -99,8 +119,7 @@ public class WindowManager : MonoBehaviour
                 record.replaced.Add(window);
         recordOpenList.Add(record);
         CloseAllBut(opened);
-        foreach (BaseWindow window in opened)
-            window.DoOpen();
+        toOpen.AddRange(opened);
     }
 
     /// <summary>Goes back to the windows that the latest opening of T's screen replaced (a fight
@@ -143,6 +162,7 @@ public class WindowManager : MonoBehaviour
 
     void CloseAllBut(List<BaseWindow> keep)
     {
+        toOpen.RemoveAll(window => !keep.Contains(window));
         foreach (BaseWindow window in openList.ToArray())
             if (window.RecordClose && !keep.Contains(window))
                 window.DoClose();

@@ -6,9 +6,14 @@ using Xunit;
 /// </summary>
 public class Guild2Tests
 {
-    static HostRun WarScreen()
+    static HostRun WarScreen(params string[] more)
     {
-        HostRun game = HostRun.LoggedIn("guild", "guild2");
+        string[] replies = new string[3 + more.Length];
+        replies[0] = "guild";
+        replies[1] = "guild2";
+        replies[2] = "fights";
+        more.CopyTo(replies, 3);
+        HostRun game = HostRun.LoggedIn(replies);
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
         game.ShowWhen("UI Root/GuildStageWindow/Btn_War");
         game.Do("click UI Root/GuildStageWindow/Btn_War");
@@ -16,8 +21,15 @@ public class Guild2Tests
         return game;
     }
 
+    static void Fight(HostRun game)
+    {
+        game.Do("click UI Root/GuildPlunderPrepareWindow/Btn_Fight");
+        game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
+        game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+    }
+
     [Fact]
-    public void A_held_stronghold_shows_its_defender_and_health_and_its_fight_joins_the_queue()
+    public void A_held_stronghold_shows_its_defender_and_health_and_is_plundered_to_the_result_with_the_prizes()
     {
         using (HostRun game = WarScreen())
         {
@@ -31,10 +43,25 @@ public class Guild2Tests
             Assert.Contains("UIGrid/00000001/Lbl_Score: 480 points", screen);
             Assert.Contains("UISv_Rank/Lbl_Info: Held by Dawn Riders(1)", screen);
 
-            game.Do("click UI Root/GuildPlunderPrepareWindow/Btn_Fight");
-            game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
-            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
-            screen = game.ShowWhen("UI Root/GuildLineUpWindow/");
+            Fight(game);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Ironhide", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName"));
+            screen = game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Donate/Lbl_Donate");
+            // The donation is the commit's prizes of uniform 13 (30; the 500 gold is not counted).
+            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Donate: 30", screen);
+            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Activity: 20", screen);
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Ironhide", screen);
+        }
+    }
+
+    [Fact]
+    public void In_the_fight_queue_a_stronghold_fight_waits_behind_the_players_ahead()
+    {
+        using (HostRun game = WarScreen("guildqueue"))
+        {
+            game.Do("click UI Root/GuildWarWindow/UIGrid/0");
+            game.ShowWhen("UI Root/GuildPlunderPrepareWindow/Btn_Fight");
+            Fight(game);
+            string screen = game.ShowWhen("UI Root/GuildLineUpWindow/");
             Assert.Contains("GuildLineUpWindow/Lbl_MasterGuild: 1 ahead of you", screen);
             Assert.Contains("UIGrid/1/Lbl_Name: Newcomer", screen);
 
@@ -45,7 +72,7 @@ public class Guild2Tests
     }
 
     [Fact]
-    public void An_empty_stronghold_shows_no_defender_and_ranks_the_guilds_by_damage()
+    public void An_empty_stronghold_ranks_the_guilds_by_damage_and_its_fight_shows_the_damage_done()
     {
         using (HostRun game = WarScreen())
         {
@@ -55,6 +82,12 @@ public class Guild2Tests
             Assert.DoesNotContain("Container_Defend/", screen);
             Assert.Contains("UIGrid/00000001/Lbl_Score: 480 damage", screen);
             Assert.Contains("UISv_Rank/Lbl_Info: Rank 2", screen);
+
+            Fight(game);
+            screen = game.ShowWhen("UI Root/GuildLevelResultWindow/Lbl_Damage");
+            Assert.Contains("GuildLevelResultWindow/Lbl_Damage: 1800", screen);
+            Assert.Contains("GuildLevelResultWindow/Lbl_Activity: 20", screen);
+            Assert.Contains("GuildLevelResultWindow/UIGrid/0/Lbl_Num: x500", screen);
         }
     }
 
