@@ -66,6 +66,9 @@ public class CombatMgr : Singleton<CombatMgr>
     {
         int levelId = type == 1 ? PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiLevelID : PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleLevelID;
         currentLevelID = levelId;
+        // As the guild war's empty stronghold does: the fight's screen is recorded over the finals'
+        // PvE screen, which it goes back to at the end.
+        WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
         Send.SendMsg(type == 1 ? (SendType)27 : (SendType)26, levelId);
     }
 
@@ -92,9 +95,17 @@ public class CombatMgr : Singleton<CombatMgr>
         Commit(mobList == null || mobList.TrueForAll(mob => mob.IsDeath()), 0);
     }
 
+    /// <summary>
+    /// A guild-final PvE fight ends the same won or lost: its kills and score (the monsters' card
+    /// exp, shown on the fight screen) are its result. The player goes back to the guild hall's
+    /// finals PvE screen, which shows the player's finals score and rank.
+    /// </summary>
     public void Send_CommitGuildFinalFight(int killCount, int score)
     {
-        Commit(killCount > 0, score);
+        lastWin = true;
+        lastScore = score;
+        Debug.Log("Guild final fight committed: level " + currentLevelID + ", " + killCount + " kills, score " + score);
+        Send.SendMsg(SendType.GuildStage, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
     }
 
     /// <summary>

@@ -19,8 +19,9 @@ public enum DungeonType
     Search,
     GuildWarPveDungeon,
     GuildWarPvpDungeon,
-    GuildFinalPVEOne,
-    GuildFinalPveMore,
+    // The finals' PvE: the single fight (GuildFinalPveOne) and the many-fighter one (GuildFinalPveMore).
+    WorldCompetion,
+    PartsCompetition,
     GuildFinalPVP,
     // Arenas (AI against AI, except the manual sky arena).
     Arena,
@@ -53,8 +54,6 @@ public enum DungeonType
     HpChange,
     Polytene,
     GuardDungeon,
-    PartsCompetition,
-    WorldCompetion,
     Team,
     BattleArena,
     Guild,

@@ -7,7 +7,7 @@ public class GuildFinalPveMore : GuildFinalPveOne
     public GuildFinalPveMore()
         : base()
     {
-        dungeonType = DungeonType.GuildFinalPveMore;
+        dungeonType = DungeonType.PartsCompetition;
         limitTime = PluginSingleton<GeneralDefine>.Instance.GuildFinalPveMoreLimitTime;
         this.limitMobNum = PluginSingleton<GeneralDefine>.Instance.GuildFinalPveMoreMaxMonsterNum;
         this.refreshWaveDelay = PluginSingleton<GeneralDefine>.Instance.GuildFinalPveMoreRefreshTime;

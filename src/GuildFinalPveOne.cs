@@ -16,7 +16,7 @@ public class GuildFinalPveOne : NormalDungeon
     
     public GuildFinalPveOne()
     {
-        dungeonType = DungeonType.GuildFinalPVEOne;
+        dungeonType = DungeonType.WorldCompetion;
 
         //间隔时间
         limitTime = GeneralDefine.Instance.GuildFinalPveOneLimitTime;
@@ -157,7 +157,7 @@ public class GuildFinalPveOne : NormalDungeon
         set
         {
             score = value;
-            Send.SendMsg(SendType.BOUT_SCORE, new object[] {(int) score});
+            Send.SendMsg(SendType.OnBattleScoreChange, new object[] {(int) score});
         }
     }
 

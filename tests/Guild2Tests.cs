@@ -91,9 +91,13 @@ public class Guild2Tests
         }
     }
 
-    static HostRun Battlefield()
+    static HostRun Battlefield(params string[] more)
     {
-        HostRun game = HostRun.LoggedIn("guild", "guild2");
+        string[] replies = new string[2 + more.Length];
+        replies[0] = "guild";
+        replies[1] = "guild2";
+        more.CopyTo(replies, 2);
+        HostRun game = HostRun.LoggedIn(replies);
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
         game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
         game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
@@ -152,6 +156,24 @@ public class Guild2Tests
             game.Do("click UI Root/GuildWarFinalRewardWindow/Btn_Rank");
             screen = game.ShowWhen("UIGuildGrid/");
             Assert.Contains("UIGuildGrid/Container_Rank(Clone)/Lbl_Rank: 2-10", screen);
+        }
+    }
+
+    [Fact]
+    public void A_finals_boss_fight_is_scored_and_goes_back_to_the_boss_screen_with_the_players_rank()
+    {
+        using (HostRun game = Battlefield("fights"))
+        {
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_PVE2");
+            game.ShowWhen("UI Root/GuildWarFinalPVEWindow/Btn_Fight");
+            game.Do("click UI Root/GuildWarFinalPVEWindow/Btn_Fight");
+            // A finals fight (not paused as an unknown kind) scores its kills.
+            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: Score", game.ShowWhen("UI Root/CombatWindow/Lbl_Score/Lbl_Title"));
+
+            string screen = game.ShowWhen("GuildWarFinalPVEWindow/Container_Info/Lbl_Rank");
+            Assert.DoesNotContain("UI Root/CombatWindow/", screen);
+            // Ranked by the battlefield's scores: 420, 300, then the player's 150.
+            Assert.Contains("GuildWarFinalPVEWindow/Container_Info/Lbl_Rank: 3", screen);
         }
     }
 
