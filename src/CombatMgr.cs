@@ -90,9 +90,20 @@ public class CombatMgr : Singleton<CombatMgr>
         Commit(result == 0, (int)damage);
     }
 
+    /// <summary>
+    /// A guild dungeon's level: won when its monsters are all dead, which goes back to the guild
+    /// hall (the return to the guild, bus 34); a loss shows LoseWindow.
+    /// </summary>
     public void Send_CommitGuildDungeonFight(List<BaseFightObj> mobList, List<core.FightCheck.data> checks)
     {
-        Commit(mobList == null || mobList.TrueForAll(mob => mob.IsDeath()), 0);
+        if (mobList == null || mobList.TrueForAll(mob => mob.IsDeath()))
+        {
+            lastWin = true;
+            lastScore = 0;
+            Send.SendMsg(SendType.GuildStage, new System.Action(GuildStage.EnterGuildStage));
+            return;
+        }
+        Commit(false, 0);
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ using Xunit;
 public class Fights3Tests
 {
     [Fact]
-    public void The_guild_dungeon_lists_its_levels_with_the_health_left_and_fights_one()
+    public void The_guild_dungeon_lists_its_levels_with_the_health_left_and_a_won_level_goes_back_to_the_guild_hall()
     {
         using (HostRun game = HostRun.LoggedIn("guild", "fights", "fights3"))
         {
@@ -23,7 +23,10 @@ public class Fights3Tests
 
             game.Do("click UI Root/GuildLevelWindow/UIGrid/0");
             game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
-            Assert.DoesNotContain("UI Root/LoseWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            // Won, it goes back to the guild hall.
+            string hall = game.ShowWhen("UI Root/GuildStageWindow/Btn_Dungeon");
+            Assert.DoesNotContain("UI Root/LoseWindow/", hall);
+            Assert.DoesNotContain("UI Root/MainWindow/", hall);
         }
     }
 }
