@@ -139,7 +139,7 @@ public class Guild2Tests
     }
 
     [Fact]
-    public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges()
+    public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges_once()
     {
         using (HostRun game = Battlefield())
         {
@@ -156,6 +156,15 @@ public class Guild2Tests
             game.Do("click UI Root/GuildWarFinalRewardWindow/Btn_Rank");
             screen = game.ShowWhen("UIGuildGrid/");
             Assert.Contains("UIGuildGrid/Container_Rank(Clone)/Lbl_Rank: 2-10", screen);
+
+            // Opened again, the players' table holds its ranges once each.
+            game.Do("click UI Root/GuildWarFinalRewardWindow/Btn_Out");
+            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_Reward");
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_Reward");
+            game.ShowWhen("UI Root/GuildWarFinalRewardWindow/Btn_Single");
+            game.Do("click UI Root/GuildWarFinalRewardWindow/Btn_Single");
+            screen = game.ShowWhen("UISingleGrid/");
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(screen, "UISingleGrid/Container_Rank\\(Clone\\)/Lbl_Rank: ").Count);
         }
     }
 
