@@ -169,6 +169,22 @@ public class Guild2Tests
     }
 
     [Fact]
+    public void A_finals_challenge_runs_to_the_result_with_the_kills_the_donation_and_the_new_score()
+    {
+        using (HostRun game = Battlefield("fights"))
+        {
+            game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
+            game.ShowWhen("UIGrid/Item/Btn_Challenge");
+            game.Do("click UI Root/GuildWarFinalEnemyPointWindow/UISv_Player/Panel/UIGrid/Item/Btn_Challenge");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_WarPvp/Lbl_KillNum");
+            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Score: 210", screen);
+            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_KillNum: 2", screen);
+            // The donation is the prizes of uniform 13 added up (10 + 5; the gold is not counted).
+            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Reward: 15", screen);
+        }
+    }
+
+    [Fact]
     public void A_finals_boss_fight_is_scored_and_goes_back_to_the_boss_screen_with_the_players_rank()
     {
         using (HostRun game = Battlefield("fights"))
