@@ -62,6 +62,9 @@ public class CombatMgr : Singleton<CombatMgr>
     {
         int levelId = type == 1 ? PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiLevelID : PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleLevelID;
         currentLevelID = levelId;
+        // As the guild war's empty stronghold does: the fight's screen is recorded over the finals'
+        // PvE screen, which it goes back to at the end.
+        WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
         Send.SendMsg(type == 1 ? (SendType)27 : (SendType)26, levelId);
     }
 
@@ -86,14 +89,29 @@ public class CombatMgr : Singleton<CombatMgr>
         Commit(result == 0, (int)damage);
     }
 
+    /// <summary>
+    /// A guild dungeon's level: won when its monsters are all dead, which goes back to the guild
+    /// hall (the return to the guild, bus 34); a loss shows LoseWindow.
+    /// </summary>
     public void Send_CommitGuildDungeonFight(List<BaseFightObj> mobList, List<core.FightCheck.data> checks)
     {
-        Commit(mobList == null || mobList.TrueForAll(mob => mob.IsDeath()), 0);
+        if (mobList == null || mobList.TrueForAll(mob => mob.IsDeath()))
+        {
+            Send.SendMsg(SendType.GuildStage, new System.Action(GuildStage.EnterGuildStage));
+            return;
+        }
+        Commit(false, 0);
     }
 
+    /// <summary>
+    /// A guild-final PvE fight ends the same won or lost: its kills and score (the monsters' card
+    /// exp, shown on the fight screen) are its result. The player goes back to the guild hall's
+    /// finals PvE screen, which shows the player's finals score and rank.
+    /// </summary>
     public void Send_CommitGuildFinalFight(int killCount, int score)
     {
-        Commit(killCount > 0, score);
+        Debug.Log("Guild final fight committed: level " + currentLevelID + ", " + killCount + " kills, score " + score);
+        Send.SendMsg(SendType.GuildStage, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
     }
 
     /// <summary>
