@@ -1,6 +1,7 @@
 /// <summary>
 /// The bag, opened beside the resource bar: a row for each item in it (ItemMgr); a row's click
-/// shows where the item can be got (ItemAccessWindow).
+/// opens the use of an item that can be used (a box, BagUseWindow), else shows where the item can
+/// be got (ItemAccessWindow).
 /// </summary>
 public class BagWindow : ScreenWindow<BagWindow>
 {
@@ -25,7 +26,11 @@ public class BagWindow : ScreenWindow<BagWindow>
             BagItemGroup group = new BagItemGroup();
             group.InitGroup(rows.AddRow());
             group.SetData(new RewardStruct(PrizeType.Item, item.itemId, item.count));
-            group.SetOnClickCall(() => BaseWindowWrapper<ItemAccessWindow>.instance.OpenWnd(group.itemData));
+            RefItem refItem = RefItem.GetRefItem(item.itemId);
+            if (refItem != null && refItem.ItemUseType != ItemUseType.NONE && refItem.ItemUseType != ItemUseType.SELL_TO_COIN)
+                group.SetOnClickCall(() => BaseWindowWrapper<BagUseWindow>.instance.OpenUse(group.itemData));
+            else
+                group.SetOnClickCall(() => BaseWindowWrapper<ItemAccessWindow>.instance.OpenWnd(group.itemData));
         }
     }
 }

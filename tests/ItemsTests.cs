@@ -70,6 +70,24 @@ public class ItemsTests
     }
 
     [Fact]
+    public void Using_a_gift_box_from_the_bag_opens_its_prizes_and_offers_the_next_box()
+    {
+        using (HostRun game = HostRun.LoggedIn("items"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag");
+            game.ShowWhen("UI Root/BagWindow/UISv_Item/UIGrid/2/Lbl_Num: 3");
+            game.Do("click UI Root/BagWindow/UISv_Item/UIGrid/2");
+            game.ShowWhen("UI Root/BagUseWindow/Btn_Use");
+            game.Do("click UI Root/BagUseWindow/Btn_Use");
+            string screen = game.ShowWhen("UI Root/OpenChestsWindow/Btn_Confirm");
+
+            Assert.Contains("UI Root/OpenChestsWindow/Prefab_Reward(Clone)/Lbl_Num: 2000", screen);
+            Assert.Contains("UI Root/OpenChestsWindow/Prefab_Reward(Clone)/Lbl_Num: 3", screen);
+            Assert.Contains("UI Root/OpenChestsWindow/Btn_OpenAgain", screen);
+        }
+    }
+
+    [Fact]
     public void A_bag_items_sources_list_its_produce_rows_and_a_row_opens_the_source_screen()
     {
         using (HostRun game = HostRun.LoggedIn("items"))
