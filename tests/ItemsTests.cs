@@ -88,6 +88,28 @@ public class ItemsTests
     }
 
     [Fact]
+    public void The_card_draw_source_opens_the_draw_screen_at_its_prices_and_its_free_draw_shows_the_card()
+    {
+        using (HostRun game = HostRun.LoggedIn("items"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag");
+            game.ShowWhen("UI Root/BagWindow/UISv_Item/UIGrid/1/Lbl_Num: 2");
+            game.Do("click UI Root/BagWindow/UISv_Item/UIGrid/1");
+            game.ShowWhen("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000");
+            game.Do("click UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000");
+            string draw = game.ShowWhen("UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce/Lbl_Cost");
+
+            Assert.Contains("UI Root/DivinationWindow/Container_Normal/Btn_DrawTen/Lbl_Cost: 90000", draw);
+            Assert.Contains("UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce/Lbl_Cost: Free: 1", draw);
+            Assert.Contains("UI Root/DivinationWindow/Container_Rare/Btn_DrawTen/Lbl_Cost: 2500", draw);
+
+            game.Do("click UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce");
+            string result = game.ShowWhen("UI Root/DivinationResultWindow/Panel_Cards/Btn_Again");
+            Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Goblin King", result);
+        }
+    }
+
+    [Fact]
     public void A_bag_items_sources_list_its_produce_rows_and_a_row_opens_the_source_screen()
     {
         using (HostRun game = HostRun.LoggedIn("items"))
