@@ -70,6 +70,46 @@ public class ItemsTests
     }
 
     [Fact]
+    public void Using_a_gift_box_from_the_bag_opens_its_prizes_and_offers_the_next_box()
+    {
+        using (HostRun game = HostRun.LoggedIn("items"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag");
+            game.ShowWhen("UI Root/BagWindow/UISv_Item/UIGrid/2/Lbl_Num: 3");
+            game.Do("click UI Root/BagWindow/UISv_Item/UIGrid/2");
+            game.ShowWhen("UI Root/BagUseWindow/Btn_Use");
+            game.Do("click UI Root/BagUseWindow/Btn_Use");
+            string screen = game.ShowWhen("UI Root/OpenChestsWindow/Btn_Confirm");
+
+            Assert.Contains("UI Root/OpenChestsWindow/Prefab_Reward(Clone)/Lbl_Num: 2000", screen);
+            Assert.Contains("UI Root/OpenChestsWindow/Prefab_Reward(Clone)/Lbl_Num: 3", screen);
+            Assert.Contains("UI Root/OpenChestsWindow/Btn_OpenAgain", screen);
+        }
+    }
+
+    [Fact]
+    public void The_card_draw_source_opens_the_draw_screen_at_its_prices_and_its_free_draw_shows_the_card()
+    {
+        using (HostRun game = HostRun.LoggedIn("items"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag");
+            game.ShowWhen("UI Root/BagWindow/UISv_Item/UIGrid/1/Lbl_Num: 2");
+            game.Do("click UI Root/BagWindow/UISv_Item/UIGrid/1");
+            game.ShowWhen("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000");
+            game.Do("click UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000");
+            string draw = game.ShowWhen("UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce/Lbl_Cost");
+
+            Assert.Contains("UI Root/DivinationWindow/Container_Normal/Btn_DrawTen/Lbl_Cost: 90000", draw);
+            Assert.Contains("UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce/Lbl_Cost: Free: 1", draw);
+            Assert.Contains("UI Root/DivinationWindow/Container_Rare/Btn_DrawTen/Lbl_Cost: 2500", draw);
+
+            game.Do("click UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce");
+            string result = game.ShowWhen("UI Root/DivinationResultWindow/Panel_Cards/Btn_Again");
+            Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Goblin King", result);
+        }
+    }
+
+    [Fact]
     public void A_bag_items_sources_list_its_produce_rows_and_a_row_opens_the_source_screen()
     {
         using (HostRun game = HostRun.LoggedIn("items"))
