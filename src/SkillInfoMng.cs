@@ -188,6 +188,15 @@ public class SkillInfoMng
         }
         CastTarget castTarget = (CastTarget)info.refSkillInfo.CastTarget;
         float rate = SkillRate(info);
+        if (castTarget == CastTarget.Self)
+        {
+            // The cast was aimed at the attack target; a self skill lands on the caster.
+            target = owner;
+        }
+        if (owner.IsActiveSkill(info.skillId))
+        {
+            Debug.Log(string.Format("{0} casts {1}", RefCard.GetCardData(owner.cardId) != null ? RefCard.GetCardData(owner.cardId).GetName() : owner.cardId.ToString(), info.refSkillInfo.GetSkillName()));
+        }
         if (castTarget == CastTarget.Self || castTarget == CastTarget.Friend)
         {
             target.Heal((int)((owner.CurAtk * rate + owner.healNum) * (1 + owner.healPer) * (1 + target.healedPer)), true);

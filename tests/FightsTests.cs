@@ -51,4 +51,15 @@ public class FightsTests
             Assert.Contains("moves to (3.0, -4.5)", game.LogWhen("The leader "));
         }
     }
+
+    [Fact]
+    public void The_stronger_boss_gathers_the_rage_for_its_active_skill_and_casts_it_in_the_fight()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights"))
+        {
+            FightLevel(game, 1);
+
+            Assert.Contains("Ogre Warlord casts Ground Slam", game.LogWhen(" casts "));
+        }
+    }
 }

@@ -96,12 +96,19 @@ public sealed class HostRun : IDisposable
         return screen;
     }
 
-    /// <summary>Waits, up to a generous limit, until the game's log (its standard error) holds the
-    /// text, and returns that line.</summary>
+    /// <summary>The line of the game's log (its standard error) that holds the text, letting game time
+    /// pass until it is logged; fails after a generous limit.</summary>
     public string LogWhen(string text)
     {
-        string found = null;
-        ServerStandIn.Until(() => (found = Array.Find(log.ToArray(), line => line.Contains(text))) != null);
+        DateTime end = DateTime.UtcNow.AddSeconds(60);
+        string found;
+        while ((found = Array.Find(log.ToArray(), line => line.Contains(text))) == null)
+        {
+            if (DateTime.UtcNow > end)
+                throw new TimeoutException("the game never logged " + text + ":\n" + string.Join("\n", log.ToArray()));
+            Do("wait 0.5");
+            Show();
+        }
         return found;
     }
 
