@@ -40,6 +40,25 @@ public class Fights2Tests
     }
 
     [Fact]
+    public void A_paused_fight_stands_still_until_it_goes_on_and_can_be_left_for_the_city()
+    {
+        using (HostRun game = Challenge("Container_Trial"))
+        {
+            game.ShowWhen("Container_Gold/Btn_Fight");
+            game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
+            game.Do("click UI Root/CombatWindow/Btn_Pause");
+            string paused = System.Text.RegularExpressions.Regex.Match(game.ShowWhen("UI Root/PauseWindow/Btn_Continue"), "Lbl_Time: .*").Value;
+            game.Do("wait 3");
+
+            Assert.StartsWith("Lbl_Time: 00:00:", paused);
+            Assert.Contains(paused, game.Show());
+            game.Do("click UI Root/PauseWindow/Btn_Leave");
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+        }
+    }
+
+    [Fact]
     public void An_element_level_from_the_challenge_hub_is_fought_as_an_element_level_and_won()
     {
         using (HostRun game = Challenge("Container_Element"))

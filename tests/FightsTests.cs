@@ -37,6 +37,8 @@ public class FightsTests
 
             Assert.Contains("UI Root/LoseWindow/Container_Btn/Btn_Return", screen);
             Assert.DoesNotContain("UI Root/MainWindow/", screen);
+            game.Do("click UI Root/LoseWindow/Container_Btn/Btn_Damage");
+            Assert.Contains("UI Root/ElementDamageWindow/UIGrid/0/Lbl_Name: Ares", game.ShowWhen("UI Root/ElementDamageWindow/UIGrid/1/Lbl_Damage"));
         }
     }
 
