@@ -24,4 +24,11 @@ public enum CastConditions
     TeamPassive,
     TeamPassiveEx,
     GuardianTeamPassive,
+    // On the owner's own health, by the share of its maximum the skill's ExtraParameter names (in
+    // hundredths): health at or below it (once a fight), one hit above it, each such share lost,
+    // and the owner's death (the skill brings it back with that share).
+    HP_LESS_THAN,
+    DAMAGE_MORE_THAN,
+    FIX_HP_REDUCE,
+    SELF_DEAD,
 }

@@ -272,24 +272,49 @@ public class SkillInfoMng
         {
             return;
         }
-        foreach (SkillActualInfo info in new List<SkillActualInfo>(skillActualInfoList.Values))
+        foreach (SkillActualInfo info in ReadySkills(cond))
         {
-            if ((CastConditions)info.refSkillInfo.CastConditions != cond || !info.CanCast || Time.time < info.readyTime)
-            {
-                continue;
-            }
-            CastTarget castTarget = (CastTarget)info.refSkillInfo.CastTarget;
-            BaseFightObj target = castTarget == CastTarget.Self || castTarget == CastTarget.Friend
-                ? owner
-                : Singleton<ObjectControlMgr>.Instance.GetObject(sid);
-            if (target == null || target.fightGroupType == owner.fightGroupType && target != owner)
-            {
-                target = owner.ai != null ? owner.ai.attackTarget : null;
-            }
-            info.readyTime = Time.time + info.cd;
-            Send.SendMsg(SendType.OnCastPassiveSkill, owner.sid, info.skillId);
-            Settle(info, target);
+            Fire(info, sid);
         }
+    }
+
+    /// <summary>
+    /// The owner's skills of that condition that may fire now.
+    /// </summary>
+    private List<SkillActualInfo> ReadySkills(CastConditions cond)
+    {
+        return new List<SkillActualInfo>(skillActualInfoList.Values).FindAll(info =>
+            (CastConditions)info.refSkillInfo.CastConditions == cond && info.CanCast && Time.time >= info.readyTime);
+    }
+
+    /// <summary>
+    /// A triggered skill settles at once on fighter sid, or on the owner for a friend or self
+    /// skill, or on the attack target when sid is no enemy.
+    /// </summary>
+    private void Fire(SkillActualInfo info, int sid)
+    {
+        CastTarget castTarget = (CastTarget)info.refSkillInfo.CastTarget;
+        BaseFightObj target = castTarget == CastTarget.Self || castTarget == CastTarget.Friend
+            ? owner
+            : Singleton<ObjectControlMgr>.Instance.GetObject(sid);
+        if (target == null || target.fightGroupType == owner.fightGroupType && target != owner)
+        {
+            target = owner.ai != null ? owner.ai.attackTarget : null;
+        }
+        info.readyTime = Time.time + info.cd;
+        Send.SendMsg(SendType.OnCastPassiveSkill, owner.sid, info.skillId);
+        Settle(info, target);
+    }
+
+    /// <summary>
+    /// The share of the owner's maximum health a health condition names (ExtraParameter, in
+    /// hundredths).
+    /// </summary>
+    private float HpShare(SkillActualInfo info)
+    {
+        float share;
+        float.TryParse(info.refSkillInfo.ExtraParameter, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out share);
+        return owner.MaxHP * share / 100f;
     }
 
     /// <summary>
@@ -328,25 +353,89 @@ public class SkillInfoMng
         return Mathf.Max(more, 0.1f);
     }
 
+    // The HP_LESS_THAN skills that have fired this fight, and the health lost since the last
+    // FIX_HP_REDUCE firing.
+    private readonly HashSet<int> hpFired = new HashSet<int>();
+    private int hpReduced;
+
     /// <summary>
-    /// The skills and buffs of the table fire on named conditions only; no condition names an HP
-    /// threshold, a damage amount, a fixed HP loss or the owner's own death, so these checks fire
-    /// nothing.
+    /// The owner's health has changed: each HP_LESS_THAN skill fires once when it falls to its share.
     /// </summary>
     public void CheckHpTrigger()
     {
+        if (owner.IsDeath() || owner.InBeSealPassiveSkill)
+        {
+            return;
+        }
+        foreach (SkillActualInfo info in ReadySkills(CastConditions.HP_LESS_THAN))
+        {
+            if (!hpFired.Contains(info.skillId) && owner.CurHP <= HpShare(info))
+            {
+                hpFired.Add(info.skillId);
+                Fire(info, 0);
+            }
+        }
     }
 
+    /// <summary>
+    /// One hit took more than a DAMAGE_MORE_THAN skill's share: it fires on the attack target.
+    /// </summary>
     public void CheckDamageMoreCast(int damage)
     {
+        if (owner.IsDeath() || owner.InBeSealPassiveSkill)
+        {
+            return;
+        }
+        foreach (SkillActualInfo info in ReadySkills(CastConditions.DAMAGE_MORE_THAN))
+        {
+            if (damage > HpShare(info))
+            {
+                Fire(info, 0);
+            }
+        }
     }
 
+    /// <summary>
+    /// The health lost adds up; each time it reaches a FIX_HP_REDUCE skill's share, the skill fires
+    /// on the attack target and the count starts again.
+    /// </summary>
     public void CheckFixHpReduce(int damage)
     {
+        hpReduced += damage;
+        if (owner.IsDeath() || owner.InBeSealPassiveSkill)
+        {
+            return;
+        }
+        foreach (SkillActualInfo info in ReadySkills(CastConditions.FIX_HP_REDUCE))
+        {
+            if (HpShare(info) > 0 && hpReduced >= HpShare(info))
+            {
+                hpReduced = 0;
+                Fire(info, 0);
+            }
+        }
     }
 
+    /// <summary>
+    /// The owner has died: a ready SELF_DEAD skill brings it back with its share of health and
+    /// fires, and the death is over (true); without one the death goes on (false).
+    /// </summary>
     public bool CheckSelfDeadTrigger()
     {
+        if (owner.InBeSealPassiveSkill)
+        {
+            return false;
+        }
+        foreach (SkillActualInfo info in ReadySkills(CastConditions.SELF_DEAD))
+        {
+            if (HpShare(info) >= 1)
+            {
+                owner.isDeath = false;
+                owner.ReBirth((int)HpShare(info));
+                Fire(info, 0);
+                return true;
+            }
+        }
         return false;
     }
 
