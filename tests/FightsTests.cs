@@ -37,6 +37,8 @@ public class FightsTests
 
             Assert.Contains("UI Root/LoseWindow/Container_Btn/Btn_Return", screen);
             Assert.DoesNotContain("UI Root/MainWindow/", screen);
+            game.Do("click UI Root/LoseWindow/Container_Btn/Btn_Damage");
+            Assert.Contains("UI Root/ElementDamageWindow/UIGrid/0/Lbl_Name: Ares", game.ShowWhen("UI Root/ElementDamageWindow/UIGrid/1/Lbl_Damage"));
         }
     }
 
@@ -49,6 +51,17 @@ public class FightsTests
             game.Do("tap 3 -4.5");
 
             Assert.Contains("moves to (3.0, -4.5)", game.LogWhen("The leader "));
+        }
+    }
+
+    [Fact]
+    public void The_stronger_boss_gathers_the_rage_for_its_active_skill_and_casts_it_in_the_fight()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights"))
+        {
+            FightLevel(game, 1);
+
+            Assert.Contains("Ogre Warlord casts Ground Slam", game.LogWhen(" casts "));
         }
     }
 }
