@@ -100,7 +100,7 @@ public class CardsTests
             screen = game.ShowWhen("UI Root/UpgradeHallowsNodeWindow/Container_Info");
             Assert.Contains("Area1/Node1/Lbl_Progress: 0/5", screen);
             Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 5000/1000", screen);
-            Assert.Contains("Container_Back/Btn_Back: HallowCampType_GOD", screen);
+            Assert.Contains("Container_Back/Btn_Back: Gods", screen);
 
             game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Normal/Btn_Upgrade");
             screen = game.ShowWhen("Area1/Node1/Lbl_Progress: 1/5");

@@ -33,7 +33,7 @@ public class Fights2Tests
             game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
             string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
 
-            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage", screen);
+            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: Damage", screen);
             Assert.DoesNotContain("UI Root/CombatWindow/Lbl_Score: 0\n", screen.Replace("\r", ""));
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
