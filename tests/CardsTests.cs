@@ -40,6 +40,7 @@ public class CardsTests
             Assert.Contains("Container_Evolve/Lbl_SpendGold: 3000", screen);
             Assert.Contains("Container_Evolve/Spt_MaterialTwo/Lbl_Num: 1/1", screen);
             Assert.Contains("UI Root/CardDetailWindow/Lbl_CardNum: 4/60", screen);
+            Assert.Contains("Tabs/Tge_Skill/Lbl_Content: Skills", screen);
 
             game.Do("click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade");
             screen = game.ShowWhen("UI Root/StarUpSuccessWindow/");
