@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An NPC's line (a language key, or a text already looked up).
+/// An NPC's line (a language key, or a text already looked up, which shows as it is).
 /// </summary>
 public class NpcGuideWindow : PopupWindow<NpcGuideWindow>
 {
@@ -15,7 +15,7 @@ public class NpcGuideWindow : PopupWindow<NpcGuideWindow>
 
     public void OpenNpcGuide(string _key)
     {
-        content.text = GameMessage.GetLang(_key);
+        content.text = RefLanguage.Has(_key) ? GameMessage.GetLang(_key) : _key;
         DoOpen();
     }
 }
