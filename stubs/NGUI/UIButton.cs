@@ -59,11 +59,6 @@ public class UIEventListener : MonoBehaviour
         onClick?.Invoke(gameObject);
     }
 
-    void OnDrag(Vector2 delta)
-    {
-        onDrag?.Invoke(gameObject, delta);
-    }
-
     /// <summary>The object's listener, added on first use.</summary>
     public static UIEventListener Get(GameObject go)
     {
@@ -79,16 +74,6 @@ public class UIEventTrigger : MonoBehaviour
     public List<EventDelegate> onRelease = new List<EventDelegate>();
     public List<EventDelegate> onDragStart = new List<EventDelegate>();
     public List<EventDelegate> onClick = new List<EventDelegate>();
-
-    void OnPress(bool pressed)
-    {
-        Run(pressed ? onPress : onRelease);
-    }
-
-    void OnDragStart()
-    {
-        Run(onDragStart);
-    }
 
     void OnClick()
     {

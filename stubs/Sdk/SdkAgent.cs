@@ -1,39 +1,32 @@
 using System;
-using System.Collections.Generic;
 
 // Stand-in for the native platform SDKs the game talks to through ThirdPlatformMgr. It answers as
 // a device without any platform account: there is no sign-in token and no push or advertising id,
-// analytics calls are only recorded, and any store or billing call answers unpaid (a purchase stays
+// analytics calls are only logged (standard error), and any store or billing call answers unpaid (a purchase stays
 // a purchase: nothing here completes one).
 namespace ISdkAgent
 {
     /// <summary>
     /// The SDK's one entry: a config call is "code" or "code_argument" (for example "5" asks for the
-    /// push id, "6_url" opens a page, "19_…" shares). Every call is recorded in Calls.
+    /// push id, "6_url" opens a page, "19_…" shares).
     /// </summary>
     public static class SdkAgent
     {
-        /// <summary>
-        /// The calls made so far, in order (config calls, analytics events, store requests).
-        /// </summary>
-        public static readonly List<string> Calls = new List<string>();
-
         /// <summary>
         /// No config call has an answer on this device: no token, no ids, no platform screens; the
         /// caller gets null.
         /// </summary>
         public static string GetConfig(string _config)
         {
-            Calls.Add("config " + _config);
             return null;
         }
 
         /// <summary>
-        /// An analytics event, only recorded.
+        /// An analytics event, only logged: there is no analytics service on this device.
         /// </summary>
         public static void Track(string _event)
         {
-            Calls.Add("track " + _event);
+            Console.Error.WriteLine("analytics " + _event);
         }
 
         /// <summary>
@@ -41,7 +34,6 @@ namespace ISdkAgent
         /// </summary>
         public static string Login()
         {
-            Calls.Add("login");
             return null;
         }
 
@@ -61,7 +53,6 @@ namespace ISdkAgent.iOS_SDK
     {
         public static bool Purchase(string _productId)
         {
-            SdkAgent.Calls.Add("purchase " + _productId + " unpaid");
             return false;
         }
     }

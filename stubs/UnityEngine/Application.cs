@@ -1,16 +1,12 @@
 // Stand-in for the Unity engine: the application, the device and the screen. Nothing is drawn and
-// there is no device: a screenshot or a movie is only logged, a URL is only recorded.
+// there is no device: a screenshot or a movie is only logged, a URL is only logged.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
     public static class Application
     {
-        /// <summary>The URLs the game asked to open, in order.</summary>
-        public static readonly List<string> openedUrls = new List<string>();
-
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
         public static string persistentDataPath
@@ -25,7 +21,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            openedUrls.Add(url);
             Debug.Log("OpenURL " + url);
         }
 

@@ -31,16 +31,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponentNoCreate(typeof(T)) is T found)
-                    return found;
-            return default(T);
-        }
-
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
-
         internal override void DestroyNow()
         {
             if (destroyed)
@@ -72,7 +62,5 @@ namespace UnityEngine
                 (this as MonoBehaviour)?.EnabledChanged(value);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 }

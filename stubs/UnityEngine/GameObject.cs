@@ -31,12 +31,6 @@ namespace UnityEngine
             roots.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-                AddComponent(type);
-        }
-
         /// <summary>A blank object in the scene standing for one the project's assets would hold.</summary>
         public static GameObject CreatePlaceholder(string name)
         {
@@ -62,8 +56,6 @@ namespace UnityEngine
         {
             get { return active && !destroyed && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-
-        public bool isPlaceholder { get { return placeholder; } }
 
         public void SetActive(bool value)
         {

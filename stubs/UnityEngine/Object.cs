@@ -122,21 +122,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in GameObject.All())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                if (typeof(T) == typeof(GameObject))
-                    return go as T;
-                T c = go.GetComponentNoCreate(typeof(T)) as T;
-                if (c != null)
-                    return c;
-            }
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();

@@ -190,13 +190,6 @@ namespace UnityEngine
                     mb.CallMagic(message, arg);
         }
 
-        /// <summary>The application loses or regains the focus (a device's home button, another window).</summary>
-        public static void SetFocus(bool focus)
-        {
-            SendToAll("OnApplicationPause", !focus);
-            SendToAll("OnApplicationFocus", focus);
-        }
-
         internal static void Quit()
         {
             if (quitRequested)
@@ -219,8 +212,6 @@ namespace UnityEngine.SceneManagement
         static Scene active;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene() { return active; }
 
         /// <summary>Ends the objects not kept with DontDestroyOnLoad at the end of this frame.</summary>
         public static void LoadScene(string sceneName)

@@ -12,11 +12,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(GameObject));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -51,8 +46,6 @@ namespace UnityEngine
     {
         public string text { get; private set; }
 
-        public byte[] bytes { get; private set; }
-
         internal static TextAsset Read(string path)
         {
             foreach (string ext in new[] { "", ".json", ".txt", ".bytes" })
@@ -61,7 +54,7 @@ namespace UnityEngine
                 if (System.IO.File.Exists(file))
                 {
                     byte[] bytes = System.IO.File.ReadAllBytes(file);
-                    return new TextAsset { name = System.IO.Path.GetFileNameWithoutExtension(path), bytes = bytes, text = System.Text.Encoding.UTF8.GetString(bytes) };
+                    return new TextAsset { name = System.IO.Path.GetFileNameWithoutExtension(path), text = System.Text.Encoding.UTF8.GetString(bytes) };
                 }
             }
             return null;

@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup { get; private set; }
 
-        public static int frameCount { get; private set; }
-
         public static float timeScale = 1f;
 
         internal static void Advance(float step)
@@ -18,7 +16,6 @@ namespace UnityEngine
             deltaTime = step * timeScale;
             time += deltaTime;
             realtimeSinceStartup += step;
-            frameCount++;
         }
     }
 }

@@ -64,28 +64,9 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
-
         public Transform GetChild(int index) { return children[index]; }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
-        public void SetAsLastSibling()
-        {
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-                parentTransform.children.Add(this);
-            }
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-                if (t == other)
-                    return true;
-            return false;
-        }
 
         /// <summary>The child at the slash-separated path; a placeholder makes it on first use.</summary>
         public Transform Find(string path)
@@ -129,8 +110,6 @@ namespace UnityEngine
             return current;
         }
 
-        public Transform FindChild(string path) { return Find(path); }
-
         public Quaternion rotation
         {
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
@@ -141,11 +120,6 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
             set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
-        }
-
-        public Vector3 lossyScale
-        {
-            get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
         public Vector3 eulerAngles
@@ -180,17 +154,6 @@ namespace UnityEngine
         }
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir != Vector3.zero)
-                rotation = Quaternion.LookRotation(dir);
-        }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
-
-        public void Translate(Vector3 translation) { localPosition += translation; }
 
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
     }
