@@ -44,7 +44,11 @@ public class OtherPlayerMgr : Singleton<OtherPlayerMgr>
         TeamType type = (TeamType)data.teamType;
         teamDic[Key(data.serverId, data.cid, type)] = ToTeamData(data.teamInfo);
         infoDic[Key(data.serverId, data.cid)] = ToFightInfo(data.teamInfo);
-        EventDelegate.Execute(GetPlayerInfoCall);
+        // The callbacks waiting (each added one-shot) run once; one that asks again, its player's
+        // team not being this one, waits for the next reply instead of being dropped with itself.
+        List<EventDelegate> calls = new List<EventDelegate>(GetPlayerInfoCall);
+        GetPlayerInfoCall.Clear();
+        EventDelegate.Execute(calls);
     }
 
     /// <summary>

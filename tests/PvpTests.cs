@@ -61,7 +61,7 @@ public class PvpTests
         }
     }
     [Fact]
-    public void A_honor_challenge_runs_to_the_result_screen_against_the_challenged_player()
+    public void A_honor_challenge_of_the_second_opponent_runs_to_the_result_screen_against_his_team()
     {
         using (HostRun game = InArenaHub())
         {
@@ -69,16 +69,17 @@ public class PvpTests
             game.Do("click " + Hub + "Container_HonorArena");
             game.ShowWhen("UI Root/HonorArenaSelectWindow/Container_Arena1");
             game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
-            game.ShowWhen("UIGrid/100038/Btn_Challenge");
-            game.Do("click UI Root/HonorArenaWindow/UISv_Player/Panel/UIGrid/100038/Btn_Challenge");
-            game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item3");
-            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3" })
-                game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/" + item);
+            game.ShowWhen("UIGrid/100041/Btn_Challenge");
+            game.Do("click UI Root/HonorArenaWindow/UISv_Player/Panel/UIGrid/100041/Btn_Challenge");
+            Assert.Contains("Container_Enemy/Lbl_Power: Power: 2688", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1"));
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item1");
             game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
-            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Aldric", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName"));
+            string combat = game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuPower");
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Brenna", combat);
             string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
 
-            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Aldric", screen);
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Brenna", screen);
         }
     }
 }

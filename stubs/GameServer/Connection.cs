@@ -43,7 +43,7 @@ namespace GameServer
                         break;
                     }
                     string request = head[0] + "/" + head[1];
-                    List<Message> answer = replies.Answer(request);
+                    List<Message> answer = replies.Answer(replies.Key(request, Encoding.UTF8.GetString(body)));
                     if (answer == null)
                     {
                         Console.Error.WriteLine("GameServer: " + side + ": no reply for " + request + " " + Encoding.UTF8.GetString(body));

@@ -1,4 +1,5 @@
 // Stand-in for the game's servers (the account/center server and the game server): the replies file.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
@@ -13,7 +14,9 @@ namespace GameServer
     /// "MAJOR/MINOR" is answered with its list, in order; "push" lists what a session gets as soon
     /// as it connects to that side. Both parts are optional. Several files add up, a later file's
     /// entry for an id replacing an earlier one; "GAME_PORT" (with its quotes) stands for the game
-    /// port, so a server-list entry can point at this stand-in.
+    /// port, so a server-list entry can point at this stand-in. An id may also be listed as
+    /// "MAJOR/MINOR FIELD=VALUE …": that entry answers a request whose body has each of those field
+    /// values (the entry naming the most fields wins), e.g. "2/48 cid=20012" one player's team.
     /// </summary>
     public class Replies
     {
@@ -31,6 +34,33 @@ namespace GameServer
         {
             List<Message> list;
             return answers.TryGetValue(_request, out list) ? list : null;
+        }
+
+        /// <summary>The entry that answers the request with that body (see above).</summary>
+        public string Key(string _request, string _body)
+        {
+            string key = _request;
+            int most = 0;
+            foreach (string entry in answers.Keys)
+            {
+                string[] parts = entry.Split(' ');
+                if (parts[0] != _request || parts.Length - 1 <= most)
+                {
+                    continue;
+                }
+                JsonData body = JsonMapper.ToObject(_body);
+                if (Array.TrueForAll(parts, part => part == _request || Has(body, part.Split('='))))
+                {
+                    key = entry;
+                    most = parts.Length - 1;
+                }
+            }
+            return key;
+        }
+
+        private static bool Has(JsonData _body, string[] _field)
+        {
+            return _body.IsObject && _body.ContainsKey(_field[0]) && _body[_field[0]].ToJson().Trim('"') == _field[1];
         }
 
         public List<Message> Push(string _side)
