@@ -36,6 +36,31 @@ public class PvpTests
     }
 
     [Fact]
+    public void A_barrier_fight_against_the_opponent_on_the_players_node_runs_to_the_result_screen_with_its_score()
+    {
+        using (HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp"))
+        {
+            game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
+            game.Do("click UI Root/FirstBuyWindow/Btn_Close");
+            game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.ShowWhen("UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
+            Assert.Contains("Container_Node/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/RichRiskWindow/Container_Node/Btn_Fight"));
+            game.Do("click UI Root/RichRiskWindow/Container_Node/Btn_Fight");
+            Assert.Contains("Container_Enemy/Lbl_Power: Power: 501", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1"));
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item1");
+            game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/RichRisk_Win/Lbl_Reward: +80");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", screen);
+            Assert.Contains("ArenaResultWindow/RichRisk_Win/Lbl_Reward: +80", screen);
+        }
+    }
+
+    [Fact]
     public void A_balance_fight_runs_to_the_result_screen_with_both_names_its_coins_and_a_reward_card_to_flip()
     {
         using (HostRun game = InArenaHub())
@@ -61,8 +86,9 @@ public class PvpTests
             Assert.Contains("BalanceArenaRewardWindow/Btn_AllGet/Lbl_Cost: 500", screen);
         }
     }
+
     [Fact]
-    public void A_honor_challenge_runs_to_the_result_screen_and_the_level_it_raised_shows_back_in_the_city()
+    public void A_honor_challenge_of_the_second_opponent_runs_to_his_result_and_the_level_it_raised_shows_in_the_city()
     {
         using (HostRun game = InArenaHub("arenas", "fights", "pvp", "levelup"))
         {
@@ -70,16 +96,17 @@ public class PvpTests
             game.Do("click " + Hub + "Container_HonorArena");
             game.ShowWhen("UI Root/HonorArenaSelectWindow/Container_Arena1");
             game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
-            game.ShowWhen("UIGrid/100038/Btn_Challenge");
-            game.Do("click UI Root/HonorArenaWindow/UISv_Player/Panel/UIGrid/100038/Btn_Challenge");
-            game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item3");
-            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3" })
-                game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/" + item);
+            game.ShowWhen("UIGrid/100041/Btn_Challenge");
+            game.Do("click UI Root/HonorArenaWindow/UISv_Player/Panel/UIGrid/100041/Btn_Challenge");
+            Assert.Contains("Container_Enemy/Lbl_Power: Power: 2688", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1"));
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item1");
             game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
-            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Aldric", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName"));
+            string combat = game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuPower");
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Brenna", combat);
             string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
 
-            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Aldric", screen);
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Brenna", screen);
             Assert.DoesNotContain("UI Root/LevelUpWindow/", screen);
 
             game.Do("click UI Root/ArenaResultWindow/Container_Btn/Btn_Return");

@@ -1,4 +1,5 @@
 // Stand-in for the game's servers (the account/center server and the game server): the replies file.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
@@ -15,7 +16,9 @@ namespace GameServer
     /// entry for an id replacing an earlier one; "GAME_PORT" (with its quotes) stands for the game
     /// port, so a server-list entry can point at this stand-in. A request's entry may instead list
     /// answers in order, [[MESSAGE…], [MESSAGE…], …]: the request's first asking gets the first
-    /// answer, the next the next, and the last answer repeats.
+    /// answer, the next the next, and the last answer repeats. An id may also be listed as
+    /// "MAJOR/MINOR FIELD=VALUE …": that entry answers a request whose body has each of those field
+    /// values (the entry naming the most fields wins), e.g. "2/48 cid=20012" one player's team.
     /// </summary>
     public class Replies
     {
@@ -47,6 +50,35 @@ namespace GameServer
             }
             List<Message> list;
             return answers.TryGetValue(_request, out list) ? list : null;
+        }
+
+        /// <summary>The entry that answers the request with that body (see above).</summary>
+        public string Key(string _request, string _body)
+        {
+            string key = _request;
+            int most = 0;
+            List<string> entries = new List<string>(answers.Keys);
+            entries.AddRange(inOrder.Keys);
+            foreach (string entry in entries)
+            {
+                string[] parts = entry.Split(' ');
+                if (parts[0] != _request || parts.Length - 1 <= most)
+                {
+                    continue;
+                }
+                JsonData body = JsonMapper.ToObject(_body);
+                if (Array.TrueForAll(parts, part => part == _request || Has(body, part.Split('='))))
+                {
+                    key = entry;
+                    most = parts.Length - 1;
+                }
+            }
+            return key;
+        }
+
+        private static bool Has(JsonData _body, string[] _field)
+        {
+            return _body.IsObject && _body.ContainsKey(_field[0]) && _body[_field[0]].ToJson().Trim('"') == _field[1];
         }
 
         public List<Message> Push(string _side)
