@@ -65,6 +65,7 @@ public class WindowManager : MonoBehaviour
         WinMsg.RegisterMsg(WinMsgType.OpenWaiting, OnOpenByName);
         WinMsg.RegisterMsg(WinMsgType.UI_CLOSE_WINDOW, OnCloseByName);
         WinMsg.RegisterMsg(WinMsgType.CloseWaiting, OnCloseByName);
+        WinMsg.RegisterMsg(WinMsgType.COMMON_TOP_SHOW_REWARD, OnShowReward);
     }
 
     void Update()
@@ -209,6 +210,13 @@ public class WindowManager : MonoBehaviour
         BaseWindow window = GetWindow((string)_objs[0]);
         if (window != null)
             window.DoOpen();
+    }
+
+    /// <summary>Rewards shown over the screen (COMMON_TOP_SHOW_REWARD: the list of RewardStruct).</summary>
+    void OnShowReward(params object[] _objs)
+    {
+        BaseWindowWrapper<GetRewardWindow>.instance.SetData((List<RewardStruct>)_objs[0]);
+        BaseWindowWrapper<GetRewardWindow>.instance.DoOpen();
     }
 
     void OnCloseByName(params object[] _objs)

@@ -91,7 +91,7 @@ public class GuildTests
     }
 
     [Fact]
-    public void The_tower_defence_screen_leads_to_the_mines_of_a_type_with_their_output_and_sweep()
+    public void The_tower_defence_screen_leads_to_the_mines_of_a_type_with_their_output_and_a_sweep_shows_its_rewards()
     {
         using (HostRun game = HostRun.LoggedIn("guild"))
         {
@@ -109,6 +109,10 @@ public class GuildTests
             Assert.Contains("TDSelectDiffcultWindow/00/Lbl_Num: 100", screen);
             Assert.Contains("TDSelectDiffcultWindow/00/Lbl_Time: 2 h", screen);
             Assert.Contains("TDSelectDiffcultWindow/00/BtnGrid/Btn_Sweep [button]", screen);
+
+            game.Do("click UI Root/TDSelectDiffcultWindow/00/BtnGrid/Btn_Sweep");
+            // The sweep's prize (gold, 5000) as the rewards got.
+            Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x5000", game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num"));
         }
     }
 }
