@@ -52,7 +52,7 @@ public class DefenseTDDungeon : NormalDungeon
         Singleton<ObjectControlMgr>.Instance.AddObj(gateObj, FightGroupType.Attack);
         totalAttackerNum++;
         Vector3 pos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByName(birthPos);
-        Send.SendMsg(SendType.OnCreatGate, gateObj.sid, gateObj.cardId, pos);
+        Send.SendMsg(SendType.OnCreatGate, gateObj.sid, gateObj.cardId, pos, (int)FightGroupType.Attack, Vector3.zero);
     }
 
     protected override void CheckAttackerDie(BaseFightObj obj)

@@ -90,19 +90,24 @@ public class GuildTests
         }
     }
 
+    static string TDMines(HostRun game)
+    {
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+        game.ShowWhen("Panel/Container_TD");
+        game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD");
+        game.ShowWhen("TDInfoWindow/Btn_Occupy");
+        game.Do("click UI Root/TDInfoWindow/Btn_Occupy");
+        game.ShowWhen("TDSelectWindow/01/Container/Btn_Common");
+        game.Do("click UI Root/TDSelectWindow/01/Container/Btn_Common");
+        return game.ShowWhen("TDSelectDiffcultWindow/Lbl_Now");
+    }
+
     [Fact]
     public void The_tower_defence_screen_leads_to_the_mines_of_a_type_with_their_output_and_a_sweep_shows_its_rewards()
     {
         using (HostRun game = HostRun.LoggedIn("guild"))
         {
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
-            game.ShowWhen("Panel/Container_TD");
-            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD");
-            game.ShowWhen("TDInfoWindow/Btn_Occupy");
-            game.Do("click UI Root/TDInfoWindow/Btn_Occupy");
-            game.ShowWhen("TDSelectWindow/01/Container/Btn_Common");
-            game.Do("click UI Root/TDSelectWindow/01/Container/Btn_Common");
-            string screen = game.ShowWhen("TDSelectDiffcultWindow/Lbl_Now");
+            string screen = TDMines(game);
 
             Assert.Contains("Spt_Title/Lbl_Title: Normal Magic powder mines", screen);
             Assert.Contains("TDSelectDiffcultWindow/Lbl_Now: Mines held: 0/", screen);
@@ -113,6 +118,25 @@ public class GuildTests
             game.Do("click UI Root/TDSelectDiffcultWindow/00/BtnGrid/Btn_Sweep");
             // The sweep's prize (gold, 5000) as the rewards got.
             Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x5000", game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num"));
+        }
+    }
+
+    [Fact]
+    public void A_tower_defence_mine_is_fought_from_its_team_screen_with_the_three_garrison_teams_and_won()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild"))
+        {
+            TDMines(game);
+            game.Do("click UI Root/TDSelectDiffcultWindow/00/BtnGrid/Btn_Start");
+            string screen = game.ShowWhen("UI Root/TDTeamWindow/Btn_Fight");
+            // Two level-20 cards, then one in each of the others.
+            Assert.Contains("TDTeamWindow/Team1/Lbl_Power: 1914", screen);
+            Assert.Contains("TDTeamWindow/Team3/Lbl_Power: 957", screen);
+
+            game.Do("click UI Root/TDTeamWindow/Btn_Fight");
+            game.ShowWhen("UI Root/TDCombatWindow/");
+            screen = game.ShowWhen("UI Root/MainWindow/Btn_GuanQia");
+            Assert.DoesNotContain("UI Root/LoseWindow/", screen);
         }
     }
 }
