@@ -10,7 +10,7 @@ using c2g;
 public class ShopBuyCrystalMgr : Singleton<ShopBuyCrystalMgr>
 {
     public bool isFirstBuyCrystal;
-    public List<S_RequireStoreGoodsList.Goods> goodsList = new List<S_RequireStoreGoodsList.Goods>();
+    public List<core.RechargeData.data> goodsList = new List<core.RechargeData.data>();
 
     public void Init()
     {

@@ -89,6 +89,25 @@ public class VipchatTests
     }
 
     [Fact]
+    public void The_crystal_shop_lists_the_recharge_goods_and_buying_one_unpaid_leaves_the_crystal()
+    {
+        using (HostRun game = HostRun.LoggedIn("vipchat"))
+        {
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/Crystal/Btn_Add");
+            string rows = "UI Root/ShopBuyCrystalWindow/UISv_Goods/UIGrid/";
+            string shop = game.ShowWhen(rows + "2/Btn_Buy/Lbl_Price");
+            Assert.Contains(rows + "0/Lbl_Name: 60 Crystals", shop);
+            Assert.Contains(rows + "1/Btn_Buy/Lbl_Price: 30", shop);
+            Assert.Contains(rows + "2/Lbl_Name: 980 Crystals", shop);
+
+            game.Do("click " + rows + "1/Btn_Buy");
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
+            string main = game.ShowWhen("UI Root/PlayerResourceBarWindow/Container_Main/Crystal/Lbl_Value");
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Main/Crystal/Lbl_Value: 120", main);
+        }
+    }
+
+    [Fact]
     public void The_challenge_hub_shows_tower_trials_and_the_world_boss_countdown_and_booking_asks_for_vip_3()
     {
         using (HostRun game = HostRun.LoggedIn("vipchat"))

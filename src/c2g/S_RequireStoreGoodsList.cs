@@ -3,19 +3,15 @@ using System.Collections.Generic;
 namespace c2g
 {
     /// <summary>
-    /// Reply 13/1, the answer to make_C0d01_RequireStoreGoodsList: the crystal goods on sale and
-    /// whether the player has never bought crystal. No field of a goods entry is read yet.
+    /// Reply 13/1, the answer to make_C0d01_RequireStoreGoodsList: the crystal goods on sale (the
+    /// recharge products) and whether the player has never bought crystal.
     /// </summary>
     public class S_RequireStoreGoodsList
     {
-        public class Goods
-        {
-        }
-
         public class data
         {
             public bool isFirstBuy;
-            public List<Goods> goods = new List<Goods>();
+            public List<core.RechargeData.data> goods = new List<core.RechargeData.data>();
         }
     }
 }
