@@ -70,7 +70,7 @@ public class Fights2Tests
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
+            Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money: 0", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -91,7 +91,7 @@ public class Fights2Tests
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
+            Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money: 0", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
