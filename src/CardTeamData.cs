@@ -21,6 +21,8 @@ public class CardTeamData
     private List<CardInfo> savedBattle = new List<CardInfo>();
     private List<CardInfo> savedReserve = new List<CardInfo>();
     private List<CardInfo> savedCheer = new List<CardInfo>();
+    // The skill of the cheer buff (RefreshCheerBuff).
+    public int cheerBuffSkillId;
     private Action onSaved;
 
     public CardTeamData()
@@ -96,6 +98,7 @@ public class CardTeamData
         {
             recordCheer[i] = i < _data.cheer.Count ? cards.GetPlayerCardInfo(_data.cheer[i]) : null;
         }
+        RefreshCheerBuff();
         MarkSaved();
     }
 
@@ -164,6 +167,7 @@ public class CardTeamData
         recordBattle = new List<CardInfo>(savedBattle);
         recordReserve = new List<CardInfo>(savedReserve);
         recordCheer = new List<CardInfo>(savedCheer);
+        RefreshCheerBuff();
     }
 
     private static List<long> ToSids(List<CardInfo> _cards)
@@ -343,10 +347,13 @@ public class CardTeamData
     }
 
     /// <summary>
-    /// The cheer amount is counted when it is read, so a changed cheer place needs nothing more.
+    /// The cheer buff for the stars of the cheer cards (RefCheerStarBuff): the skill whose buffs the
+    /// team's fighters carry through a fight, where the team's buffs count (0: none).
     /// </summary>
     public void RefreshCheerBuff()
     {
+        RefCheerStarBuff buff = UseTeamBuff() ? RefCheerStarBuff.GetBuffByAmount(CheerStarAmount) : null;
+        cheerBuffSkillId = buff != null ? buff.SkillID : 0;
     }
 
     /// <summary>

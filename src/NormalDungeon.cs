@@ -21,6 +21,8 @@ public class NormalDungeon : BaseDungeon
     protected float refreshWaveDelay;
     // The stars the fight reached: 0 for a loss.
     public int starValue;
+    // The cheer buff's skill of the team fighting (CardTeamData.cheerBuffSkillId; 0: none).
+    protected int cheerSkillId;
 
     private readonly List<RefRefreshMob> waitMobs = new List<RefRefreshMob>();
     // The camera's anchor at the birth point, which the camera turns to when the boss is killed.
@@ -150,6 +152,7 @@ public class NormalDungeon : BaseDungeon
     {
         battleTeam = new List<CardInfo>(PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.Normal).recordBattle);
         battleTeam.RemoveAll(Predicate);
+        cheerSkillId = PluginSingleton<CardTeamMgr>.Instance.GetTeam(TeamType.Normal).cheerBuffSkillId;
     }
 
     protected virtual void InitLineUp()
@@ -194,6 +197,7 @@ public class NormalDungeon : BaseDungeon
             Send.SendMsg(SendType.CreatObj, fightObj.sid, fightObj.teamIndex, cardInfo, _groupType);
             Send.SendMsg(SendType.CreatModel, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, euler);
             PlayerExtraHandle(fightObj);
+            AddCheerBuff(fightObj);
             AddCreatProgress();
             yield return null;
         }
@@ -348,6 +352,18 @@ public class NormalDungeon : BaseDungeon
         Send.SendMsg(SendType.CreatModel, obj.sid, obj.cardId, obj.teamIndex, dieObj.position, dieObj.fightGroupType, euler);
         obj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
         PlayerExtraHandle(obj);
+        AddCheerBuff(obj);
+    }
+
+    /// <summary>
+    /// The team's cheer buff goes on each of its fighters for the whole fight.
+    /// </summary>
+    private void AddCheerBuff(PlayerFightObj fightObj)
+    {
+        if (cheerSkillId != 0)
+        {
+            fightObj.skillInfoMng.CreatBrithBuff(cheerSkillId, 1, false);
+        }
     }
 
     /// <summary>
