@@ -1,5 +1,6 @@
 // The start: does the Unity player's part and no more. It makes the scene's game object with
-// Launch, steps the engine's frames in real time, and between frames reads typed lines:
+// Launch, steps the engine's frames eight times faster than real time, and between frames reads
+// typed lines:
 //   click PATH | type PATH TEXT | key escape | show | wait SECONDS | quit
 // `show` prints the open windows' visible labels, buttons and inputs by path, then an empty line.
 using System;
@@ -9,6 +10,8 @@ using UnityEngine;
 public static class Program
 {
     const float settleSeconds = 0.5f;
+    // Game time runs this many times faster than real time; each frame still waits its share.
+    const float speed = 8f;
 
     public static int Main(string[] args)
     {
@@ -72,14 +75,15 @@ public static class Program
         return false;
     }
 
-    /// <summary>Steps frames for that much game time, each frame taking its time step in real time,
-    /// so replies from the servers arrive between frames as they would on a device.</summary>
+    /// <summary>Steps frames for that much game time, each frame waiting an eighth of its time step in
+    /// real time, so replies from the servers (a few milliseconds away) arrive between frames as they
+    /// would on a device.</summary>
     static void Run(float seconds)
     {
         for (float t = 0; t < seconds && !PlayerLoop.quitRequested; t += PlayerLoop.timeStep)
         {
             PlayerLoop.Step();
-            Thread.Sleep(TimeSpan.FromSeconds(PlayerLoop.timeStep));
+            Thread.Sleep(TimeSpan.FromSeconds(PlayerLoop.timeStep / speed));
         }
     }
 }

@@ -29,13 +29,7 @@ public class ActivitiesTests
     {
         using (HostRun game = new HostRun(new ServerStandIn("login", "activities", Unsigned)))
         {
-            game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-            game.Do("click UI Root/GameLoginWindow/Btn_Login");
-            string before = game.ShowWhen("UI Root/ActivitySingIn/Btn_Sign");
+            string before = game.LogIn("UI Root/ActivitySingIn/Btn_Sign");
             Assert.Contains("Lbl_CountSignNUM: Checked in 2 times this month", before);
             Assert.Contains("Grd_Day/1/Item/Lbl_Num: 5000", before);
 
@@ -114,9 +108,7 @@ public class ActivitiesTests
             Assert.Contains("Container_ChestDesc/Panel/Item/Lbl_Num: 10000", buy);
 
             game.Do("click UI Root/DreamGiftBuyWindow/Btn_Get");
-            game.Do("wait 1");
-            string after = game.ShowWhen(gift + "/Lbl_Limit");
-            Assert.DoesNotContain("UI Root/DreamGiftBuyWindow/", after);
+            string after = game.ShowWhenGone("UI Root/DreamGiftBuyWindow/");
             Assert.Contains(gift + "/Lbl_Limit: Today 0/3", after);
         }
     }

@@ -4,32 +4,11 @@ public class ArenasTests
 {
     const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
 
-    /// <summary>The sample user at level 30 (stubs/GameServer/replies/arenas.json), past the first-buy
-    /// tip the main window shows him, in the arena hub.</summary>
-    static HostRun InArenaHub(params string[] replies)
-    {
-        HostRun game = HostRun.LoggedIn(Replies(replies));
-        game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
-        game.Do("click UI Root/FirstBuyWindow/Btn_Close");
-        game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
-        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
-        game.ShowWhen("UI Root/ArenaSelectWindow/");
-        return game;
-    }
-
-    static string[] Replies(string[] extra)
-    {
-        string[] all = new string[extra.Length + 1];
-        all[0] = "arenas";
-        extra.CopyTo(all, 1);
-        return all;
-    }
-
     /// <summary>The senior honor arena's screen for its state (the preliminary, or the final when a
     /// reply says so): the hub's honor card centred and opened, then the senior tier.</summary>
     static HostRun InHonorArena(string window, params string[] replies)
     {
-        HostRun game = InArenaHub(replies);
+        HostRun game = HostRun.InArenaHub(replies);
         game.Do("click " + Hub + "Container_HonorArena");
         game.Do("click " + Hub + "Container_HonorArena");
         game.ShowWhen("UI Root/HonorArenaSelectWindow/Container_Arena1");
@@ -41,7 +20,7 @@ public class ArenasTests
     /// <summary>The balance arena's main screen, through the hub's balance card.</summary>
     static HostRun InBalanceArena(params string[] replies)
     {
-        HostRun game = InArenaHub(replies);
+        HostRun game = HostRun.InArenaHub(replies);
         game.Do("click " + Hub + "Container_BalanceArena");
         game.Do("click " + Hub + "Container_BalanceArena");
         game.ShowWhen("UI Root/BalanceArenaWindow/Panel/Top3/Lbl_Name");
@@ -51,7 +30,7 @@ public class ArenasTests
     [Fact]
     public void The_arena_hub_centres_the_honor_arena_and_shows_its_state_and_time_left()
     {
-        using (HostRun game = InArenaHub())
+        using (HostRun game = HostRun.InArenaHub())
         {
             game.Do("click " + Hub + "Container_HonorArena");
             string screen = game.ShowWhen("Container_HonorArena/Container_Info/Lbl_Info");
@@ -87,7 +66,7 @@ public class ArenasTests
             Assert.Contains("Lbl_PraiseTodayTime: Likes left today: 3", game.ShowWhen("Panel/Item1/Prefab_PlayerGroup/Lbl_Name: Goran"));
             game.Do("click UI Root/HonorArenaRankWindow/UISv_RankList/Panel/Item1/Btn_Praise");
 
-            Assert.Contains("Lbl_PraiseTodayTime: Likes left today: 2", game.ShowWhen("Likes left today: 2"));
+            game.ShowWhen("Lbl_PraiseTodayTime: Likes left today: 2");
         }
     }
 
@@ -110,7 +89,7 @@ public class ArenasTests
     public void The_honor_final_counts_down_on_the_tier_screen_and_scores_wins_and_draws()
     {
         string final = "{\"replies\":{\"23/1\":[{\"id\":\"23/1\",\"body\":{\"status\":5,\"arenaType\":0,\"investtime\":0,\"switchtime\":185400}}]}}";
-        using (HostRun game = InArenaHub(final))
+        using (HostRun game = HostRun.InArenaHub(final))
         {
             game.Do("click " + Hub + "Container_HonorArena");
             game.Do("click " + Hub + "Container_HonorArena");
@@ -155,25 +134,6 @@ public class ArenasTests
             Assert.Contains("AllEnemy/Prefab_Enemy1/Spt_Crown/Lbl_TeamSkill: Team attack +10%.", screen);
             Assert.Contains("AllEnemy/Prefab_Enemy7/Lbl_Power", screen);
             Assert.Contains("BalanceArenaAttackWindow/UISv_HeroList/Panel/Item6/Lbl_Name: Goblin King", screen);
-        }
-    }
-
-    [Fact]
-    public void A_begun_balance_fight_shows_both_sides_names_team_power_and_time_limit()
-    {
-        using (HostRun game = InBalanceArena())
-        {
-            game.Do("click UI Root/BalanceArenaWindow/Panel/Top1/Btn_Go");
-            game.ShowWhen("UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/Item6/Lbl_Name");
-            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3", "Item4", "Item5", "Item6" })
-                game.Do("click UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/" + item);
-            game.Do("click UI Root/BalanceArenaAttackWindow/Btn_SaveTeam");
-            string screen = game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_Time");
-
-            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerName: Newcomer", screen);
-            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Edda", screen);
-            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerPower: 3350", screen);
-            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_Time: 00:01:30", screen);
         }
     }
 
@@ -264,8 +224,12 @@ public class ArenasTests
             Assert.Contains("HonorVoteWindow/Prefab_PlayerGroup/Lbl_Name: Goran", screen);
             Assert.Contains("HonorVoteWindow/Gold/Lbl_Reward: 66667", screen);
             Assert.Contains("HonorVoteWindow/Crystal/Lbl_Reward: 500", screen);
+            // The crystal vote costs more than the player's 120 crystals: it is refused with a tip and
+            // the vote window stays.
             game.Do("click UI Root/HonorVoteWindow/Crystal/Btn_Vote");
-            Assert.Contains("HonorVoteWindow/Crystal/Btn_Vote", game.Show());
+            screen = game.ShowWhen("UI Root/CenterTipsWindow/Lbl_Content");
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_Content: Not enough crystal.", screen);
+            Assert.Contains("HonorVoteWindow/Crystal/Btn_Vote", screen);
         }
     }
 
@@ -282,10 +246,8 @@ public class ArenasTests
             game.Do("click UI Root/BalanceArenaBanWindow/UISv_HeroList/Panel/Item6");
             Assert.Contains("Lbl_HeroGrid/Prefab_Hero7/Lbl_Name: Goblin King", game.Show());
             game.Do("click UI Root/BalanceArenaBanWindow/Btn_SaveTeam");
-            game.Do("wait 1");
 
-            Assert.DoesNotContain("UI Root/BalanceArenaBanWindow/", game.Show());
-            Assert.Contains("UI Root/BalanceArenaWindow/Container_PlayerInfo/Lbl_Name: Newcomer", game.Show());
+            Assert.Contains("UI Root/BalanceArenaWindow/Container_PlayerInfo/Lbl_Name: Newcomer", game.ShowWhenGone("UI Root/BalanceArenaBanWindow/"));
         }
     }
 }

@@ -82,7 +82,7 @@ public class Cards2Tests
     }
 
     [Fact]
-    public void A_red_card_opens_the_red_upgrade_screen_with_the_next_stage_step_cost()
+    public void A_red_card_opens_the_red_upgrade_with_the_step_cost_and_a_step_raises_the_values_to_what_it_offered()
     {
         using (HostRun game = HeroWindow())
         {
@@ -93,31 +93,16 @@ public class Cards2Tests
             Assert.Contains("UpRed/Value/Lbl_Value2: Life +400", screen);
 
             game.Do("click UI Root/CardDetailWindow/Container_Hero/UpRed/Btn_LevelUp");
-            screen = game.ShowWhen("UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            screen = game.ShowWhen("UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp").Replace("\r", "");
             Assert.Contains("UpRedWindow/Lbl_Title: Red I", screen);
             Assert.Contains("UpRedWindow/Reward/Reward1/Lbl_Num: 1000", screen);
             Assert.Contains("UpRedWindow/Reward/Reward2/Lbl_Num: 1", screen);
-        }
-    }
+            Assert.Contains("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 100\n", screen);
+            Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 150\n", screen);
 
-    [Fact]
-    public void A_story_level_team_lists_the_friends_cards_for_hire_with_their_price()
-    {
-        using (HostRun game = HostRun.LoggedIn("fights", "cards", "cards2"))
-        {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-            game.Do("click UI Root/MainWindow/Btn_GuanQia");
-            game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0");
-            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
-            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
-            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
-            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
-            game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_FriendLeader");
-            string screen = game.ShowWhen("Container_Friend/Friend1/Lbl_Name");
-            Assert.Contains("Container_Friend/Friend1/Lbl_Name: Aria", screen);
-            Assert.Contains("Container_Friend/Friend1/Lbl_Lv: 15", screen);
-            Assert.Contains("Container_Friend/Friend1/Lbl_Spend: 200", screen);
-            Assert.DoesNotContain("Container_Friend/Friend2/Lbl_Name", screen);
+            game.Do("click UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            screen = game.ShowWhen("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 150");
+            Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 600", screen);
         }
     }
 }

@@ -1,39 +1,16 @@
 using Xunit;
 
 /// <summary>
-/// The last parts of the card jobs (8-10): a red step's new values; cheer slots and placing a
+/// The last parts of the card jobs (8-10): cheer slots and placing a
 /// hired friend's card on the team; the hallow node reset, skills and item sources, and the
 /// upgrade hub's tabs, followed from the start with the replies of
 /// stubs/GameServer/replies/cards.json, cards2.json and cards3.json.
 /// </summary>
 public class Cards3Tests
 {
-    [Fact]
-    public void A_red_step_raises_the_current_values_to_what_the_step_before_offered()
-    {
-        using (HostRun game = HostRun.LoggedIn("cards", "cards2"))
-        {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
-            game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-            game.Do("click UI Root/CardDetailWindow/UISv_CardList/Panel/Item5");
-            game.ShowWhen("Container_Hero/UpRed/Btn_LevelUp");
-            game.Do("click UI Root/CardDetailWindow/Container_Hero/UpRed/Btn_LevelUp");
-            string screen = game.ShowWhen("UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
-            Assert.Contains("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 100\n", screen.Replace("\r", ""));
-            Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 150\n", screen.Replace("\r", ""));
-
-            game.Do("click UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
-            screen = game.ShowWhen("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 150");
-            Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 600", screen);
-        }
-    }
-
     static HostRun TeamWindow()
     {
         HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
-        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
         game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
         return game;
@@ -84,7 +61,6 @@ public class Cards3Tests
     {
         using (HostRun game = HostRun.LoggedIn("fights", "cards", "cards2", "cards3"))
         {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
             game.Do("click UI Root/MainWindow/Btn_GuanQia");
             game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0");
             game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
@@ -92,24 +68,26 @@ public class Cards3Tests
             game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_FriendLeader");
-            game.ShowWhen("Container_Friend/Friend1/Lbl_Name: Aria");
+            string screen = game.ShowWhen("Container_Friend/Friend1/Lbl_Name");
+            Assert.Contains("Container_Friend/Friend1/Lbl_Name: Aria", screen);
+            Assert.Contains("Container_Friend/Friend1/Lbl_Lv: 15", screen);
+            Assert.Contains("Container_Friend/Friend1/Lbl_Spend: 200", screen);
+            Assert.DoesNotContain("Container_Friend/Friend2/Lbl_Name", screen);
             game.Do("click UI Root/CardTeamWindow/Container_CallFriend/Container_Friend/Friend1");
-            string screen = game.ShowWhen("Container_Battle/Pos2/ViewCard(Clone)/Lbl_Lv: 15");
+            screen = game.ShowWhen("Container_Battle/Pos2/ViewCard(Clone)/Lbl_Lv: 15");
             Assert.Contains("CardTeamWindow/Lbl_Power: 1959", screen);
 
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
             screen = game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure");
             Assert.Contains("SystemPromptWindow/Lbl_Content: Hire Aria's Hunter for this fight for 200 gold?", screen);
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
-            screen = game.ShowWhen("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?");
-            Assert.Contains("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?", screen);
+            game.ShowWhen("SystemPromptWindow/Lbl_Content: Add Aria (level 15) as a friend?");
         }
     }
 
     static HostRun HallowNodes()
     {
         HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
-        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
         game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
         game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
         game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Hallows");
@@ -166,7 +144,6 @@ public class Cards3Tests
     {
         using (HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3"))
         {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
             game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");
             game.ShowWhen("UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit");
             game.Do("click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit");

@@ -81,13 +81,7 @@ public class CardsTests
         using (HostRun game = new HostRun(new ServerStandIn("login", "cards", LevelThree)))
         {
             // At level 3 the month's sign-in screen opens over the main window once logged in.
-            game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-            game.Do("click UI Root/GameLoginWindow/Btn_Login");
-            game.ShowWhen("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
+            game.LogIn("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
             game.Do("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
             game.ShowWhen("Btn_Cultivate");
             game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate");

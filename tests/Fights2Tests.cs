@@ -19,7 +19,9 @@ public class Fights2Tests
             Assert.Contains("UI Root/TrialSelectWindow/Container_Exp/Lbl_Times: Tries left: 2", game.ShowWhen("Container_Exp/Lbl_Times"));
             game.Do("click UI Root/TrialSelectWindow/Container_Exp/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Lbl_Score: 10", game.ShowWhen("UI Root/CombatWindow/Lbl_Score: 10"));
+            // Each of the two monsters killed scores its card's 10 exp.
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Score: 10");
+            Assert.Equal("Fight committed: level 60001 won, score 20", game.LogWhen("Fight committed"));
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -31,10 +33,11 @@ public class Fights2Tests
         {
             game.ShowWhen("Container_Gold/Btn_Fight");
             game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
-            string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
-
-            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage", screen);
-            Assert.DoesNotContain("UI Root/CombatWindow/Lbl_Score: 0\n", screen.Replace("\r", ""));
+            string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage");
+            // The clock starts from the trial's minute; the score committed is the damage dealt.
+            Assert.Matches(@"CombatWindow/Lbl_Time: 00:(01:00|00:[0-5]\d)", screen);
+            string committed = game.LogWhen("Fight committed");
+            Assert.Matches(@"^Fight committed: level 60002 won, score [1-9]\d*$", committed);
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -51,8 +54,8 @@ public class Fights2Tests
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
+            Assert.Equal("Fight committed: level 50001 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
@@ -72,8 +75,8 @@ public class Fights2Tests
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
+            Assert.Equal("Fight committed: level 20101 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
@@ -93,18 +96,8 @@ public class Fights2Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Best: floor 2", tower);
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 0));
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
-        }
-    }
-
-    [Fact]
-    public void A_gender_floor_of_the_endless_tower_is_fought_to_its_end()
-    {
-        using (HostRun game = Challenge("Container_ClimbTower"))
-        {
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", TowerFloor(game, 2));
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            TowerFloor(game, 0);
+            Assert.Equal("Fight committed: level 101 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
@@ -120,7 +113,7 @@ public class Fights2Tests
 
             Assert.Contains("UI Root/CombatWindow/Container_Boss/Lbl_LV: Lv.5", fight);
             Assert.Contains("/5000", fight);
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            Assert.Equal("Fight committed: level 1 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 }

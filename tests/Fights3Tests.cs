@@ -22,8 +22,8 @@ public class Fights3Tests
             Assert.Contains("UI Root/GuildLevelWindow/UIGrid/0/Lbl_Hp: 150/400", screen);
 
             game.Do("click UI Root/GuildLevelWindow/UIGrid/0");
-            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
-            Assert.DoesNotContain("UI Root/LoseWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Damage");
+            Assert.Equal("Fight committed: level 60201 won, score 0", game.LogWhen("Fight committed"));
         }
     }
 }

@@ -20,10 +20,8 @@ public class FightsTests
         using (HostRun game = HostRun.LoggedIn("fights"))
         {
             Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money: 0", FightLevel(game, 0));
-            string screen = game.ShowWhen("UI Root/MainWindow/Btn_GuanQia");
-
-            Assert.Contains("UI Root/MainWindow/Btn_GuanQia", screen);
-            Assert.DoesNotContain("UI Root/LoseWindow/", screen);
+            Assert.Equal("Fight committed: level 10101 won, score 3", game.LogWhen("Fight committed"));
+            Assert.DoesNotContain("UI Root/LoseWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
 
@@ -35,7 +33,7 @@ public class FightsTests
             FightLevel(game, 1);
             string screen = game.ShowWhen("UI Root/LoseWindow/Container_Btn/Btn_Return");
 
-            Assert.Contains("UI Root/LoseWindow/Container_Btn/Btn_Return", screen);
+            Assert.Equal("Fight committed: level 10102 lost, score 0", game.LogWhen("Fight committed"));
             Assert.DoesNotContain("UI Root/MainWindow/", screen);
         }
     }

@@ -39,8 +39,7 @@ public class Guild2Tests
             Assert.Contains("UIGrid/1/Lbl_Name: Newcomer", screen);
 
             game.Do("click UI Root/GuildLineUpWindow/Btn_Leave");
-            game.Do("wait 1");
-            Assert.DoesNotContain("UI Root/GuildLineUpWindow/", game.Show());
+            game.ShowWhenGone("UI Root/GuildLineUpWindow/");
         }
     }
 
@@ -58,13 +57,15 @@ public class Guild2Tests
         }
     }
 
-    static HostRun Battlefield()
+    /// <summary>The finals bracket (its screen given back as the plan), then the battlefield of the
+    /// first semifinal.</summary>
+    static HostRun Battlefield(out string plan)
     {
         HostRun game = HostRun.LoggedIn("guild", "guild2");
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
         game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
         game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
-        game.ShowWhen("GuildList14/Guild2/Lbl_Name");
+        plan = game.ShowWhen("GuildList14/Guild2/Lbl_Name");
         game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
         game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
         return game;
@@ -73,19 +74,14 @@ public class Guild2Tests
     [Fact]
     public void The_finals_bracket_leads_to_the_battlefield_the_guild_points_and_the_fight_log()
     {
-        using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
+        string screen;
+        using (HostRun game = Battlefield(out screen))
         {
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
-            game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
-            game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
-            string screen = game.ShowWhen("GuildList14/Guild2/Lbl_Name");
             Assert.Contains("GuildWarFinalPlanWindow/Lbl_Time: Semifinals end in ", screen);
             Assert.Contains("GuildList14/Guild1/Lbl_Name: Iron Wolves", screen);
             Assert.Contains("GuildList14/Guild2/Lbl_Name: Dawn Riders", screen);
             Assert.Contains("GuildList23/Guild1/Lbl_Name: Night Owls", screen);
 
-            game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
-            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
             game.Do("click UI Root/GuildWarFinalWindow/Btn_MyGuild");
             screen = game.ShowWhen("UI Root/GuildWarFinalPointWindow/Lbl_Title");
             // The guild's points are its players' scores added up (420 + 150); 25 kills at a step
@@ -104,7 +100,8 @@ public class Guild2Tests
     [Fact]
     public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges()
     {
-        using (HostRun game = Battlefield())
+        string plan;
+        using (HostRun game = Battlefield(out plan))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
             string screen = game.ShowWhen("Btn_Challenge");

@@ -86,7 +86,7 @@ public class GuildTests
             game.Do("click UI Root/MineBuyWindow/Btn_Buy");
             Assert.Contains("SystemPromptWindow/Lbl_Content: Buy 1 digs for 20 crystals?", game.ShowWhen("UI Root/SystemPromptWindow/"));
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
-            Assert.Contains("MineWindow/Lbl_Num: Digs 6/10", game.ShowWhen("Digs 6/10"));
+            game.ShowWhen("MineWindow/Lbl_Num: Digs 6/10");
         }
     }
 

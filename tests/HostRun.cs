@@ -13,6 +13,8 @@ public sealed class HostRun : IDisposable
 {
     readonly Process host;
     readonly System.Collections.Concurrent.BlockingCollection<string> output = new System.Collections.Concurrent.BlockingCollection<string>();
+    readonly System.Collections.Concurrent.ConcurrentQueue<string> log = new System.Collections.Concurrent.ConcurrentQueue<string>();
+    readonly List<string> sent = new List<string>();
 
     /// <summary>The host against the server stand-in; the VersionMgr flags named (e.g. "fastLogin")
     /// are switched on in its settings, as a build with them ships. The daily first-recharge advert
@@ -37,7 +39,7 @@ public sealed class HostRun : IDisposable
         start.Environment["GAME_DATA"] = data;
         start.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(data, "persistent");
         host = Process.Start(start);
-        host.ErrorDataReceived += (sender, e) => { };
+        host.ErrorDataReceived += (sender, e) => { if (e.Data != null) log.Enqueue(e.Data); };
         host.BeginErrorReadLine();
         host.OutputDataReceived += (sender, e) => { if (e.Data != null) output.Add(e.Data); };
         host.BeginOutputReadLine();
@@ -50,22 +52,48 @@ public sealed class HostRun : IDisposable
         List<string> all = new List<string> { "login" };
         all.AddRange(replies);
         HostRun run = new HostRun(new ServerStandIn(all.ToArray()));
-        run.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-        run.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-        run.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-        run.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-        run.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-        run.Do("click UI Root/GameLoginWindow/Btn_Login");
-        run.ShowWhen("UI Root/MainWindow/");
+        run.LogIn("UI Root/MainWindow/");
         return run;
+    }
+
+    /// <summary>The sample user at level 30 (arenas.json, then the replies named or given) in the
+    /// arena hub, opened from the main window.</summary>
+    public static HostRun InArenaHub(params string[] replies)
+    {
+        List<string> all = new List<string> { "arenas" };
+        all.AddRange(replies);
+        HostRun game = LoggedIn(all.ToArray());
+        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
+        game.ShowWhen("UI Root/ArenaSelectWindow/");
+        return game;
+    }
+
+    /// <summary>Types the sample user's account and password into the login screen and confirms.</summary>
+    public void EnterAccount()
+    {
+        ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+        Do("type UI Root/MJLoginWindow/Ipt_Account tester");
+        Do("type UI Root/MJLoginWindow/Ipt_Password secret");
+        Do("click UI Root/MJLoginWindow/Btn_Confirm");
+    }
+
+    /// <summary>Logs the sample user in on the server offered and returns the screen once it shows the text.</summary>
+    public string LogIn(string shows)
+    {
+        EnterAccount();
+        ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
+        Do("click UI Root/GameLoginWindow/Btn_Login");
+        return ShowWhen(shows);
     }
 
     public void Do(string line)
     {
+        sent.Add(line);
         host.StandardInput.WriteLine(line);
     }
 
-    /// <summary>The screen as `show` lists it.</summary>
+    /// <summary>The screen as `show` lists it; a click or typing since the last screen that found
+    /// nothing at its path fails the test.</summary>
     public string Show()
     {
         Do("show");
@@ -75,20 +103,52 @@ public sealed class HostRun : IDisposable
         {
             if (!output.TryTake(out line, TimeSpan.FromMinutes(2)))
                 throw new TimeoutException("the host printed no screen");
+            if (line == "no such object" || line == "no input there")
+                throw new InvalidOperationException(line + " after: " + string.Join(" | ", sent));
             if (line.Length == 0)
+            {
+                sent.Clear();
                 return screen.ToString();
+            }
             screen.AppendLine(line);
         }
     }
 
-    /// <summary>The screen once it shows the text, letting game time pass meanwhile; after a generous
-    /// limit, the screen as it is.</summary>
+    /// <summary>The screen once it shows the text, letting game time pass meanwhile; the test fails
+    /// when it has not shown within a generous limit of game time.</summary>
     public string ShowWhen(string text)
     {
-        DateTime end = DateTime.UtcNow.AddSeconds(60);
-        string screen = Show();
-        while (!screen.Contains(text) && DateTime.UtcNow < end)
+        return Until(screen => screen.Contains(text), "never showed " + text);
+    }
+
+    /// <summary>The screen once it no longer shows the text, within the same limit.</summary>
+    public string ShowWhenGone(string text)
+    {
+        return Until(screen => !screen.Contains(text), "never left " + text);
+    }
+
+    /// <summary>The first line the game logged (its standard error) that holds the text, letting game
+    /// time pass meanwhile, within the same limit.</summary>
+    public string LogWhen(string text)
+    {
+        string found = null;
+        Until(screen =>
         {
+            foreach (string line in log)
+                if (found == null && line.Contains(text))
+                    found = line;
+            return found != null;
+        }, "never logged " + text);
+        return found;
+    }
+
+    string Until(Func<string, bool> done, string failure)
+    {
+        string screen = Show();
+        for (int poll = 0; !done(screen); poll++)
+        {
+            if (poll == 120)
+                throw new TimeoutException(failure + "; the screen:\n" + screen);
             Do("wait 0.5");
             screen = Show();
         }

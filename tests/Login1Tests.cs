@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -11,20 +10,6 @@ public class Login1Tests
     {
         HostRun game = new HostRun(new ServerStandIn(replies));
         game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-        return game;
-    }
-
-    /// <summary>The sample user logged in to the main window of a build with the version flag on.</summary>
-    static HostRun LoggedInWith(string versionFlag, params string[] replies)
-    {
-        HostRun game = new HostRun(new ServerStandIn(new[] { "login", "login1" }.Concat(replies).ToArray()), versionFlag);
-        game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-        game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-        game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-        game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-        game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-        game.Do("click UI Root/GameLoginWindow/Btn_Login");
-        game.ShowWhen("UI Root/MainWindow/");
         return game;
     }
 
@@ -48,11 +33,9 @@ public class Login1Tests
     [Fact]
     public void Choosing_another_server_shows_it_and_enters_the_game_there()
     {
-        using (HostRun game = AtLogin("login", "login1"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
         {
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.EnterAccount();
             game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName: 1");
             game.Do("click UI Root/GameLoginWindow/Btn_ChangeSever");
             string list = game.ShowWhen("UI Root/SeverListWindow/UISv_Server/UIGrid/1/Lbl_Name");
@@ -134,7 +117,7 @@ public class Login1Tests
             Assert.Contains("Move the account in with the code abc123?", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
 
-            Assert.Contains("The account could not be moved in. Check the code.", game.ShowWhen("Check the code."));
+            game.ShowWhen("The account could not be moved in. Check the code.");
         }
     }
 
@@ -162,8 +145,9 @@ public class Login1Tests
     [Fact]
     public void The_help_lists_the_topics_and_opens_one()
     {
-        using (HostRun game = LoggedInWith("jpHelpSys"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1"), "jpHelpSys"))
         {
+            game.LogIn("UI Root/MainWindow/");
             game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
             game.ShowWhen("UI Root/PlayerDetialWindow/Btn_HelpSys");
             game.Do("click UI Root/PlayerDetialWindow/Btn_HelpSys");
@@ -194,14 +178,9 @@ public class Login1Tests
     public void An_account_without_a_role_plays_the_tutorial_fight_step_by_step()
     {
         string noRole = "{\"replies\":{\"2/1\":[{\"id\":\"2/1\",\"body\":{\"success\":true,\"roles\":[]}}]}}";
-        using (HostRun game = AtLogin("login", "login1", noRole))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1", noRole)))
         {
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-            game.Do("click UI Root/GameLoginWindow/Btn_Login");
-            string first = game.ShowWhen("UI Root/TeachWindow/Lbl_Content");
+            string first = game.LogIn("UI Root/TeachWindow/Lbl_Content");
             Assert.Contains("UI Root/TeachWindow/Lbl_Content: Heroes attack on their own.", first);
             Assert.Contains("UI Root/CombatWindow/", first);
 

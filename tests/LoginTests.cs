@@ -22,14 +22,12 @@ public class LoginTests
         string refused = "{\"replies\":{\"241/80\":[{\"id\":\"241/80\",\"body\":{\"result\":5}}]}}";
         using (HostRun game = new HostRun(new ServerStandIn("login", refused)))
         {
-            game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.EnterAccount();
             string screen = game.ShowWhen("UI Root/SystemPromptWindow/");
 
-            Assert.Contains("UI Root/SystemPromptWindow/", screen);
-            Assert.DoesNotContain("UI Root/MainWindow/", game.Show());
+            // Result 5 is a banned account; the prompt gives that reason.
+            Assert.Matches("UI Root/SystemPromptWindow/Lbl_Content: .*banned", screen);
+            Assert.DoesNotContain("UI Root/MainWindow/", screen);
         }
     }
 }
