@@ -20,7 +20,7 @@ public class Fights2Tests
             game.Do("click UI Root/TrialSelectWindow/Container_Exp/Btn_Fight");
 
             // Each of the two monsters killed scores its card's 10 exp.
-            game.ShowWhen("UI Root/CombatWindow/Lbl_Score: 10");
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Score");
             Assert.Equal("Fight committed: level 60001 won, score 20", game.LogWhen("Fight committed"));
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }

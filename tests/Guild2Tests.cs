@@ -124,12 +124,7 @@ public class Guild2Tests
     {
         using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
         {
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
-            game.ShowWhen("Panel/Container_Mine");
-            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Mine");
-            game.ShowWhen("Mine/02/Btn_Enter");
-            game.Do("click UI Root/MineSelectWindow/Mine/02/Btn_Enter");
-            game.ShowWhen("MineWindow/Lbl_Num: Digs 5/10");
+            Assert.Contains("MineWindow/Lbl_Num: Digs 5/10", GuildTests.OpenCave(game));
             game.Do("click UI Root/MineWindow/Lbl_Num/Btn_Add");
             game.ShowWhen("UI Root/MineBuyWindow/Btn_Use");
             game.Do("click UI Root/MineBuyWindow/Btn_Use");

@@ -48,7 +48,8 @@ public class GuildTests
         }
     }
 
-    static string OpenCave(HostRun game)
+    /// <summary>The cave of the second mine, chosen from the challenges (also for Guild2Tests and MinesTests).</summary>
+    internal static string OpenCave(HostRun game)
     {
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
         game.ShowWhen("Panel/Container_Mine");

@@ -13,11 +13,7 @@ public class MinesTests
         replies[1] = "mines";
         more.CopyTo(replies, 2);
         HostRun game = HostRun.LoggedIn(replies);
-        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
-        game.ShowWhen("Panel/Container_Mine");
-        game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Mine");
-        game.ShowWhen("Mine/02/Btn_Enter");
-        game.Do("click UI Root/MineSelectWindow/Mine/02/Btn_Enter");
+        GuildTests.OpenCave(game);
         game.ShowWhen("Mysterious/UIPrg_progress/Lbl_Content: 4/9");
         return game;
     }
