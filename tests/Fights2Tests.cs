@@ -80,13 +80,6 @@ public class Fights2Tests
         }
     }
 
-    static string TowerFloor(HostRun game, int row)
-    {
-        game.ShowWhen("UI Root/ClimbTowerInforWindow/UIGrid/" + row);
-        game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/" + row);
-        return game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:0");
-    }
-
     [Fact]
     public void The_endless_tower_shows_the_floor_reached_and_a_hunt_floor_is_fought_on_its_clock()
     {
@@ -96,7 +89,8 @@ public class Fights2Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Best: floor 2", tower);
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
 
-            TowerFloor(game, 0);
+            game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/0");
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:0");
             Assert.Equal("Fight committed: level 101 won, score 3", game.LogWhen("Fight committed"));
         }
     }
