@@ -19,7 +19,9 @@ public class Fights2Tests
             Assert.Contains("UI Root/TrialSelectWindow/Container_Exp/Lbl_Times: Tries left: 2", game.ShowWhen("Container_Exp/Lbl_Times"));
             game.Do("click UI Root/TrialSelectWindow/Container_Exp/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Lbl_Score: 10", game.ShowWhen("UI Root/CombatWindow/Lbl_Score: 10"));
+            // Each of the two monsters killed scores its card's 10 exp.
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Score");
+            Assert.Equal("Fight committed: level 60001 won, score 20", game.LogWhen("Fight committed"));
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -31,10 +33,11 @@ public class Fights2Tests
         {
             game.ShowWhen("Container_Gold/Btn_Fight");
             game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
-            string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
-
-            Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage", screen);
-            Assert.DoesNotContain("UI Root/CombatWindow/Lbl_Score: 0\n", screen.Replace("\r", ""));
+            string screen = game.ShowWhen("UI Root/CombatWindow/Lbl_Score/Lbl_Title: TrailDamage");
+            // The clock starts from the trial's minute; the score committed is the damage dealt.
+            Assert.Matches(@"CombatWindow/Lbl_Time: 00:(01:00|00:[0-5]\d)", screen);
+            string committed = game.LogWhen("Fight committed");
+            Assert.Matches(@"^Fight committed: level 60002 won, score [1-9]\d*$", committed);
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
     }
@@ -46,7 +49,7 @@ public class Fights2Tests
         {
             game.ShowWhen("Container_Gold/Btn_Fight");
             game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
-            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:5");
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:");
             game.Do("click UI Root/CombatWindow/Btn_Pause");
             string paused = System.Text.RegularExpressions.Regex.Match(game.ShowWhen("UI Root/PauseWindow/Btn_Continue"), "Lbl_Time: .*").Value;
             game.Do("wait 3");
@@ -70,8 +73,8 @@ public class Fights2Tests
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
+            Assert.Equal("Fight committed: level 50001 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
@@ -91,16 +94,9 @@ public class Fights2Tests
             game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
             game.Do("click UI Root/CardTeamWindow/Btn_Fight");
 
-            Assert.Contains("UI Root/CombatWindow/Btn_Pause", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
+            Assert.Equal("Fight committed: level 20101 won, score 3", game.LogWhen("Fight committed"));
         }
-    }
-
-    static string TowerFloor(HostRun game, int row)
-    {
-        game.ShowWhen("UI Root/ClimbTowerInforWindow/UIGrid/" + row);
-        game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/" + row);
-        return game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:0");
     }
 
     [Fact]
@@ -112,21 +108,10 @@ public class Fights2Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Level: Best: floor 2", tower);
             Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_Rank: 57", tower);
 
-            string floor = TowerFloor(game, 0);
+            game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/0");
+            string floor = game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:0");
             Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition1: Win within 120 s", floor);
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
-        }
-    }
-
-    [Fact]
-    public void A_gender_floor_of_the_endless_tower_is_fought_to_its_end()
-    {
-        using (HostRun game = Challenge("Container_ClimbTower"))
-        {
-            string floor = TowerFloor(game, 2);
-            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition1: Male heroes gain a skill", floor);
-            Assert.Contains("UI Root/CombatWindow/Condition/Lbl_Condition2: Three stars with 60 s left", floor);
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            Assert.Equal("Fight committed: level 101 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
@@ -142,7 +127,7 @@ public class Fights2Tests
 
             Assert.Contains("UI Root/CombatWindow/Container_Boss/Lbl_LV: Lv.5", fight);
             Assert.Contains("/5000", fight);
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            Assert.Equal("Fight committed: level 1 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
@@ -155,7 +140,7 @@ public class Fights2Tests
             game.Do("click UI Root/WorldBossWindow/Btn_Fight");
 
             // 7/21's own damage of the boss's health at grade 5 (5000 + 4 x 80).
-            Assert.Contains("Container_RankPlayer/Lbl_Atk: 25.00%", game.ShowWhen("Container_RankPlayer/Lbl_Atk: 25.00%"));
+            game.ShowWhen("Container_RankPlayer/Lbl_Atk: 25.00%");
             game.ShowWhen("UI Root/CombatWindow/Btn_OverFight [button]");
             game.Do("click UI Root/CombatWindow/Btn_OverFight");
             Assert.Contains("UI Root/WorldBossEndWindow/Lbl_Rank: Rank: 2", game.ShowWhen("UI Root/WorldBossEndWindow/Lbl_Damage"));

@@ -66,8 +66,7 @@ public class Guild2Tests
             Assert.Contains("UIGrid/1/Lbl_Name: Newcomer", screen);
 
             game.Do("click UI Root/GuildLineUpWindow/Btn_Leave");
-            game.Do("wait 1");
-            Assert.DoesNotContain("UI Root/GuildLineUpWindow/", game.Show());
+            game.ShowWhenGone("UI Root/GuildLineUpWindow/");
         }
     }
 
@@ -91,7 +90,9 @@ public class Guild2Tests
         }
     }
 
-    static HostRun Battlefield(params string[] more)
+    /// <summary>The finals bracket (its screen given back as the plan), then the battlefield of the
+    /// first semifinal, with the named replies besides guild.json and guild2.json.</summary>
+    static HostRun Battlefield(out string plan, params string[] more)
     {
         string[] replies = new string[2 + more.Length];
         replies[0] = "guild";
@@ -101,7 +102,7 @@ public class Guild2Tests
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
         game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
         game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
-        game.ShowWhen("GuildList14/Guild2/Lbl_Name");
+        plan = game.ShowWhen("GuildList14/Guild2/Lbl_Name");
         game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
         game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
         return game;
@@ -110,19 +111,14 @@ public class Guild2Tests
     [Fact]
     public void The_finals_bracket_leads_to_the_battlefield_the_guild_points_and_the_fight_log()
     {
-        using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
+        string screen;
+        using (HostRun game = Battlefield(out screen))
         {
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
-            game.ShowWhen("UI Root/GuildStageWindow/Btn_WarFinal");
-            game.Do("click UI Root/GuildStageWindow/Btn_WarFinal");
-            string screen = game.ShowWhen("GuildList14/Guild2/Lbl_Name");
             Assert.Contains("GuildWarFinalPlanWindow/Lbl_Time: Semifinals end in ", screen);
             Assert.Contains("GuildList14/Guild1/Lbl_Name: Iron Wolves", screen);
             Assert.Contains("GuildList14/Guild2/Lbl_Name: Dawn Riders", screen);
             Assert.Contains("GuildList23/Guild1/Lbl_Name: Night Owls", screen);
 
-            game.Do("click UI Root/GuildWarFinalPlanWindow/GuildList14/Btn_ViewBattlefield");
-            game.ShowWhen("UI Root/GuildWarFinalWindow/Btn_MyGuild");
             game.Do("click UI Root/GuildWarFinalWindow/Btn_MyGuild");
             screen = game.ShowWhen("UI Root/GuildWarFinalPointWindow/Lbl_Title");
             // The guild's points are its players' scores added up (420 + 150); 25 kills at a step
@@ -141,7 +137,8 @@ public class Guild2Tests
     [Fact]
     public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges_once()
     {
-        using (HostRun game = Battlefield())
+        string plan;
+        using (HostRun game = Battlefield(out plan))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
             string screen = game.ShowWhen("Btn_Challenge");
@@ -171,7 +168,8 @@ public class Guild2Tests
     [Fact]
     public void A_finals_challenge_runs_to_the_result_with_the_kills_the_donation_and_the_new_score()
     {
-        using (HostRun game = Battlefield("fights"))
+        string plan;
+        using (HostRun game = Battlefield(out plan, "fights"))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
             game.ShowWhen("UIGrid/Item/Btn_Challenge");
@@ -187,7 +185,8 @@ public class Guild2Tests
     [Fact]
     public void A_finals_boss_fight_is_scored_and_goes_back_to_the_boss_screen_with_the_players_rank()
     {
-        using (HostRun game = Battlefield("fights"))
+        string plan;
+        using (HostRun game = Battlefield(out plan, "fights"))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_PVE2");
             game.ShowWhen("UI Root/GuildWarFinalPVEWindow/Btn_Fight");
@@ -207,12 +206,7 @@ public class Guild2Tests
     {
         using (HostRun game = HostRun.LoggedIn("guild", "guild2"))
         {
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
-            game.ShowWhen("Panel/Container_Mine");
-            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Mine");
-            game.ShowWhen("Mine/02/Btn_Enter");
-            game.Do("click UI Root/MineSelectWindow/Mine/02/Btn_Enter");
-            game.ShowWhen("MineWindow/Lbl_Num: Digs 5/10");
+            Assert.Contains("MineWindow/Lbl_Num: Digs 5/10", GuildTests.OpenCave(game));
             game.Do("click UI Root/MineWindow/Lbl_Num/Btn_Add");
             game.ShowWhen("UI Root/MineBuyWindow/Btn_Use");
             game.Do("click UI Root/MineBuyWindow/Btn_Use");

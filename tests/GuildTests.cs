@@ -85,7 +85,8 @@ public class GuildTests
         }
     }
 
-    static string OpenCave(HostRun game)
+    /// <summary>The cave of the second mine, chosen from the challenges (also for Guild2Tests and MinesTests).</summary>
+    internal static string OpenCave(HostRun game)
     {
         game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
         game.ShowWhen("Panel/Container_Mine");
@@ -123,7 +124,7 @@ public class GuildTests
             game.Do("click UI Root/MineBuyWindow/Btn_Buy");
             Assert.Contains("SystemPromptWindow/Lbl_Content: Buy 1 digs for 20 crystals?", game.ShowWhen("UI Root/SystemPromptWindow/"));
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
-            Assert.Contains("MineWindow/Lbl_Num: Digs 6/10", game.ShowWhen("Digs 6/10"));
+            game.ShowWhen("MineWindow/Lbl_Num: Digs 6/10");
         }
     }
 

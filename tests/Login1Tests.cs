@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -11,27 +10,6 @@ public class Login1Tests
     {
         HostRun game = new HostRun(new ServerStandIn(replies));
         game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-        return game;
-    }
-
-    /// <summary>The sample user logged in to the main window of a build with the version flag on.</summary>
-    static HostRun LoggedInWith(string versionFlag, params string[] replies)
-    {
-        HostRun game = EnteringWith(versionFlag, replies);
-        game.ShowWhen("UI Root/MainWindow/");
-        return game;
-    }
-
-    /// <summary>The sample user's login on a build with the version flag on, up to entering the server.</summary>
-    static HostRun EnteringWith(string versionFlag, params string[] replies)
-    {
-        HostRun game = new HostRun(new ServerStandIn(new[] { "login", "login1" }.Concat(replies).ToArray()), versionFlag);
-        game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-        game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-        game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-        game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-        game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-        game.Do("click UI Root/GameLoginWindow/Btn_Login");
         return game;
     }
 
@@ -55,11 +33,9 @@ public class Login1Tests
     [Fact]
     public void Choosing_another_server_shows_it_and_enters_the_game_there()
     {
-        using (HostRun game = AtLogin("login", "login1"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
         {
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+            game.EnterAccount();
             game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName: 1");
             game.Do("click UI Root/GameLoginWindow/Btn_ChangeSever");
             string list = game.ShowWhen("UI Root/SeverListWindow/UISv_Server/UIGrid/1/Lbl_Name");
@@ -96,9 +72,9 @@ public class Login1Tests
     [Fact]
     public void A_KaKao_build_asks_to_use_the_closed_account_again_and_enters_the_city()
     {
-        using (HostRun game = EnteringWith("krKaKao"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1"), "krKaKao"))
         {
-            string prompt = game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content");
+            string prompt = game.LogIn("UI Root/SystemPromptWindow/Lbl_Content");
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: This account was closed. Do you want to use it again?", prompt);
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
             game.ShowWhen("UI Root/MainWindow/");
@@ -162,7 +138,7 @@ public class Login1Tests
             Assert.Contains("Move the account in with the code abc123?", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
 
-            Assert.Contains("The account could not be moved in. Check the code.", game.ShowWhen("Check the code."));
+            game.ShowWhen("The account could not be moved in. Check the code.");
         }
     }
 
@@ -208,7 +184,7 @@ public class Login1Tests
     [Fact]
     public void The_help_lists_the_topics_and_opens_one()
     {
-        using (HostRun game = LoggedInWith("jpHelpSys"))
+        using (HostRun game = HostRun.LoggedInWith(new[] { "jpHelpSys" }, "login1"))
         {
             game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
             game.ShowWhen("UI Root/PlayerDetialWindow/Btn_HelpSys");
@@ -241,7 +217,7 @@ public class Login1Tests
             Assert.DoesNotContain("UI Root/DialogueGuideWindow/", game.Show());
             // The guide group is over: Escape is no longer ignored and asks to quit.
             game.Do("key escape");
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Quit the game?", game.ShowWhen("Quit the game?"));
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Quit the game?", game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content"));
         }
     }
 
@@ -259,14 +235,9 @@ public class Login1Tests
     [Fact]
     public void An_account_without_a_role_plays_the_tutorial_fight_and_enters_the_city_with_its_new_role()
     {
-        using (HostRun game = AtLogin("login", "login1", "tutorial"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1", "tutorial")))
         {
-            game.Do("type UI Root/MJLoginWindow/Ipt_Account tester");
-            game.Do("type UI Root/MJLoginWindow/Ipt_Password secret");
-            game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
-            game.ShowWhen("UI Root/GameLoginWindow/Lbl_ServerName");
-            game.Do("click UI Root/GameLoginWindow/Btn_Login");
-            string first = game.ShowWhen("UI Root/TeachWindow/Lbl_Content");
+            string first = game.LogIn("UI Root/TeachWindow/Lbl_Content");
             Assert.Contains("UI Root/TeachWindow/Lbl_Content: Heroes attack on their own.", first);
             Assert.Contains("UI Root/CombatWindow/", first);
 

@@ -1,29 +1,14 @@
-using System.Linq;
 using Xunit;
 
 public class PvpTests
 {
     const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
 
-    /// <summary>The level-30 sample user (arenas.json) in the arena hub, past the first-buy tip;
-    /// the fights' replies are fights.json and pvp.json, or those named.</summary>
-    static HostRun InArenaHub(params string[] fights)
-    {
-        HostRun game = HostRun.LoggedIn(fights.Length == 0 ? new[] { "arenas", "fights", "pvp" } : fights);
-        game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
-        game.Do("click UI Root/FirstBuyWindow/Btn_Close");
-        game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
-        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp");
-        game.ShowWhen("UI Root/ArenaSelectWindow/");
-        return game;
-    }
-
     [Fact]
     public void A_plain_arena_challenge_runs_to_the_result_screen_with_the_score_gold_and_grade_won()
     {
-        using (HostRun game = InArenaHub("arenas", "fights"))
+        using (HostRun game = HostRun.InArenaHub("fights"))
         {
-            game.Do("click " + Hub + "Container_Arena");
             game.Do("click " + Hub + "Container_Arena");
             Assert.Contains("UIGrid/Player1/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge"));
             game.Do("click UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
@@ -36,9 +21,9 @@ public class PvpTests
     }
 
     [Fact]
-    public void A_balance_fight_runs_to_the_result_screen_with_both_names_its_coins_and_a_reward_card_to_flip()
+    public void A_balance_fight_shows_both_sides_and_the_team_power_and_runs_to_the_result_screen_with_its_coins_and_a_reward_card_to_flip()
     {
-        using (HostRun game = InArenaHub())
+        using (HostRun game = HostRun.InArenaHub("fights", "pvp"))
         {
             game.Do("click " + Hub + "Container_BalanceArena");
             game.Do("click " + Hub + "Container_BalanceArena");
@@ -48,8 +33,13 @@ public class PvpTests
             foreach (string item in new[] { "Item", "Item1", "Item2", "Item3", "Item4", "Item5", "Item6" })
                 game.Do("click UI Root/BalanceArenaAttackWindow/UISv_HeroList/Panel/" + item);
             game.Do("click UI Root/BalanceArenaAttackWindow/Btn_SaveTeam");
+            string screen = game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_ChallengerPower");
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerName: Newcomer", screen);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Edda", screen);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerPower: 3350", screen);
+            // The time limit of a minute and a half counts down as the fight goes on.
             game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_Time: 00:01:2");
-            string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
+            screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
 
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameLeft: Newcomer", screen);
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Edda", screen);
@@ -61,10 +51,11 @@ public class PvpTests
             Assert.Contains("BalanceArenaRewardWindow/Btn_AllGet/Lbl_Cost: 500", screen);
         }
     }
+
     [Fact]
     public void A_honor_challenge_runs_to_the_result_screen_and_the_level_it_raised_shows_back_in_the_city()
     {
-        using (HostRun game = InArenaHub("arenas", "fights", "pvp", "levelup"))
+        using (HostRun game = HostRun.InArenaHub("fights", "pvp", "levelup"))
         {
             game.Do("click " + Hub + "Container_HonorArena");
             game.Do("click " + Hub + "Container_HonorArena");
@@ -72,9 +63,10 @@ public class PvpTests
             game.Do("click UI Root/HonorArenaSelectWindow/Container_Arena1");
             game.ShowWhen("UIGrid/100038/Btn_Challenge");
             game.Do("click UI Root/HonorArenaWindow/UISv_Player/Panel/UIGrid/100038/Btn_Challenge");
-            game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item3");
-            foreach (string item in new[] { "Item", "Item1", "Item2", "Item3" })
-                game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/" + item);
+            game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1 [button]");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item1");
+            game.ShowWhen("UI Root/CardTeamWindow/Btn_FightHonor [button]");
             game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
             Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Aldric", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName"));
             string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
