@@ -22,8 +22,9 @@ public class Fights3Tests
             Assert.Contains("UI Root/GuildLevelWindow/UIGrid/0/Lbl_Hp: 150/400", screen);
 
             game.Do("click UI Root/GuildLevelWindow/UIGrid/0");
-            game.ShowWhen("UI Root/CombatWindow/Btn_Pause");
-            // Won, it goes back to the guild hall.
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Damage");
+            // Won (a loss shows LoseWindow over the fight), it goes back to the guild hall.
+            game.ShowWhenGone("UI Root/CombatWindow/");
             string hall = game.ShowWhen("UI Root/GuildStageWindow/Btn_Dungeon");
             Assert.DoesNotContain("UI Root/LoseWindow/", hall);
             Assert.DoesNotContain("UI Root/MainWindow/", hall);
