@@ -29,7 +29,6 @@ public class PvpTests
             game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
             game.ShowWhen("UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
             game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
-            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
             Assert.Contains("Container_Node/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/RichRiskWindow/Container_Node/Btn_Fight"));
             game.Do("click UI Root/RichRiskWindow/Container_Node/Btn_Fight");
             Assert.Contains("Container_Enemy/Lbl_Power: Power: 501", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1"));
