@@ -35,6 +35,31 @@ public class PvpTests
     }
 
     [Fact]
+    public void A_barrier_fight_against_the_opponent_on_the_players_node_runs_to_the_result_screen_with_its_score()
+    {
+        using (HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp"))
+        {
+            game.ShowWhen("UI Root/FirstBuyWindow/Btn_Close");
+            game.Do("click UI Root/FirstBuyWindow/Btn_Close");
+            game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.ShowWhen("UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_RichRisk");
+            Assert.Contains("Container_Node/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/RichRiskWindow/Container_Node/Btn_Fight"));
+            game.Do("click UI Root/RichRiskWindow/Container_Node/Btn_Fight");
+            Assert.Contains("Container_Enemy/Lbl_Power: Power: 501", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1"));
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item");
+            game.Do("click UI Root/CardTeamWindow/UISv_CardList/Panel/Item1");
+            game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/RichRisk_Win/Lbl_Reward: +80");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", screen);
+            Assert.Contains("ArenaResultWindow/RichRisk_Win/Lbl_Reward: +80", screen);
+        }
+    }
+
+    [Fact]
     public void A_balance_fight_runs_to_the_result_screen_with_both_names_its_coins_and_a_reward_card_to_flip()
     {
         using (HostRun game = InArenaHub())
