@@ -140,9 +140,9 @@ public class ChatItem : UIGroup
                 refName = refLevel.GetName();
 
                 // The link payload inside [url=] is the colon-separated id text that
-                // ClickInviteLabel splits.
+                // ClickInviteLabel splits: player, mine, server.
                 show_content = string.Format("{0}: [064f67][url={1}:{2}:{3}][u]{4}[/u][/url][-]", GameMessage.GetLang("TD_Invite_Defence"),
-                                                                    playerid, serverId, minid, refName);
+                                                                    playerid, minid, serverId, refName);
 
                 EventDelegate.Add(labelEvent.onClick, IsLineUpShowTip);
             }

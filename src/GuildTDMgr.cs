@@ -125,7 +125,7 @@ public class GuildTDMgr : PluginSingleton<GuildTDMgr>
     }
 
     /// <summary>
-    /// The mine a guild member asked for help with becomes the one to challenge.
+    /// The mine a guild member asked for help with becomes the one to challenge, on the steal screen.
     /// </summary>
     private void S1219_GuildTD_Help_AskMineInfo(NetworkPacket _msg)
     {
@@ -139,6 +139,7 @@ public class GuildTDMgr : PluginSingleton<GuildTDMgr>
         info.SetData(data.mine);
         helpMines[info.mineId] = info;
         challengeMines[TDMapViewType.SELF] = info;
+        BaseWindowWrapper<TDStealWindow>.instance.OpenStealWindow();
     }
 
     /// <summary>

@@ -139,4 +139,24 @@ public class GuildTests
             Assert.DoesNotContain("UI Root/LoseWindow/", screen);
         }
     }
+
+    [Fact]
+    public void A_call_for_help_in_the_chat_opens_the_mine_to_steal_from_and_its_attack_runs_to_the_result()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "fights", "guildtd"))
+        {
+            const string row = "UI Root/ChatWindow/Group_0/UISv_Chat/Panel/01700000000/Lbl_Content";
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat");
+            Assert.Contains(row + ": Help me defend my mine: Mine Defence", game.ShowWhen(row));
+            game.Do("click " + row);
+            string screen = game.ShowWhen("UI Root/TDStealWindow/Btn_Fight");
+            Assert.Contains("TDStealWindow/Lbl_Name: Ironhide", screen);
+            // Two level-20 cards in the first defence team.
+            Assert.Contains("TDStealWindow/Team1/Lbl_Power: 1914", screen);
+
+            game.Do("click UI Root/TDStealWindow/Btn_Fight");
+            screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Ironhide", screen);
+        }
+    }
 }

@@ -33,9 +33,12 @@ public class UILabel : UIWidget
 
     public void UpdateNGUIText() { }
 
-    /// <summary>Nothing is drawn, so no link lies under any point.</summary>
+    /// <summary>Nothing is drawn, so a click on the label is a click on its link ([url=LINK]), if it
+    /// has one.</summary>
     public string GetUrlAtPosition(Vector3 worldPos)
     {
-        return null;
+        int start = label.IndexOf("[url=");
+        int end = start < 0 ? -1 : label.IndexOf(']', start);
+        return end < 0 ? null : label.Substring(start + 5, end - start - 5);
     }
 }
