@@ -107,6 +107,27 @@ public class VipchatTests
         }
     }
 
+    /// <summary>A plain arena win (arenas.json, fights.json) whose chest points fill the row opens the
+    /// arena's guess chest (6/49); the picked chest shows the prize got, the other two the rest.</summary>
+    [Fact]
+    public void Picking_a_guess_chest_after_an_arena_win_shows_its_prize_and_the_other_two()
+    {
+        using (HostRun game = HostRun.InArenaHub("fights"))
+        {
+            game.Do("click UI Root/ArenaSelectWindow/UISv_Select/Panel/Container_Arena");
+            game.ShowWhen("UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
+            game.Do("click UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
+            game.ShowWhen("UI Root/GuessChestWindow/GuessChest3");
+            game.Do("click UI Root/GuessChestWindow/GuessChest2");
+            string chests = "UI Root/GuessChestWindow/";
+            string picked = game.ShowWhen(chests + "GuessChest3/Prefab_Reward(Clone)/Lbl_Num");
+
+            Assert.Contains(chests + "GuessChest2/Prefab_Reward(Clone)/Lbl_Num: 1500", picked);
+            Assert.Contains(chests + "GuessChest1/Prefab_Reward(Clone)/Lbl_Num: 10", picked);
+            Assert.Contains(chests + "GuessChest3/Prefab_Reward(Clone)/Lbl_Num: 1", picked);
+        }
+    }
+
     [Fact]
     public void The_challenge_hub_shows_tower_trials_and_the_world_boss_countdown_and_booking_asks_for_vip_3()
     {
