@@ -38,6 +38,9 @@ public class ManualArenaDungeon : BaseArenaDungeon
         AttackerGuardianPos = "pos_100";
         DefenderGuardianPos = "pos_200";
         yield return CoDelegator.Coroutine(base.Start());
+        // The fight begins as the combat window's intro closes (CombatWindow sends
+        // ManualArenaStartSearch for this dungeon), as arena fights begin on ReqClentFightPlot.
+        Send.RegisterMsg(SendType.ManualArenaStartSearch, OnBeginFight);
 
         foreach (BaseFightObj obj in ObjectControlMgr.Instance.attackObjList.Values)
         {
@@ -58,6 +61,12 @@ public class ManualArenaDungeon : BaseArenaDungeon
     }
     
     //创建战斗卡牌
+    protected override void EndDungeon()
+    {
+        base.EndDungeon();
+        Send.UnregisterMsg(SendType.ManualArenaStartSearch, OnBeginFight);
+    }
+
     protected override void CreatLineup(BaseFightObj dieObj)
     {
         // New attackers take on the dead unit's manual control settings and chosen target, so

@@ -35,6 +35,22 @@ public class PvpTests
     }
 
     [Fact]
+    public void A_sky_arena_fight_runs_to_the_result_screen_with_the_gold_won()
+    {
+        using (HostRun game = InArenaHub())
+        {
+            game.Do("click " + Hub + "Container_SkyArena");
+            game.Do("click " + Hub + "Container_SkyArena");
+            game.ShowWhen("UI Root/SkyArenaWindow/Btn_Fight");
+            game.Do("click UI Root/SkyArenaWindow/Btn_Fight");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/Lbl_SkyGold: +250");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", screen);
+            Assert.Contains("ArenaResultWindow/Lbl_SkyGold: +250", screen);
+        }
+    }
+
+    [Fact]
     public void A_barrier_fight_against_the_opponent_on_the_players_node_runs_to_the_result_screen_with_its_score()
     {
         using (HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp"))
