@@ -23,7 +23,7 @@ public class PvpTests
     [Fact]
     public void A_sky_arena_fight_runs_to_the_result_screen_with_the_gold_won()
     {
-        using (HostRun game = InArenaHub())
+        using (HostRun game = HostRun.InArenaHub("fights", "pvp"))
         {
             game.Do("click " + Hub + "Container_SkyArena");
             game.Do("click " + Hub + "Container_SkyArena");
