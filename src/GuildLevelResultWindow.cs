@@ -26,4 +26,12 @@ public class GuildLevelResultWindow : PopupWindow<GuildLevelResultWindow>
         rows.ShowRewards(RefReward.GetRewardList(_prize));
         DoOpen();
     }
+
+    /// <summary>Closed, it leaves the fight for the stronghold the fight was chosen at, as the plunder's
+    /// result screen does.</summary>
+    public override void OnReturn()
+    {
+        DoClose();
+        Send.SendMsg(SendType.Restrict, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+    }
 }

@@ -88,6 +88,10 @@ public class Guild2Tests
             Assert.Contains("GuildLevelResultWindow/Lbl_Damage: 1800", screen);
             Assert.Contains("GuildLevelResultWindow/Lbl_Activity: 20", screen);
             Assert.Contains("GuildLevelResultWindow/UIGrid/0/Lbl_Num: x500", screen);
+
+            // Closed, it goes back to the stronghold.
+            game.Do("click UI Root/GuildLevelResultWindow/Btn_Close");
+            Assert.Contains("GuildPlunderPrepareWindow/Lbl_Title: South Fort(10points)", game.ShowWhen("GuildPlunderPrepareWindow/Lbl_Title"));
         }
     }
 
