@@ -237,6 +237,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
     /// </summary>
     private void IntoSkyArenaDungeon()
     {
+        WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
 		Send.SendMsg(SendType.OPEN_SKY_ARENA_COMBAT, attackTeam,attackBuildingBuff, defenderTeam, defenderBuildingBuff);
     }
 

@@ -60,13 +60,13 @@ public class ManualArenaDungeon : BaseArenaDungeon
         }
     }
     
-    //创建战斗卡牌
     protected override void EndDungeon()
     {
         base.EndDungeon();
         Send.UnregisterMsg(SendType.ManualArenaStartSearch, OnBeginFight);
     }
 
+    //创建战斗卡牌
     protected override void CreatLineup(BaseFightObj dieObj)
     {
         // New attackers take on the dead unit's manual control settings and chosen target, so
