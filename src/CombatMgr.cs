@@ -46,11 +46,14 @@ public class CombatMgr : Singleton<CombatMgr>
     }
 
     /// <summary>
-    /// Starts the level's fight with the saved team.
+    /// Starts the level's fight with the saved team. As the arena's fights begin, the fight's screen
+    /// is recorded over the team's, so the team save's reply, returning from the team window, only
+    /// closes that window and leaves the fight open.
     /// </summary>
     public void Send_Fight(int levelId, bool useTeam)
     {
         currentLevelID = levelId;
+        WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
         Singleton<DungeonMgr>.Instance.StartDungeon(levelId);
     }
 

@@ -10,15 +10,6 @@ using CrystalNetClient;
 public class CombatWindow : BaseWindowWrapper<CombatWindow>
 {
     private const int MaxConditionShow = 3;
-
-    /// <summary>The fight screen closes itself at the fight's end (OnEndFight): a screen change
-    /// made meanwhile (the team's save returning from the team window) leaves it open.</summary>
-    protected override void OnInitCfg()
-    {
-        base.OnInitCfg();
-        recordClose = false;
-    }
-
     private const float CheckDelay = 1f;
     public UISprite sptGoldIcon;
 

@@ -11,14 +11,6 @@ public class LoadingWindow : BaseWindowWrapper<LoadingWindow>
 
     UILabelEx tips;
 
-    /// <summary>Like the first loading screen (EnterGameWindow): no screen change closes it.</summary>
-    protected override void OnInitCfg()
-    {
-        base.OnInitCfg();
-        recordOpen = false;
-        recordClose = false;
-    }
-
     protected override void OnInitUIControlLogic()
     {
         base.OnInitUIControlLogic();
