@@ -252,11 +252,11 @@ public class Login1Tests
         }
     }
 
-    /// <summary>Replies whose friend list (asked for once the main window is open) comes with a team
-    /// level change from the old level to the new.</summary>
+    /// <summary>Replies whose addition-buff list (asked for by the main window as it opens, after it
+    /// listens for level changes) comes with a team level change from the old level to the new.</summary>
     static string LevelUp(int oldLvl, int lvl, int oldExp, int exp)
     {
-        return "{\"replies\":{\"9/1\":[{\"id\":\"9/1\",\"body\":{}},{\"id\":\"2/37\",\"body\":{\"oldLvl\":" + oldLvl + ",\"lvl\":" + lvl
+        return "{\"replies\":{\"1/204\":[{\"id\":\"1/204\",\"body\":{}},{\"id\":\"2/37\",\"body\":{\"oldLvl\":" + oldLvl + ",\"lvl\":" + lvl
             + ",\"oldExp\":" + oldExp + ",\"exp\":" + exp + ",\"OldActivity\":60,\"activity\":64}}]}}";
     }
 
