@@ -183,6 +183,8 @@ public class Guild2Tests
             Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_KillNum: 2", screen);
             // The donation is the prizes of uniform 13 added up (10 + 5; the gold is not counted).
             Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Reward: 15", screen);
+            // The gain counts up from 0 once the part has faded in: the new score less the one before (210 - 150).
+            game.ShowWhen("ArenaResultWindow/Container_WarPvp/Lbl_Score/Lbl_Add: +60");
         }
     }
 
