@@ -266,4 +266,18 @@ public class ArenasTests
             Assert.Contains("UI Root/BalanceArenaWindow/Container_PlayerInfo/Lbl_Name: Newcomer", game.ShowWhenGone("UI Root/BalanceArenaBanWindow/"));
         }
     }
+
+    [Fact]
+    public void A_player_in_a_championship_room_opens_it_with_the_opponent_his_group_pairs_him_with()
+    {
+        using (HostRun game = HostRun.LoggedIn("champroom"))
+        {
+            game.Do("click UI Root/MainWindow/Btn_Championship");
+            string screen = game.ShowWhen("UI Root/ChampionshipReadyWindow/Lbl_EnemyName");
+            Assert.Contains("ChampionshipReadyWindow/Lbl_Room: 3", screen);
+            // Group 2 pairs the player (the attacker) with the room's player 20002.
+            Assert.Contains("ChampionshipReadyWindow/Lbl_EnemyName: Rival", screen);
+            Assert.Contains("ChampionshipReadyWindow/Lbl_EnemyPower: 3200", screen);
+        }
+    }
 }
