@@ -22,7 +22,11 @@ public class LadderArenaMgr : PluginSingleton<LadderArenaMgr>
 
     public LadderSeason ladderSeason = new LadderSeason();
     public LadderArenaInfo ladderInfo = new LadderArenaInfo();
-    public List<CardTeamData> ladderTeamList = new List<CardTeamData>();
+    /// <summary>The player's three ladder teams: the card teams of the ladder's kinds (3/8).</summary>
+    public List<CardTeamData> ladderTeamList
+    {
+        get { return new List<CardTeamData>(Array.ConvertAll(LadderTeamTypes, PluginSingleton<CardTeamMgr>.Instance.GetTeam)); }
+    }
     public List<CardInfo> selectFreeCard = new List<CardInfo>();
 
     public List<CardTeamData> otherTeamList = new List<CardTeamData>();
@@ -34,14 +38,6 @@ public class LadderArenaMgr : PluginSingleton<LadderArenaMgr>
     public List<DamageRecordInfo> damageRecordList = new List<DamageRecordInfo>();
     //玩家放弃了本场天梯战斗，结算界面只显示返回
     public bool giveUp = false;
-
-    public LadderArenaMgr()
-    {
-        foreach (TeamType type in LadderTeamTypes)
-        {
-            ladderTeamList.Add(new CardTeamData(type));
-        }
-    }
 
     public void Init()
     {

@@ -59,6 +59,25 @@ public class PvpTests
     }
 
     [Fact]
+    public void A_ladder_fight_against_the_opponent_found_runs_to_the_result_screen_with_the_ladder_score_won()
+    {
+        using (HostRun game = HostRun.InArenaHub("fights"))
+        {
+            game.Do("click " + Hub + "Container_LadderArena");
+            game.Do("click " + Hub + "Container_LadderArena");
+            Assert.Contains("TeamArenaWindow/Lbl_Grade: Silver", game.ShowWhen("UI Root/TeamArenaWindow/Btn_Search"));
+            game.Do("click UI Root/TeamArenaWindow/Btn_Search");
+            Assert.Contains("TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/TeamArenaRivalWindow/Btn_Fight"));
+            game.Do("click UI Root/TeamArenaRivalWindow/Btn_Fight");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral/Lbl_Value: 30");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", screen);
+            Assert.Contains("ArenaResultWindow/TeamArena/Lbl_Integral: 1530", screen);
+            Assert.Contains("ArenaResultWindow/TeamArena/Container_Grade/Lbl_Level: Silver", screen);
+        }
+    }
+
+    [Fact]
     public void A_balance_fight_shows_both_sides_and_the_team_power_and_runs_to_the_result_screen_with_its_coins_and_a_reward_card_to_flip()
     {
         using (HostRun game = HostRun.InArenaHub("fights", "pvp"))
