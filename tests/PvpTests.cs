@@ -78,6 +78,21 @@ public class PvpTests
     }
 
     [Fact]
+    public void A_championship_fight_against_the_opponent_of_the_players_group_runs_to_the_result_screen()
+    {
+        using (HostRun game = HostRun.LoggedIn("arenas", "fights", "pvp"))
+        {
+            game.ShowWhen("UI Root/MainWindow/Btn_Championship");
+            game.Do("click UI Root/MainWindow/Btn_Championship");
+            Assert.Contains("ChampionshipReadyWindow/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/ChampionshipReadyWindow/Btn_Fight"));
+            game.Do("click UI Root/ChampionshipReadyWindow/Btn_Fight");
+            string screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
+
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", screen);
+        }
+    }
+
+    [Fact]
     public void A_balance_fight_shows_both_sides_and_the_team_power_and_runs_to_the_result_screen_with_its_coins_and_a_reward_card_to_flip()
     {
         using (HostRun game = HostRun.InArenaHub("fights", "pvp"))
