@@ -116,6 +116,27 @@ public class BaseAI
         {
             return;
         }
+        Attack(target, skillId);
+    }
+
+    /// <summary>
+    /// The player's skill button (SkillCommand): the fighter drops what it was doing and casts the
+    /// skill at its target; false when it has none or cannot cast.
+    /// </summary>
+    public bool CastSkill(int skillId)
+    {
+        BaseFightObj target = ChooseTarget();
+        if (target == null || !owner.CanAttack() || !owner.skillInfoMng.CanCast(skillId))
+        {
+            return false;
+        }
+        owner.commandMng.Clear();
+        Attack(target, skillId);
+        return true;
+    }
+
+    private void Attack(BaseFightObj target, int skillId)
+    {
         RefSkillInfo skill = RefSkillInfo.GetRefSkillInfo(skillId);
         float castDistance = skill != null ? skill.CastDistance / 100f * PluginSingleton<GeneralDefine>.Instance.FixCastDisFactor : owner.attackRange;
         float distance = Singleton<ObjectControlMgr>.Instance.GetRealCastDistance(target, castDistance);

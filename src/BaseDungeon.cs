@@ -69,6 +69,17 @@ public class BaseDungeon {
 		Singleton<CombatMgr>.Instance.curGold = 0;
 		InitShakeGo();
 		Send.RegisterMsg(SendType.StartBattle, OnStartBattle);
+		Req.RegisterMsg(ReqType.SkillCommand, OnSkillCommand);
+	}
+
+	/// <summary>
+	/// A skill button (CombatWindow.CastSkill: sid, skill id): the card casts the skill; when it
+	/// cannot, the buttons' wait for the cast ends (CancelSkilView).
+	/// </summary>
+	private void OnSkillCommand(object[] _objs) {
+		BaseFightObj obj = Singleton<ObjectControlMgr>.Instance.GetObject((int)_objs[0]);
+		if (obj == null || obj.ai == null || !obj.ai.CastSkill((int)_objs[1]))
+			Send.SendMsg(SendType.CancelSkilView);
 	}
 
 	protected bool Predicate(CardInfo _card) {
@@ -155,6 +166,7 @@ public class BaseDungeon {
 		}
 		ended = true;
 		Send.UnregisterMsg(SendType.StartBattle, OnStartBattle);
+		Req.UnregisterMsg(ReqType.SkillCommand, OnSkillCommand);
 		Singleton<DungeonMgr>.Instance.CurDungeon = null;
 	}
 

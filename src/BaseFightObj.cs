@@ -1181,6 +1181,8 @@ public class BaseFightObj
         {
             ShowActiveSkillEffect();
             this.activitySkillCount++;
+            // The fight window starts the skills' cool-down on its caster's cast.
+            Req.SendMsg(ReqType.CastSkill, sid);
         }
 
         skillInfoMng.CastSkill(skillId, _target, skillAttackType);

@@ -53,6 +53,19 @@ public class FightsTests
     }
 
     [Fact]
+    public void A_skill_button_clicked_with_a_full_energy_bar_casts_the_cards_active_skill()
+    {
+        using (HostRun game = HostRun.LoggedIn("fights"))
+        {
+            FightLevel(game, 0);
+            game.Do("wait 1.5");
+            game.Do("click UI Root/CombatWindow/Grid_Skill/Btn_Skill_4");
+
+            Assert.Equal("Ares casts Fire Slash", game.LogWhen(" casts "));
+        }
+    }
+
+    [Fact]
     public void The_stronger_boss_gathers_the_rage_for_its_active_skill_and_casts_it_in_the_fight()
     {
         using (HostRun game = HostRun.LoggedIn("fights"))
