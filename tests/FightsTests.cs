@@ -58,7 +58,6 @@ public class FightsTests
         using (HostRun game = HostRun.LoggedIn("fights"))
         {
             FightLevel(game, 0);
-            game.Do("wait 1.5");
             game.Do("click UI Root/CombatWindow/Grid_Skill/Btn_Skill_4");
 
             Assert.Equal("Ares casts Fire Slash", game.LogWhen(" casts "));
