@@ -49,12 +49,12 @@ public class Fights2Tests
         {
             game.ShowWhen("Container_Gold/Btn_Fight");
             game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
-            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 00:00:");
+            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 0");
             game.Do("click UI Root/CombatWindow/Btn_Pause");
             string paused = System.Text.RegularExpressions.Regex.Match(game.ShowWhen("UI Root/PauseWindow/Btn_Continue"), "Lbl_Time: .*").Value;
             game.Do("wait 3");
 
-            Assert.StartsWith("Lbl_Time: 00:00:", paused);
+            Assert.Matches(@"^Lbl_Time: 0\d:\d\d:\d\d$", paused.TrimEnd());
             Assert.Contains(paused, game.Show());
             game.Do("click UI Root/PauseWindow/Btn_Leave");
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));

@@ -58,6 +58,10 @@ namespace GameServer
             catch (IOException)
             {
             }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("GameServer: " + side + ": " + e.GetType().Name + ": " + e.Message);
+            }
             client.Close();
             Console.Error.WriteLine("GameServer: " + side + " session closed");
         }
