@@ -102,10 +102,9 @@ public class ArenasTests
     }
 
     [Fact]
-    public void The_honor_final_counts_down_on_the_tier_screen_and_scores_wins_and_draws()
+    public void The_honor_final_counts_down_on_the_tier_screen_scores_wins_and_draws_and_challenges_with_the_opponents_team()
     {
-        string final = "{\"replies\":{\"23/1\":[{\"id\":\"23/1\",\"body\":{\"status\":5,\"arenaType\":0,\"investtime\":0,\"switchtime\":185400}}]}}";
-        using (HostRun game = HostRun.InArenaHub(final))
+        using (HostRun game = HostRun.InArenaHub("fights", "pvp", "honorfinal"))
         {
             game.Do("click " + Hub + "Container_HonorArena");
             game.Do("click " + Hub + "Container_HonorArena");
@@ -119,6 +118,9 @@ public class ArenasTests
             Assert.Contains("HonorArenaFinalWindow/Container_PlayerInfo/Lbl_WinNum: 3", screen);
             Assert.Contains("UIGrid/100041/Prefab_PlayerGroup/Lbl_Name: Brenna", screen);
             Assert.DoesNotContain("UIGrid/100045/", screen);
+
+            game.Do("click UI Root/HonorArenaFinalWindow/UISv_Player/Panel/UIGrid/100041/Btn_Challenge");
+            Assert.Contains("Container_Enemy/Lbl_Power: Power: 2688", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1 [button]"));
         }
     }
 
