@@ -59,6 +59,7 @@ namespace GameServer
             int most = 0;
             List<string> entries = new List<string>(answers.Keys);
             entries.AddRange(inOrder.Keys);
+            JsonData body = null;
             foreach (string entry in entries)
             {
                 string[] parts = entry.Split(' ');
@@ -66,7 +67,7 @@ namespace GameServer
                 {
                     continue;
                 }
-                JsonData body = JsonMapper.ToObject(_body);
+                body = body ?? JsonMapper.ToObject(_body);
                 if (Array.TrueForAll(parts, part => part == _request || Has(body, part.Split('='))))
                 {
                     key = entry;
