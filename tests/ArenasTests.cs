@@ -102,7 +102,7 @@ public class ArenasTests
     }
 
     [Fact]
-    public void The_honor_final_counts_down_on_the_tier_screen_scores_wins_and_draws_and_challenges_with_the_opponents_team()
+    public void The_honor_final_counts_down_on_the_tier_screen_scores_wins_and_draws_and_fights_a_challenge_with_the_opponents_team()
     {
         using (HostRun game = HostRun.InArenaHub("fights", "pvp", "honorfinal"))
         {
@@ -120,7 +120,12 @@ public class ArenasTests
             Assert.DoesNotContain("UIGrid/100045/", screen);
 
             game.Do("click UI Root/HonorArenaFinalWindow/UISv_Player/Panel/UIGrid/100041/Btn_Challenge");
-            Assert.Contains("Container_Enemy/Lbl_Power: Power: 2688", game.ShowWhen("UI Root/CardTeamWindow/UISv_CardList/Panel/Item1 [button]"));
+            Assert.Contains("Container_Enemy/Lbl_Power: Power: 2688", game.ShowWhen("UI Root/CardTeamWindow/Btn_FightHonor [button]"));
+
+            game.Do("click UI Root/CardTeamWindow/Btn_FightHonor");
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_ChallengerPower: 1306", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Brenna"));
+            string result = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight: Brenna");
+            Assert.Matches("ArenaResultWindow/HonorFinalArena_(Win|Lose)/Lbl_Now: 9", result);
         }
     }
 

@@ -232,7 +232,7 @@ public class Login1Tests
         }
     }
 
-    [Fact(Skip = "Depends on when the replies arrive: with the suite's hosts running side by side, the script's skill tip (RefTeach step 3) can stay up and the tutorial fight stall; passes alone. Open in issue 12.")]
+    [Fact]
     public void An_account_without_a_role_plays_the_tutorial_fight_and_enters_the_city_with_its_new_role()
     {
         using (HostRun game = new HostRun(new ServerStandIn("login", "login1", "tutorial")))
