@@ -584,7 +584,7 @@ public class CardInfo
     }
 
     /// <summary>
-    /// Equipment, runes and signets are not carried by the card record: they add nothing.
+    /// No table or reply gives what a rune, a piece of equipment or a signet adds: they add nothing.
     /// </summary>
     public float GetEquipsAddition(BuffType _type)
     {

@@ -139,7 +139,7 @@ public class Fights2Tests
             Assert.Contains("UI Root/WorldBossWindow/Lbl_Level: Lv.5", game.ShowWhen("UI Root/WorldBossWindow/Btn_Fight"));
             game.Do("click UI Root/WorldBossWindow/Btn_Fight");
 
-            // 7/21's own damage of the boss's health at grade 5 (5000 + 4 x 80).
+            // 7/21's own damage of the boss's health at grade 5 (20000 + 4 x 80).
             game.ShowWhen("Container_RankPlayer/Lbl_Atk: 25.00%");
             game.ShowWhen("UI Root/CombatWindow/Btn_OverFight [button]");
             game.Do("click UI Root/CombatWindow/Btn_OverFight");
