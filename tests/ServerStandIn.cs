@@ -11,13 +11,14 @@ using System.Threading;
 /// </summary>
 public sealed class ServerStandIn
 {
-    public readonly int centerPort = FreePort();
-    public readonly int gamePort = FreePort();
+    public readonly int centerPort;
+    public readonly int gamePort;
+    static readonly HashSet<int> handedOut = new HashSet<int>();
 
     /// <summary>Each entry is the name of a sample replies file ("login") or a replies JSON text.</summary>
     public ServerStandIn(params string[] replies)
     {
-        List<string> args = new List<string> { centerPort.ToString(), gamePort.ToString() };
+        List<string> args = new List<string> { "", "" };
         foreach (string entry in replies)
         {
             if (entry.TrimStart().StartsWith("{"))
@@ -29,8 +30,25 @@ public sealed class ServerStandIn
             else
                 args.Add(Path.Combine(AppContext.BaseDirectory, "replies", entry + ".json"));
         }
-        new Thread(() => GameServer.Program.Main(args.ToArray())) { IsBackground = true }.Start();
-        Until(() => Accepts(centerPort) && Accepts(gamePort));
+        // A port found free can be taken before the stand-in listens on it: then it starts again on others.
+        while (true)
+        {
+            centerPort = FreePort();
+            gamePort = FreePort();
+            args[0] = centerPort.ToString();
+            args[1] = gamePort.ToString();
+            string[] run = args.ToArray();
+            Exception failed = null;
+            new Thread(() =>
+            {
+                try { GameServer.Program.Main(run); }
+                catch (SocketException e) { failed = e; }
+            }) { IsBackground = true }.Start();
+            int center = centerPort, game = gamePort;
+            Until(() => failed != null || Accepts(center) && Accepts(game));
+            if (failed == null)
+                return;
+        }
     }
 
     /// <summary>Waits, up to a generous limit, until the condition holds; the action runs between checks.</summary>
@@ -62,10 +80,15 @@ public sealed class ServerStandIn
 
     static int FreePort()
     {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
+        while (true)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            lock (handedOut)
+                if (handedOut.Add(port))
+                    return port;
+        }
     }
 }
