@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,18 +9,14 @@ public class ActivityFate : ActivitySubWindow
 {
     UILabelEx heroName;
     UILabelEx remain;
-    UITable awardTable;
-    GameObject awardTemplate;
-    readonly List<ItemGroup> awards = new List<ItemGroup>();
+    RowList awards;
 
     protected override void OnInitUIControlLogic()
     {
         base.OnInitUIControlLogic();
         heroName = uiPrefab.GetChildControl<UILabelEx>("Lbl_HeroName");
         remain = uiPrefab.GetChildControl<UILabelEx>("Lbl_Remain");
-        awardTable = uiPrefab.GetChildControl<UITable>("UISv_Award/Panel/UIGrid");
-        awardTemplate = uiPrefab.GetChildControl<Transform>("UISv_Award/Prefab_Award").gameObject;
-        awardTemplate.SetActive(false);
+        awards = new RowList(uiPrefab, "UISv_Award/Panel/UIGrid/Prefab_Award");
         EventDelegate.Set(uiPrefab.GetChildControl<UIButton>("Btn_SelectHero").onClick, BaseWindowWrapper<FateSelectHeroWindow>.Open);
     }
 
@@ -60,23 +55,7 @@ public class ActivityFate : ActivitySubWindow
 
     void OnFateAwardList(CrystalNetClient.NetworkPacket _msg)
     {
-        List<RewardStruct> list = RefReward.GetRewardList(_msg.GetPacketData<c2g.S_RequestFateAwardList.data>().prize);
-        for (int i = 0; i < list.Count; i++)
-        {
-            if (i >= awards.Count)
-            {
-                ItemGroup award = new ItemGroup();
-                award.InitGroup(NGUITools.AddChild(awardTable.gameObject, awardTemplate));
-                awards.Add(award);
-            }
-            awards[i].Show(true);
-            awards[i].SetGroupValue(list[i]);
-        }
-        for (int i = list.Count; i < awards.Count; i++)
-        {
-            awards[i].Show(false);
-        }
-        awardTable.repositionNow = true;
+        awards.ShowRewards(RefReward.GetRewardList(_msg.GetPacketData<c2g.S_RequestFateAwardList.data>().prize));
         Refresh();
     }
 }

@@ -26,8 +26,7 @@ public class BagWindow : ScreenWindow<BagWindow>
             BagItemGroup group = new BagItemGroup();
             group.InitGroup(rows.AddRow());
             group.SetData(new RewardStruct(PrizeType.Item, item.itemId, item.count));
-            RefItem refItem = RefItem.GetRefItem(item.itemId);
-            if (refItem != null && refItem.ItemUseType != ItemUseType.NONE && refItem.ItemUseType != ItemUseType.SELL_TO_COIN)
+            if (item.refItem != null && item.refItem.ItemUseType != ItemUseType.NONE && item.refItem.ItemUseType != ItemUseType.SELL_TO_COIN)
                 group.SetOnClickCall(() => BaseWindowWrapper<BagUseWindow>.instance.OpenUse(group.itemData));
             else
                 group.SetOnClickCall(() => BaseWindowWrapper<ItemAccessWindow>.instance.OpenWnd(group.itemData));

@@ -1123,7 +1123,7 @@ public class BaseFightObj
     public void ReBirth(int healValue)
     {
         CurHP = healValue;
-        Send.SendMsg(SendType.ReBirth, sid, true);
+        Send.SendMsg(SendType.ReBirth, sid);
     }
 
     public void DoAttack(BaseFightObj _target, int skillId)

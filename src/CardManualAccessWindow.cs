@@ -5,7 +5,6 @@ public class CardManualAccessWindow : PopupWindow<CardManualAccessWindow>
 {
     public void OpenTheWindow(RefCard _card)
     {
-        DoClose();
         BaseWindowWrapper<ItemAccessWindow>.instance.OpenWnd(new RewardStruct(_card, 0));
     }
 }

@@ -85,4 +85,6 @@ public enum DungeonType
     DT_TowerShop,
 
     HardNormal = Normal,
+    GuildFinalPVEOne = WorldCompetion,
+    GuildFinalPveMore = PartsCompetition,
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -19,7 +18,7 @@ public class ElementDamageWindow : PopupWindow<ElementDamageWindow>
     {
         base.OnPreOpen();
         rows.Clear();
-        foreach (DamageInfo info in new List<DamageInfo>(Singleton<DungeonMgr>.Instance.attackerDamageList.Values))
+        foreach (DamageInfo info in Singleton<DungeonMgr>.Instance.attackerDamageList.Values)
         {
             GameObject row = rows.AddRow();
             RefCard card = RefCard.GetCardData(info.cardId);

@@ -8,18 +8,14 @@ using UnityEngine;
 /// </summary>
 public class GuardianWindow : PopupWindow<GuardianWindow>
 {
-    UIGrid grid;
-    GameObject rowTemplate;
-    readonly List<GameObject> rows = new List<GameObject>();
+    RowList rows;
     UILabelEx level;
     UILabelEx exp;
 
     protected override void OnInitUIControlLogic()
     {
         base.OnInitUIControlLogic();
-        grid = uiPrefab.GetChildControl<UIGrid>("UIGrid");
-        rowTemplate = uiPrefab.GetChildControl<Transform>("Prefab_Guardian").gameObject;
-        rowTemplate.SetActive(false);
+        rows = new RowList(uiPrefab, "UIGrid/Prefab_Guardian");
         level = uiPrefab.GetChildControl<UILabelEx>("Lbl_Lv");
         exp = uiPrefab.GetChildControl<UILabelEx>("Lbl_Exp");
         EventDelegate.Set(uiPrefab.GetChildControl<UIButton>("Btn_LevelUp").onClick, OnLevelUp);
@@ -49,37 +45,18 @@ public class GuardianWindow : PopupWindow<GuardianWindow>
     void Refresh()
     {
         List<GuardianInfo> guardians = GuardianMgr.GetGuardianList(null, null);
+        rows.Clear();
         for (int i = 0; i < guardians.Count; i++)
         {
-            if (i >= rows.Count)
-            {
-                GameObject row = NGUITools.AddChild(grid.gameObject, rowTemplate);
-                row.name = "Guardian" + i;
-                int index = i;
-                EventDelegate.Set(NGUITools.AddMissingComponent<UIEventTrigger>(row).onClick, () => Pick(index));
-                rows.Add(row);
-            }
-            rows[i].SetActive(true);
-            rows[i].GetChildControl<UILabelEx>("Lbl_Lv").text = guardians[i].guardianLevel != null ? guardians[i].guardianLevel.GetName() : string.Empty;
+            GameObject row = rows.AddRow();
+            row.name = "Guardian" + i;
+            GuardianInfo guardian = guardians[i];
+            EventDelegate.Set(NGUITools.AddMissingComponent<UIEventTrigger>(row).onClick, () => { PluginSingleton<GuardianMgr>.Instance.curGuardianInfo = guardian; Refresh(); });
+            row.GetChildControl<UILabelEx>("Lbl_Lv").text = guardian.guardianLevel != null ? guardian.guardianLevel.GetName() : string.Empty;
         }
-        for (int i = guardians.Count; i < rows.Count; i++)
-        {
-            rows[i].SetActive(false);
-        }
-        grid.Reposition();
         GuardianInfo current = PluginSingleton<GuardianMgr>.Instance.curGuardianInfo;
         level.text = current.guardianLevel != null ? current.guardianLevel.GetName() : string.Empty;
         exp.text = current.guardianLevel != null ? string.Format("{0}/{1}", current.data.exp, current.guardianLevel.UpExp) : string.Empty;
-    }
-
-    void Pick(int _index)
-    {
-        List<GuardianInfo> guardians = GuardianMgr.GetGuardianList(null, null);
-        if (_index < guardians.Count)
-        {
-            PluginSingleton<GuardianMgr>.Instance.curGuardianInfo = guardians[_index];
-            Refresh();
-        }
     }
 
     void OnLevelUp()

@@ -7,7 +7,7 @@ public class GuildFinalPveMore : GuildFinalPveOne
     public GuildFinalPveMore()
         : base()
     {
-        dungeonType = DungeonType.PartsCompetition;
+        dungeonType = DungeonType.GuildFinalPveMore;
         limitTime = PluginSingleton<GeneralDefine>.Instance.GuildFinalPveMoreLimitTime;
         this.limitMobNum = PluginSingleton<GeneralDefine>.Instance.GuildFinalPveMoreMaxMonsterNum;
         this.refreshWaveDelay = PluginSingleton<GeneralDefine>.Instance.GuildFinalPveMoreRefreshTime;

@@ -16,7 +16,7 @@ public class GuildFinalPveOne : NormalDungeon
     
     public GuildFinalPveOne()
     {
-        dungeonType = DungeonType.WorldCompetion;
+        dungeonType = DungeonType.GuildFinalPVEOne;
 
         //间隔时间
         limitTime = GeneralDefine.Instance.GuildFinalPveOneLimitTime;
@@ -157,7 +157,7 @@ public class GuildFinalPveOne : NormalDungeon
         set
         {
             score = value;
-            Send.SendMsg(SendType.OnBattleScoreChange, new object[] {(int) score});
+            Send.SendMsg(SendType.BOUT_SCORE, new object[] {(int) score});
         }
     }
 

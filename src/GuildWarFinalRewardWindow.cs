@@ -58,14 +58,22 @@ public class GuildWarFinalRewardWindow : BaseWindowWrapper<GuildWarFinalRewardWi
 		// The item pool starts empty, so RefreshAllReward makes rows on its first run.
 		rewardUIList.Clear();
 		subUIPanels.Add(panel);
-		// Built once, with the window: each call adds new rows from the template.
-		RefreshGuildRank();
-		RefreshSingleRank();
+	}
+
+	protected override void OnInitCfg()
+	{
+		base.OnInitCfg();
+		// Made anew on each opening, so its rank tables are built once in its lifetime.
+		destroy = true;
 	}
 
 	protected override void OnOpen()
 	{
 		base.OnOpen();
+		// Each call adds new rows from the template, so calling these more than once per lifetime
+		// would duplicate the tables.
+		RefreshGuildRank();
+		RefreshSingleRank();
 		RefreshAllReward();
 		// Opens on the winner tab; ChangeToAll is called directly as well, so the tab shows even
 		// if setting the value raises no change event.

@@ -197,17 +197,20 @@ public class NormalDungeon : BaseDungeon
             Send.SendMsg(SendType.CreatObj, fightObj.sid, fightObj.teamIndex, cardInfo, _groupType);
             Send.SendMsg(SendType.CreatModel, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, euler);
             PlayerExtraHandle(fightObj);
-            AddCheerBuff(fightObj);
             AddCreatProgress();
             yield return null;
         }
     }
 
     /// <summary>
-    /// A card's extra set-up once created: a plain level adds nothing (subclasses add skills).
+    /// A card's extra set-up once created: the team's cheer buff for the whole fight (subclasses add skills).
     /// </summary>
     protected virtual void PlayerExtraHandle(PlayerFightObj fightObj)
     {
+        if (cheerSkillId != 0)
+        {
+            fightObj.skillInfoMng.CreatBrithBuff(cheerSkillId, 1, false);
+        }
     }
 
     /// <summary>
@@ -352,18 +355,6 @@ public class NormalDungeon : BaseDungeon
         Send.SendMsg(SendType.CreatModel, obj.sid, obj.cardId, obj.teamIndex, dieObj.position, dieObj.fightGroupType, euler);
         obj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
         PlayerExtraHandle(obj);
-        AddCheerBuff(obj);
-    }
-
-    /// <summary>
-    /// The team's cheer buff goes on each of its fighters for the whole fight.
-    /// </summary>
-    private void AddCheerBuff(PlayerFightObj fightObj)
-    {
-        if (cheerSkillId != 0)
-        {
-            fightObj.skillInfoMng.CreatBrithBuff(cheerSkillId, 1, false);
-        }
     }
 
     /// <summary>

@@ -19,9 +19,14 @@ public class RefWorldBoss : RefData<RefWorldBoss>
         return Find(id);
     }
 
+    public static RefWorldBoss GetWeeklyBoss(int heroId)
+    {
+        return Rows.Find(row => row.WeeklyHeroID == heroId);
+    }
+
     public static int GetWeeklySkillId(int heroId)
     {
-        RefWorldBoss boss = Rows.Find(row => row.WeeklyHeroID == heroId);
+        RefWorldBoss boss = GetWeeklyBoss(heroId);
         return boss != null ? boss.WeeklySkillID : 0;
     }
 

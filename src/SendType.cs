@@ -31,7 +31,6 @@ public enum SendType
     ArenaSkillEffect,
     AutoBattle,
     BEGIN_FIGHT,
-    BOUT_SCORE,
     BattleStateChange,
     BeSilence,
     BeginFight,
@@ -159,4 +158,6 @@ public enum SendType
     UpdateLineup,
     /// <summary>A hit on a fighter (sid, AttackResultInfo, trigger check): the one injury message under the name the guild dungeons use.</summary>
     CombatEvent = OtherHurt,
+    /// <summary>The guild final's score (int): the score message under the name the guild final uses.</summary>
+    BOUT_SCORE = OnBattleScoreChange,
 }

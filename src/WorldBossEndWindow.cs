@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// The end of a world boss fight: opened on a loss (the team fallen, or the fight left), and by
@@ -24,7 +23,7 @@ public class WorldBossEndWindow : PopupWindow<WorldBossEndWindow>
     {
         base.OnPreOpen();
         float damage = 0;
-        foreach (DamageInfo info in new List<DamageInfo>(Singleton<DungeonMgr>.Instance.attackerDamageList.Values))
+        foreach (DamageInfo info in Singleton<DungeonMgr>.Instance.attackerDamageList.Values)
         {
             damage += info.resultValue;
         }

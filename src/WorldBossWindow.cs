@@ -43,16 +43,7 @@ public class WorldBossWindow : ScreenWindow<WorldBossWindow>
 
     private RefWorldBoss TodayBoss()
     {
-        int weeklyHero = Singleton<WorldBossMgr>.Instance.worldBossInfo.weeklyHeroRefId;
-        RefWorldBoss boss = RefWorldBoss.GetWorldBoss(1);
-        for (int id = 1; RefWorldBoss.GetWorldBoss(id) != null; id++)
-        {
-            if (RefWorldBoss.GetWorldBoss(id).WeeklyHeroID == weeklyHero)
-            {
-                boss = RefWorldBoss.GetWorldBoss(id);
-            }
-        }
-        return boss;
+        return RefWorldBoss.GetWeeklyBoss(Singleton<WorldBossMgr>.Instance.worldBossInfo.weeklyHeroRefId) ?? RefWorldBoss.GetWorldBoss(1);
     }
 
     private void Refresh()

@@ -210,7 +210,7 @@ public class Cards3Tests
             game.Do("click UI Root/FateSelectHeroWindow/UISv_CardList/Panel/Item");
             game.Do("click UI Root/FateSelectHeroWindow/Btn_Go");
             screen = game.ShowWhen("ActivityFate/Lbl_HeroName: Griffin Knight");
-            Assert.Contains("Prefab_Award(Clone)/Lbl_Num: 5000", screen);
+            Assert.Contains("ActivityFate/UISv_Award/Panel/UIGrid/1/Lbl_Num: x5000", screen);
             Assert.DoesNotContain("UI Root/FateSelectHeroWindow/", screen);
         }
     }
