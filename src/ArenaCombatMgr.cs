@@ -298,6 +298,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         fightID = 0;
         if (data.success)
         {
+            Singleton<ArenaMgr>.Instance.playerArenaInfo.score += data.addScore;
             BaseWindowWrapper<ArenaResultWindow>.instance.OpenArenaResultWindow(data.addScore, data.addGold, data.addExp, data.gcScore);
         }
         else

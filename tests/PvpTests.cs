@@ -15,7 +15,7 @@ public class PvpTests
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Gold: +300"));
             string screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_Score/Lbl_Add: +12");
 
-            Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Now: 1288", screen);
+            Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Now: 1300", screen);
             Assert.Contains("ArenaResultWindow/Container_Score/Lbl_Grade: Silver", screen);
         }
     }
