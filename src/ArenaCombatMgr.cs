@@ -612,6 +612,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
         if (data.ret == core.ProtoEnum.GeneralErrorResult.SUCCESS)
         {
             fightID = data.fightID;
+            fightRound = 1;
             
             LadderArenaInfo otherArenaInfo = new LadderArenaInfo();
             otherArenaInfo.SetData(data.opponentInfo);
