@@ -29,7 +29,7 @@ public class Guild2Tests
     }
 
     [Fact]
-    public void A_held_stronghold_shows_its_defender_and_health_and_is_plundered_to_the_result_with_the_prizes()
+    public void A_held_stronghold_shows_its_defender_and_health_and_its_plunder_lost_shows_the_loss_with_the_prizes()
     {
         using (HostRun game = WarScreen())
         {
@@ -46,9 +46,11 @@ public class Guild2Tests
             Fight(game);
             Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Ironhide", game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName"));
             screen = game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Donate/Lbl_Donate");
-            // The donation is the commit's prizes of uniform 13 (30; the 500 gold is not counted).
-            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Donate: 30", screen);
-            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Activity: 20", screen);
+            // Against Ironhide's team the plunder is lost, and the commit's answer shows a loss.
+            Assert.Equal("Sound ui_fight_lose", game.LogWhen("Sound ui_fight_"));
+            // The donation is the commit's prizes of uniform 13 (10; the 200 gold is not counted).
+            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Donate: 10", screen);
+            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Activity: 10", screen);
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Ironhide", screen);
         }
     }
@@ -170,7 +172,7 @@ public class Guild2Tests
     }
 
     [Fact]
-    public void A_finals_challenge_runs_to_the_result_with_the_kills_the_donation_and_the_new_score()
+    public void A_finals_challenge_is_fought_against_the_player_challenged_and_lost_to_the_result_with_the_kills_the_donation_and_the_new_score()
     {
         string plan;
         using (HostRun game = Battlefield(out plan, "fights"))
@@ -178,13 +180,18 @@ public class Guild2Tests
             game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
             game.ShowWhen("UIGrid/Item/Btn_Challenge");
             game.Do("click UI Root/GuildWarFinalEnemyPointWindow/UISv_Player/Panel/UIGrid/Item/Btn_Challenge");
-            string screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_WarPvp/Lbl_KillNum");
-            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Score: 210", screen);
-            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_KillNum: 2", screen);
-            // The donation is the prizes of uniform 13 added up (10 + 5; the gold is not counted).
-            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Reward: 15", screen);
-            // The gain counts up from 0 once the part has faded in: the new score less the one before (210 - 150).
-            game.ShowWhen("ArenaResultWindow/Container_WarPvp/Lbl_Score/Lbl_Add: +60");
+            string screen = game.ShowWhen("UI Root/ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuPower");
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuName: Ironhide", screen);
+            Assert.Contains("ArenaCombatWindow/Lbl_VS/Lbl_LeiZhuPower: 3722", screen);
+            screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_WarPvp/Lbl_KillNum");
+            Assert.Equal("Sound ui_fight_lose", game.LogWhen("Sound ui_fight_"));
+            Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Ironhide", screen);
+            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Score: 170", screen);
+            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_KillNum: 1", screen);
+            // The donation is the prizes of uniform 13 added up.
+            Assert.Contains("ArenaResultWindow/Container_WarPvp/Lbl_Reward: 5", screen);
+            // The gain counts up from 0 once the part has faded in: the new score less the one before (170 - 150).
+            game.ShowWhen("ArenaResultWindow/Container_WarPvp/Lbl_Score/Lbl_Add: +20");
         }
     }
 
