@@ -54,18 +54,6 @@ public class ActorAnimFSM
         stateInfos.Add(info);
     }
 
-    /// <summary>
-    /// The state named name, or idle.
-    /// </summary>
-    public StateName CurrentState
-    {
-        get
-        {
-            StateInfo info = stateInfos.Find(i => i.state == stateMachine.current);
-            return info != null ? info.name : StateName.Idle;
-        }
-    }
-
     public void Update()
     {
         foreach (AnimTransition transition in stateMachine.current.transitions)

@@ -51,15 +51,14 @@ public sealed class ServerStandIn
         }
     }
 
-    /// <summary>Waits, up to a generous limit, until the condition holds; the action runs between checks.</summary>
-    public static void Until(Func<bool> condition, Action between = null)
+    /// <summary>Waits, up to a generous limit, until the condition holds.</summary>
+    public static void Until(Func<bool> condition)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(20);
         while (!condition())
         {
             if (DateTime.UtcNow > end)
                 throw new TimeoutException("the condition did not come true");
-            between?.Invoke();
             Thread.Sleep(10);
         }
     }

@@ -24,7 +24,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { Top, Left, Right, BottomLeft, Bottom }
 
     public Color color = Color.white;
     public int depth;

@@ -49,9 +49,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        IPhonePlayer = 8,
         Android = 11,
         LinuxPlayer = 13,
     }
@@ -85,5 +82,5 @@ namespace UnityEngine
         }
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { CancelOnInput }
 }

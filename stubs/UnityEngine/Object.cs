@@ -15,8 +15,6 @@ namespace UnityEngine
             set { objName = value; }
         }
 
-        internal bool IsAlive { get { return !destroyed; } }
-
         static int lastInstanceID;
         readonly int instanceID = System.Threading.Interlocked.Increment(ref lastInstanceID);
 

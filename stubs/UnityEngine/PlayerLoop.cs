@@ -34,7 +34,7 @@ namespace UnityEngine
         internal static void Unregister(MonoBehaviour mb)
         {
             behaviours.Remove(mb);
-            StopCoroutines(mb, null);
+            StopCoroutines(mb);
             CancelInvoke(mb, null);
         }
 
@@ -107,10 +107,10 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, object which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.ToArray())
-                if (co.owner == owner && (which == null || which == co || which == co.routine))
+                if (co.owner == owner)
                 {
                     co.done = true;
                     coroutines.Remove(co);
@@ -125,11 +125,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(e => e.owner == owner && e.method == method);
         }
 
         static void RunInvokes()
