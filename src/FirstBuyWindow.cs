@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The first recharge gift, opened as a screen of its own; its buy button goes to the crystal shop,
-/// where the store stand-in answers every purchase unpaid. It remembers the day it was last shown.
+/// whose purchases go through the platform store. It remembers the day it was last shown.
 /// </summary>
 public class FirstBuyWindow : PopupWindow<FirstBuyWindow>
 {

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Loads the game's assets by name through Resources: UI prefabs and UI assets under "UI/", a
-/// dungeon's static scene objects under "Dungeon/". (The engine stand-in gives a placeholder for
-/// any asset the project lacks.)
+/// dungeon's static scene objects under "Dungeon/".
 /// </summary>
 public class LocalAssetMgr : PluginSingleton<LocalAssetMgr>
 {

@@ -52,7 +52,7 @@ public class Session
 
     /// <summary>
     /// The center session (_isGameSession false) takes its address from the settings and connects
-    /// by itself on the first Send; a test may overwrite domainName and port before that.
+    /// by itself on the first Send.
     /// </summary>
     public Session(bool _isGameSession, string _name)
     {

@@ -4,8 +4,8 @@ using c2g;
 
 /// <summary>
 /// The crystal shop (recharge): its goods (13/1) and whether the player has made the first
-/// recharge. Buying happens in the shop window through the store, which the stand-in answers
-/// unpaid; nothing here grants crystal.
+/// recharge. Buying happens in the shop window through the platform store; nothing here grants
+/// crystal.
 /// </summary>
 public class ShopBuyCrystalMgr : Singleton<ShopBuyCrystalMgr>
 {

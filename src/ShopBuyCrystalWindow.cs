@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The crystal shop (recharge), opened beside the resource bar: a row for each of the goods
-/// (ShopBuyCrystalMgr, 13/1) with its title and price; buying one goes to the platform store,
-/// whose stand-in answers every purchase unpaid, so no crystal comes.
+/// (ShopBuyCrystalMgr, 13/1) with its title and price; buying one goes to the platform store.
 /// Its VIP button opens the VIP privileges (VipWindow), whose recharge button comes back here.
 /// </summary>
 public class ShopBuyCrystalWindow : ScreenWindow<ShopBuyCrystalWindow>

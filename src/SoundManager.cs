@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's music and sound effects with their volumes (0..1; the settings set them). The
-/// engine stand-in has no audio output, so a played sound is only logged.
+/// The game's music and sound effects with their volumes (0..1; the settings set them). A played
+/// sound is logged.
 /// </summary>
 public class SoundManager
 {

@@ -2,11 +2,11 @@ using System;
 using ISdkAgent;
 
 /// <summary>
-/// The game's bridge to the platform SDK (stubs/Sdk stands in for it). Every SDK config call goes
-/// through getSDKConfig; sign-in answers through userLoginCallBack with the platform token, logout
+/// The game's bridge to the platform SDK (ISdkAgent). Every SDK config call goes through
+/// getSDKConfig; sign-in answers through userLoginCallBack with the platform token, logout
 /// through userLogoutCallBack. On a device without a platform account the SDK gives no token, so
 /// userLoginCallBack is never raised and the game's own (MJ and fast) logins are used; analytics
-/// calls are only recorded; a store call answers unpaid.
+/// events go to SdkAgent.Track.
 /// </summary>
 public class ThirdPlatformMgr : PluginSingleton<ThirdPlatformMgr>
 {
@@ -89,7 +89,7 @@ public class ThirdPlatformMgr : PluginSingleton<ThirdPlatformMgr>
     }
 
     /// <summary>
-    /// 1 while the SDK updates itself; the stand-in never does.
+    /// 1 while the SDK updates itself; no update is started, so 0.
     /// </summary>
     public int processSDKVersionUpdate()
     {

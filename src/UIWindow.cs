@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UIWindow : MonoBehaviour
 {
-    /// <summary>The prefab's scale against the design screen (the stand-in's screen is the design size).</summary>
+    /// <summary>The prefab's scale against the design screen.</summary>
     public float Ratio = 1f;
     /// <summary>False keeps the window open on a click outside it.</summary>
     public bool closeOnBlur = true;

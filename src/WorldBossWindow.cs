@@ -43,7 +43,7 @@ public class WorldBossWindow : ScreenWindow<WorldBossWindow>
 
     private RefWorldBoss TodayBoss()
     {
-        return RefWorldBoss.GetWeeklyBoss(Singleton<WorldBossMgr>.Instance.worldBossInfo.weeklyHeroRefId) ?? RefWorldBoss.GetWorldBoss(1);
+        return RefWorldBoss.GetWeeklyBoss(Singleton<WorldBossMgr>.Instance.worldBossInfo.weeklyHeroRefId);
     }
 
     private void Refresh()
