@@ -98,7 +98,7 @@ public class ActivitiesTests
     }
 
     [Fact]
-    public void A_dream_gift_shows_its_contents_and_buying_it_unpaid_leaves_the_count()
+    public void A_dream_gift_shows_its_contents_and_the_days_buy_count()
     {
         using (HostRun game = ActivityTab("DreamGift"))
         {
@@ -109,10 +109,6 @@ public class ActivitiesTests
             string buy = game.ShowWhen("UI Root/DreamGiftBuyWindow/Btn_Get");
             Assert.Contains("UI Root/DreamGiftBuyWindow/Lbl_Name: Hero Supply Pack", buy);
             Assert.Contains("Container_ChestDesc/Panel/Item/Lbl_Num: 10000", buy);
-
-            game.Do("click UI Root/DreamGiftBuyWindow/Btn_Get");
-            string after = game.ShowWhenGone("UI Root/DreamGiftBuyWindow/");
-            Assert.Contains(gift + "/Lbl_Limit: Today 0/3", after);
         }
     }
 

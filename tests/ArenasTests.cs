@@ -53,7 +53,11 @@ public class ArenasTests
             string screen = game.ShowWhen("Container_HonorArena/Container_Info/Lbl_Time");
 
             Assert.Contains("Container_HonorArena/Container_Info/Lbl_Time: Preliminaries end in 2 d 3 h", screen);
+            Assert.DoesNotContain("Container_HonorArena/Container_Info/Lbl_Info: Opens at level 20", screen);
             Assert.Contains("Container_BalanceArena/Container_Info/Lbl_Info: Opens at level 25", screen);
+            // The unlock centres the hub on the honor arena, so one click opens it.
+            game.Do("click " + Hub + "Container_HonorArena");
+            game.ShowWhen("UI Root/HonorArenaSelectWindow/Container_Arena1");
         }
     }
 

@@ -10,9 +10,7 @@ public class Cards2Tests
     static HostRun HeroWindow()
     {
         HostRun game = HostRun.LoggedIn("cards", "cards2");
-        game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-        game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
-        game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+        game.CardWindow();
         return game;
     }
 

@@ -11,8 +11,7 @@ public class Cards3Tests
     static HostRun TeamWindow()
     {
         HostRun game = HostRun.LoggedIn("cards", "cards2", "cards3");
-        game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
-        game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+        game.CardWindow(team: true);
         return game;
     }
 
@@ -32,8 +31,7 @@ public class Cards3Tests
             game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
             game.Do("click UI Root/CardTeamWindow/Btn_Back");
             game.ShowWhen("Container_Main/Crystal/Lbl_Value: 70");
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
-            game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+            game.CardWindow(team: true);
             game.Do("click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer");
             screen = game.ShowWhen("Container_Cheer/Pos2/Unlock/Lbl_OpenCrystal");
             Assert.DoesNotContain("Container_Cheer/Pos1/Unlock", screen);

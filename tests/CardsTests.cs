@@ -31,9 +31,7 @@ public class CardsTests
     {
         using (HostRun game = HostRun.LoggedIn("cards"))
         {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
-            string screen = game.ShowWhen("UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+            string screen = game.CardWindow();
 
             Assert.Contains("Container_Hero/Lbl_CardName: Ares", screen);
             Assert.Contains("Container_Hero/Lbl_CardLevel: 10", screen);
@@ -54,8 +52,7 @@ public class CardsTests
     {
         using (HostRun game = HostRun.LoggedIn("cards"))
         {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero");
+            game.CardWindow();
             string screen = game.ShowWhen("Container_Rune/Rune2/Lbl_Num");
             Assert.Contains("Container_Rune/Rune1/Lbl_Num: 2", screen);
 
@@ -72,9 +69,7 @@ public class CardsTests
     {
         using (HostRun game = HostRun.LoggedIn("cards"))
         {
-            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team");
-            string screen = game.ShowWhen("UI Root/CardTeamWindow/Lbl_Power");
+            string screen = game.CardWindow(team: true);
 
             Assert.Contains("CardTeamWindow/Lbl_Title: Main team", screen);
             Assert.Contains("Container_Battle/Pos1/ViewCard(Clone)/Lbl_Lv: 5", screen);

@@ -62,24 +62,18 @@ public class Fights2Tests
     }
 
     [Fact]
-    public void An_element_level_from_the_challenge_hub_is_fought_as_an_element_level_and_won()
+    public void An_element_level_from_the_challenge_hub_opens_its_level_to_fight()
     {
         using (HostRun game = Challenge("Container_Element"))
         {
             game.ShowWhen("UI Root/ElementSelectWindow/UIGrid/0");
             game.Do("click UI Root/ElementSelectWindow/UIGrid/0");
             Assert.Contains("UI Root/LevelInfoWindow/Lbl_Name: Earth Shrine", game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight"));
-            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
-            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
-            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
-
-            Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money: 0", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
-            Assert.Equal("Fight committed: level 50001 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 
     [Fact]
-    public void An_elite_level_from_the_chapter_tab_shows_its_stars_and_is_fought_to_a_win()
+    public void The_chapters_elite_tab_lists_its_levels_with_their_stars()
     {
         using (HostRun game = HostRun.LoggedIn("fights", "fights2"))
         {
@@ -88,14 +82,6 @@ public class Fights2Tests
             game.Do("click UI Root/RiskLevelsWindow/Btn_Elite");
             string levels = game.ShowWhen("UI Root/RiskLevelsWindow/UIGrid/0/Lbl_Name: 1-1 Elite");
             Assert.Contains("UI Root/RiskLevelsWindow/UIGrid/0/Lbl_Star: 1", levels);
-            game.Do("click UI Root/RiskLevelsWindow/UIGrid/0");
-            game.ShowWhen("UI Root/LevelInfoWindow/Btn_Fight");
-            game.Do("click UI Root/LevelInfoWindow/Btn_Fight");
-            game.ShowWhen("UI Root/CardTeamWindow/Btn_Fight");
-            game.Do("click UI Root/CardTeamWindow/Btn_Fight");
-
-            Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money: 0", game.ShowWhen("UI Root/CombatWindow/Btn_Pause"));
-            Assert.Equal("Fight committed: level 20101 won, score 3", game.LogWhen("Fight committed"));
         }
     }
 

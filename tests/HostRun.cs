@@ -92,6 +92,17 @@ public sealed class HostRun : IDisposable
         return ShowWhen(shows);
     }
 
+    /// <summary>Opens the card detail from the main window's hero button or, with team, the team
+    /// window, and returns the screen once it shows; the guide's tip over a new player's main
+    /// window is closed first.</summary>
+    public string CardWindow(bool team = false)
+    {
+        if (Show().Contains("UI Root/NpcGuideWindow/Btn_Close"))
+            Do("click UI Root/NpcGuideWindow/Btn_Close");
+        Do("click UI Root/MainWindow/Tge_Function/" + (team ? "PanelHorizontal/Function/Btn_Team" : "PanelVertical/Function/Btn_Hero"));
+        return ShowWhen(team ? "UI Root/CardTeamWindow/Lbl_Power" : "UI Root/CardDetailWindow/Container_Hero/Lbl_CardName");
+    }
+
     public void Do(string line)
     {
         sent.Add(line);

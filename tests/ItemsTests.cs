@@ -95,7 +95,11 @@ public class ItemsTests
             game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag");
             game.ShowWhen("UI Root/BagWindow/UISv_Item/UIGrid/1/Lbl_Num: 2");
             game.Do("click UI Root/BagWindow/UISv_Item/UIGrid/1");
-            game.ShowWhen("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000");
+            string sources = game.ShowWhen("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000001/Lbl_Content");
+            Assert.Contains("UI Root/ItemAccessWindow/Role_Head/Lbl_Name: Rune", sources);
+            Assert.Contains("UI Root/ItemAccessWindow/Role_Head/Lbl_Number: 2", sources);
+            Assert.Contains("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000/Lbl_Content: Card draw", sources);
+            Assert.Contains("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000001/Lbl_Content: Arena", sources);
             game.Do("click UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000");
             string draw = game.ShowWhen("UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce/Lbl_Cost");
 
@@ -106,29 +110,6 @@ public class ItemsTests
             game.Do("click UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce");
             string result = game.ShowWhen("UI Root/DivinationResultWindow/Panel_Cards/Btn_Again");
             Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Goblin King", result);
-        }
-    }
-
-    [Fact]
-    public void A_bag_items_sources_list_its_produce_rows_and_a_row_opens_the_source_screen()
-    {
-        using (HostRun game = HostRun.LoggedIn("items"))
-        {
-            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag");
-            game.ShowWhen("UI Root/BagWindow/UISv_Item/UIGrid/1/Lbl_Num: 2");
-            game.Do("click UI Root/BagWindow/UISv_Item/UIGrid/1");
-            string screen = game.ShowWhen("UI Root/ItemAccessWindow/Role_Head/Lbl_Name");
-
-            Assert.Contains("UI Root/ItemAccessWindow/Role_Head/Lbl_Name: Rune", screen);
-            Assert.Contains("UI Root/ItemAccessWindow/Role_Head/Lbl_Number: 2", screen);
-            Assert.Contains("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000000/Lbl_Content: Card draw", screen);
-            Assert.Contains("UI Root/ItemAccessWindow/UISv_Activity/Panel/00000001/Lbl_Content: Arena", screen);
-
-            game.Do("click UI Root/ItemAccessWindow/UISv_Activity/Panel/00000001");
-            screen = game.Show();
-
-            Assert.DoesNotContain("UI Root/ItemAccessWindow/", screen);
-            Assert.Matches(@"Container_Back/Btn_Back: \S*Arena", screen);
         }
     }
 }

@@ -5,13 +5,22 @@ public class PvpTests
     const string Hub = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
 
     [Fact]
-    public void A_plain_arena_challenge_runs_to_the_result_screen_with_the_score_gold_and_grade_won()
+    public void A_plain_arena_challenge_runs_to_the_result_screen_with_the_score_gold_and_grade_won_and_a_guess_chest_to_pick()
     {
         using (HostRun game = HostRun.InArenaHub("fights"))
         {
             game.Do("click " + Hub + "Container_Arena");
             Assert.Contains("UIGrid/Player1/Prefab_PlayerGroup/Lbl_Name: Rival", game.ShowWhen("UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge"));
             game.Do("click UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
+            // The win's chest points fill the row: the guess chest (6/49) opens over the result; the
+            // picked chest shows the prize got, the other two the rest.
+            game.ShowWhen("UI Root/GuessChestWindow/GuessChest3");
+            game.Do("click UI Root/GuessChestWindow/GuessChest2");
+            string chests = "UI Root/GuessChestWindow/";
+            string picked = game.ShowWhen(chests + "GuessChest3/Prefab_Reward(Clone)/Lbl_Num");
+            Assert.Contains(chests + "GuessChest2/Prefab_Reward(Clone)/Lbl_Num: 1500", picked);
+            Assert.Contains(chests + "GuessChest1/Prefab_Reward(Clone)/Lbl_Num: 10", picked);
+            Assert.Contains(chests + "GuessChest3/Prefab_Reward(Clone)/Lbl_Num: 1", picked);
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Rival", game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Gold: +300"));
             string screen = game.ShowWhen("UI Root/ArenaResultWindow/Container_Score/Lbl_Add: +12");
 

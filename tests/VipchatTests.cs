@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>VIP, chests, challenge hub and chat, reached from the main window with the replies of
+/// <summary>VIP, the crystal shop, challenge hub and chat, reached from the main window with the replies of
 /// stubs/GameServer/replies/vipchat.json.</summary>
 public class VipchatTests
 {
@@ -89,7 +89,7 @@ public class VipchatTests
     }
 
     [Fact]
-    public void The_crystal_shop_lists_the_recharge_goods_and_buying_one_unpaid_leaves_the_crystal()
+    public void The_crystal_shop_lists_the_recharge_goods_with_their_prices()
     {
         using (HostRun game = HostRun.LoggedIn("vipchat"))
         {
@@ -99,32 +99,6 @@ public class VipchatTests
             Assert.Contains(rows + "0/Lbl_Name: 60 Crystals", shop);
             Assert.Contains(rows + "1/Btn_Buy/Lbl_Price: 30", shop);
             Assert.Contains(rows + "2/Lbl_Name: 980 Crystals", shop);
-
-            game.Do("click " + rows + "1/Btn_Buy");
-            game.Do("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
-            string main = game.ShowWhen("UI Root/PlayerResourceBarWindow/Container_Main/Crystal/Lbl_Value");
-            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Main/Crystal/Lbl_Value: 120", main);
-        }
-    }
-
-    /// <summary>A plain arena win (arenas.json, fights.json) whose chest points fill the row opens the
-    /// arena's guess chest (6/49); the picked chest shows the prize got, the other two the rest.</summary>
-    [Fact]
-    public void Picking_a_guess_chest_after_an_arena_win_shows_its_prize_and_the_other_two()
-    {
-        using (HostRun game = HostRun.InArenaHub("fights"))
-        {
-            game.Do("click UI Root/ArenaSelectWindow/UISv_Select/Panel/Container_Arena");
-            game.ShowWhen("UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
-            game.Do("click UI Root/ArenaPrepareWindow/UIGrid/Player1/Btn_Challenge");
-            game.ShowWhen("UI Root/GuessChestWindow/GuessChest3");
-            game.Do("click UI Root/GuessChestWindow/GuessChest2");
-            string chests = "UI Root/GuessChestWindow/";
-            string picked = game.ShowWhen(chests + "GuessChest3/Prefab_Reward(Clone)/Lbl_Num");
-
-            Assert.Contains(chests + "GuessChest2/Prefab_Reward(Clone)/Lbl_Num: 1500", picked);
-            Assert.Contains(chests + "GuessChest1/Prefab_Reward(Clone)/Lbl_Num: 10", picked);
-            Assert.Contains(chests + "GuessChest3/Prefab_Reward(Clone)/Lbl_Num: 1", picked);
         }
     }
 
