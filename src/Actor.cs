@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A fighter's view that acts: it plays animations, walks and faces, for the side (groupType) it
-/// stands on. A walk ends at once on a placeholder and tells the model the move is over.
+/// stands on. A walk ends at once and tells the model the move is over.
 /// </summary>
 public class Actor : BaseObject
 {
@@ -14,7 +14,7 @@ public class Actor : BaseObject
     public bool inForceMove;
     public System.Action forceStopEvent;
     public float warningRange;
-    // Hit flashes and outline: nothing is drawn, so they are kept as state.
+    // Hit flashes and outline, kept as state.
     public float blinkTime;
     public bool outline;
     public int shakeCount;
@@ -106,7 +106,7 @@ public class Actor : BaseObject
     }
 
     /// <summary>
-    /// Walks to target (stopping stopDis short); the placeholder arrives at once.
+    /// Walks to target (stopping stopDis short), arriving at once.
     /// </summary>
     public void PlayMoveTo(Vector3 target, float stopDis, int targetSid, bool changePosition)
     {

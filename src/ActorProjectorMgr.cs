@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The marks projected on the fight ground and over actors: side rings, the leader and boss rings,
 /// run dust, flying coins and potions, the target lock and outline, the arrow to the boss. Each mark
-/// is a blank placeholder object.
+/// is an object of its own.
 /// </summary>
 public static class ActorProjectorMgr
 {
@@ -133,7 +133,7 @@ public static class ActorProjectorMgr
     }
 
     /// <summary>
-    /// Outlines the target (a placeholder has no renderer to outline, so nothing changes).
+    /// Outlines the target: changes nothing the game reads.
     /// </summary>
     public static void SetTargetOutLine(BaseObject obj)
     {

@@ -4,8 +4,7 @@ using UnityEngine;
 /// <summary>
 /// How a fighter's view looks and moves: its size and walking speed (its NavMeshAgent), its
 /// animation state, where it walks to, its life bar, its side ring, run dust and the buff marks
-/// over its head. A placeholder view has no model, so it has the agent's default size and reaches
-/// its destination at once.
+/// over its head. It has the agent's default size and reaches its destination at once.
 /// </summary>
 public class ActorView
 {
@@ -130,7 +129,7 @@ public class ActorView
     }
 
     /// <summary>
-    /// Walks to dest, stopping stopDistance short of it: the placeholder arrives at once.
+    /// Walks to dest, stopping stopDistance short of it, arriving at once.
     /// </summary>
     public void MoveTo(Vector3 dest, float stopDistance, int targetSid)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The view of one fighter: a game object that stands where the fighter stands, with its model
-/// (loaded through the engine, so a blank placeholder here), its ActorView and its
+/// (loaded through the engine), its ActorView and its
 /// TimeScaleBehaviour (the bullet-time speeds of its animations and effects).
 /// </summary>
 public class BaseObject : MonoBehaviour

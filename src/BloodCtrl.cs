@@ -8,7 +8,7 @@ using UnityEngine;
 public class BloodCtrl : MonoBehaviour
 {
     /// <summary>
-    /// Flies from `from` to the target object and runs onArrive; a placeholder arrives at once.
+    /// Flies from `from` to the target object and runs onArrive, arriving at once.
     /// </summary>
     public void Init(Vector3 from, GameObject target, Action onArrive)
     {

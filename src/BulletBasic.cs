@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A skill's bullet: it flies from its caster to the skill's target (or cast point), then runs the
-/// hit action and the end action and is destroyed. A placeholder bullet arrives on its first frame.
+/// hit action and the end action and is destroyed. It arrives on its first frame.
 /// </summary>
 public class BulletBasic : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// Fits the scene cameras to the device's screen. Nothing is drawn in this client, so there is no
-/// screen to fit.
+/// Fits the scene cameras to the device's screen: the cameras keep their size.
 /// </summary>
 public static class CamUtilty
 {

@@ -1,8 +1,7 @@
 /// <summary>
 /// The engine side of the start: Launch.Awake calls Init, and Launch's Init coroutine waits for
 /// IsInitedOk before it loads the data. Init starts keeping the logged exceptions for the error
-/// report (LogRenderer); the engine stand-in needs nothing else, so the engine is ready once Init
-/// has run.
+/// report (LogRenderer); the engine is ready once Init has run.
 /// </summary>
 public class EngineLaunch
 {

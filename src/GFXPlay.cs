@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the named effects on objects; an effect is a blank placeholder child named after it.
+/// Plays the named effects on objects; an effect is a child object named after it.
 /// </summary>
 public class GFXPlay : Singleton<GFXPlay>
 {

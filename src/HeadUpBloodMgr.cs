@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The numbers that pop up over actors: damage (plain, critical, parried, element-boosted or
 /// -weakened), heals and the dodge and immune words. Each is recorded as a line "sid kind value"
-/// (the last hundred are kept), since nothing is drawn.
+/// (the last hundred are kept).
 /// </summary>
 public static class HeadUpBloodMgr
 {

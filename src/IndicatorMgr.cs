@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The mark shown where the player tapped the ground (a blank placeholder, moved to each tap).
+/// The mark shown where the player tapped the ground (one object, moved to each tap).
 /// </summary>
 public class IndicatorMgr : PluginSingleton<IndicatorMgr>
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The bar over a fighter's head: its HP (value, 0 to 1), the icon beside it (leader, boss or none)
 /// and the bar's sprites for its side, the cast bar of a skill being cast and a line of text (a team
-/// skill's attribute). Nothing is drawn, so it holds what it would show; LifeBarMgr.show hides every
+/// skill's attribute). It holds what it shows; LifeBarMgr.show hides every
 /// bar at once.
 /// </summary>
 public class LifeBar

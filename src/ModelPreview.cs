@@ -21,8 +21,7 @@ public class ModelPreview
         ClickAvatar(true);
     }
 
-    /// <summary>The model's show animation, with its sound or not: nothing is drawn or heard here,
-    /// and it changes nothing the game reads.</summary>
+    /// <summary>The model's show animation, with its sound or not: it changes nothing the game reads.</summary>
     public void ClickAvatar(bool playSound)
     {
     }

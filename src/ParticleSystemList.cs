@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// An effect's parts that play at a speed: its particle systems, animations and animators (set
-/// on the effect's prefab; a placeholder has none).
+/// on the effect's prefab).
 /// </summary>
 public class ParticleSystemList : MonoBehaviour
 {

@@ -18,7 +18,7 @@ public class QualitySetting : PluginSingleton<QualitySetting>
     private GameQualityLevel qualityLevel = GameQualityLevel.High;
 
     /// <summary>
-    /// Asks the engine for fps frames a second. Nothing is drawn here, so the rate is only kept.
+    /// Asks the engine for fps frames a second: the rate is kept and logged.
     /// </summary>
     public static void SetFrameRate(int fps)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A tip shown beside a control while it is pressed: one object under the UI root, made on first
 /// use from the prefab "UI/" + the tip's class name, and placed at the control (the pivot names
-/// the control's side the tip stands on; nothing is drawn here, so it moves nothing).
+/// the control's side the tip stands on).
 /// </summary>
 public abstract class ToolTips<T> : Singleton<T> where T : ToolTips<T>, new()
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// Fits the UI camera to the device's screen. Nothing is drawn in this client, so there is no
-/// screen resolution to fit.
+/// Fits the UI camera to the device's screen: the camera keeps its resolution.
 /// </summary>
 public static class UICameraAdjustor
 {

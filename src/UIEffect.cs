@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// An effect shown on a window's object (a glow, a burst): a copy of its asset ("Effect/" and its
-/// name) placed under that object, named after the effect. Nothing is drawn; the effect holds its
-/// place, scale and life.
+/// name) placed under that object, named after the effect; the effect holds its place, scale and
+/// life.
 /// </summary>
 public abstract class UIEffect : MonoBehaviour
 {
@@ -30,7 +30,7 @@ public abstract class UIEffect : MonoBehaviour
             Destroy(effect.gameObject);
     }
 
-    /// <summary>Draws the effect that many layers above the widgets around it: nothing is drawn here.</summary>
+    /// <summary>Draws the effect that many layers above the widgets around it: changes nothing the game reads.</summary>
     public void ForceBringToFront(int layers)
     {
     }
