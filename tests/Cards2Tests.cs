@@ -103,6 +103,13 @@ public class Cards2Tests
             game.Do("click UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
             screen = game.ShowWhen("UISv_CurrentValue/Panel/UIGrid/Value(Clone): 150");
             Assert.Contains("UISv_AfterValue/Panel/UIGrid/Value(Clone): 600", screen);
+
+            game.Do("click UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            game.ShowWhen("UISv_AfterValue/Panel/UIGrid/Value(Clone): 200");
+            game.Do("click UI Root/UpRedWindow/Reward/Reward1/Btn_LvUp");
+            screen = game.ShowWhen("UI Root/CardUpRedUpWindow/Lbl_Lv");
+            Assert.Contains("CardUpRedUpWindow/Lbl_LvPast: Red I", screen);
+            Assert.Contains("CardUpRedUpWindow/Lbl_Lv: Red II", screen);
         }
     }
 }

@@ -27,6 +27,33 @@ public class CardsTests
     }
 
     [Fact]
+    public void The_bars_gold_buys_count_the_day_and_an_energy_buy_fills_the_bar_past_its_maximum()
+    {
+        using (HostRun game = HostRun.LoggedIn("cards"))
+        {
+            string bar = "UI Root/PlayerResourceBarWindow/Container_Main/";
+            game.Do("click UI Root/NpcGuideWindow/Btn_Close");
+            game.Do("click " + bar + "Gold/Btn_Add");
+            Assert.Contains("Spend 10 crystal for 6000 gold? Bought today: 0", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            game.ShowWhen(bar + "Gold/Lbl_Value: 11000");
+            game.Do("click " + bar + "Gold/Btn_Add");
+            Assert.Contains("Spend 20 crystal for 7000 gold? Bought today: 1", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.Contains(bar + "Crystal/Lbl_Value: 90", game.ShowWhen(bar + "Gold/Lbl_Value: 18000"));
+
+            game.Do("click " + bar + "Strength/Btn_Add");
+            Assert.Contains("Buy 120 energy for 50 crystals? Bought today: 0", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            game.ShowWhen(bar + "Strength/Lbl_Value: 180/62");
+            game.Do("click " + bar + "Strength/Btn_Add");
+            string screen = game.ShowWhen("UI Root/CenterTipsWindow/Lbl_Content");
+            Assert.Contains("CenterTipsWindow/Lbl_Content: Your energy is above its maximum.", screen);
+            Assert.DoesNotContain("UI Root/SystemPromptWindow/", screen);
+        }
+    }
+
+    [Fact]
     public void The_hero_button_shows_the_team_leader_and_a_star_up_spends_what_the_star_table_asks()
     {
         using (HostRun game = HostRun.LoggedIn("cards"))
@@ -64,6 +91,10 @@ public class CardsTests
             screen = game.ShowWhen("Container_Rune/Rune2/Lbl_Num: 1");
             Assert.Contains("Container_Rune/Rune2/Lbl_Num: 1", screen);
             Assert.DoesNotContain("Container_Rune/Rune1/Lbl_Num", screen);
+
+            game.Do("click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune2");
+            screen = game.ShowWhen("Container_Rune/Btn_QualityUp");
+            Assert.DoesNotContain("Container_Rune/Rune2/Lbl_Num", screen);
         }
     }
 
@@ -119,6 +150,12 @@ public class CardsTests
             screen = game.ShowWhen("Area1/Node1/Lbl_Progress: 1/5");
             Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 4000/2000", screen);
             Assert.Contains("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 2/2", screen);
+
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Node/Area2/Node1");
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Info/Normal/Btn_Upgrade");
+            screen = game.ShowWhen("Area2/Node1/Lbl_Progress: 1/5");
+            Assert.Contains("Area1/Node1/Lbl_Progress: 1/5", screen);
+            Assert.Contains("Container_Info/Normal/Currency/Lbl_Num: 3000/2000", screen);
         }
     }
 }
