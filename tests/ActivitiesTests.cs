@@ -5,8 +5,6 @@ using Xunit;
 /// replies of stubs/GameServer/replies/activities.json.</summary>
 public class ActivitiesTests
 {
-    const string Unsigned = "{\"replies\":{\"2/112\":[{\"id\":\"2/112\",\"body\":{\"signedToday\":false,\"signInCount\":2}}]}}";
-
     /// <summary>The path of the activity tab of that type (its name starts with its sort key).</summary>
     static string Tab(string screen, string type)
     {
@@ -15,9 +13,20 @@ public class ActivitiesTests
             .Replace(" [button]", "");
     }
 
+    /// <summary>The player of activities.json, not yet checked in today: the login opens the
+    /// check-in, whose back button leads to the city.</summary>
+    internal static HostRun InCity(params string[] versionFlagsOn)
+    {
+        HostRun game = new HostRun(new ServerStandIn("login", "activities"), versionFlagsOn);
+        game.LogIn("UI Root/ActivitySingIn/Btn_Sign");
+        game.Do("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back");
+        game.ShowWhen("UI Root/MainWindow/");
+        return game;
+    }
+
     static HostRun ActivityTab(string type, params string[] versionFlagsOn)
     {
-        HostRun game = HostRun.LoggedInWith(versionFlagsOn, "activities");
+        HostRun game = InCity(versionFlagsOn);
         game.Do("click UI Root/MainWindow/Btn_Activity");
         string screen = game.ShowWhen(type + " [button]");
         game.Do("click " + Tab(screen, type));
@@ -27,7 +36,7 @@ public class ActivitiesTests
     [Fact]
     public void Not_yet_checked_in_the_login_opens_the_check_in_and_signing_counts_the_day()
     {
-        using (HostRun game = new HostRun(new ServerStandIn("login", "activities", Unsigned)))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "activities")))
         {
             string before = game.LogIn("UI Root/ActivitySingIn/Btn_Sign");
             Assert.Contains("Lbl_CountSignNUM: Checked in 2 times this month", before);
@@ -44,7 +53,7 @@ public class ActivitiesTests
     [Fact]
     public void The_activity_centre_lists_the_running_activities_and_the_crystal_wheel_pays_the_drawn_grid()
     {
-        using (HostRun game = HostRun.LoggedIn("activities"))
+        using (HostRun game = InCity())
         {
             game.Do("click UI Root/MainWindow/Btn_Activity");
             string screen = game.ShowWhen("UI Root/ActivityCrystalDraw/");
@@ -57,6 +66,8 @@ public class ActivitiesTests
 
             game.Do("click UI Root/ActivityCrystalDraw/Btn_Go");
             Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x3000", game.ShowWhen("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num"));
+            game.Do("click UI Root/GetRewardWindow/Btn_Close");
+            Assert.DoesNotContain("Btn_Go/Lbl_Free", game.ShowWhen("UI Root/ActivityCrystalDraw/Btn_Go/Lbl_Cost: 50"));
         }
     }
 
@@ -131,6 +142,8 @@ public class ActivitiesTests
             string prize = game.ShowWhen("UI Root/GetRewardWindow/UIGrid/1/Lbl_Num");
             Assert.Contains("UI Root/GetRewardWindow/UIGrid/0/Lbl_Num: x5000", prize);
             Assert.Contains("UI Root/GetRewardWindow/UIGrid/1/Lbl_Num: x50", prize);
+            game.Do("click UI Root/GetRewardWindow/Btn_Close");
+            Assert.DoesNotContain(rows + "a0000000002/Btn_Get", game.ShowWhen(rows + "b0000000002/Lbl_Time"));
         }
     }
 }

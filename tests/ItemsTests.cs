@@ -106,6 +106,9 @@ public class ItemsTests
             game.Do("click UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce");
             string result = game.ShowWhen("UI Root/DivinationResultWindow/Panel_Cards/Btn_Again");
             Assert.Contains("Panel_Cards/ViewCard(Clone)/Lbl_Name: Goblin King", result);
+
+            game.Do("click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm");
+            game.ShowWhen("UI Root/DivinationWindow/Container_Rare/Btn_DrawOnce/Lbl_Cost: 280");
         }
     }
 

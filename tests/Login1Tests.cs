@@ -70,7 +70,7 @@ public class Login1Tests
     }
 
     [Fact]
-    public void A_KaKao_build_asks_to_use_the_closed_account_again_and_enters_the_city()
+    public void A_KaKao_build_asks_to_use_the_closed_account_again_and_closing_it_from_the_profile_goes_back_to_the_login()
     {
         using (HostRun game = new HostRun(new ServerStandIn("login", "login1"), "krKaKao"))
         {
@@ -81,6 +81,11 @@ public class Login1Tests
 
             game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
             Assert.Contains("UI Root/PlayerDetialWindow/Spt_Kakao/Lbl_PlayerIDValue: 10001", game.ShowWhen("Spt_Kakao/Lbl_PlayerIDValue"));
+
+            game.Do("click UI Root/PlayerDetialWindow/Spt_Kakao/Btn_Logout");
+            Assert.Contains("SystemPromptWindow/Lbl_Content: Close this account?", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
+            game.Do("click UI Root/SystemPromptWindow/Btn_Sure");
+            Assert.DoesNotContain("UI Root/MainWindow/", game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account"));
         }
     }
 
@@ -217,7 +222,9 @@ public class Login1Tests
             Assert.DoesNotContain("UI Root/DialogueGuideWindow/", game.Show());
             // The guide group is over: Escape is no longer ignored and asks to quit.
             game.Do("key escape");
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Quit the game?", game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content"));
+            string quit = game.ShowWhen("UI Root/SystemPromptWindow/Lbl_Content");
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content: Quit the game?", quit);
+            Assert.Contains("UI Root/SystemPromptWindow/Btn_Cancel/Lbl_Content: Quit", quit);
         }
     }
 

@@ -72,7 +72,7 @@ public class VipchatTests
     [Fact]
     public void The_vip_reward_tab_lists_each_levels_welfare_gift_in_place_of_the_tab_before()
     {
-        using (HostRun game = HostRun.LoggedIn("activities"))
+        using (HostRun game = ActivitiesTests.InCity())
         {
             game.Do("click UI Root/MainWindow/Btn_Activity");
             game.ShowWhen("UI Root/ActivityCrystalDraw/");
