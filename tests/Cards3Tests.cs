@@ -190,6 +190,7 @@ public class Cards3Tests
             Assert.Contains("UpgradeGuardianUpWindow/Lbl_LvPast: Lv.1", screen);
             Assert.Contains("UpgradeGuardianUpWindow/Lbl_Num1: 200", screen);
             Assert.Contains("UpgradeGuardianUpWindow/Lbl_NextNum1: 400", screen);
+            Assert.Contains("UpgradeGuardianUpWindow/Skill/Lbl_Desc: A cry that raises the whole team's attack by 10%.", screen);
             Assert.Contains("GuardianWindow/Lbl_Exp: 50/200", screen);
         }
     }
