@@ -3,9 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// The PvE fight's shared state (the level, its boss, the HUD toggles, gold and damage) and its
-/// start and commit requests. The game's protocol has no PvE begin or commit message, so a level
-/// starts on the client (the dungeon bus message 9, as DungeonMgr.StartDungeon sends it) and a
-/// commit shows the result the fight reached.
+/// requests: a level's begin (5/4) and the results of a level (5/5), a trial (5/81), a guild
+/// dungeon level (16/66) and a guild-final PvE fight (10/84). The fight runs on the client: a level
+/// starts as its begin is sent (the dungeon bus message 9, as DungeonMgr.StartDungeon sends it) and
+/// a commit shows the result the fight reached; the server answers with what the fight changed
+/// (energy, gold, exp, the finals score, the mines held).
 /// </summary>
 public class CombatMgr : Singleton<CombatMgr>
 {
@@ -46,13 +48,15 @@ public class CombatMgr : Singleton<CombatMgr>
     }
 
     /// <summary>
-    /// Starts the level's fight with the saved team. As the arena's fights begin, the fight's screen
-    /// is recorded over the team's, so the team save's reply, returning from the team window, only
-    /// closes that window and leaves the fight open.
+    /// Begins the level's fight with the saved team (the server answers with the energy spent) and
+    /// starts it. As the arena's fights begin, the fight's screen is recorded over the team's, so the
+    /// team save's reply, returning from the team window, only closes that window and leaves the
+    /// fight open.
     /// </summary>
     public void Send_Fight(int levelId, bool useTeam)
     {
         currentLevelID = levelId;
+        Launch.session.Send(make_C0504_BeginLevelFight.Make(levelId, useTeam));
         WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
         Singleton<DungeonMgr>.Instance.StartDungeon(levelId);
     }
@@ -76,6 +80,7 @@ public class CombatMgr : Singleton<CombatMgr>
     /// </summary>
     public void Send_CommitFight(bool win, int star, List<core.FightCheck.data> checks)
     {
+        Launch.session.Send(make_C0505_CommitLevelFight.Make(currentLevelID, win, star, checks));
         Commit(win, star);
     }
 
@@ -84,6 +89,7 @@ public class CombatMgr : Singleton<CombatMgr>
     /// </summary>
     public void Send_CommitTrialFight(int battleTime, int score, List<core.FightCheck.data> checks)
     {
+        Launch.session.Send(make_C0551_CommitTrialFight.Make(currentLevelID, battleTime, score, checks));
         Commit(((NormalDungeon)Singleton<DungeonMgr>.Instance.CurDungeon).starValue > 0, score);
     }
 
@@ -93,12 +99,16 @@ public class CombatMgr : Singleton<CombatMgr>
     }
 
     /// <summary>
-    /// A guild dungeon's level: won when its monsters are all dead, which goes back to the guild
-    /// hall (the return to the guild, bus 34); a loss shows LoseWindow.
+    /// A guild dungeon's level, with its monsters' health left: won when they are all dead, which
+    /// goes back to the guild hall (the return to the guild, bus 34); a loss shows LoseWindow.
     /// </summary>
     public void Send_CommitGuildDungeonFight(List<BaseFightObj> mobList, List<core.FightCheck.data> checks)
     {
-        if (mobList == null || mobList.TrueForAll(mob => mob.IsDeath()))
+        Launch.session.Send(make_C1042_CommitGuildDungeonFight.Make(currentLevelID, mobList.ConvertAll(mob => new core.GuildLevelMob.data
+        {
+            mobId = mob.cardId, refreshId = mob.RefreshId, curHp = (int)mob.CurHP, maxHp = (int)mob.MaxHP
+        }), checks));
+        if (mobList.TrueForAll(mob => mob.IsDeath()))
         {
             Send.SendMsg(SendType.GuildStage, new System.Action(GuildStage.EnterGuildStage));
             return;
@@ -113,7 +123,7 @@ public class CombatMgr : Singleton<CombatMgr>
     /// </summary>
     public void Send_CommitGuildFinalFight(int killCount, int score)
     {
-        Debug.Log("Guild final fight committed: level " + currentLevelID + ", " + killCount + " kills, score " + score);
+        Launch.session.Send(make_C0a54_GuildFinals_CommitPVEFight.Make(currentLevelID, killCount, score));
         Send.SendMsg(SendType.GuildStage, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
     }
 

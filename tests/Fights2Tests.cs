@@ -38,7 +38,8 @@ public class Fights2Tests
             Assert.Matches(@"CombatWindow/Lbl_Time: 00:(01:00|00:[0-5]\d)", screen);
             string committed = game.LogWhen("Fight committed");
             Assert.Matches(@"^Fight committed: level 60002 won, score [1-9]\d*$", committed);
-            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            // The commit's answer adds the trial's gold (340) to the bar's 5000.
+            Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("Container_Main/Gold/Lbl_Value: 5340"));
         }
     }
 

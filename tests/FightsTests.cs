@@ -21,7 +21,12 @@ public class FightsTests
         {
             Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money: 0", FightLevel(game, 0));
             Assert.Equal("Fight committed: level 10101 won, score 3", game.LogWhen("Fight committed"));
-            Assert.DoesNotContain("UI Root/LoseWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
+            // The begin's answer spends the level's 6 energy, the commit's gives gold and exp.
+            string city = game.ShowWhen("Container_Main/Gold/Lbl_Value: 5100");
+            Assert.DoesNotContain("UI Root/LoseWindow/", city);
+            Assert.Contains("UI Root/MainWindow/Btn_GuanQia", city);
+            Assert.Contains("Container_Main/Strength/Lbl_Value: 54/62", city);
+            Assert.Contains("Container_Main/Pgb_Exp/Lbl_Percent: 8 %", city);
         }
     }
 

@@ -200,9 +200,10 @@ public class Guild2Tests
             // A finals fight (not paused as an unknown kind) scores its kills.
             Assert.Contains("UI Root/CombatWindow/Lbl_Score/Lbl_Title: Score", game.ShowWhen("UI Root/CombatWindow/Lbl_Score/Lbl_Title"));
 
-            string screen = game.ShowWhen("GuildWarFinalPVEWindow/Container_Info/Lbl_Rank");
+            // The commit's answer adds the fight's score (one kill, 10) to the player's 150.
+            string screen = game.ShowWhen("GuildWarFinalPVEWindow/Container_Info/Lbl_Score: 160");
             Assert.DoesNotContain("UI Root/CombatWindow/", screen);
-            // Ranked by the battlefield's scores: 420, 300, then the player's 150.
+            // Ranked by the battlefield's scores: 420, 300, then the player's 160.
             Assert.Contains("GuildWarFinalPVEWindow/Container_Info/Lbl_Rank: 3", screen);
         }
     }

@@ -175,6 +175,8 @@ public class GuildTests
             game.ShowWhen("UI Root/TDCombatWindow/");
             screen = game.ShowWhen("UI Root/MainWindow/Btn_GuanQia");
             Assert.DoesNotContain("UI Root/LoseWindow/", screen);
+            // The commit's answer holds the mine.
+            Assert.Contains("TDSelectDiffcultWindow/Lbl_Now: Mines held: 1/1", TDMines(game));
         }
     }
 
