@@ -46,17 +46,22 @@ public class Fights2Tests
     [Fact]
     public void A_paused_fight_stands_still_until_it_goes_on_and_can_be_left_for_the_city()
     {
-        using (HostRun game = Challenge("Container_Trial"))
+        using (HostRun game = HostRun.LoggedIn("fights", "fights2"))
         {
-            game.ShowWhen("Container_Gold/Btn_Fight");
-            game.Do("click UI Root/TrialSelectWindow/Container_Gold/Btn_Fight");
-            game.ShowWhen("UI Root/CombatWindow/Lbl_Time: 0");
+            game.Do("click UI Root/MainWindow/Btn_Boss");
+            game.ShowWhen("UI Root/BossLevelWindow/UIGrid/0");
+            game.Do("click UI Root/BossLevelWindow/UIGrid/0");
+            game.ShowWhen("Container_Boss/Container_Shade/Lbl_BloodValue");
             game.Do("click UI Root/CombatWindow/Btn_Pause");
-            string paused = System.Text.RegularExpressions.Regex.Match(game.ShowWhen("UI Root/PauseWindow/Btn_Continue"), "Lbl_Time: .*").Value;
+            string paused = System.Text.RegularExpressions.Regex.Match(game.ShowWhen("UI Root/PauseWindow/Btn_Continue"), "Lbl_BloodValue: .*").Value;
             game.Do("wait 3");
 
-            Assert.Matches(@"^Lbl_Time: 0\d:\d\d:\d\d$", paused.TrimEnd());
+            Assert.Matches(@"^Lbl_BloodValue: \d+/5000$", paused.TrimEnd());
             Assert.Contains(paused, game.Show());
+            game.Do("click UI Root/PauseWindow/Btn_Continue");
+            game.ShowWhenGone(paused);
+            game.Do("click UI Root/CombatWindow/Btn_Pause");
+            game.ShowWhen("UI Root/PauseWindow/Btn_Leave");
             game.Do("click UI Root/PauseWindow/Btn_Leave");
             Assert.DoesNotContain("UI Root/CombatWindow/", game.ShowWhen("UI Root/MainWindow/Btn_GuanQia"));
         }
