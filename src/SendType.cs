@@ -26,8 +26,7 @@ public enum SendType
     /// <summary>To the guild stage, then the Action given runs.</summary>
     GuildStage = 34,
     /// <summary>The messages below are numbered from 200, clear of the requests above.</summary>
-    ATTACK_FORMATION_CHANGE = 200,
-    ActorComplete,
+    ActorComplete = 200,
     ArenaSkillEffect,
     AutoBattle,
     BEGIN_FIGHT,
@@ -49,7 +48,6 @@ public enum SendType
     ChangeToLeader,
     ClickedDead,
     Cncounter_BossBattle,
-    CombatAttackBattleLineup,
     CombatCallBossMsg,
     CombatPersonDie,
     CommandAction,
@@ -160,4 +158,7 @@ public enum SendType
     CombatEvent = OtherHurt,
     /// <summary>The guild final's score (int): the score message under the name the guild final uses.</summary>
     BOUT_SCORE = OnBattleScoreChange,
+    /// <summary>The reserves still to come on (List&lt;CardInfo&gt;): the reserve message under the names the dungeons use.</summary>
+    CombatAttackBattleLineup = RefreshReserveView,
+    ATTACK_FORMATION_CHANGE = RefreshReserveView,
 }
