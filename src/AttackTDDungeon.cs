@@ -37,11 +37,11 @@ public class AttackTDDungeon : ArenaDungeon
     }
 
     /// <summary>
-    /// A defender starts at its saved HP.
+    /// A defender, starting or coming on from the reserves, has its saved HP.
     /// </summary>
-    protected override void BattleCreatHandle(PlayerFightObj fightObj)
+    protected override void PlayerCreatHandle(PlayerFightObj fightObj)
     {
-        base.BattleCreatHandle(fightObj);
+        base.PlayerCreatHandle(fightObj);
         TDDfenceHp hp;
         if (fightObj.fightGroupType == FightGroupType.Defend && hpInfo.TryGetValue(fightObj.cardInfo.sId, out hp) && hp.curHp > 0)
         {

@@ -195,7 +195,8 @@ public class GuildTests
             Assert.Contains("TDStealWindow/Team1/Lbl_Power: 1914", screen);
 
             game.Do("click UI Root/TDStealWindow/Btn_Fight");
-            screen = game.ShowWhen("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight");
+            // Won against the defenders and their reserves at their saved health, with the prize.
+            screen = game.ShowWhen("UI Root/ArenaResultWindow/TD_Win/Prefab_Reward(Clone)/Lbl_Num: 4");
             Assert.Contains("ArenaResultWindow/VSInfo/Lbl_NameRight: Ironhide", screen);
         }
     }
