@@ -367,7 +367,7 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         subUIPanels.Add(tabPanel);
 
         Tab_Template = uiPrefab.GetChildControl<Transform>("UISv_ActivityList/Tge_Tab_Template").gameObject;
-        // The tabs are one radio group, as the prefab's template toggle is (a blank template has none).
+        // The tabs are one radio group, as the prefab's template toggle is.
         Tab_Template.GetComponent<UIToggle>().group = 41;
         autoCenter = uiPrefab.GetChildControl<UICenterOnChild>("UISv_ActivityList/Panel");
         autoCenter.enabled = false;

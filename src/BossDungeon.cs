@@ -93,12 +93,6 @@ public class BossDungeon : NormalDungeon
     {
         if (obj == bossObj && !ended)
         {
-            if (dungeonType == DungeonType.DT_WORLD_BOSS)
-            {
-                // The world boss has fallen to this fight: today's boss is dead (the world boss
-                // dungeon's win shows its end then).
-                Singleton<WorldBossMgr>.Instance.worldBossInfo.isBossDead = true;
-            }
             VictoryHandle();
         }
     }

@@ -122,11 +122,6 @@ public class CardTeamMgr : PluginSingleton<CardTeamMgr>
     {
         S_GetCardTeam.data data = _msg.GetPacketData<S_GetCardTeam.data>();
         GetTeam(data.type).SetData(data);
-        // The main window opens before the team is asked for: its portraits fill once it is stored.
-        if (data.type == TeamType.Normal && MainWindow.instance.hasOpen)
-        {
-            MainWindow.instance.OnRefreshToBattleTeam(null);
-        }
     }
 
     private void S0309_SaveCardTeam(NetworkPacket _msg)

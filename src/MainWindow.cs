@@ -366,6 +366,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 2, OnRefreshToBattleTeam);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 12, OnRefreshToBattleTeam);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 8, OnRefreshToBattleTeam);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 64, OnS0540_QueryEndlessInfo);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 37, OnTeamLevelChange);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 53, OnQueryCommissionInfo);
@@ -522,6 +523,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 2, OnRefreshToBattleTeam);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 12, OnRefreshToBattleTeam);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 8, OnRefreshToBattleTeam);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 64, OnS0540_QueryEndlessInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 37, OnTeamLevelChange);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 53, OnQueryCommissionInfo);

@@ -126,6 +126,16 @@ public class WorldBossDungeon : BossDungeon {
 	}
 
 	/// <summary>
+	/// The world boss fallen to this fight: today's boss is dead, so the win shows its end.
+	/// </summary>
+	protected override void CheckDefenderDie(BaseFightObj obj) {
+		if (obj == bossObj && !ended) {
+			Singleton<WorldBossMgr>.Instance.worldBossInfo.isBossDead = true;
+		}
+		base.CheckDefenderDie(obj);
+	}
+
+	/// <summary>
 	/// 发送胜利信息
 	/// </summary>
 	protected override void SendWinMsg() {
