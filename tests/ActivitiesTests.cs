@@ -15,7 +15,7 @@ public class ActivitiesTests
 
     /// <summary>The player of activities.json, not yet checked in today: the login opens the
     /// check-in, whose back button leads to the city.</summary>
-    internal static HostRun InCity(params string[] versionFlagsOn)
+    static HostRun InCity(params string[] versionFlagsOn)
     {
         HostRun game = new HostRun(new ServerStandIn("login", "activities"), versionFlagsOn);
         game.LogIn("UI Root/ActivitySingIn/Btn_Sign");
@@ -140,6 +140,26 @@ public class ActivitiesTests
             Assert.Contains("UI Root/GetRewardWindow/UIGrid/1/Lbl_Num: x50", prize);
             game.Do("click UI Root/GetRewardWindow/Btn_Close");
             Assert.DoesNotContain(rows + "a0000000002/Btn_Get", game.ShowWhen(rows + "b0000000002/Lbl_Time"));
+        }
+    }
+
+    /// <summary>The VIP reward activity's tab (activities.json) opens its gift rules; the tab it
+    /// replaces closes its panel.</summary>
+    [Fact]
+    public void The_vip_reward_tab_lists_each_levels_welfare_gift_in_place_of_the_tab_before()
+    {
+        using (HostRun game = InCity())
+        {
+            game.Do("click UI Root/MainWindow/Btn_Activity");
+            game.Do("click " + Tab(game.ShowWhen("UI Root/ActivityCrystalDraw/"), "VipRewardActivity"));
+            string rows = "UI Root/VipGiftRewardRuleWindow/UISv_WelfareGift/Panel/UIGrid/";
+            string rules = game.ShowWhen(rows + "00000003/Lbl_Vip");
+
+            Assert.DoesNotContain("UI Root/ActivityCrystalDraw/", rules);
+            Assert.Contains("UISv_ActivityList/Panel/a0414484647VipRewardActivity/Checkmark/Lbl_NewName: VIP Rewards", rules);
+            Assert.Contains(rows + "00000000/Lbl_Vip: VIP0", rules);
+            Assert.Contains(rows + "00000002/Prefab_Reward5/Lbl_Num: 6000", rules);
+            Assert.Contains(rows + "00000003/Prefab_Reward6/Lbl_Num: 80", rules);
         }
     }
 }

@@ -39,6 +39,8 @@ public class FightsTests
             string screen = game.ShowWhen("UI Root/LoseWindow/Container_Btn/Btn_Return");
 
             Assert.Equal("Fight committed: level 10102 lost, score 0", game.LogWhen("Fight committed"));
+            // The stronger boss gathers the rage for its active skill and casts it.
+            Assert.Contains("Ogre Warlord casts Ground Slam", game.LogWhen(" casts "));
             Assert.DoesNotContain("UI Root/MainWindow/", screen);
             game.Do("click UI Root/LoseWindow/Container_Btn/Btn_Damage");
             Assert.Contains("UI Root/ElementDamageWindow/UIGrid/0/Lbl_Name: Ares", game.ShowWhen("UI Root/ElementDamageWindow/UIGrid/1/Lbl_Damage"));
@@ -66,17 +68,6 @@ public class FightsTests
             game.Do("click UI Root/CombatWindow/Grid_Skill/Btn_Skill_4");
 
             Assert.Equal("Ares casts Fire Slash", game.LogWhen(" casts "));
-        }
-    }
-
-    [Fact]
-    public void The_stronger_boss_gathers_the_rage_for_its_active_skill_and_casts_it_in_the_fight()
-    {
-        using (HostRun game = HostRun.LoggedIn("fights"))
-        {
-            FightLevel(game, 1);
-
-            Assert.Contains("Ogre Warlord casts Ground Slam", game.LogWhen(" casts "));
         }
     }
 }

@@ -143,8 +143,7 @@ public class Guild2Tests
     [Fact]
     public void The_rival_guild_lists_its_players_to_challenge_and_the_prizes_list_the_rank_ranges_once()
     {
-        string plan;
-        using (HostRun game = Battlefield(out plan))
+        using (HostRun game = Battlefield(out _))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
             string screen = game.ShowWhen("Btn_Challenge");
@@ -174,8 +173,7 @@ public class Guild2Tests
     [Fact]
     public void A_finals_challenge_is_fought_against_the_player_challenged_and_lost_to_the_result_with_the_kills_the_donation_and_the_new_score()
     {
-        string plan;
-        using (HostRun game = Battlefield(out plan, "fights"))
+        using (HostRun game = Battlefield(out _, "fights"))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_EnemyGuild");
             game.ShowWhen("UIGrid/Item/Btn_Challenge");
@@ -198,8 +196,7 @@ public class Guild2Tests
     [Fact]
     public void A_finals_boss_fight_is_scored_and_goes_back_to_the_boss_screen_with_the_players_rank()
     {
-        string plan;
-        using (HostRun game = Battlefield(out plan, "fights"))
+        using (HostRun game = Battlefield(out _, "fights"))
         {
             game.Do("click UI Root/GuildWarFinalWindow/Btn_PVE2");
             game.ShowWhen("UI Root/GuildWarFinalPVEWindow/Btn_Fight");

@@ -8,16 +8,22 @@ using Xunit;
 public class GuildTests
 {
     const string GuildButton = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild";
-    const string GuildBoard = "click UI Root/GuildStageWindow/Btn_Info";
+
+    /// <summary>The guild member (guild.json) with the guild's board opened from the guild hall.</summary>
+    static HostRun GuildBoardOpen()
+    {
+        HostRun game = HostRun.LoggedIn("guild");
+        game.Do(GuildButton);
+        game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
+        game.Do("click UI Root/GuildStageWindow/Btn_Info");
+        return game;
+    }
 
     [Fact]
     public void The_guild_button_opens_the_home_page_with_members_and_the_ranking()
     {
-        using (HostRun game = HostRun.LoggedIn("guild"))
+        using (HostRun game = GuildBoardOpen())
         {
-            game.Do(GuildButton);
-            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
-            game.Do(GuildBoard);
             string screen = game.ShowWhen("Lbl_Name: Greywolf");
 
             Assert.Contains("GuildInfor/Lbl_GuildName: Iron Wolves Lv.1", screen);
@@ -34,11 +40,8 @@ public class GuildTests
     [Fact]
     public void Leaving_the_guild_asks_first_and_goes_back_to_the_city()
     {
-        using (HostRun game = HostRun.LoggedIn("guild"))
+        using (HostRun game = GuildBoardOpen())
         {
-            game.Do(GuildButton);
-            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
-            game.Do(GuildBoard);
             game.ShowWhen("GuildNotice/Panel/UIGrid/Btn_Out");
             game.Do("click UI Root/GuildInfoWindow/GuildNotice/Panel/UIGrid/Btn_Out");
             Assert.Contains("SystemPromptWindow/Lbl_Content: Leave the guild?", game.ShowWhen("UI Root/SystemPromptWindow/"));
@@ -52,11 +55,8 @@ public class GuildTests
     [Fact]
     public void The_guild_hire_list_shows_the_lent_cards()
     {
-        using (HostRun game = HostRun.LoggedIn("guild"))
+        using (HostRun game = GuildBoardOpen())
         {
-            game.Do(GuildButton);
-            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
-            game.Do(GuildBoard);
             game.ShowWhen("GuildNotice/Panel/UIGrid/Btn_Friend");
             game.Do("click UI Root/GuildInfoWindow/GuildNotice/Panel/UIGrid/Btn_Friend");
             string screen = game.ShowWhen("Lbl_Name: Griffin Knight");
@@ -69,11 +69,8 @@ public class GuildTests
     [Fact]
     public void A_guild_member_clicked_shows_his_head()
     {
-        using (HostRun game = HostRun.LoggedIn("guild"))
+        using (HostRun game = GuildBoardOpen())
         {
-            game.Do(GuildButton);
-            game.ShowWhen("UI Root/GuildStageWindow/Btn_Info");
-            game.Do(GuildBoard);
             string members = game.ShowWhen("Lbl_Name: Greywolf");
             string name = members.Split('\n').First(line => line.EndsWith("/Prefab_PlayerGroup/Lbl_Name: Greywolf"));
             game.Do("click " + name.Substring(0, name.IndexOf("/Prefab_PlayerGroup/")));

@@ -49,15 +49,9 @@ public sealed class HostRun : IDisposable
     /// replies besides, and waits for the main window.</summary>
     public static HostRun LoggedIn(params string[] replies)
     {
-        return LoggedInWith(new string[0], replies);
-    }
-
-    /// <summary>LoggedIn, in a build with the named VersionMgr flags on.</summary>
-    public static HostRun LoggedInWith(string[] versionFlagsOn, params string[] replies)
-    {
         List<string> all = new List<string> { "login" };
         all.AddRange(replies);
-        HostRun run = new HostRun(new ServerStandIn(all.ToArray()), versionFlagsOn);
+        HostRun run = new HostRun(new ServerStandIn(all.ToArray()));
         run.LogIn("UI Root/MainWindow/");
         return run;
     }

@@ -6,18 +6,12 @@ using Xunit;
 /// </summary>
 public class Login1Tests
 {
-    static HostRun AtLogin(params string[] replies)
-    {
-        HostRun game = new HostRun(new ServerStandIn(replies));
-        game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
-        return game;
-    }
-
     [Fact]
     public void Registering_a_new_account_logs_it_in_to_the_server_choice()
     {
-        using (HostRun game = AtLogin("login", "login1"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
         {
+            game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
             game.Do("click UI Root/MJLoginWindow/Btn_RegUser");
             game.ShowWhen("UI Root/MJRegWindow/Ipt_Account");
             game.Do("type UI Root/MJRegWindow/Ipt_Account newbie");
@@ -189,8 +183,9 @@ public class Login1Tests
     [Fact]
     public void The_help_lists_the_topics_and_opens_one()
     {
-        using (HostRun game = HostRun.LoggedInWith(new[] { "jpHelpSys" }, "login1"))
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1"), "jpHelpSys"))
         {
+            game.LogIn("UI Root/MainWindow/");
             game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
             game.ShowWhen("UI Root/PlayerDetialWindow/Btn_HelpSys");
             game.Do("click UI Root/PlayerDetialWindow/Btn_HelpSys");

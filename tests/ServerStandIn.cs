@@ -52,7 +52,7 @@ public sealed class ServerStandIn
     }
 
     /// <summary>Waits, up to a generous limit, until the condition holds.</summary>
-    public static void Until(Func<bool> condition)
+    static void Until(Func<bool> condition)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(20);
         while (!condition())

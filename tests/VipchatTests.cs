@@ -67,27 +67,6 @@ public class VipchatTests
         }
     }
 
-    /// <summary>The VIP reward activity's tab (activities.json) opens its gift rules; the tab it
-    /// replaces closes its panel.</summary>
-    [Fact]
-    public void The_vip_reward_tab_lists_each_levels_welfare_gift_in_place_of_the_tab_before()
-    {
-        using (HostRun game = ActivitiesTests.InCity())
-        {
-            game.Do("click UI Root/MainWindow/Btn_Activity");
-            game.ShowWhen("UI Root/ActivityCrystalDraw/");
-            game.Do("click UI Root/ActivityWindow/UISv_ActivityList/Panel/a0414484647VipRewardActivity");
-            string rows = "UI Root/VipGiftRewardRuleWindow/UISv_WelfareGift/Panel/UIGrid/";
-            string rules = game.ShowWhen(rows + "00000003/Lbl_Vip");
-
-            Assert.DoesNotContain("UI Root/ActivityCrystalDraw/", rules);
-            Assert.Contains("UISv_ActivityList/Panel/a0414484647VipRewardActivity/Checkmark/Lbl_NewName: VIP Rewards", rules);
-            Assert.Contains(rows + "00000000/Lbl_Vip: VIP0", rules);
-            Assert.Contains(rows + "00000002/Prefab_Reward5/Lbl_Num: 6000", rules);
-            Assert.Contains(rows + "00000003/Prefab_Reward6/Lbl_Num: 80", rules);
-        }
-    }
-
     [Fact]
     public void The_crystal_shop_lists_the_recharge_goods_with_their_prices()
     {

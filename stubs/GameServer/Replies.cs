@@ -22,34 +22,57 @@ namespace GameServer
     /// </summary>
     public class Replies
     {
-        public readonly Dictionary<string, List<Message>> answers = new Dictionary<string, List<Message>>();
-        public readonly Dictionary<string, List<Message>> pushes = new Dictionary<string, List<Message>>();
-        // The answers listed in order for a request, and how often each request was asked.
-        private readonly Dictionary<string, List<List<Message>>> inOrder = new Dictionary<string, List<List<Message>>>();
+        // A request's answers in order (a plain entry has one), and how often each request was asked.
+        private readonly Dictionary<string, List<List<Message>>> answers = new Dictionary<string, List<List<Message>>>();
+        private readonly Dictionary<string, List<Message>> pushes = new Dictionary<string, List<Message>>();
         private readonly Dictionary<string, int> asked = new Dictionary<string, int>();
 
         public void Load(string _path, int _gamePort)
         {
             JsonData file = JsonMapper.ToObject(File.ReadAllText(_path).Replace("\"GAME_PORT\"", _gamePort.ToString()));
-            Read(file, "replies", answers);
-            Read(file, "push", pushes);
+            if (file.ContainsKey("replies"))
+            {
+                foreach (string key in file["replies"].Keys)
+                {
+                    JsonData entry = file["replies"][key];
+                    List<List<Message>> listed = new List<List<Message>>();
+                    if (entry.Count > 0 && entry[0].IsArray)
+                    {
+                        foreach (JsonData answer in entry)
+                        {
+                            listed.Add(Messages(answer));
+                        }
+                    }
+                    else
+                    {
+                        listed.Add(Messages(entry));
+                    }
+                    answers[key] = listed;
+                }
+            }
+            if (file.ContainsKey("push"))
+            {
+                foreach (string side in file["push"].Keys)
+                {
+                    pushes[side] = Messages(file["push"][side]);
+                }
+            }
         }
 
         public List<Message> Answer(string _request)
         {
             List<List<Message>> listed;
-            if (inOrder.TryGetValue(_request, out listed))
+            if (!answers.TryGetValue(_request, out listed))
             {
-                lock (asked)
-                {
-                    int count;
-                    asked.TryGetValue(_request, out count);
-                    asked[_request] = count + 1;
-                    return listed[System.Math.Min(count, listed.Count - 1)];
-                }
+                return null;
             }
-            List<Message> list;
-            return answers.TryGetValue(_request, out list) ? list : null;
+            lock (asked)
+            {
+                int count;
+                asked.TryGetValue(_request, out count);
+                asked[_request] = count + 1;
+                return listed[System.Math.Min(count, listed.Count - 1)];
+            }
         }
 
         /// <summary>The entry that answers the request with that body (see above).</summary>
@@ -57,10 +80,8 @@ namespace GameServer
         {
             string key = _request;
             int most = 0;
-            List<string> entries = new List<string>(answers.Keys);
-            entries.AddRange(inOrder.Keys);
             JsonData body = null;
-            foreach (string entry in entries)
+            foreach (string entry in answers.Keys)
             {
                 string[] parts = entry.Split(' ');
                 if (parts[0] != _request || parts.Length - 1 <= most)
@@ -86,31 +107,6 @@ namespace GameServer
         {
             List<Message> list;
             return pushes.TryGetValue(_side, out list) ? list : new List<Message>();
-        }
-
-        private void Read(JsonData _file, string _part, Dictionary<string, List<Message>> _into)
-        {
-            if (!_file.ContainsKey(_part))
-            {
-                return;
-            }
-            foreach (string key in _file[_part].Keys)
-            {
-                JsonData entry = _file[_part][key];
-                if (_into == answers && entry.Count > 0 && entry[0].IsArray)
-                {
-                    List<List<Message>> listed = new List<List<Message>>();
-                    foreach (JsonData answer in entry)
-                    {
-                        listed.Add(Messages(answer));
-                    }
-                    inOrder[key] = listed;
-                    _into.Remove(key);
-                    continue;
-                }
-                inOrder.Remove(key);
-                _into[key] = Messages(entry);
-            }
         }
 
         private static List<Message> Messages(JsonData _list)
