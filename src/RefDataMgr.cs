@@ -27,10 +27,11 @@ public class RefDataMgr : PluginSingleton<RefDataMgr>
         {
             Type type = types[i];
             Type table = TableOf(type);
-            if (i > 0)
+            if (i == 1)
             {
-                WinMsg.SendMsg(WinMsgType.ProcessLoad_Refdata, i + 1, types.Count, (i + 1) / (float)types.Count);
+                BaseWindowWrapper<EnterGameWindow>.instance.ShowChecking();
             }
+            WinMsg.SendMsg(WinMsgType.ProcessLoad_Refdata, i + 1, types.Count, (i + 1) / (float)types.Count);
             yield return null;
             TextAsset asset = Resources.Load<TextAsset>("Config/" + type.Name);
             if (asset == null)
@@ -46,10 +47,6 @@ public class RefDataMgr : PluginSingleton<RefDataMgr>
             catch (TargetInvocationException e)
             {
                 Debug.LogError("RefDataMgr: data/Config/" + type.Name + ".json: " + e.InnerException.Message);
-            }
-            if (i == 0)
-            {
-                BaseWindowWrapper<EnterGameWindow>.instance.ShowChecking();
             }
         }
     }

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// An effect played once on an object: it starts after its delay, lasts its life time (0: its own
-/// length, which a blank effect with no clip does not have, so it ends once its delay is over), then
-/// runs OnFinished and goes. Its life is counted on the window manager's update, so it ends whatever
+/// An effect played once on an object: it starts after its delay, lasts its life time (0: it ends
+/// once its delay is over), then runs OnFinished and goes. Its life is counted on the window manager's update, so it ends whatever
 /// its object's state (an effect under a hidden panel ends too).
 /// </summary>
 public class UINormalEffect : UIEffect

@@ -73,9 +73,9 @@ public class WindowManager : MonoBehaviour
         EventDelegate.Execute(onUpdate);
     }
 
-    /// <summary>A screen shows at the end of the frame it was opened in, as on a device once its prefab
-    /// has loaded: after the rest of the call that opened it (a fight's begin opens its screen, then
-    /// sends what builds its dungeon). When that call started loading a stage, it shows as the loading
+    /// <summary>A screen shows at the end of the frame it was opened in: after the rest of the call
+    /// that opened it (a fight's begin opens its screen, then sends what builds its dungeon). When
+    /// that call started loading a stage, it shows as the loading
     /// screen closes, with the fight it opened.</summary>
     void LateUpdate()
     {

@@ -4,7 +4,7 @@ namespace c2g
 {
     /// <summary>
     /// Reply 12/70: the VIP reward activity's welfare gifts, one a VIP level (the level in the last
-    /// three digits of the reward id). No caller names this reply's number; a free minor is used.
+    /// three digits of the reward id).
     /// </summary>
     public class S_VipWelfareAwards
     {
