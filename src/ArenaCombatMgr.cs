@@ -1201,7 +1201,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr> {
                 else
                 {
                     Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.defenderSid, data.defenderCid, TeamType.HONOR_DEFENSE);
-                    EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, () => { OnBeginGloryArenaFight(_msg); }, true);
+                    EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, () => { S1922_LowGloryArena_BeginFight(_msg); }, true);
                 }
 
                 //记录开始战斗的时候的排名
