@@ -560,6 +560,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         int idx = breakInfos.IndexOf(_breakInfo);
         if (idx == -1)
         {
+            UIEffectControl.Instance.ShadeNGUI(false);
             yield break;
         }
         BreakProGroup newProGroup = null;
