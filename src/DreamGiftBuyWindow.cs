@@ -123,14 +123,14 @@ public class DreamGiftBuyWindow : BaseWindowWrapper<DreamGiftBuyWindow>
 		lblLimit.gameObject.SetActive(gift.rechargeData.quota > 0);
 		lblLimit.text = GameMessage.GetLang(text, gift.rechargeData.quota, gift.rechargeData.buyedCount, gift.rechargeData.quota);
 		lblPrice.text = gift.rechargeData.price.ToString();
-		System.Collections.Generic.List<RewardStruct> list = null;
+		System.Collections.Generic.List<RewardStruct> list = new System.Collections.Generic.List<RewardStruct>();
 		// Only precious boxes list contents, taken from their first reward entry; for other items
-		// the viewer keeps its previous list.
+		// the viewer is given an empty list.
 		if (refUniformItem.ItemType == PrizeType.FS_precious_box && refItem.RewardList.Count > 0)
 		{
 			list = RefReward.GetRewardList(refItem.RewardList[0], null);
 		}
-		if (list != null && list.Count > 0)
+		if (list != null)
 		{
 			itemViewer.RefreshListView(list);
 			for (int i = 0; i < itemViewer.wrapCardList.Count; i++)
