@@ -488,9 +488,9 @@ public class GameGuideMgr : Singleton<GameGuideMgr>
             Debug.LogWarning("引导和当前等级不符合：" + _guide.BaseID);
             FinishGuideGroup(_guide.BaseID, true);
             // FinishGuideGroup may already have picked the next triggered group when curGuide was
-            // 0; that group is started again here through its base step.
+            // 0; the current step is started again here.
             if (curGroup != 0)
-                ChangeGuide(RefGuide.GetGuide(curGroup));
+                ChangeGuide(RefGuide.GetGuide(curGuide));
             return;
         }
 
@@ -524,7 +524,7 @@ public class GameGuideMgr : Singleton<GameGuideMgr>
                 if (trans == null || string.IsNullOrEmpty(_guide.ClickWindow))
                 {
                     Debug.LogError("肯定是你控件绝对路径配错了,无法开始这个引导");
-                    WinMsg.SendMsg(CurGuide.EndContidion, CurGuide.EndContidionValue);
+                    WinMsg.SendMsg(CurGuide.EndContidion, CurGuide.EndContidion == WinMsgType.GUIDE_END ? (object)int.Parse(CurGuide.EndContidionValue) : CurGuide.EndContidionValue);
                     return;//肯定是你控件绝对路径配错了,无法开始这个引导
                 }
                 _data.guideObj = trans.gameObject;
