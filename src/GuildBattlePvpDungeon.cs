@@ -236,7 +236,10 @@ public class GuildBattlePvpDungeon : ArenaDungeon
         DelSummon();
 
         // portal is null when isEndlessBoss skipped CreatPortal.
-        Singleton<GFXPlay>.Instance.Play(portal.gameObject, "Portal", string.Empty, -1f, 0f, 1f);
+        if (portal != null)
+        {
+            Singleton<GFXPlay>.Instance.Play(portal.gameObject, "Portal", string.Empty, -1f, 0f, 1f);
+        }
 
         extraObjList = new Dictionary<int, BaseFightObj>(Singleton<ObjectControlMgr>.Instance.attackObjList);
 
@@ -249,7 +252,10 @@ public class GuildBattlePvpDungeon : ArenaDungeon
             obj.commandMng.Push(new Command.Stop(0.5f));
             Send.SendMsg(SendType.CommandAction, obj.sid, 700); //通知动作库播对应的动作
 
-            obj.commandMng.Push(new Command.SpeedUpMove(portal.gameObject.transform.position, PluginSingleton<GeneralDefine>.Instance.AutoBattleSpeedUp, 0, 0, true, false));
+            if (portal != null)
+            {
+                obj.commandMng.Push(new Command.SpeedUpMove(portal.gameObject.transform.position, PluginSingleton<GeneralDefine>.Instance.AutoBattleSpeedUp, 0, 0, true, false));
+            }
             if (first)
             {
                 // Only the first attacker ends the dungeon when it reaches the portal.

@@ -56,6 +56,31 @@ public class Guild2Tests
     }
 
     [Fact]
+    public void A_plunder_won_after_a_boss_floor_of_the_endless_tower_ends_on_its_result()
+    {
+        using (HostRun game = HostRun.LoggedIn("guild", "guild2", "fights", "fights2", "guildwin"))
+        {
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge");
+            game.ShowWhen("UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower");
+            game.Do("click UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower");
+            game.ShowWhen("UI Root/ClimbTowerInforWindow/UIGrid/1/Lbl_Name: 1-2 Goblin Camp");
+            game.Do("click UI Root/ClimbTowerInforWindow/UIGrid/1");
+            game.LogWhen("Fight committed: level 102");
+            game.ShowWhen("UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+
+            game.Do("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild");
+            game.ShowWhen("UI Root/GuildStageWindow/Btn_War");
+            game.Do("click UI Root/GuildStageWindow/Btn_War");
+            game.ShowWhen("GuildWarWindow/UIGrid/0");
+            game.Do("click UI Root/GuildWarWindow/UIGrid/0");
+            game.ShowWhen("UI Root/GuildPlunderPrepareWindow/Btn_Fight");
+            Fight(game);
+            // The won commit's donation.
+            Assert.Contains("ArenaResultWindow/Lbl_Donate/Lbl_Donate: 30", game.ShowWhen("UI Root/ArenaResultWindow/Lbl_Donate/Lbl_Donate"));
+        }
+    }
+
+    [Fact]
     public void In_the_fight_queue_a_stronghold_fight_waits_behind_the_players_ahead()
     {
         using (HostRun game = WarScreen("guildqueue"))
