@@ -105,9 +105,9 @@ public class GuildInfoWindow : BaseWindowWrapper<GuildInfoWindow>
         memberPanel = uiPrefab.GetChildControl<UIPanel>("UISv_Member/Panel");
         memberScroll = uiPrefab.GetChildControl<UIScrollView>("UISv_Member/Panel");
         memberTable = uiPrefab.GetChildControl<UITable>("UISv_Member/Panel/UIGrid");
-        // Ascending sort orders rows by GameObject name, which SetGroupValue builds from job ID
+        // Alphabetic sort orders rows by GameObject name, which SetGroupValue builds from job ID
         // and team level.
-        memberTable.sorting = UITable.Sorting.Ascending;
+        memberTable.sorting = UITable.Sorting.Alphabetic;
         memberPrefab = uiPrefab.GetChildControl<Transform>("UISv_Member/GuildMemberTemp").gameObject;
         memberPrefab.SetActive(false);
 

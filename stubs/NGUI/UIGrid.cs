@@ -29,8 +29,7 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    /// <summary>Ascending is the game's own addition to its build of NGUI.</summary>
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom, Ascending }
+    public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
     public delegate void OnReposition();
 
