@@ -140,6 +140,7 @@ public class HonorArenaSelectWindow : BaseWindowWrapper<HonorArenaSelectWindow>
     /// </summary>
     void SelectHonorArena()
     {
+        if (Singleton<HonorArenaMgr>.Instance.arenaInfo == null) return;
         if (Singleton<HonorArenaMgr>.Instance.arenaInfo.status == core.ProtoEnum.GloryArenaStatus.PreliminaryOpening || Singleton<HonorArenaMgr>.Instance.arenaInfo.status == core.ProtoEnum.GloryArenaStatus.FinalsOpening)//开启状态
         {
             if (Singleton<HonorArenaMgr>.Instance.arenaInfo.arenaType == 1)
@@ -177,6 +178,7 @@ public class HonorArenaSelectWindow : BaseWindowWrapper<HonorArenaSelectWindow>
     /// </summary>
     void SelectLowerHonorArena()
     {
+        if (Singleton<HonorArenaMgr>.Instance.arenaInfo == null) return;
         if (Singleton<HonorArenaMgr>.Instance.arenaInfo.status == core.ProtoEnum.GloryArenaStatus.PreliminaryOpening || Singleton<HonorArenaMgr>.Instance.arenaInfo.status == core.ProtoEnum.GloryArenaStatus.FinalsOpening)//开启状态
         {
             if (Singleton<HonorArenaMgr>.Instance.arenaInfo.arenaType == 0)
