@@ -244,7 +244,7 @@ public class GameLoginWindow : BaseWindowWrapper<GameLoginWindow>
         userList.Remove(_name);
         listTable.repositionNow = true;
         //切换账户
-        if (userList.Count > 1)
+        if (userList.Count > 1 && userName.text == _name)
         {
             foreach (string key in userList.Keys)
             {

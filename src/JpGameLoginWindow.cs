@@ -140,10 +140,10 @@ public class JpGameLoginWindow : BaseWindowWrapper<JpGameLoginWindow>
         userList[_name].parent.Destroy();
         userList.Remove(_name);
         listTable.repositionNow = true;
-        // More than one entry means at least one saved account besides the "another account" row;
-        // the first key is selected. Dictionary order is not guaranteed, so this may not be the
-        // top row.
-        if (userList.Count > 1)
+        // When the current account was deleted, more than one entry means at least one saved account
+        // besides the "another account" row; the first key is selected. Dictionary order is not
+        // guaranteed, so this may not be the top row.
+        if (userList.Count > 1 && userName.text == _name)
         {
             foreach (string key in userList.Keys)
             {

@@ -25,6 +25,31 @@ public class Login1Tests
     }
 
     [Fact]
+    public void Deleting_a_saved_account_that_is_not_the_current_one_keeps_the_current_one()
+    {
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
+        {
+            game.EnterAccount();
+            game.ShowWhen("UI Root/GameLoginWindow/Lbl_CurrentUser: tester");
+            foreach (string name in new[] { "second", "third" })
+            {
+                game.Do("click UI Root/GameLoginWindow/Btn_ReLogin");
+                game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+                game.Do("type UI Root/MJLoginWindow/Ipt_Account " + name);
+                game.Do("type UI Root/MJLoginWindow/Ipt_Password pw");
+                game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+                game.ShowWhen("UI Root/GameLoginWindow/Lbl_CurrentUser: " + name);
+            }
+            // The first row is the account "tester".
+            game.Do("click UI Root/GameLoginWindow/Spt_ListBg/UIGrid/Container_User(Clone)/Btn_Clear");
+            game.Do("wait 2");
+            string screen = game.Show();
+            Assert.DoesNotContain("Lbl_Content: tester", screen);
+            Assert.Contains("UI Root/GameLoginWindow/Lbl_CurrentUser: third", screen);
+        }
+    }
+
+    [Fact]
     public void Choosing_another_server_shows_it_and_enters_the_game_there()
     {
         using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
