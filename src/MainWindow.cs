@@ -1135,6 +1135,10 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         _value++;
         LocalSave.SetInt("GuildLevelButton", _value);
         GameMessage.ShowMessage("GuideLevelButton");
+        if (_value >= 3)
+        {
+            TimerCallBack.StopTimer("GuildLevelButton");
+        }
     }
 
     /// <summary>
