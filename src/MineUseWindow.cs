@@ -63,6 +63,8 @@ public class MineUseWindow : BaseWindowWrapper<MineUseWindow>
         EventDelegate.Set(btnReduce.onClick, OnReduce);
         EventDelegate.Set(btnAdd.onClick, OnAdd);
         EventDelegate.Set(buyBtn.onClick, OnBuy);
+        EventDelegate.Set(reduceBtn.onClick, OnBuyReduce);
+        EventDelegate.Set(addBtn.onClick, OnBuyAdd);
     }
 
     protected override void OnPreOpen()
@@ -75,6 +77,8 @@ public class MineUseWindow : BaseWindowWrapper<MineUseWindow>
         // close to stop updating a hidden label.
         EventDelegate.Add(WindowManager.Instance.onUpdate, RefreshTime);
         RefreshUse();
+        buyTimesNum = 1;
+        RefreshBuy();
     }
 
     protected override void OnPreClose()
@@ -128,6 +132,29 @@ public class MineUseWindow : BaseWindowWrapper<MineUseWindow>
          , false);
 
 
+    }
+
+    private void OnBuyReduce()
+    {
+        --buyTimesNum;
+        RefreshBuy();
+    }
+
+    private void OnBuyAdd()
+    {
+        ++buyTimesNum;
+        RefreshBuy();
+    }
+
+    private void RefreshBuy()
+    {
+        int rest = GetRestNum();
+        buyTimesNum = Mathf.Clamp(buyTimesNum, 1, Mathf.Max(1, rest));
+        buyNum.text = buyTimesNum.ToString();
+        buyPrice.text = rest > 0 ? GetPrice().ToString() : "0";
+        restBuyTimes.text = Mathf.Max(0, rest).ToString();
+        reduceBtn.isEnabled = buyTimesNum > 1;
+        addBtn.isEnabled = buyTimesNum < rest;
     }
 
     private void OnUse()
