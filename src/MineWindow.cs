@@ -767,11 +767,13 @@ public class MineWindow : BaseWindowWrapper<MineWindow>
                 }
                 SoundManager.instance.PlaySound("UI_MineEnd", 0);
                 var ef = UINormalEffect.BeginEffect(this, "UI_MineEnd", mines[mine.slotId].parent, 0f, 1f, true);
-                // The collider blocks input until the reward window closes. If there are no prizes
-                // and the secret mine does not open, nothing here turns it off again.
+                // The collider blocks input until the reward window closes. If there are no prizes,
+                // it is turned off when the end effect finishes.
                 boxcollider.SetActive(true);
                 EventDelegate.Set(ef.OnFinished, () => 
                 {
+                    if (data.prizes.Count == 0)
+                        boxcollider.SetActive(false);
                     // When the secret mine opens, the reward window is shown at the end of the
                     // secret mine flight instead, so it does not appear twice.
                     if(data.prizes.Count != 0)
