@@ -189,6 +189,7 @@ public class PlayerDetialWindow : BaseWindowWrapper<PlayerDetialWindow>
 
 			lbkk_kakaoID =  uiPrefab.GetChildControl<UILabel> ("Spt_Kakao/Lbl_PlayerKakaoIDValue");
 			btkk_NaverCafe = uiPrefab.GetChildControl<UIButton> ("Spt_Kakao/Btn_NaverCafe");
+			EventDelegate.Set(btkk_NaverCafe.onClick, OnOpenNaverCafe);
 
         }
 		
