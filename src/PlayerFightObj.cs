@@ -448,9 +448,8 @@ public class PlayerFightObj : BaseFightObj
     {
         if (fightGroupType == FightGroupType.Attack)
         {
-            // Loops to the longer of the two lists, so the lists must be the same length or
-            // indexing throws.
-            int skillCount = Mathf.Max(PluginSingleton<HallowMgr>.Instance.skillIds.Count, PluginSingleton<HallowMgr>.Instance.skillLevels.Count);
+            // Loops to the shorter of the two lists, so entries without a pair are skipped.
+            int skillCount = Mathf.Min(PluginSingleton<HallowMgr>.Instance.skillIds.Count, PluginSingleton<HallowMgr>.Instance.skillLevels.Count);
             for (int i = 0; i < skillCount; i++)
             {
                 AddOneHallowSkill(PluginSingleton<HallowMgr>.Instance.skillIds[i], PluginSingleton<HallowMgr>.Instance.skillLevels[i]);
@@ -458,7 +457,7 @@ public class PlayerFightObj : BaseFightObj
         }
         else
         {
-            int skillCount = Mathf.Max(Singleton<ArenaCombatMgr>.Instance.defenderHallowskillIds.Count, Singleton<ArenaCombatMgr>.Instance.defenderHallowskillLevels.Count);
+            int skillCount = Mathf.Min(Singleton<ArenaCombatMgr>.Instance.defenderHallowskillIds.Count, Singleton<ArenaCombatMgr>.Instance.defenderHallowskillLevels.Count);
             for (int i = 0; i < skillCount; i++)
             {
                 AddOneHallowSkill(Singleton<ArenaCombatMgr>.Instance.defenderHallowskillIds[i], Singleton<ArenaCombatMgr>.Instance.defenderHallowskillLevels[i]);
