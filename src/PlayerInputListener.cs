@@ -163,6 +163,12 @@ public class PlayerInputListener : InputListener
         yield return new WaitForSeconds(DelayInput);
         canInput = true;
     }
+
+    // Coroutines stop when the listener is disabled, so release the shared lock here.
+    private void OnDisable()
+    {
+        canInput = true;
+    }
     
     //外发事件缺失玩法带来的misc操作
     protected override void OnTest()
