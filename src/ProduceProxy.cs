@@ -169,8 +169,9 @@ public class ProduceProxy
                 EventDelegate.Set(btnClick.onClick, DefaultOpen.OpenBalanceArena);
                 break;
             default:
-                // An unknown type leaves the button with whatever handler it had before, so a
-                // reused row can still open the previous source's screen.
+                // An unknown type clears the button's handler, so a reused row never opens the
+                // previous source's screen.
+                btnClick.onClick.Clear();
                 Debug.LogError("未知的枚举类型：" + refProduce.DungeonType);
                 break;
         }
