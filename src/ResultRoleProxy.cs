@@ -62,6 +62,7 @@ public class ResultRoleProxy
         curProgressPer = float.Parse(curProgressPer.ToString("#0.00"));
 
         totalExp = 0;
+        totalPer = 0;
 
         // Number of levels gained during the battle.
         int awful = info.curLv - info.oldLv;
