@@ -57,10 +57,13 @@ public class RightProtectWindow : BaseWindowWrapper<RightProtectWindow>
                 if (!string.IsNullOrEmpty(lastStr) && getStrs(lastStr + array[i]).Length == 1)
                 {
                     curStr = curStr.Remove(curStr.Length - lastStr.Length);
+                }
+                else
+                {
                     lastStr = string.Empty;
                 }
                 pages.Add(curStr);
-                curStr = lastStr + array[i];
+                curStr = string.IsNullOrEmpty(lastStr) ? array[i] : lastStr + " " + array[i];
             }
             else
             {
