@@ -240,11 +240,19 @@ public class RuUserSetWindow : BaseWindowWrapper<RuUserSetWindow>
 
     private void OnFastLoginCheck(NetworkPacket _msg)
     {
-        // On failure the toggle is left as the server last confirmed it. No refresh is done.
+        // On failure the toggle is set back to the state the server last confirmed, without
+        // sending a new request.
         R_FastLoginCheck.data data = _msg.GetPacketData<R_FastLoginCheck.data>();
         if (data.success)
         {
             tog_prohibitFastLogin.value = true;
+            RefreshBindView();
+        }
+        else
+        {
+            EventDelegate.Remove(tog_prohibitFastLogin.onChange, Tog_ProhibitFastLogin);
+            tog_prohibitFastLogin.value = false;
+            EventDelegate.Set(tog_prohibitFastLogin.onChange, Tog_ProhibitFastLogin);
             RefreshBindView();
         }
     }

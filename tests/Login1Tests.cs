@@ -146,6 +146,24 @@ public class Login1Tests
     }
 
     [Fact]
+    public void A_refused_quick_login_check_leaves_the_toggle_off_and_new_game_open()
+    {
+        string refused = "{\"replies\":{\"241/97\":[{\"id\":\"241/97\",\"body\":{\"success\":false}}]}}";
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1", refused), "ruBanFastLogin"))
+        {
+            game.LogIn("UI Root/MainWindow/");
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            game.ShowWhen("UI Root/PlayerDetialWindow/Btn_UserBind");
+            game.Do("click UI Root/PlayerDetialWindow/Btn_UserBind");
+            game.ShowWhen("Your account is bound and safe.");
+            game.Do("click UI Root/RuUserSetWindow/Tge_QuickLogin");
+            game.Do("click UI Root/RuUserSetWindow/Btn_NewGame");
+
+            Assert.Contains("Start a new game? Your bound account stays safe.", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
+        }
+    }
+
+    [Fact]
     public void A_fast_login_build_asks_for_the_terms_and_moves_an_account_in()
     {
         string refused = "{\"replies\":{\"241/82\":[{\"id\":\"241/82\",\"body\":{\"ret\":1}}]}}";
