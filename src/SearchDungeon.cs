@@ -108,12 +108,15 @@ public class SearchDungeon : NormalDungeon
 
 
     /// <summary>
-    /// Add the full max health of a fallen attacker, because GetRemainHp only sees living attackers
+    /// Add the full max health of a fallen player attacker, because GetRemainHp only sees living attackers
     /// and would otherwise drop its loss.
     /// </summary>
     protected override void CheckAttackerDie(BaseFightObj obj)
     {
-        deadPlayerHp += (int)obj.MaxHP;
+        if (obj.roleType == RoleType.Player)
+        {
+            deadPlayerHp += (int)obj.MaxHP;
+        }
         base.CheckAttackerDie(obj);
     }
 
