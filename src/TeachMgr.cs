@@ -118,7 +118,7 @@ public class TeachMgr : Singleton<TeachMgr>
     private void OnBattleStateChange(object[] _objs)
     {
         bool inBattle = (bool)_objs[0];
-        if (!inBattle)
+        if (inBattle)
         {
             return;
         }
