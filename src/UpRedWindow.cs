@@ -285,7 +285,12 @@ public class UpRedWindow : BaseWindowWrapper<UpRedWindow>
         redUpTitle.text = RefRedUpGrade.GetStageName(currentCard.redStage);
         int cardid = currentCard.cardData.IsAwaken ? currentCard.cardData.ConnectionID : currentCard.cardData.ID;
         RefCard card = RefCard.GetCardData(cardid);
-        // A preview is created on every refresh; OnClose destroys only the one referenced last.
+        // A preview is created on every refresh; the previous one is destroyed first.
+        if (modelPreview != null)
+        {
+            ModelPreviewManager.Instance.DestroyModelPreview(modelPreview, avatarControl, avatar);
+            modelPreview = null;
+        }
         modelPreview = ModelPreviewManager.Instance.CreateModelPreview(card, avatar);
         if (modelPreview != null)
         {
