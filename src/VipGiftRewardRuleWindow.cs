@@ -260,6 +260,7 @@ public class VipGiftRewardRuleWindow : BaseWindowWrapper<VipGiftRewardRuleWindow
                 }
 
                 RewardStruct rwdStruct = new RewardStruct(RefUniformItem.GetRef(_rwdInfo.ItemList[i]), _rwdInfo.ItemCountList[i]);
+                itemGroupList[i].parent.SetActive(true);
                 itemGroupList[i].SetData(rwdStruct, false);
                 itemGroupList[i].itemNumber.fontSize = rwdStruct.count > 99999 ? 32 : 40;
                 itemGroupList[i].UseItemTips(UIWidget.Pivot.Top);
