@@ -28,6 +28,7 @@ public class VipWindow : BaseWindowWrapper<VipWindow>
 
     private RefVIP viewVip;
     private int showVipLevel;
+    private int requestedVipLevel = -1;
     private UIButton buttonLeft;
     private UIButton buttonRight;
 
@@ -99,9 +100,9 @@ public class VipWindow : BaseWindowWrapper<VipWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)ModuleType.CGPlayer, (ushort)c2g.CG_Player.ID.S_ChangeVipLevel, OnPlayerVipChange, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)ModuleType.CGPlayer, (ushort)c2g.CG_Player.ID.S_UpdateVIPInfo, OnUpdateVipInfo, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)ModuleType.CGPlayer, (ushort)c2g.CG_Player.ID.S_BuyVipPrivateGift, OnBuyVipGift, false);
-        // The page defaults to the player's own rank, overwriting any level set by OpenWithVipLv
+        // The page defaults to the player's own rank unless OpenWithVipLv requested a level
         // before DoOpen.
-        showVipLevel = PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo().VIPLevel;
+        showVipLevel = requestedVipLevel >= 0 ? requestedVipLevel : PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo().VIPLevel;
     }
 
     protected override void OnOpen()
@@ -153,7 +154,9 @@ public class VipWindow : BaseWindowWrapper<VipWindow>
             return;
         }
         showVipLevel = _vipLv;
+        requestedVipLevel = _vipLv;
         DoOpen();
+        requestedVipLevel = -1;
     }
 
     private void RefreshVipInfo()
