@@ -279,7 +279,7 @@ public class WrapCardListViewer<T> where T : UIBaseCardGroup, new()
 			for (int i = 0; i < wrapCardList.Count; i++)
 			{
 
-				if (wrapCardList[i].card.cardData.ID == _card.cardData.ID)
+				if (wrapCardList[i].card == wrapData[_index])
 				{
 					return wrapCardList[i];
 				}
