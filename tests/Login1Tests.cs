@@ -25,6 +25,31 @@ public class Login1Tests
     }
 
     [Fact]
+    public void Deleting_a_saved_account_that_is_not_the_current_one_keeps_the_current_one()
+    {
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
+        {
+            game.EnterAccount();
+            game.ShowWhen("UI Root/GameLoginWindow/Lbl_CurrentUser: tester");
+            foreach (string name in new[] { "second", "third" })
+            {
+                game.Do("click UI Root/GameLoginWindow/Btn_ReLogin");
+                game.ShowWhen("UI Root/MJLoginWindow/Ipt_Account");
+                game.Do("type UI Root/MJLoginWindow/Ipt_Account " + name);
+                game.Do("type UI Root/MJLoginWindow/Ipt_Password pw");
+                game.Do("click UI Root/MJLoginWindow/Btn_Confirm");
+                game.ShowWhen("UI Root/GameLoginWindow/Lbl_CurrentUser: " + name);
+            }
+            // The first row is the account "tester".
+            game.Do("click UI Root/GameLoginWindow/Spt_ListBg/UIGrid/Container_User(Clone)/Btn_Clear");
+            game.Do("wait 2");
+            string screen = game.Show();
+            Assert.DoesNotContain("Lbl_Content: tester", screen);
+            Assert.Contains("UI Root/GameLoginWindow/Lbl_CurrentUser: third", screen);
+        }
+    }
+
+    [Fact]
     public void Choosing_another_server_shows_it_and_enters_the_game_there()
     {
         using (HostRun game = new HostRun(new ServerStandIn("login", "login1")))
@@ -117,6 +142,24 @@ public class Login1Tests
             string unbound = game.ShowWhen("Account status: at risk");
             Assert.Contains("UI Root/RuUserBondWindow/Spt_Bg/Lbl_Now: Account status: at risk", unbound);
             Assert.DoesNotContain("Lbl_Content: Unbind", unbound);
+        }
+    }
+
+    [Fact]
+    public void A_refused_quick_login_check_leaves_the_toggle_off_and_new_game_open()
+    {
+        string refused = "{\"replies\":{\"241/97\":[{\"id\":\"241/97\",\"body\":{\"success\":false}}]}}";
+        using (HostRun game = new HostRun(new ServerStandIn("login", "login1", refused), "ruBanFastLogin"))
+        {
+            game.LogIn("UI Root/MainWindow/");
+            game.Do("click UI Root/PlayerResourceBarWindow/Container_Main/PlayerGroup");
+            game.ShowWhen("UI Root/PlayerDetialWindow/Btn_UserBind");
+            game.Do("click UI Root/PlayerDetialWindow/Btn_UserBind");
+            game.ShowWhen("Your account is bound and safe.");
+            game.Do("click UI Root/RuUserSetWindow/Tge_QuickLogin");
+            game.Do("click UI Root/RuUserSetWindow/Btn_NewGame");
+
+            Assert.Contains("Start a new game? Your bound account stays safe.", game.ShowWhen("UI Root/SystemPromptWindow/Btn_Sure"));
         }
     }
 
