@@ -1,6 +1,6 @@
 /// <summary>
 /// The messages of the window bus WinMsg: what changed or happened, for the windows that listen.
-/// Each name the code uses once, one meaning a name (see the report of issue #5 for the mends).
+/// Each name the code uses once, one meaning a name.
 /// </summary>
 public enum WinMsgType
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The rest of the card jobs (8-10): rune quality-up, awakening, skills and the red upgrade on the
+/// The rest of the card screens: rune quality-up, awakening, skills and the red upgrade on the
 /// card detail; cheer slots, hire and fight on the team; the hallow node reset, skills and sources,
 /// followed from the start with the replies of stubs/GameServer/replies/cards.json and cards2.json.
 /// </summary>

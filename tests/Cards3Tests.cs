@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The last parts of the card jobs (8-10): cheer slots and placing a
+/// The last parts of the card screens: cheer slots and placing a
 /// hired friend's card on the team; the hallow node reset, skills and item sources, and the
 /// upgrade hub's tabs, inherit, guardian level-up and fate-draw hero pick, followed from the start
 /// with the replies of stubs/GameServer/replies/cards.json, cards2.json, cards3.json and cards4.json.

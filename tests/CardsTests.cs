@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The main city, cards, teams and upgrades (jobs 7-10), followed from the start with the sample
+/// The main city, cards, teams and upgrades, followed from the start with the sample
 /// replies of stubs/GameServer/replies/cards.json.
 /// </summary>
 public class CardsTests

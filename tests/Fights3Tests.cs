@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The rest of the PvE fights (job 23): the guild dungeon, from the guild hall, against the replies
+/// The rest of the PvE fights: the guild dungeon, from the guild hall, against the replies
 /// in guild.json, fights.json and fights3.json.
 /// </summary>
 public class Fights3Tests

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Guild war, its finals and the rest of the mines (jobs 16-18), played from the main window
+/// Guild war, its finals and the rest of the mines, played from the main window
 /// against the replies in stubs/GameServer/replies/guild.json (a level-20 guild member) and guild2.json.
 /// </summary>
 public class Guild2Tests

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Guild, guild war, finals, mines and tower defence (jobs 15-19), played from the main window
+/// Guild, guild war, finals, mines and tower defence, played from the main window
 /// against the replies in stubs/GameServer/replies/guild.json.
 /// </summary>
 public class GuildTests

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Start-up and accounts (jobs 2-6): registration, server choice, kick-out and logout; the account
+/// Start-up and accounts: registration, server choice, kick-out and logout; the account
 /// and profile screens; guides and tutorial; level-up and feature unlock.
 /// </summary>
 public class Login1Tests

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The secret cave and the friends list of the mines (job 18), played from the main window against
+/// The secret cave and the friends list of the mines, played from the main window against
 /// the replies in stubs/GameServer/replies/guild.json (a level-20 player) and mines.json.
 /// </summary>
 public class MinesTests
