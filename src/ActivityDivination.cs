@@ -204,15 +204,15 @@ public class ActivityDivination : ActivitySubWindow
 		RankRewardInfo rankReward = ActivityMgr.GetRankReward(num, PluginSingleton<ActivityMgr>.Instance.divineRewards);
 		// Shows at most four rewards even when the tier lists more. A null tier shows none and
 		// brings up the no-reward tip.
-		int num2 = ((rankReward != null) ? Mathf.Min(rankReward.rewardList.Count, rewardList.Length) : 0);
-		noRewardTips.SetActive(num2 == 0);
-		for (int i = 0; i < num2; i++)
+		int shownCount = ((rankReward != null) ? Mathf.Min(rankReward.rewardList.Count, rewardList.Length) : 0);
+		noRewardTips.SetActive(shownCount == 0);
+		for (int i = 0; i < shownCount; i++)
 		{
 			rewardList[i].SetGroupValue(rankReward.rewardList[i], false);
 			rewardList[i].UseItemTips(UIWidget.Pivot.Top);
 		}
 		// Hides slots left over from an earlier, larger reward tier.
-		for (int j = num2; j < rewardList.Length; j++)
+		for (int j = shownCount; j < rewardList.Length; j++)
 		{
 			rewardList[j].Show(false);
 		}

@@ -99,8 +99,7 @@ public class BalanceArenaAttackWindow : BaseWindowWrapper<BalanceArenaAttackWind
 			// Team data must be synced from the on-screen picks before the fullness check and card
 			// list are read.
 			this.teamData.OnSetTeamData();
-			bool flag = !this.teamData.ISFullTeam();
-			if (flag)
+			if (!this.teamData.ISFullTeam())
 			{
 				GameMessage.ShowSystemNotice(GameMessage.GetLang("BalanceArenaTeamNotFull"), MessageWindowType.Text);
 			}

@@ -164,10 +164,10 @@ public class GuildLineUpWindow : BaseWindowWrapper<GuildLineUpWindow>
 			teamWaitingGroup.OnSetValue(guildFightQueue[i], i);
 			// Builds the full scid for the local player as server times 1000000000 plus id, so
 			// server 3 and id 12345 give 3000012345.
-			long num2 = Singleton<LoginMgr>.Instance.selectServer * 1000000000L;
-			num2 += PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
-			Debug.LogError("temp  " + num2);
-			if (guildFightQueue[i].scid == num2)
+			long ownScid = Singleton<LoginMgr>.Instance.selectServer * 1000000000L;
+			ownScid += PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
+			Debug.LogError("temp  " + ownScid);
+			if (guildFightQueue[i].scid == ownScid)
 			{
 				Debug.LogError("ok");
 				// If the local player is not found, num stays 0, the same value shown for the

@@ -126,14 +126,14 @@ public class GuildWarFinalEnemyPointWindow : BaseWindowWrapper<GuildWarFinalEnem
 		int multiCountLevel = ownBattleInfo.GetMultiCountLevel();
 		// A level of zero or below means no buff, giving an empty string instead of a skill
 		// description.
-		string text = ((multiCountLevel > 0) ? RefSkillInfo.GetRefSkillInfo(PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiSkillID).GetSkillDesc(multiCountLevel) : string.Empty);
+		string multiBuffText = ((multiCountLevel > 0) ? RefSkillInfo.GetRefSkillInfo(PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiSkillID).GetSkillDesc(multiCountLevel) : string.Empty);
 		multiCountLevel = ownBattleInfo.GetSingleCountLevel();
-		string text2 = ((multiCountLevel > 0) ? RefSkillInfo.GetRefSkillInfo(PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleSkillID).GetSkillDesc(multiCountLevel) : string.Empty);
+		string singleBuffText = ((multiCountLevel > 0) ? RefSkillInfo.GetRefSkillInfo(PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleSkillID).GetSkillDesc(multiCountLevel) : string.Empty);
 		// The line break is only added when both buff texts are present, so a single buff shows
 		// without a trailing newline.
-		string text3 = ((string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2)) ? string.Empty : "\n");
+		string separator = ((string.IsNullOrEmpty(multiBuffText) || string.IsNullOrEmpty(singleBuffText)) ? string.Empty : "\n");
 		// The single-count buff is listed above the multi-count buff.
-		buffContent.text = ((string.IsNullOrEmpty(text) && string.IsNullOrEmpty(text2)) ? GameMessage.GetLang("GuildFinal_NoneSkill") : (text2 + text3 + text));
+		buffContent.text = ((string.IsNullOrEmpty(multiBuffText) && string.IsNullOrEmpty(singleBuffText)) ? GameMessage.GetLang("GuildFinal_NoneSkill") : (singleBuffText + separator + multiBuffText));
 		teamView.SetGroupValue(PluginSingleton<CardTeamMgr>.Instance.arenaTeam);
 		// The list shows the rival guild's players, not the whole battlefield ranking used above.
 		enemyList.RefreshListView(this.guildBattleInfo.GetAllRank());

@@ -144,15 +144,13 @@ public class HelpSysWindow : BaseWindowWrapper<HelpSysWindow>
 	{
 		// One page step as a fraction of the scroll range, e.g. 8 of 20 rows gives 8 / 12 ≈ 0.67;
 		// only reached when there are more than eight rows, so the divisor is never zero.
-		float num = (float)onePageTitleNum / (float)(totalTitleNum - onePageTitleNum);
-		float num2 = Math.Min(num + scrollBar.value, 1f);
-		scrollBar.value = num2;
+		float pageStep = (float)onePageTitleNum / (totalTitleNum - onePageTitleNum);
+		scrollBar.value = Math.Min(pageStep + scrollBar.value, 1f);
 	}
 
 	private void OnPreClick()
 	{
-		float num = (float)onePageTitleNum / (float)(totalTitleNum - onePageTitleNum);
-		float num2 = Math.Max(scrollBar.value - num, 0f);
-		scrollBar.value = num2;
+		float pageStep = (float)onePageTitleNum / (totalTitleNum - onePageTitleNum);
+		scrollBar.value = Math.Max(scrollBar.value - pageStep, 0f);
 	}
 }
