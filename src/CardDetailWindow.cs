@@ -456,11 +456,11 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 	{
 		// Cannot awaken: the card is not awakened yet and has no link to an awakened card or no
 		// awakening rule. Exactly one of the three views ends up active.
-		bool flag = !this.currentCard.cardData.IsAwaken && (this.currentCard.cardData.ConnectionID == 0 || this.currentCard.cardData.AwakenID == 0);
+		bool cannotAwaken = !this.currentCard.cardData.IsAwaken && (this.currentCard.cardData.ConnectionID == 0 || this.currentCard.cardData.AwakenID == 0);
 		bool isAwaken = this.currentCard.cardData.IsAwaken;
-		this.wakeUpCannot.SetActive(flag);
+		this.wakeUpCannot.SetActive(cannotAwaken);
 		this.wakeUpFinish.SetActive(isAwaken);
-		this.awakeView.SetActive(!isAwaken && !flag);
+		this.awakeView.SetActive(!isAwaken && !cannotAwaken);
 		if (isAwaken)
 		{
 			// Reopens the sub-tab last viewed. The handler is run directly so the content
@@ -468,7 +468,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 			this.toggleBreak[this.viewBreakIndex].value = true;
 			EventDelegate.Execute(this.toggleBreak[this.viewBreakIndex].onChange);
 		}
-		else if (!isAwaken && !flag)
+		else if (!isAwaken && !cannotAwaken)
 		{
 			this.RefreshAwakeCondition();
 		}
@@ -635,53 +635,53 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 		}
 		this.viewBreakIndex = 1;
 		RefBreakSkill breakSkill = RefBreakSkill.GetBreakSkill(this.currentCard.cardData.LeaderSkillID, this.currentCard.leaderSkillLv);
-		int num = 1;
+		int maxBreakLevel = 1;
 		System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-		int num2 = 1;
-		// Probes break levels from 1 upward until a level has no data. num ends as the highest
+		int breakLevel = 1;
+		// Probes break levels from 1 upward until a level has no data. maxBreakLevel ends as the highest
 		// defined level and serves as the max. Example: data for levels 1-4 gives "2/4" at level
-		// 2. With no data at all, num stays 1.
+		// 2. With no data at all, maxBreakLevel stays 1.
 		for (;;)
 		{
-			RefBreakSkill breakSkill2 = RefBreakSkill.GetBreakSkill(this.currentCard.cardData.LeaderSkillID, num2);
+			RefBreakSkill breakSkill2 = RefBreakSkill.GetBreakSkill(this.currentCard.cardData.LeaderSkillID, breakLevel);
 			if (breakSkill2 == null)
 			{
 				break;
 			}
-			num = num2;
+			maxBreakLevel = breakLevel;
 			if (breakSkill2.ExtraSkill != 0)
 			{
 				RefSkillInfo refSkillInfo = RefSkillInfo.GetRefSkillInfo(breakSkill2.ExtraSkill);
 				// Stages already reached are shown in orange, later ones in grey.
-				string value = (this.currentCard.leaderSkillLv >= num2) ? "[FF4800]" : "[888888]";
+				string value = (this.currentCard.leaderSkillLv >= breakLevel) ? "[FF4800]" : "[888888]";
 				list.Add((GameMessage.GetLang("$Win_ActiveSkill_StageEffect", new object[]
 				{
-					num2
+					breakLevel
 				}) + refSkillInfo.GetSkillDesc(1)).FormatColorString(value));
 			}
-			num2++;
+			breakLevel++;
 		}
 		this.skillEffectLeader.text = string.Join("\n", list.ToArray());
 		RefSkillInfo refSkillInfo2 = RefSkillInfo.GetRefSkillInfo(this.currentCard.cardData.LeaderSkillID);
-		this.skillLvLeader.text = string.Format("{0}/{1}", this.currentCard.leaderSkillLv, num);
+		this.skillLvLeader.text = string.Format("{0}/{1}", this.currentCard.leaderSkillLv, maxBreakLevel);
 		this.currentDescLeader.text = GameMessage.GetLang("$Win_ActiveSkill_CurrentSkill") + refSkillInfo2.GetSkillDesc(this.currentCard.leaderSkillLv);
 		// Reads the description one level above the current one. That label is hidden at max, but
 		// the lookup still runs.
 		this.nextDescLeader.text = GameMessage.GetLang("$Win_ActiveSkill_NextSkill") + refSkillInfo2.GetSkillDesc(this.currentCard.leaderSkillLv + 1);
-		this.breakLeader.gameObject.SetActive(this.currentCard.leaderSkillLv < num);
-		this.nextDescLeader.gameObject.SetActive(this.currentCard.leaderSkillLv < num);
-		this.tipMaxLeader.SetActive(this.currentCard.leaderSkillLv >= num);
-		bool flag = true;
+		this.breakLeader.gameObject.SetActive(this.currentCard.leaderSkillLv < maxBreakLevel);
+		this.nextDescLeader.gameObject.SetActive(this.currentCard.leaderSkillLv < maxBreakLevel);
+		this.tipMaxLeader.SetActive(this.currentCard.leaderSkillLv >= maxBreakLevel);
+		bool enoughItems = true;
 		if (breakSkill != null)
 		{
 			// Only pairs present in both lists are shown. A cost list longer than its count list,
 			// or the reverse, is cut to the shorter one.
-			int num3 = Mathf.Min(breakSkill.CostItemList.Count, breakSkill.CostCountList.Count);
-			for (int i = 0; i < num3; i++)
+			int costCount = Mathf.Min(breakSkill.CostItemList.Count, breakSkill.CostCountList.Count);
+			for (int i = 0; i < costCount; i++)
 			{
 				ItemGroup itemGroup = null;
 				// Cost slots are pooled. A slot is created only when the pool is short, and slots
-				// beyond num3 are hidden.
+				// beyond costCount are hidden.
 				if (this.costItemListLeader.Count <= i)
 				{
 					itemGroup = new ItemGroup();
@@ -696,10 +696,10 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 				((UIWidget)itemGroup.itemNumber).color = ((itemCount >= breakSkill.CostCountList[i]) ? UnityEngine.Color.green : UnityEngine.Color.red);
 				if (itemCount < breakSkill.CostCountList[i])
 				{
-					flag = false;
+					enoughItems = false;
 				}
 			}
-			for (int j = num3; j < this.costItemListLeader.Count; j++)
+			for (int j = costCount; j < this.costItemListLeader.Count; j++)
 			{
 				this.costItemListLeader[j].parent.SetActive(false);
 			}
@@ -707,7 +707,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 		}
 		// The button needs every cost covered and the level below max. When no break data exists
 		// for the current level, no cost is checked.
-		this.breakLeader.isEnabled = (flag && this.currentCard.leaderSkillLv < num);
+		this.breakLeader.isEnabled = (enoughItems && this.currentCard.leaderSkillLv < maxBreakLevel);
 	}
 
 	/// <summary>
@@ -723,41 +723,41 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 		}
 		this.viewBreakIndex = 2;
 		RefBreakSkill breakSkill = RefBreakSkill.GetBreakSkill(this.currentCard.cardData.ActiveSkillID, this.currentCard.activeSkillLv);
-		int num = 1;
+		int maxBreakLevel = 1;
 		System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-		int num2 = 1;
+		int breakLevel = 1;
 		for (;;)
 		{
-			RefBreakSkill breakSkill2 = RefBreakSkill.GetBreakSkill(this.currentCard.cardData.ActiveSkillID, num2);
+			RefBreakSkill breakSkill2 = RefBreakSkill.GetBreakSkill(this.currentCard.cardData.ActiveSkillID, breakLevel);
 			if (breakSkill2 == null)
 			{
 				break;
 			}
-			num = num2;
+			maxBreakLevel = breakLevel;
 			if (breakSkill2.ExtraSkill != 0)
 			{
 				RefSkillInfo refSkillInfo = RefSkillInfo.GetRefSkillInfo(breakSkill2.ExtraSkill);
-				string value = (this.currentCard.activeSkillLv >= num2) ? "[FF4800]" : "[888888]";
+				string value = (this.currentCard.activeSkillLv >= breakLevel) ? "[FF4800]" : "[888888]";
 				list.Add((GameMessage.GetLang("$Win_ActiveSkill_StageEffect", new object[]
 				{
-					num2
+					breakLevel
 				}) + refSkillInfo.GetSkillDesc(1)).FormatColorString(value));
 			}
-			num2++;
+			breakLevel++;
 		}
 		this.skillEffectActive.text = string.Join("\n", list.ToArray());
 		RefSkillInfo refSkillInfo2 = RefSkillInfo.GetRefSkillInfo(this.currentCard.cardData.ActiveSkillID);
-		this.skillLvActive.text = string.Format("{0}/{1}", this.currentCard.activeSkillLv, num);
+		this.skillLvActive.text = string.Format("{0}/{1}", this.currentCard.activeSkillLv, maxBreakLevel);
 		this.currentDescActive.text = GameMessage.GetLang("$Win_ActiveSkill_CurrentSkill") + refSkillInfo2.GetSkillDesc(this.currentCard.activeSkillLv);
 		this.nextDescActive.text = GameMessage.GetLang("$Win_ActiveSkill_NextSkill") + refSkillInfo2.GetSkillDesc(this.currentCard.activeSkillLv + 1);
-		this.breakActive.gameObject.SetActive(this.currentCard.activeSkillLv < num);
-		this.nextDescActive.gameObject.SetActive(this.currentCard.activeSkillLv < num);
-		this.tipMaxActive.SetActive(this.currentCard.activeSkillLv >= num);
-		bool flag = true;
+		this.breakActive.gameObject.SetActive(this.currentCard.activeSkillLv < maxBreakLevel);
+		this.nextDescActive.gameObject.SetActive(this.currentCard.activeSkillLv < maxBreakLevel);
+		this.tipMaxActive.SetActive(this.currentCard.activeSkillLv >= maxBreakLevel);
+		bool enoughItems = true;
 		if (breakSkill != null)
 		{
-			int num3 = Mathf.Min(breakSkill.CostItemList.Count, breakSkill.CostCountList.Count);
-			for (int i = 0; i < num3; i++)
+			int costCount = Mathf.Min(breakSkill.CostItemList.Count, breakSkill.CostCountList.Count);
+			for (int i = 0; i < costCount; i++)
 			{
 				ItemGroup itemGroup = null;
 				if (this.costItemListActive.Count <= i)
@@ -774,16 +774,16 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 				((UIWidget)itemGroup.itemNumber).color = ((itemCount >= breakSkill.CostCountList[i]) ? UnityEngine.Color.green : UnityEngine.Color.red);
 				if (itemCount < breakSkill.CostCountList[i])
 				{
-					flag = false;
+					enoughItems = false;
 				}
 			}
-			for (int j = num3; j < this.costItemListActive.Count; j++)
+			for (int j = costCount; j < this.costItemListActive.Count; j++)
 			{
 				this.costItemListActive[j].parent.SetActive(false);
 			}
 			this.itemGrodActive.Reposition();
 		}
-		this.breakActive.isEnabled = (flag && this.currentCard.activeSkillLv < num);
+		this.breakActive.isEnabled = (enoughItems && this.currentCard.activeSkillLv < maxBreakLevel);
 	}
 
 	/// <summary>
@@ -1062,8 +1062,8 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 		}
 		// The red upgrade tag is shown only for cards in the normal team, even when an upgrade is
 		// possible.
-		bool flag = (_card.IsCanQualityUp(false) || _card.IsCanEquipRune() || _card.IsCanStarUp(false) || _card.IsCanStarLangeUp() || _card.IsCanRedUpGrade(false)) && PluginSingleton<CardTeamMgr>.Instance.normalTeam.IsExistTeamBySid(_card.sId);
-		_group.ShowRedTag(flag);
+		bool showRedTag = (_card.IsCanQualityUp(false) || _card.IsCanEquipRune() || _card.IsCanStarUp(false) || _card.IsCanStarLangeUp() || _card.IsCanRedUpGrade(false)) && PluginSingleton<CardTeamMgr>.Instance.normalTeam.IsExistTeamBySid(_card.sId);
+		_group.ShowRedTag(showRedTag);
 	}
 
 	private void ClickCardGroup(UICardGroup _group, CardInfo _card, int _index)
@@ -1097,20 +1097,20 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 
 	private void RefreshHeroFlag()
 	{
-		bool flag = this.currentCard.IsCanQualityUp(false) || this.currentCard.IsCanEquipRune() || this.currentCard.IsCanStarUp(false) || this.currentCard.IsCanStarLangeUp() || this.currentCard.IsCanRedUpGrade(false);
-		this.heroFlag.gameObject.SetActive(flag);
+		bool canUpgrade = this.currentCard.IsCanQualityUp(false) || this.currentCard.IsCanEquipRune() || this.currentCard.IsCanStarUp(false) || this.currentCard.IsCanStarLangeUp() || this.currentCard.IsCanRedUpGrade(false);
+		this.heroFlag.gameObject.SetActive(canUpgrade);
 		this.cardAmount.text = PluginSingleton<CardListMgr>.Instance.CardCountView();
 	}
 
 	private void RefreshSkillFlag()
 	{
-		bool flag = PluginSingleton<CardTeamMgr>.Instance.normalTeam.IsExistTeamBySid(this.currentCard.sId);
+		bool showSkillHint = PluginSingleton<CardTeamMgr>.Instance.normalTeam.IsExistTeamBySid(this.currentCard.sId);
 		// The skill hint needs the card in the normal team, enough skill points and one skill that
 		// can level up. SkillCanUpIndex returns -1 when none can.
-		flag &= PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.SkillPoint, PluginSingleton<GeneralDefine>.Instance.UpgradeSkillSPCost, false);
+		showSkillHint &= PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.SkillPoint, PluginSingleton<GeneralDefine>.Instance.UpgradeSkillSPCost, false);
 		int num = this.currentCard.SkillCanUpIndex();
-		flag &= (num != -1);
-		this.skillFlag.gameObject.SetActive(flag);
+		showSkillHint &= (num != -1);
+		this.skillFlag.gameObject.SetActive(showSkillHint);
 	}
 
 	/// <summary>
@@ -1772,8 +1772,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 		{
 			UIWidgetEffect.StopEffect(this.buttonUpStar.gameObject);
 		}
-		bool flag = this.currentCard.CheckOpenStarLanguage();
-		if (flag)
+		if (this.currentCard.CheckOpenStarLanguage())
 		{
 			RefStarLangUpgrade refStarLangUpgrade = RefStarLangUpgrade.GetRef(this.currentCard.cardData, this.currentCard.starLangInfo.starLangLevel);
 			if (refStarLangUpgrade == null)
@@ -1784,8 +1783,8 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 			}
 			// The level counts only as completed when its value has reached AddLimit. Otherwise
 			// one less is shown. Example: level 3 below its limit shows "2/max".
-			int num2 = (this.currentCard.starLangInfo.starLangValue != refStarLangUpgrade.AddLimit) ? (this.currentCard.starLangInfo.starLangLevel - 1) : this.currentCard.starLangInfo.starLangLevel;
-			this.starLanguageLvl.text = string.Format("{0}/{1}", num2, this.currentCard.starLangInfo.maxStarLangLvl);
+			int shownLevel = (this.currentCard.starLangInfo.starLangValue != refStarLangUpgrade.AddLimit) ? (this.currentCard.starLangInfo.starLangLevel - 1) : this.currentCard.starLangInfo.starLangLevel;
+			this.starLanguageLvl.text = string.Format("{0}/{1}", shownLevel, this.currentCard.starLangInfo.maxStarLangLvl);
 			this.starLanguageLvl.gameObject.SetActive(true);
 			this.starLanguageTip.gameObject.SetActive(this.currentCard.starLangInfo.CheckCanUpgradeOrLighten());
 			this.starLangeLock.gameObject.SetActive(false);
@@ -2004,8 +2003,8 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 			for (int k = 0; k < this.nextRuneList.Length; k++)
 			{
 				NextRuneItemGroup nextRuneItemGroup2 = this.nextRuneList[k];
-				int num2 = this.currentCard.cardData.GetNeedRuneId(this.currentCard.quality + 1, k);
-				nextRuneItemGroup2.SetData(new RewardStruct(PrizeType.PRIZE_RUNE, (long)num2, 1), this.currentCard);
+				int runeId = this.currentCard.cardData.GetNeedRuneId(this.currentCard.quality + 1, k);
+				nextRuneItemGroup2.SetData(new RewardStruct(PrizeType.PRIZE_RUNE, (long)runeId, 1), this.currentCard);
 			}
 		}
 	}
@@ -2016,13 +2015,13 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 	/// </summary>
 	private void BeginRuneEffect()
 	{
-		bool flag = false;
+		bool effectBegun = false;
 		for (int i = 0; i < this.runeEquipList.Length; i++)
 		{
 			if (this.runeEquipList[i].tgeBall.value)
 			{
 				UIWidgetEffect uIWidgetEffect = UIWidgetEffect.BeginEffect(this, "UI_SetStone_1", this.runeEquipList[i].tgeBall.gameObject, true);
-				if (flag)
+				if (effectBegun)
 				{
 					UnityEngine.AudioSource componentInChildrenFast = uIWidgetEffect.GetComponentInChildrenFast<UnityEngine.AudioSource>();
 					if (componentInChildrenFast != null)
@@ -2030,7 +2029,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 						componentInChildrenFast.mute = true;
 					}
 				}
-				flag = true;
+				effectBegun = true;
 			}
 			else
 			{
@@ -2341,23 +2340,23 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 		}
 		int skillPoint = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.skillPoint;
 		System.DateTime nextRefreshTimeRemain = PluginSingleton<DailyRefreshValueMgr>.Instance.skillPointRecoverRefreshInfo.nextRefreshTimeRemain;
-		string text = string.Format(GameMessage.GetDesc("LeftTalentPoint", skillPoint, PluralUnit.Chinese, false), new object[0]);
-		string text2 = string.Format("({0})", TimeUtil.SecondsToTime_Twe(nextRefreshTimeRemain.Subtract(PluginSingleton<VersionMgr>.Instance.Now).TotalSeconds));
+		string countText = string.Format(GameMessage.GetDesc("LeftTalentPoint", skillPoint, PluralUnit.Chinese, false), new object[0]);
+		string timerText = string.Format("({0})", TimeUtil.SecondsToTime_Twe(nextRefreshTimeRemain.Subtract(PluginSingleton<VersionMgr>.Instance.Now).TotalSeconds));
 		if (skillPoint >= PluginSingleton<DailyRefreshValueMgr>.Instance.Max_Skill_Point)
 		{
-			this.skillPoint.text = text;
+			this.skillPoint.text = countText;
 		}
 		else if (skillPoint == 0)
 		{
-			this.skillPoint.text = string.Format("{0}{1}", GameMessage.GetLang("GetOneSkillPoint"), " " + text2);
+			this.skillPoint.text = string.Format("{0}{1}", GameMessage.GetLang("GetOneSkillPoint"), " " + timerText);
 			if (PluginSingleton<VersionMgr>.Instance.ruUIChange)
 			{
-				this.skillPoint.text = string.Format("{0} {1}", GameMessage.GetLang("GetOneSkillPoint"), text2);
+				this.skillPoint.text = string.Format("{0} {1}", GameMessage.GetLang("GetOneSkillPoint"), timerText);
 			}
 		}
 		else
 		{
-			this.skillPoint.text = string.Format("{0} {1}", text + " ", text2);
+			this.skillPoint.text = string.Format("{0} {1}", countText + " ", timerText);
 		}
 	}
 
@@ -2415,8 +2414,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 			UnityEngine.Debug.LogError(ex.ToString());
 			return;
 		}
-		bool flag = ItemMgr.CheckItemCount(PrizeType.Gold, num, 0, false, 0);
-		if (!flag)
+		if (!ItemMgr.CheckItemCount(PrizeType.Gold, num, 0, false, 0))
 		{
 			((UIWidget)this.upgradeSpend).color = UnityEngine.Color.red;
 		}

@@ -99,24 +99,24 @@ public class DreamGiftBuyWindow : BaseWindowWrapper<DreamGiftBuyWindow>
 		string text = string.Empty;
 		// A gift labelled for sale shows its off-sale time; otherwise normal gifts hide the time
 		// and daily or weekly gifts show their reset text.
-		bool flag = gift.giftLable == core.DGActivityInfo.GiftLabel.DGGL_Sell;
+		bool onSale = gift.giftLable == core.DGActivityInfo.GiftLabel.DGGL_Sell;
 		string lang = GameMessage.GetLang("DreamGiftOffSale", gift.offSaleTime.Month, gift.offSaleTime.Day, gift.offSaleTime.Hour);
 		switch (gift.giftType)
 		{
 		case core.DGActivityInfo.GiftType.DGGT_Normal:
 			text = "DreamGiftLimit_Normal";
-			lblTime.gameObject.SetActive(flag);
-			lblTime.text = ((!flag) ? string.Empty : lang);
+			lblTime.gameObject.SetActive(onSale);
+			lblTime.text = ((!onSale) ? string.Empty : lang);
 			break;
 		case core.DGActivityInfo.GiftType.DGGT_Daily:
 			text = "DreamGiftLimit_Daily";
 			lblTime.gameObject.SetActive(true);
-			lblTime.text = ((!flag) ? GameMessage.GetLang("DreamGiftDailyReset") : lang);
+			lblTime.text = ((!onSale) ? GameMessage.GetLang("DreamGiftDailyReset") : lang);
 			break;
 		case core.DGActivityInfo.GiftType.DGGT_Weekly:
 			text = "DreamGiftLimit_Week";
 			lblTime.gameObject.SetActive(true);
-			lblTime.text = ((!flag) ? GameMessage.GetLang("DreamGiftWeekReset") : lang);
+			lblTime.text = ((!onSale) ? GameMessage.GetLang("DreamGiftWeekReset") : lang);
 			break;
 		}
 		// A quota of zero hides the limit line.
