@@ -130,13 +130,10 @@ public class DreamGiftBuyWindow : BaseWindowWrapper<DreamGiftBuyWindow>
 		{
 			list = RefReward.GetRewardList(refItem.RewardList[0], null);
 		}
-		if (list != null)
+		itemViewer.RefreshListView(list);
+		for (int i = 0; i < itemViewer.wrapCardList.Count; i++)
 		{
-			itemViewer.RefreshListView(list);
-			for (int i = 0; i < itemViewer.wrapCardList.Count; i++)
-			{
-				itemViewer.wrapCardList[i].UseItemTips(UIWidget.Pivot.Top);
-			}
+			itemViewer.wrapCardList[i].UseItemTips(UIWidget.Pivot.Top);
 		}
 		lblDesc.text = GameMessage.GetLang(gift.rechargeData.activitieContent, gift.rechargeData.monthCardRemainDay, gift.rechargeData.dailyCrystals);
 	}
