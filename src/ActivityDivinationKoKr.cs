@@ -60,8 +60,8 @@ public class ActivityDivinationKoKr:ActivitySubWindow
 	protected override void OnOpen ()
 	{
 		base.OnOpen ();
-		// Prices come from a fresh RefRandomCard read each time the window opens.
-		RefRandomCard cost = new RefRandomCard();
+		// Prices come from the activity draw's RefRandomCard, read each time the window opens.
+		RefRandomCard cost = Singleton<LotteryMgr>.Instance.activityRandom;
 		lbDrawOnePrice.text=cost.OneCost.ToString();
 		int dpro= PluginSingleton<ActivityMgr>.Instance.superSpecialDrawInfo.probability;
 		// Values of 10 or more are split into tens and units digits. For example, 37 becomes

@@ -413,21 +413,6 @@ public class EnterGameWindow : BaseWindowWrapper<EnterGameWindow>
                 string downloadInfo = "2;" + deviceid + ";" + u_3rd;
                 PluginSingleton<ThirdPlatformMgr>.Instance.statisticalInterface(downloadInfo);
             }
-
-            if (curCount == 0)
-            {
-                string deviceid = PluginSingleton<ThirdPlatformMgr>.Instance.GetDeviceUniqueIdentifier();
-                string u_3rd = PluginSingleton<ThirdPlatformMgr>.Instance.GetCurThirdPlatformChargeName();
-                string downloadInfo = "1;" + deviceid + ";" + u_3rd;
-                PluginSingleton<ThirdPlatformMgr>.Instance.statisticalInterface(downloadInfo);
-            }
-            if (curCount + 1 == mCount)
-            {
-                string deviceid = PluginSingleton<ThirdPlatformMgr>.Instance.GetDeviceUniqueIdentifier();
-                string u_3rd = PluginSingleton<ThirdPlatformMgr>.Instance.GetCurThirdPlatformChargeName();
-                string downloadInfo = "2;" + deviceid + ";" + u_3rd;
-                PluginSingleton<ThirdPlatformMgr>.Instance.statisticalInterface(downloadInfo);
-            }
         }
         
     }

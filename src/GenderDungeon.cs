@@ -171,9 +171,9 @@ public class GenderDungeon : EndlessDungeon
         List<int> buffIds = new List<int>();
         List<int> buffLvs = new List<int>();
 
-        // FromActivityTower reads EndlessLevelMgr, and every other entrance reads
-        // ActivityTowerMgr. Each buff is added at level 1.
-        if (entrance == TowerEntranceType.ACTIVITY)
+        // The activity tower reads ActivityTowerMgr, and every other entrance reads
+        // EndlessLevelMgr. Each buff is added at level 1.
+        if (entrance != TowerEntranceType.ACTIVITY)
         {
             foreach (var item in PluginSingleton<EndlessLevelMgr>.Instance.progressInfo.buffIds)
             {

@@ -94,8 +94,7 @@ public class GuildBattlePveDungeon : NormalDungeon
 
     protected override void SendLostMsg()
     {
-        // Both the win and loss paths report FightResult.WIN.
-        Singleton<ArenaCombatMgr>.Instance.Send_CommitGuildWarFight(FightResult.WIN, checks);
+        Singleton<ArenaCombatMgr>.Instance.Send_CommitGuildWarFight(FightResult.LOSE, checks);
     }
 
     /// <summary>

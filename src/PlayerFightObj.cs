@@ -639,8 +639,8 @@ public class PlayerFightObj : BaseFightObj
                     {
                         int linkSkill = int.Parse(values[m]);
                         this.skillIdList.Add(linkSkill);
-                        // Level lookup uses the link index m, not the passive index i.
-                        this.skillLvList.Add(cardInfo.GetSkillRealLevel(m));
+                        // A linked skill takes its passive's level.
+                        this.skillLvList.Add(cardInfo.GetSkillRealLevel(i));
                     }
                 }
             }

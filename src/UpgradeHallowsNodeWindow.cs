@@ -596,6 +596,7 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
                     break;
 
                 var group = spendGroupList[j];
+                group.parent.SetActive(true);
                 group.SetSpendGroupValue(item.ItemType, item.ItemID,
                     PluginSingleton<ItemMgr>.Instance.GetItemCount(item.ItemID), item.count, 0, false);
                 group.UseItemTips(UIWidget.Pivot.Top);
@@ -606,8 +607,7 @@ public class UpgradeHallowsNodeWindow : BaseWindowWrapper<UpgradeHallowsNodeWind
             }
         }
 
-        // Clears slots left unused by a shorter cost list. Slots that are used are never
-        // re-activated here.
+        // Clears slots left unused by a shorter cost list.
         for (int i = j; i < spendGroupList.Count; i++)
         {
             spendGroupList[i].parent.SetActive(false);

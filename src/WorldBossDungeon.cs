@@ -210,9 +210,9 @@ public class WorldBossDungeon : BossDungeon {
 		List<BaseFightObj> tempList = new List<BaseFightObj>(Singleton<ObjectControlMgr>.Instance.attackObjList.Values);
 		foreach (BaseFightObj tempObj in tempList) {
 			AttackResultInfo result = new AttackResultInfo();
-			// The hit is sent as a dodge whose value equals the remaining HP, and skills are
+			// The hit is sent as a death whose value equals the remaining HP, and skills are
 			// blocked, before HP is set to zero.
-			result.result = AttackResult.DODGE;
+			result.result = AttackResult.DEAD;
 			result.resultValue = (int)tempObj.CurHP;
 
 			// 设置技能无法施放

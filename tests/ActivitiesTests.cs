@@ -92,6 +92,19 @@ public class ActivitiesTests
         }
     }
 
+    /// <summary>The KR build's limited draw prices its draws with the activity draw's costs
+    /// (RefRandomCard 4).</summary>
+    [Fact]
+    public void The_limited_reward_draw_prices_its_draws_with_the_activity_draw_costs()
+    {
+        using (HostRun game = ActivityTab("ActTimeLimitRewardDraw"))
+        {
+            string screen = game.ShowWhen("UI Root/ActivityDivinationKoKr/Btn_DrawTen/Lbl_Cost");
+            Assert.Contains("UI Root/ActivityDivinationKoKr/Btn_DrawOnce/Lbl_Cost: 300", screen);
+            Assert.Contains("UI Root/ActivityDivinationKoKr/Btn_DrawTen/Lbl_Cost: 2700", screen);
+        }
+    }
+
     [Fact]
     public void The_recharge_lottery_pays_the_slot_of_the_drawn_grid_and_counts_the_draw()
     {

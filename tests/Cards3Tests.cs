@@ -117,6 +117,21 @@ public class Cards3Tests
     }
 
     [Fact]
+    public void A_node_paid_in_gold_alone_hides_the_stone_slot_and_the_next_node_shows_it_again()
+    {
+        using (HostRun game = HallowNodes())
+        {
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Node/Area4/Node1");
+            string screen = game.ShowWhen("Container_Info/Normal/Currency/Lbl_Num: 5000/500");
+            Assert.DoesNotContain("Container_Info/Normal/Grid_Source/0000", screen);
+
+            game.Do("click UI Root/UpgradeHallowsNodeWindow/Container_Node/Area1/Node1");
+            screen = game.ShowWhen("Container_Info/Normal/Currency/Lbl_Num: 5000/3000");
+            Assert.Contains("Container_Info/Normal/Grid_Source/0000/Lbl_Num: 2/3", screen);
+        }
+    }
+
+    [Fact]
     public void A_node_short_of_stones_lists_where_they_drop_and_the_info_button_lists_the_camps_skills()
     {
         using (HostRun game = HallowNodes())
